@@ -1,0 +1,36 @@
+#if (!PC_VERSION)
+using System.Data.SqlClient;
+#endif
+
+using LanlaNex;
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.DocumentObjectModel.Tables;
+using MigraDoc.DocumentObjectModel.Shapes;
+
+namespace MisaNia
+{
+    public partial class Report : ReportTemplate
+    {
+        #region Production Load Detail
+
+        public partial class DetailLoadColumn
+        {
+            protected string cColumnHeaderName = string.Empty;
+
+            public DetailLoadColumn Clone(bool pBlankIfZero = false)
+            {
+                return new DetailLoadColumn
+                {
+                    BlankIfZero = pBlankIfZero,
+                    ColumnTableName = this.ColumnTableName,
+                    cColumnHeaderName = this.cColumnHeaderName,
+                    ColumnSizeMultiplier = this.ColumnSizeMultiplier,
+                    StringFormat = this.StringFormat,
+                    ColumnAlignment = this.ColumnAlignment
+                };
+            }
+        }
+
+        #endregion
+    }
+}

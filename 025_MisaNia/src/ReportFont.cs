@@ -1,0 +1,18 @@
+namespace MisaNia
+{
+    /// <summary>
+    /// Shared layout constants for the report pages; they are public static fields, so any caller
+    /// can change them for every report.
+    /// </summary>
+    public static class ReportFont
+    {
+        public static double cPageWidth = 10.5;
+
+        public static string cFontName = "Arial";
+
+        public static MigraDoc.DocumentObjectModel.Unit cFontSizeLarge = MigraDoc.DocumentObjectModel.Unit.FromPoint(9.75);
+        public static MigraDoc.DocumentObjectModel.Unit cFontSizeSmall = MigraDoc.DocumentObjectModel.Unit.FromPoint(7.85);
+    }
+
+
+}

@@ -1,0 +1,35 @@
+using s = System;
+using System.Windows.Media.Media3D;
+
+namespace LanlaNex {
+    /// <summary>
+    /// Rotates a point about the X axis; X passes through unchanged.
+    /// </summary>
+    public class OBRAVO3DPointPitch {
+        private double sinVal = s.Math.Sin(0.0);
+        private double cosVal = s.Math.Cos(0.0);
+
+        public OBRAVO3DPointPitch(double pRotationRadians) {
+            SetRotation(pRotationRadians);
+        }
+
+        public void SetRotation(double pRotationRadians) {
+            sinVal = s.Math.Sin(pRotationRadians);
+            cosVal = s.Math.Cos(pRotationRadians);
+        }
+
+        public Point3D RotatedPoint(Point3D pPoint) {
+            return RotatedPoint(pPoint.X, pPoint.Y, pPoint.Z);
+        }
+
+        public Point3D RotatedPoint(double pX, double pY, double pZ) {
+            double lvalX = pX;
+            // Y and Z rotate within their plane; at pi/2, the point (0,1,0) maps to (0,0,1).
+            double lvalY = cosVal * pY - sinVal * pZ;
+            double lvalZ = sinVal * pY + cosVal * pZ;
+
+            return new Point3D(lvalX, lvalY, lvalZ);
+        }
+
+    }
+}

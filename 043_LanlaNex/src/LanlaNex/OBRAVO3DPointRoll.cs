@@ -1,0 +1,34 @@
+using s = System;
+using System.Windows.Media.Media3D;
+
+namespace LanlaNex {
+    /// <summary>
+    /// Rotates a point about the Z axis; Z passes through unchanged.
+    /// </summary>
+    public class OBRAVO3DPointRoll {
+        private double sinVal = s.Math.Sin(0.0);
+        private double cosVal = s.Math.Cos(0.0);
+
+        public OBRAVO3DPointRoll(double pRotationRadians) {
+            SetRotation(pRotationRadians);
+        }
+
+        public void SetRotation(double pRotationRadians) {
+            sinVal = s.Math.Sin(pRotationRadians);
+            cosVal = s.Math.Cos(pRotationRadians);
+        }
+
+        public Point3D RotatedPoint(Point3D pPoint) {
+            return RotatedPoint(pPoint.X, pPoint.Y, pPoint.Z);
+        }
+
+        public Point3D RotatedPoint(double pX, double pY, double pZ) {
+            // X and Y rotate within their plane; at pi/2, the point (1,0,0) maps to (0,1,0).
+            double lvalX = cosVal * pX - sinVal * pY;
+            double lvalY = sinVal * pX + cosVal * pY;
+            double lvalZ = pZ;
+
+            return new Point3D(lvalX, lvalY, lvalZ);
+        }
+    }
+}
