@@ -541,7 +541,7 @@ namespace LoadCalc
           || pReader.BlockName != "Guys")
         {
           // If we can't find it, exit out.
-          if (pReader.State == SerializationReader.ReaderState.BlockEnd
+          if (pReader.State == SerializationReader.ReaderState.Other
             && pReader.BlockName == "LoadCase")
           {
             return;
