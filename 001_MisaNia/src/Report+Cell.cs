@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex;
 using LanlaNex.ReportItems;
 using LanlaNex.Functions.Units;
@@ -18,8 +18,8 @@ namespace MisaNia
         Color White = Colors.White;
         ParagraphAlignment JustifyRight = ParagraphAlignment.Right;
         ParagraphAlignment JustifyCenter = ParagraphAlignment.Center;
-        Font SmallFont = new MigraDoc.DocumentObjectModel.Font(ReportFont.cFontName, ReportFont.cFontSizeSmall);
-        Font StandardFont = new MigraDoc.DocumentObjectModel.Font(ReportFont.cFontName, ReportFont.cFontSizeLarge);
+        Font SmallFont = new MigraDocCore.DocumentObjectModel.Font(ReportFont.cFontName, ReportFont.cFontSizeSmall);
+        Font StandardFont = new MigraDocCore.DocumentObjectModel.Font(ReportFont.cFontName, ReportFont.cFontSizeLarge);
         FontModifier Bold = new FontModifier(true, false, false);
         Unit cMaxRowHeight = 0;
 
@@ -31,7 +31,7 @@ namespace MisaNia
             public bool cFontItalic;
             public string cText;
             public int cWidthInCells;
-            public MigraDoc.DocumentObjectModel.Font cFont;
+            public MigraDocCore.DocumentObjectModel.Font cFont;
             public Color cTextColor;
             public Color cBackgroundColor;
             public ParagraphAlignment cAllignment;
@@ -44,7 +44,7 @@ namespace MisaNia
             {
                 cText = string.Empty;
                 cWidthInCells = pWidthInCells;
-                cFont = new MigraDoc.DocumentObjectModel.Font(ReportFont.cFontName, Unit.FromPoint(10));
+                cFont = new MigraDocCore.DocumentObjectModel.Font(ReportFont.cFontName, Unit.FromPoint(10));
                 cTextColor = Colors.Black;
                 cBackgroundColor = Colors.White;
 

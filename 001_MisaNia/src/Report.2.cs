@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex;
 using LanlaNex.ReportItems;
 namespace MisaNia

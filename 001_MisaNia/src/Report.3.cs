@@ -3,9 +3,9 @@
 using System;
 using System.Linq;
 using System.Data;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex.ReportItems;
 using LanlaNex.ImageHelp;
 using PPL_CorvusImageViewer;

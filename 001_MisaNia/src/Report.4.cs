@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 using LanlaNex;
 using LanlaNex.ReportItems;
@@ -24,20 +24,20 @@ namespace MisaNia
       double spaceColumnWidth = 2.5 * 0.025;
       double keepTogetherInfoColumnWidth = 2.5 * 0.05;
 
-      cCurrentTable.AddColumn(new Unit(keepTogetherWidth, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(spaceColumnWidth, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(keepTogetherWidth, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(keepTogetherInfoColumnWidth, MigraDoc.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(keepTogetherWidth, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(spaceColumnWidth, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(keepTogetherWidth, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(keepTogetherInfoColumnWidth, MigraDocCore.DocumentObjectModel.UnitType.Inch));
 
 
       // The four data columns share what is left of the page after the two image columns, the gap
       // and the info column. For example, 2*2.75 + 0.0625 + 0.125 = 5.6875 in is used, so a 7.5 in
       // page leaves 1.8125 in, which is about 0.453 in per column.
       double remainingWidthPerColumn = ((ReportFont.cPageWidth - ((keepTogetherWidth * 2) + spaceColumnWidth + keepTogetherInfoColumnWidth)) / 4);
-      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDoc.DocumentObjectModel.UnitType.Inch));
-      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDoc.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDocCore.DocumentObjectModel.UnitType.Inch));
+      cCurrentTable.AddColumn(new Unit(remainingWidthPerColumn, MigraDocCore.DocumentObjectModel.UnitType.Inch));
 
       cCurrentTable.Borders.Visible = false;
       cCurrentTable.Format.Font = this.StandardFont.Clone();
@@ -67,7 +67,7 @@ namespace MisaNia
       // are merged down later to hold the images.
       AddRow(Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1), Cell("Pole Capacity Utilization (%)" + GO95Title, 2, Colors.White, JustifyLeft, StandardFont, Bold), Cell("Height\n(" + RP.Units_Len_Large_Abrev + ")", Colors.White, JustifyRight, StandardFont, Bold), Cell("Wind Angle\n(deg)", Colors.White, JustifyRight, StandardFont, Bold));
 
-      cCurrentTable.RightPadding = MigraDoc.DocumentObjectModel.Unit.FromInch(0.125);
+      cCurrentTable.RightPadding = MigraDocCore.DocumentObjectModel.Unit.FromInch(0.125);
       //Util
       AddRow(Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1),
              Cell("Maximum", JustifyLeft),
@@ -84,7 +84,7 @@ namespace MisaNia
              Cell(Math.Round(RP.Sum_Vertical_Buckling_CU, 1).ToString("0.0"), Yellow, JustifyRight, StandardFont, Bold, GetColorFromValueAndTolerance(RP.Sum_Vertical_Buckling_CU, 80, 90, 99.5)),
              Cell(Math.Round(RP.Sum_Vertical_Buckling_Column_Height, 1).ToString("0.0"), JustifyRight), Cell(Math.Round(RP.Sum_Vertical_Buckling_Wind_Angle, 1).ToString("0.0"), JustifyRight));
 
-      cCurrentTable.AddRow().Height = new Unit(0.25, MigraDoc.DocumentObjectModel.UnitType.Inch);
+      cCurrentTable.AddRow().Height = new Unit(0.25, MigraDocCore.DocumentObjectModel.UnitType.Inch);
 
       AddRow(Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1), Cell(string.Empty, 1),
                   Cell("Pole Moments (" + RP.Units_Moment_Abrev + ")" + GO95Title, 2, Colors.White, JustifyLeft, StandardFont, Bold),
@@ -132,7 +132,7 @@ namespace MisaNia
         // moment, so equality counts.
         if (RP.Sum_Bending_Moment_GL >= RP.Pole_Overturn_Moment)
         {
-          CellOverturn = Cell("Pole Overturned", MigraDoc.DocumentObjectModel.Colors.Pink, 2, JustifyCenter);
+          CellOverturn = Cell("Pole Overturned", MigraDocCore.DocumentObjectModel.Colors.Pink, 2, JustifyCenter);
         }
         else
         {
@@ -148,7 +148,7 @@ namespace MisaNia
         previousRowCount = 0;
       }
 
-      cCurrentTable.AddRow().Height = new Unit(0.35, MigraDoc.DocumentObjectModel.UnitType.Inch);
+      cCurrentTable.AddRow().Height = new Unit(0.35, MigraDocCore.DocumentObjectModel.UnitType.Inch);
 
       string tempFolder = System.IO.Path.GetTempPath();
 
@@ -205,19 +205,19 @@ namespace MisaNia
       // Merging after every row has been added lets the 3D image cell span the whole block, down
       // to the trailing spacer. Adding rows after this line would leave them outside the merge.
       cCurrentTable.Rows[0].Cells[0].MergeDown = cCurrentTable.Rows.Count - 1;
-      cCurrentTable.Rows[0].Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Top;
+      cCurrentTable.Rows[0].Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Top;
 
-      MigraDoc.DocumentObjectModel.Shapes.Image image = cCurrentTable.Rows[0].Cells[0].AddImage(tempFolder);
-      image.Width = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
-      image.Height = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
+      MigraDocCore.DocumentObjectModel.Shapes.Image image = cCurrentTable.Rows[0].Cells[0].AddImage(tempFolder);
+      image.Width = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
+      image.Height = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
       // A negative top distance pulls the image up into the cell's top padding so it lines up with
       // the table header.
       image.WrapFormat.DistanceTop = Unit.FromInch(-0.2);
 
       cCurrentTable.Rows[0].Cells[2].MergeDown = cCurrentTable.Rows.Count - 1;
-      cCurrentTable.Rows[0].Cells[2].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Top;
+      cCurrentTable.Rows[0].Cells[2].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Top;
 
-      MigraDoc.DocumentObjectModel.Shapes.Image image2 = null;
+      MigraDocCore.DocumentObjectModel.Shapes.Image image2 = null;
 
       try
       {
@@ -229,8 +229,8 @@ namespace MisaNia
           if (path != string.Empty && System.IO.File.Exists(path))
           {
             image2 = cCurrentTable.Rows[0].Cells[2].AddImage(path);
-            image2.Width = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
-            image2.Height = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
+            image2.Width = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
+            image2.Height = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
           }
         }
       }
@@ -281,8 +281,8 @@ namespace MisaNia
         psv = null;
 
         image2 = cCurrentTable.Rows[0].Cells[2].AddImage(folder);
-        image2.Width = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
-        image2.Height = new Unit(2.75, MigraDoc.DocumentObjectModel.UnitType.Inch);
+        image2.Width = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
+        image2.Height = new Unit(2.75, MigraDocCore.DocumentObjectModel.UnitType.Inch);
 
       }
 
@@ -297,22 +297,22 @@ namespace MisaNia
 
       // This boxes columns 4 to 7 over rows 0 to 3: the utilization header plus the Maximum,
       // Groundline and Vertical rows.
-      cCurrentTable.SetEdge(4, 0, 4, 4, MigraDoc.DocumentObjectModel.Tables.Edge.Box,
-        MigraDoc.DocumentObjectModel.BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+      cCurrentTable.SetEdge(4, 0, 4, 4, MigraDocCore.DocumentObjectModel.Tables.Edge.Box,
+        MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
 
       // The bottom edge under row 0 alone separates the header from the utilization values.
-      cCurrentTable.SetEdge(4, 0, 4, 1, MigraDoc.DocumentObjectModel.Tables.Edge.Bottom,
-       MigraDoc.DocumentObjectModel.BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+      cCurrentTable.SetEdge(4, 0, 4, 1, MigraDocCore.DocumentObjectModel.Tables.Edge.Bottom,
+       MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
 
       // The moments box starts at row 5, because row 4 is the spacer. It covers the header, Max
       // Cap Util, Groundline and GL Allowable rows, plus the Overturn row only when one was added.
       // That gives 4 or 5 rows, which is why previousRowCount must match the branch above.
-      cCurrentTable.SetEdge(4, 5, 4, 4 + previousRowCount, MigraDoc.DocumentObjectModel.Tables.Edge.Box,
-        MigraDoc.DocumentObjectModel.BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+      cCurrentTable.SetEdge(4, 5, 4, 4 + previousRowCount, MigraDocCore.DocumentObjectModel.Tables.Edge.Box,
+        MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
 
       // The rule under row 5 separates the moments header from its values.
-      cCurrentTable.SetEdge(4, 5, 4, 1, MigraDoc.DocumentObjectModel.Tables.Edge.Bottom,
-       MigraDoc.DocumentObjectModel.BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+      cCurrentTable.SetEdge(4, 5, 4, 1, MigraDocCore.DocumentObjectModel.Tables.Edge.Bottom,
+       MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
 
       // FinalizeTable(20) is called only once all rows, merges and edges are in place.
       FinalizeTable(20);

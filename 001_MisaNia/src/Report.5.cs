@@ -4,8 +4,8 @@ using System.Linq;
 
 using LanlaNex.ReportItems;
 using LanlaNex;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 namespace MisaNia
 {

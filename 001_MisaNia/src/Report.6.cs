@@ -9,11 +9,11 @@ namespace MisaNia
 	using LanlaNex.DeflectionRule.Attachments;
 	using PPL_CorvusImageViewer;
 	
-	using MigraDoc.DocumentObjectModel;
-	using MigraDoc.DocumentObjectModel.Tables;
-	using MigraDoc.DocumentObjectModel.Shapes;
-	using MigraDoc.Rendering;
-	using Font = MigraDoc.DocumentObjectModel.Font;
+	using MigraDocCore.DocumentObjectModel;
+	using MigraDocCore.DocumentObjectModel.Tables;
+	using MigraDocCore.DocumentObjectModel.Shapes;
+	using MigraDocCore.Rendering;
+	using Font = MigraDocCore.DocumentObjectModel.Font;
 
 	public partial class Report : LanlaNex.ReportTemplate
     {	
@@ -226,7 +226,7 @@ namespace MisaNia
 			// and column. SetEdge runs after the last AddRow so the box covers the optional
 			// location row too.
 			cCurrentTable.Borders.Visible = false ;
-			cCurrentTable.SetEdge ( 0 , 0 , cCurrentTable.Columns.Count , cCurrentTable.Rows.Count , MigraDoc.DocumentObjectModel.Tables.Edge.Box , MigraDoc.DocumentObjectModel.BorderStyle.Single , MigraDoc.DocumentObjectModel.Unit.FromPoint(1)  , Colors.Black ) ;
+			cCurrentTable.SetEdge ( 0 , 0 , cCurrentTable.Columns.Count , cCurrentTable.Rows.Count , MigraDocCore.DocumentObjectModel.Tables.Edge.Box , MigraDocCore.DocumentObjectModel.BorderStyle.Single , MigraDocCore.DocumentObjectModel.Unit.FromPoint(1)  , Colors.Black ) ;
 			cCurrentTable.BottomPadding = Unit.FromInch ( 0.03 ) ;
 			cCurrentTable.TopPadding = Unit.FromInch ( 0.03 ) ;
 			FinalizeTable ( 20) ;

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.Data;
 using System.Drawing;
 using LanlaNex;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.IO;
 using System.Runtime.InteropServices;
 using LanlaNex.FEM_Solv;
@@ -280,7 +280,7 @@ namespace MisaNia
             cPPLMain.AddLogoToReport(cDocument);
             tempSection.PageSetup.PageWidth = Unit.FromInch(8.5);
             tempSection.PageSetup.PageHeight = Unit.FromInch(11.0);
-            tempSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+            tempSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
             tempSection.PageSetup.TopMargin = new Unit(0.6, UnitType.Inch);
             tempSection.PageSetup.LeftMargin = new Unit(0.25, UnitType.Inch);
             tempSection.PageSetup.RightMargin = new Unit(0.25, UnitType.Inch);
@@ -779,17 +779,17 @@ namespace MisaNia
 
                     tempCell.cText = tempTheString;
                 }
-                else if (tempParam is MigraDoc.DocumentObjectModel.Color)
+                else if (tempParam is MigraDocCore.DocumentObjectModel.Color)
                 {
-                    tempCell.cBackgroundColor = (MigraDoc.DocumentObjectModel.Color)tempParam;
+                    tempCell.cBackgroundColor = (MigraDocCore.DocumentObjectModel.Color)tempParam;
                 }
                 else if (tempParam is ParagraphAlignment)
                 {
                     tempCell.cAllignment = (ParagraphAlignment)tempParam;
                 }
-                else if (tempParam is MigraDoc.DocumentObjectModel.Font)
+                else if (tempParam is MigraDocCore.DocumentObjectModel.Font)
                 {
-                    tempCell.cFont = (MigraDoc.DocumentObjectModel.Font)tempParam;
+                    tempCell.cFont = (MigraDocCore.DocumentObjectModel.Font)tempParam;
                 }
                 else if (tempParam is FontModifier)
                 {

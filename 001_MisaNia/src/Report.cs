@@ -11,9 +11,9 @@ using LanlaNex.PLSCADModel;
 using LanlaNex.PPLGridModel;
 using PPL_CorvusImageViewer;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 using Attribute = LanlaNex.PPLGridModel.Attribute;
 

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using LanlaNex;
 using System.Drawing;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Data;
 
 namespace MisaNia
@@ -27,7 +27,7 @@ namespace MisaNia
 			//Header
 			string Text = "Groundline Load Summary  -  Reporting Angle Mode: " + RP.Sum_Reporting_Angle_Type.ToString() + "  -   Reporting Angle: " + RP.Sum_Reporting_Angle.ToString("0.0") + "°";
 			AddRow(
-				Cell(Text, 12, MigraDoc.DocumentObjectModel.Colors.White, JustifyLeft, StandardFont, Bold));
+				Cell(Text, 12, MigraDocCore.DocumentObjectModel.Colors.White, JustifyLeft, StandardFont, Bold));
 			cCurrentRow.Borders.Visible = false;
 			cCurrentRow.Borders.Bottom.Visible = true;
 			//First Title
@@ -112,8 +112,8 @@ namespace MisaNia
 				Cell(PercentStressReserveCapacity.ToString("0.0"), Yellow, JustifyRight)
 				);
 
-			cCurrentTable.BottomPadding = MigraDoc.DocumentObjectModel.Unit.FromInch(0.03);
-			cCurrentTable.TopPadding = MigraDoc.DocumentObjectModel.Unit.FromInch(0.03);
+			cCurrentTable.BottomPadding = MigraDocCore.DocumentObjectModel.Unit.FromInch(0.03);
+			cCurrentTable.TopPadding = MigraDocCore.DocumentObjectModel.Unit.FromInch(0.03);
 			// Draws a vertical divider between the moment columns (up to pole moment capacity) and
 			// the stress columns (from bending stress on).
 			cCurrentTable.Columns[6].Borders.Right.Visible = true;

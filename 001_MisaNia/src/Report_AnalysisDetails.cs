@@ -5,12 +5,12 @@ using LanlaNex.Reports;
 using LanlaNex.ReportItems;
 using LanlaNex.TWCML;
 using LanlaNex.TWCML.PPLPole;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Fields;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Visitors;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Fields;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Visitors;
 using PPL_CorvusImageViewer;
 
 namespace MisaNia
@@ -99,7 +99,7 @@ namespace MisaNia
 
             this.cCurrentTable.BottomPadding = Unit.FromInch(0.03);
             this.cCurrentTable.TopPadding = Unit.FromInch(0.03);
-            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
             this.FinalizeTable(20);
 
             // The empty paragraph separates this table from whatever the report adds next.
@@ -310,11 +310,11 @@ namespace MisaNia
 
             this.cCurrentTable.BottomPadding = Unit.FromInch(0.03);
             this.cCurrentTable.TopPadding = Unit.FromInch(0.03);
-            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
             // This second box outlines the two "Load From Worst Wind Angle on Pole" columns. With
             // 11 columns it starts at column 7 and spans 2, so it must change if the column count
             // or the header spans change.
-            this.cCurrentTable.SetEdge(this.cCurrentTable.Columns.Count-4, 0, 2, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+            this.cCurrentTable.SetEdge(this.cCurrentTable.Columns.Count-4, 0, 2, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
             this.FinalizeTable(20);
 
             // The empty paragraph separates this table from whatever the report adds next.
@@ -370,9 +370,9 @@ namespace MisaNia
 
             this.cCurrentTable.BottomPadding = Unit.FromInch(0.03);
             this.cCurrentTable.TopPadding = Unit.FromInch(0.03);
-            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
             // This draws a rule under the header row, since inner cell borders are hidden.
-            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, 1, Edge.Bottom, BorderStyle.Single, 1, MigraDoc.DocumentObjectModel.Colors.Black);
+            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, 1, Edge.Bottom, BorderStyle.Single, 1, MigraDocCore.DocumentObjectModel.Colors.Black);
             this.FinalizeTable(20);
 
             // The empty paragraph separates this table from whatever the report adds next.

@@ -7,11 +7,11 @@ using System.Windows.Forms;
 using ZedGraph;
 using PPL_CorvusImageViewer;
 using LanlaNex;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using Color = MigraDoc.DocumentObjectModel.Color;
-using Font = MigraDoc.DocumentObjectModel.Font;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using Color = MigraDocCore.DocumentObjectModel.Color;
+using Font = MigraDocCore.DocumentObjectModel.Font;
 using Image = System.Drawing.Image;
 
 namespace MisaNia
@@ -80,8 +80,8 @@ namespace MisaNia
 
             // Enum.Parse of "Portrait" gives the Portrait orientation. It is set both as the
             // document default and on the section that the header just created.
-            cDocument.DefaultPageSetup.Orientation = (MigraDoc.DocumentObjectModel.Orientation)(Enum.Parse(typeof(MigraDoc.DocumentObjectModel.Orientation), "Portrait"));
-            cDocument.LastSection.PageSetup.Orientation = (MigraDoc.DocumentObjectModel.Orientation)(Enum.Parse(typeof(MigraDoc.DocumentObjectModel.Orientation), "Portrait"));
+            cDocument.DefaultPageSetup.Orientation = (MigraDocCore.DocumentObjectModel.Orientation)(Enum.Parse(typeof(MigraDocCore.DocumentObjectModel.Orientation), "Portrait"));
+            cDocument.LastSection.PageSetup.Orientation = (MigraDocCore.DocumentObjectModel.Orientation)(Enum.Parse(typeof(MigraDocCore.DocumentObjectModel.Orientation), "Portrait"));
 
             //Insert shaded paragraph after date, time and user
             Paragraph p = null;
@@ -219,7 +219,7 @@ namespace MisaNia
                     double maxWidth = pageWidth * 3 / 4;
                     double maxHeight = maxWidth;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image image = paragraph.AddImage(lPath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image image = paragraph.AddImage(lPath);
                     paragraph.Format.Alignment = ParagraphAlignment.Center;
                     double scaleX = pageWidth / width;
                     double scaleY = maxHeight / height;
@@ -232,7 +232,7 @@ namespace MisaNia
             }
         }
 
-        public override MigraDoc.DocumentObjectModel.Document GetReport() { return cDocument; }
+        public override MigraDocCore.DocumentObjectModel.Document GetReport() { return cDocument; }
         /// <summary>
         /// This report type is produced through GetReport and does not support being shown for a
         /// single pole.

@@ -6,11 +6,11 @@ namespace SpanTensionSagCalculator
     using System.Windows.Forms;
     using System.Drawing;
     using PPL_CorvusImageViewer;
-    using MigraDoc.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel;
     using LanlaNex;
     using System.Collections.Generic;
     using System.Text;
-    using MigraDoc.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.Shapes;
     using PPLRegistryHelper = LanlaNex.PPLMain.PPLRegistryHelper;
 
     public partial class SpanTensionSagCalculatorForm : Form 
@@ -329,9 +329,9 @@ namespace SpanTensionSagCalculator
                 if (lWidth > lHeight)
                 {
                     //rotate
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image nImage = nParagraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image nImage = nParagraph.AddImage(pImagePath);
                     nParagraph.Format.Alignment = ParagraphAlignment.Center;
                     if (lWidthRatio < lHeightRatio)
                     {
@@ -344,9 +344,9 @@ namespace SpanTensionSagCalculator
                 }
                 else
                 {
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image nImage = nParagraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image nImage = nParagraph.AddImage(pImagePath);
                     nParagraph.Format.Alignment = ParagraphAlignment.Center;
                     // The same comparison for a portrait page. For a 600x800 image, 6.76/600 =
                     // 0.01127 < 9.75/800 = 0.01219, so the width is set to 7.5 in.

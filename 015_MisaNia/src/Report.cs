@@ -5,11 +5,11 @@ using System.Drawing.Imaging;
 using System.Xml.Serialization;
 using System.IO;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.IO;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.IO;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 using ZedGraph;
 using LanlaNex;
 using PPLFiniteElementSolver;
@@ -80,8 +80,8 @@ namespace MisaNia
             section = cPPLMain.BuildStandardReportHeader(cDocument, Name, showGraphHeader: true);
             // The header has already created a section, so both the default setup and that
             // existing section are switched to landscape.
-            cDocument.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
-            cDocument.LastSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+            cDocument.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
+            cDocument.LastSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
         }
 
         public override void AddPole(PPLPole pPole, string pPoleName)
@@ -219,9 +219,9 @@ namespace MisaNia
                                     // 4.875 inches. Only the height is set on the image.
                                     double lImage_Height_Inches = cImage_Width * cScale_Factor;
 
-	                                MigraDoc.DocumentObjectModel.Shapes.Image lImage_Address_Labels = lProposed_Image_Paragraph.AddImage(lImage_File_Name);
+	                                MigraDocCore.DocumentObjectModel.Shapes.Image lImage_Address_Labels = lProposed_Image_Paragraph.AddImage(lImage_File_Name);
 	                                lImage_Address_Labels.Height = new Unit(lImage_Height_Inches, UnitType.Inch);
-	                                lProposed_Image_Paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+	                                lProposed_Image_Paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 	                            }
 	                            catch
 	                            {

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using LanlaNex;
 using System.Windows.Forms;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.Threading;
 
 namespace MisaNia
 {
     public class Report : LanlaNex.ReportTemplate
     {
-        private MigraDoc.DocumentObjectModel.Document cDocument;
+        private MigraDocCore.DocumentObjectModel.Document cDocument;
         private PPLMain cPPLMain;
 
         public override REPORT_TYPE Type { get { return REPORT_TYPE.GROUP; } }
@@ -47,7 +47,7 @@ namespace MisaNia
                 tWorkingDirectory     = tFileDirectory.Substring(tDirSepIndex + 1);
                 break;
             }
-            cDocument = new MigraDoc.DocumentObjectModel.Document();
+            cDocument = new MigraDocCore.DocumentObjectModel.Document();
 
             cPPLMain.BuildStandardGroupReportHeader(cDocument, "Capacity Summary" +
                                                                " Report",
@@ -55,10 +55,10 @@ namespace MisaNia
 
             // Blank paragraph with a blue top border that separates the header from the pole
             // summaries.
-            MigraDoc.DocumentObjectModel.Paragraph tParagraph = cDocument.LastSection.AddParagraph("\n");
-            tParagraph.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
+            MigraDocCore.DocumentObjectModel.Paragraph tParagraph = cDocument.LastSection.AddParagraph("\n");
+            tParagraph.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
             tParagraph.Format.Borders.Top.Width = new Unit(.025, UnitType.Inch);
-            tParagraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            tParagraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
         }
 
         public override void AddPole(PPLPole pPole, String pPoleName)
@@ -81,7 +81,7 @@ namespace MisaNia
             cDocument.LastSection.AddParagraph("\n");
         }
           
-        public override MigraDoc.DocumentObjectModel.Document GetReport()
+        public override MigraDocCore.DocumentObjectModel.Document GetReport()
         {
             return cDocument;
         }

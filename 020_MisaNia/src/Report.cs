@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 using LanlaNex;
 

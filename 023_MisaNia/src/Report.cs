@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PriteNex;
 using LanlaNex;
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using PPL_CorvusImageViewer;
 using LanlaNex;
 
@@ -155,7 +155,7 @@ namespace MisaNia
                 if (width > height)
                 {
                     section.PageSetup.Orientation = Orientation.Landscape;
-                    MigraDoc.DocumentObjectModel.Shapes.Image landscapeImage = paragraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image landscapeImage = paragraph.AddImage(pImagePath);
                     paragraph.Format.Alignment = ParagraphAlignment.Center;
                     double widthRatio = longSide / (double)width;
                     double heightRatio = shortSide / (double)height;
@@ -173,7 +173,7 @@ namespace MisaNia
                 else
                 {
                     section.PageSetup.Orientation = Orientation.Portrait;
-                    MigraDoc.DocumentObjectModel.Shapes.Image portraitImage = paragraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image portraitImage = paragraph.AddImage(pImagePath);
                     paragraph.Format.Alignment = ParagraphAlignment.Center;
                     double widthRatio = shortSide / (double)width;
                     double heightRatio = longSide / (double)height;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using LanlaNex;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace MisaNia
 {
@@ -433,7 +433,7 @@ namespace MisaNia
         }
 
 
-        public override MigraDoc.DocumentObjectModel.Document GetReport()
+        public override MigraDocCore.DocumentObjectModel.Document GetReport()
         {
             return cDocument;
         }

@@ -10,8 +10,8 @@ namespace MisaNia
 
         public static string cFontName = "Arial";
 
-        public static MigraDoc.DocumentObjectModel.Unit cFontSizeLarge = MigraDoc.DocumentObjectModel.Unit.FromPoint(9.75);
-        public static MigraDoc.DocumentObjectModel.Unit cFontSizeSmall = MigraDoc.DocumentObjectModel.Unit.FromPoint(7.85);
+        public static MigraDocCore.DocumentObjectModel.Unit cFontSizeLarge = MigraDocCore.DocumentObjectModel.Unit.FromPoint(9.75);
+        public static MigraDocCore.DocumentObjectModel.Unit cFontSizeSmall = MigraDocCore.DocumentObjectModel.Unit.FromPoint(7.85);
     }
 
 

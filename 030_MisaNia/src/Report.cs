@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using LanlaNex;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace MisaNia
 {

@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using ZedGraph;
 using LanlaNex;
 using MigraDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using System.IO;
 using Color = System.Drawing.Color;
 
@@ -26,9 +26,9 @@ namespace ET_Truss_Selector
             public string cText = (string.Empty);
 
             public int cWidthInCells = 1;
-            public MigraDoc.DocumentObjectModel.Font cFont = new MigraDoc.DocumentObjectModel.Font("Arial", Unit.FromPoint(10));
-            public MigraDoc.DocumentObjectModel.Color cTextColor = Colors.Black;
-            public MigraDoc.DocumentObjectModel.Color cBackgroundColor = Colors.White;
+            public MigraDocCore.DocumentObjectModel.Font cFont = new MigraDocCore.DocumentObjectModel.Font("Arial", Unit.FromPoint(10));
+            public MigraDocCore.DocumentObjectModel.Color cTextColor = Colors.Black;
+            public MigraDocCore.DocumentObjectModel.Color cBackgroundColor = Colors.White;
             public bool cFontBold;
             public bool cFontUnderline;
             public bool cFontItalic;
@@ -63,9 +63,9 @@ namespace ET_Truss_Selector
         /// </summary>
         private class TextColor
         {
-            public MigraDoc.DocumentObjectModel.Color cColor = Colors.Black;
+            public MigraDocCore.DocumentObjectModel.Color cColor = Colors.Black;
 
-            public TextColor(MigraDoc.DocumentObjectModel.Color pColor)
+            public TextColor(MigraDocCore.DocumentObjectModel.Color pColor)
             {
                 this.cColor = pColor;
             }
@@ -98,11 +98,11 @@ namespace ET_Truss_Selector
         /// </summary>
         private bool cProcChanges = true;
       
-        private MigraDoc.DocumentObjectModel.Color Yellow = Colors.LightYellow;
-        private MigraDoc.DocumentObjectModel.Color White = Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color Yellow = Colors.LightYellow;
+        private MigraDocCore.DocumentObjectModel.Color White = Colors.White;
 
-        private MigraDoc.DocumentObjectModel.Font SmallFont = new MigraDoc.DocumentObjectModel.Font("Arial", Unit.FromPoint(7.85));
-        private MigraDoc.DocumentObjectModel.Font StandardFont = new MigraDoc.DocumentObjectModel.Font("Arial", Unit.FromPoint(9.75));
+        private MigraDocCore.DocumentObjectModel.Font SmallFont = new MigraDocCore.DocumentObjectModel.Font("Arial", Unit.FromPoint(7.85));
+        private MigraDocCore.DocumentObjectModel.Font StandardFont = new MigraDocCore.DocumentObjectModel.Font("Arial", Unit.FromPoint(9.75));
 
         Document cDocument;
         Section cSection;
@@ -1223,17 +1223,17 @@ namespace ET_Truss_Selector
                     }
                     lCell.cText = (lText);
                 }
-                else if (lParam is MigraDoc.DocumentObjectModel.Color)
+                else if (lParam is MigraDocCore.DocumentObjectModel.Color)
                 {
-                    lCell.cBackgroundColor = ((MigraDoc.DocumentObjectModel.Color)lParam);
+                    lCell.cBackgroundColor = ((MigraDocCore.DocumentObjectModel.Color)lParam);
                 }
-                else if (lParam is MigraDoc.DocumentObjectModel.ParagraphAlignment)
+                else if (lParam is MigraDocCore.DocumentObjectModel.ParagraphAlignment)
                 {
-                    lCell.cAllignment = ((MigraDoc.DocumentObjectModel.ParagraphAlignment)lParam);
+                    lCell.cAllignment = ((MigraDocCore.DocumentObjectModel.ParagraphAlignment)lParam);
                 }
-                else if (lParam is MigraDoc.DocumentObjectModel.Font)
+                else if (lParam is MigraDocCore.DocumentObjectModel.Font)
                 {
-                    lCell.cFont = ((MigraDoc.DocumentObjectModel.Font)lParam);
+                    lCell.cFont = ((MigraDocCore.DocumentObjectModel.Font)lParam);
                 }
                 else if (lParam is FontModifier)
                 {
@@ -1280,7 +1280,7 @@ namespace ET_Truss_Selector
         /// Cells are laid left to right. Each cell's span advances the column, so the spans in a
         /// row should total the table's column count.
         /// </summary>
-        private MigraDoc.DocumentObjectModel.Tables.Table AddRow(params CellDefinition[] pItems)
+        private MigraDocCore.DocumentObjectModel.Tables.Table AddRow(params CellDefinition[] pItems)
         {
             int lTotalWideth = 0;
             foreach (CellDefinition lCellDefinition in pItems)
@@ -1297,7 +1297,7 @@ namespace ET_Truss_Selector
                 {
                     this.cCurrentRow[lCurrentCell].MergeRight = (lItem.cWidthInCells - 1);
                 }
-                MigraDoc.DocumentObjectModel.Paragraph lParagraph = this.cCurrentRow[lCurrentCell].AddParagraph();
+                MigraDocCore.DocumentObjectModel.Paragraph lParagraph = this.cCurrentRow[lCurrentCell].AddParagraph();
                 FormattedText lFormattedText = lParagraph.AddFormattedText(lItem.cText);
                 lFormattedText.Bold = lItem.cFontBold;
                 lFormattedText.Italic = lItem.cFontItalic;
@@ -1348,8 +1348,8 @@ namespace ET_Truss_Selector
 
             // The document default is landscape, but the section the header just created is set to
             // portrait.
-            this.cDocument.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
-            this.cDocument.LastSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            this.cDocument.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
+            this.cDocument.LastSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
 
 
 
@@ -1508,7 +1508,7 @@ namespace ET_Truss_Selector
 
             this.cCurrentTable.Borders.Visible = false;
 
-            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, MigraDoc.DocumentObjectModel.BorderStyle.Single, 1, Colors.Black);
+            this.cCurrentTable.SetEdge(0, 0, this.cCurrentTable.Columns.Count, this.cCurrentTable.Rows.Count, Edge.Box, MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1, Colors.Black);
 
             this.cCurrentTable.BottomPadding = Unit.FromInch(0.03);
             this.cCurrentTable.TopPadding = Unit.FromInch(0.03);
@@ -1535,12 +1535,12 @@ namespace ET_Truss_Selector
                 }
 
                 Section lSection = this.cDocument.LastSection;
-                MigraDoc.DocumentObjectModel.Paragraph lParagraph = lSection.AddParagraph();
+                MigraDocCore.DocumentObjectModel.Paragraph lParagraph = lSection.AddParagraph();
 
                 double lMaxWidth = lTotalWideth;
                 // Height is fixed at three quarters of the table width: 6.75 in gives 5.0625 in.
                 double lMaxHeight = lMaxWidth * 3.0 / 4.0;
-                MigraDoc.DocumentObjectModel.Shapes.Image lShapeImage = lParagraph.AddImage(lFilenameString);
+                MigraDocCore.DocumentObjectModel.Shapes.Image lShapeImage = lParagraph.AddImage(lFilenameString);
                 lParagraph.Format.Alignment = ParagraphAlignment.Center;
                 double lWidthRatio = lMaxWidth / (double)lImageWidth;
                 double lHeightRatio = lMaxHeight / (double)lImageHeight;

@@ -1,5 +1,5 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using PriteNex;
 using LanlaNex;
 using System;
@@ -189,7 +189,7 @@ namespace MisaNia {
                                 lRow.Format.Alignment = ParagraphAlignment.Center;
                                 lRow.Format.Font.Bold = true;
                                 lRow.Format.Font.Size = 18;
-                                lRow.Shading.Color = new MigraDoc.DocumentObjectModel.Color(204, 255, 255);
+                                lRow.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(204, 255, 255);
 
                                 string lElemName = lElem.DisplayedName(PPLElement.DISPLAY_NAME_MODE.DASH_LABEL);
 
@@ -204,7 +204,7 @@ namespace MisaNia {
 
                                 // add the element parameters
                                 lRow = lHeadTbl.AddRow();
-                                lRow.Shading.Color = new MigraDoc.DocumentObjectModel.Color(245, 245, 245);
+                                lRow.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(245, 245, 245);
 
                                 lRow.Cells[0].AddParagraph(lBuilder.ToString());
                                 lRow.Cells[0].Format.Alignment = ParagraphAlignment.Left;
@@ -288,9 +288,9 @@ namespace MisaNia {
         /// Converts the library colour for a fraction of capacity into a MigraDoc colour; the alpha
         /// channel is dropped.
         /// </summary>
-        private MigraDoc.DocumentObjectModel.Color GetMDColor(double pPercentOfCapacity) {
+        private MigraDocCore.DocumentObjectModel.Color GetMDColor(double pPercentOfCapacity) {
             System.Drawing.Color lColor = PPLMain.GetColorFromPercentZeroToOne(pPercentOfCapacity) ;
-            MigraDoc.DocumentObjectModel.Color lResult = new MigraDoc.DocumentObjectModel.Color(lColor.R, lColor.G, lColor.B);
+            MigraDocCore.DocumentObjectModel.Color lResult = new MigraDocCore.DocumentObjectModel.Color(lColor.R, lColor.G, lColor.B);
             return lResult;
         }
 

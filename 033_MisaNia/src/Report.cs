@@ -4,9 +4,9 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Drawing;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 
 using LanlaNex;
 using PPL_CorvusImageViewer;
@@ -234,9 +234,9 @@ namespace MisaNia
                     // Only a strictly wider image goes landscape; a square image stays portrait.
                     if (i_width > i_height)  // landscape
                     {
-                        sec.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                        sec.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
 
-                        MigraDoc.DocumentObjectModel.Shapes.Image ii = paragraph.AddImage(ipi);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image ii = paragraph.AddImage(ipi);
                         paragraph.Format.Alignment = ParagraphAlignment.Center;
 
                         // On a landscape page the long side gets the 9.75 inch limit and the short
@@ -250,9 +250,9 @@ namespace MisaNia
                     }
                     else
                     {
-                        sec.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                        sec.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
 
-                        MigraDoc.DocumentObjectModel.Shapes.Image ii = paragraph.AddImage(ipi);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image ii = paragraph.AddImage(ipi);
                         paragraph.Format.Alignment = ParagraphAlignment.Center;
 
                         double h_scale = max_width / i_width;

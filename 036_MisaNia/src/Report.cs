@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.IO;
 
 namespace MisaNia
@@ -54,8 +54,8 @@ namespace MisaNia
             pPPLMain.BuildStandardGroupReportHeader(cDocument, "Group Summary Report", ReportName);
             // Both the default page setup and the section created by the standard header are set,
             // because that section already exists and does not pick up the default change.
-            cDocument.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
-            cDocument.LastSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+            cDocument.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
+            cDocument.LastSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
 
             Paragraph tP = cDocument.LastSection.AddParagraph("\n");
             tP.Format.Borders.Top.Color = Colors.Blue;

@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using PPL_CorvusImageViewer;
 using LanlaNex;
 using LanteRio;
@@ -334,11 +334,11 @@ namespace MisaNia
                 // portrait. WIDTH and HEIGHT are the landscape fit box of 9.75 by 6.76 inches.
                 if (lWidth > lHeight)
                 {
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
 
                     // MigraDoc stores only the path here and reads the file when the document is
                     // rendered, so the temp PNG has to stay on disk until then.
-                    MigraDoc.DocumentObjectModel.Shapes.Image lMetaImage = lParagraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image lMetaImage = lParagraph.AddImage(pImagePath);
                     lParagraph.Format.Alignment = ParagraphAlignment.Center;
                     double lxFactor = WIDTH / lWidth;
                     double lyFactor = HEIGHT / lHeight;
@@ -358,8 +358,8 @@ namespace MisaNia
                 }
                 else
                 {
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
-                    MigraDoc.DocumentObjectModel.Shapes.Image lMetaImage = lParagraph.AddImage(pImagePath);
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
+                    MigraDocCore.DocumentObjectModel.Shapes.Image lMetaImage = lParagraph.AddImage(pImagePath);
                     lParagraph.Format.Alignment = ParagraphAlignment.Center;
                     // In portrait the box is turned, so HEIGHT is divided by the image width and
                     // WIDTH by the image height.

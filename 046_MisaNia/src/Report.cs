@@ -4,7 +4,7 @@ using LanlaNex;
 using System.IO;
 using PPL_CorvusImageViewer;
 using MisaNia;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace MisaNia
 {
@@ -110,7 +110,7 @@ namespace MisaNia
                 {
                     vSection.PageSetup.Orientation = Orientation.Landscape;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image vImage = vParagraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image vImage = vParagraph.AddImage(pImagePath);
                     vParagraph.Format.Alignment = ParagraphAlignment.Center;
 
                     // Each ratio is inches per pixel along one axis, and the smaller one marks the
@@ -129,7 +129,7 @@ namespace MisaNia
                 {
                     vSection.PageSetup.Orientation = Orientation.Portrait;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image vImage = vParagraph.AddImage(pImagePath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image vImage = vParagraph.AddImage(pImagePath);
                     vParagraph.Format.Alignment = ParagraphAlignment.Center;
 
                     // On a portrait page the landscape limits swap axes: 6.76 inches across and

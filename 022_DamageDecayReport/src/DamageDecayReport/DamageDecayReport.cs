@@ -4,10 +4,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Text;
 using System.Runtime.InteropServices;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
 using System.Linq;
 using static LanlaNex.PPLMain;
 using LanlaNex;
@@ -36,7 +36,7 @@ namespace DamageDecayReport
 
             Section lSection = null;
             lSection = cPPLMain.BuildStandardReportHeader(pDocument, "Damage Decay Summary", true);
-            lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
 
             Paragraph lParagraph = null;
 
@@ -54,7 +54,7 @@ namespace DamageDecayReport
             {
                 var tab = lSection.AddTable();
                 tab.Style = "Table";
-                tab.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+                tab.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
                 tab.Borders.Width = 0.25;
                 tab.Borders.Left.Width = 0.25;
                 tab.Borders.Right.Width = 0.25;
@@ -70,7 +70,7 @@ namespace DamageDecayReport
                 lRow.Format.Alignment = ParagraphAlignment.Center;
                 lRow.Format.Font.Bold = true;
                 lRow.Format.Font.Size = 14.0;
-                lRow.Shading.Color = new MigraDoc.DocumentObjectModel.Color(204, 255, 255);
+                lRow.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(204, 255, 255);
                 var lTitle = "Damage/Decay affecting ";
                 // Heights are stored in inches, so dividing by 12 gives feet before conversion to
                 // the reporting units; a zone bottom of 120 in prints as 10 (feet) or about 3
@@ -210,7 +210,7 @@ namespace DamageDecayReport
                     // A new section is needed because orientation is a section setting and the
                     // summary section is portrait.
                     lSection = pDocument.AddSection();
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
                     lParagraph = lSection.AddParagraph();
 
 

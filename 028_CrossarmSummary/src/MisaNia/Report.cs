@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 using LanlaNex;
 
@@ -14,7 +14,7 @@ namespace MisaNia
     /// </summary>
     public class Report : ReportTemplate
     {
-        private MigraDoc.DocumentObjectModel.Document cDocument;
+        private MigraDocCore.DocumentObjectModel.Document cDocument;
         private PPLMain cPPLMain;
         
         public override ReportTemplate.REPORT_TYPE Type

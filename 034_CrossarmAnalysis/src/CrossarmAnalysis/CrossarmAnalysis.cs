@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
 using LanlaNex;
 using LanlaNex.ReportItems;
-using Color = MigraDoc.DocumentObjectModel.Color;
+using Color = MigraDocCore.DocumentObjectModel.Color;
 
 
 namespace CrossarmAnalysis

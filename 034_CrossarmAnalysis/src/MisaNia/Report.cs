@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using LanlaNex;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using CrossarmAnalysis;
 namespace MisaNia
 {
@@ -187,7 +187,7 @@ namespace MisaNia
         /// Returns the Filled report
         /// </summary>
         /// <returns>Document Information</returns>
-        public override MigraDoc.DocumentObjectModel.Document GetReport()
+        public override MigraDocCore.DocumentObjectModel.Document GetReport()
         {
             return this.cDocument;
         }

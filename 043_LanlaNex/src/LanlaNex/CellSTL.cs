@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PdfSharp.Drawing;
+using PdfSharpCore.Drawing;
 
 namespace LanlaNex
 {

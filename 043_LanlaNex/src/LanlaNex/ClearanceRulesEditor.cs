@@ -7,9 +7,9 @@ using System.Data;
 using System.Reflection;
 using Settings = LanlaNex.Properties.Settings;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 
 namespace LanlaNex
 {
@@ -538,18 +538,18 @@ namespace LanlaNex
             GC.WaitForPendingFinalizers();
         }
 
-        public MigraDoc.DocumentObjectModel.Document BuildReport()
+        public MigraDocCore.DocumentObjectModel.Document BuildReport()
         {
-            MigraDoc.DocumentObjectModel.Document doc = new MigraDoc.DocumentObjectModel.Document();
+            MigraDocCore.DocumentObjectModel.Document doc = new MigraDocCore.DocumentObjectModel.Document();
 
             cOBRAVOMain.BuildStandardReportHeader(doc, "Clearance Analysis Rules", false);
 
             Paragraph Param = doc.LastSection.AddParagraph("\n");
-            Param.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
+            Param.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
             // 0.025 inch is 1.8 points, giving a thin blue rule across the top of the centered
             // paragraph under the standard header.
-            Param.Format.Borders.Top.Width = new MigraDoc.DocumentObjectModel.Unit(0.025, MigraDoc.DocumentObjectModel.UnitType.Inch);
-            Param.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            Param.Format.Borders.Top.Width = new MigraDocCore.DocumentObjectModel.Unit(0.025, MigraDocCore.DocumentObjectModel.UnitType.Inch);
+            Param.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             // The dump receives this bordered paragraph rather than the document itself.
             OBRAVOClearance.gClearance.DumpToMigraDoc(Param);

@@ -1,22 +1,22 @@
 using System;
 using System.Drawing;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PriteNex.PoleDataStructures;
 
 namespace LanlaNex
 {
     class LoadCaseComparison
     {
-        public void CompareLoadCases(OBRAVOMain pOBRAVOMain, OBRAVOWorkingDialog pWorking, MigraDoc.DocumentObjectModel.Document pDocument)
+        public void CompareLoadCases(OBRAVOMain pOBRAVOMain, OBRAVOWorkingDialog pWorking, MigraDocCore.DocumentObjectModel.Document pDocument)
         {
-            MigraDoc.DocumentObjectModel.Section section = pOBRAVOMain.BuildStandardReportHeader(pDocument, "LoadCase Comparison", true);
+            MigraDocCore.DocumentObjectModel.Section section = pOBRAVOMain.BuildStandardReportHeader(pDocument, "LoadCase Comparison", true);
 
             // separator paragraph with a blue top border
-            MigraDoc.DocumentObjectModel.Paragraph paragraph=null;
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph=null;
             paragraph = section.AddParagraph("\n");
-            paragraph.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
-            paragraph.Format.Borders.Top.Width = new MigraDoc.DocumentObjectModel.Unit(0.025, MigraDoc.DocumentObjectModel.UnitType.Inch);
-            paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            paragraph.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
+            paragraph.Format.Borders.Top.Width = new MigraDocCore.DocumentObjectModel.Unit(0.025, MigraDocCore.DocumentObjectModel.UnitType.Inch);
+            paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             // final outcome remember selected item
             int resetValue = pOBRAVOMain.toolStripComboBoxActiveLoadCase.SelectedIndex;
@@ -70,10 +70,10 @@ namespace LanlaNex
 
             }
 
-            MigraDoc.DocumentObjectModel.Paragraph resultParagraph = section.AddParagraph("\n");
-            MigraDoc.DocumentObjectModel.FormattedText formattedText =  resultParagraph.AddFormattedText("Worst LoadCase:" + strWorstLoadCase);
+            MigraDocCore.DocumentObjectModel.Paragraph resultParagraph = section.AddParagraph("\n");
+            MigraDocCore.DocumentObjectModel.FormattedText formattedText =  resultParagraph.AddFormattedText("Worst LoadCase:" + strWorstLoadCase);
             formattedText.Font.Size = 14;
-            formattedText.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
+            formattedText.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
 
             // Puts back the selection the user had before the loop changed it.
             pOBRAVOMain.toolStripComboBoxActiveLoadCase.SelectedIndex = resetValue;

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -67,17 +67,17 @@ namespace LanlaNex
             this.cOBRAVOMain.GetPole();
 
             Section section = this.cOBRAVOMain.BuildStandardReportHeader(document, "Capacity Summary Info", true);
-            section.PageSetup.Orientation = global::MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            section.PageSetup.Orientation = global::MigraDocCore.DocumentObjectModel.Orientation.Portrait;
             Paragraph lastParagraph = section.LastParagraph;
             lastParagraph.AddLineBreak();
             lastParagraph.AddLineBreak();
 
             // aBorders is the same object as lastParagraph.Format.Borders. Left, right and bottom
             // get a blue 0.025 inch border; the top gets none.
-            MigraDoc.DocumentObjectModel.Borders aBorders = lastParagraph.Format.Borders;
+            MigraDocCore.DocumentObjectModel.Borders aBorders = lastParagraph.Format.Borders;
 
             lastParagraph.Format.Borders.Left.Color = lastParagraph.Format.Borders.Right.Color = aBorders.Bottom.Color = Colors.Blue;
-            lastParagraph.Format.Borders.Left.Width = lastParagraph.Format.Borders.Right.Width = aBorders.Bottom.Width = new MigraDoc.DocumentObjectModel.Unit(0.025, UnitType.Inch);
+            lastParagraph.Format.Borders.Left.Width = lastParagraph.Format.Borders.Right.Width = aBorders.Bottom.Width = new MigraDocCore.DocumentObjectModel.Unit(0.025, UnitType.Inch);
 
             // GetTempPath ends with a separator, so plain concatenation gives a valid path. The
             // name is fixed, so each report overwrites the previous image. MigraDoc keeps only the

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using PdfSharpCore.Pdf;
 using System.Windows.Media.Media3D;
 
 namespace LanlaNex

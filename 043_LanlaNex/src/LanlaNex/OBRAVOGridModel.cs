@@ -1,6 +1,6 @@
 using DocumentFormat.OpenXml.Bibliography;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using OBRAVO_CorvusImageViewer;
 using OBRAVO_RTF_Support;
 using System;
@@ -189,19 +189,19 @@ namespace LanlaNex
                     Paragraph lPara = pSection.AddParagraph();
                     FormattedText ft = lPara.AddFormattedText(cObjectName);
                     ft.Font.Size = 12;
-                    ft.Font.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
-                    lPara.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
+                    ft.Font.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
+                    lPara.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
                     // A 0.025-inch blue rule sits above the heading and above the attribute block.
                     lPara.Format.Borders.Top.Width = new Unit(0.025, UnitType.Inch);
                     lPara = pSection.AddParagraph();
-                    lPara.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
+                    lPara.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
                     lPara.Format.Borders.Top.Width = new Unit(0.025, UnitType.Inch);
                     lPara.Format.Font.Size = 8.25;
                     // The right stop at 2 inches ends the labels, and the left stops at 2.1 and 3
                     // inches start the values; the text from Attribute.Dump depends on these tabs.
-                    lPara.Format.AddTabStop(new Unit(2, UnitType.Inch), MigraDoc.DocumentObjectModel.TabAlignment.Right);
-                    lPara.Format.AddTabStop(new Unit(2.1, UnitType.Inch), MigraDoc.DocumentObjectModel.TabAlignment.Left);
-                    lPara.Format.AddTabStop(new Unit(3, UnitType.Inch), MigraDoc.DocumentObjectModel.TabAlignment.Left);
+                    lPara.Format.AddTabStop(new Unit(2, UnitType.Inch), MigraDocCore.DocumentObjectModel.TabAlignment.Right);
+                    lPara.Format.AddTabStop(new Unit(2.1, UnitType.Inch), MigraDocCore.DocumentObjectModel.TabAlignment.Left);
+                    lPara.Format.AddTabStop(new Unit(3, UnitType.Inch), MigraDocCore.DocumentObjectModel.TabAlignment.Left);
                     foreach (Attribute lAttr in cAttributes)
                     {
                         lPara.AddText("  \n");
@@ -685,7 +685,7 @@ namespace LanlaNex
                     FormattedText ft = pPara.AddFormattedText("\tAttr Name:\t" + cAttrName + "\n");
                     ft.Font.Bold = true;
                     ft.Font.Size = 12;
-                    ft.Font.Color = MigraDoc.DocumentObjectModel.Colors.DarkRed;
+                    ft.Font.Color = MigraDocCore.DocumentObjectModel.Colors.DarkRed;
                     if (this.cGroup != "Standard")
                         pPara.AddText("\tAttr Group:\t" + this.cGroup + "\n");
                     if (this.DisplayedName != cAttrName)

@@ -3336,17 +3336,17 @@ namespace LanlaNex
                   {
                     OBRAVONotes lNotes = (OBRAVONotes)elemOver;
 
-                    MigraDoc.DocumentObjectModel.Document lDocument = new MigraDoc.DocumentObjectModel.Document();
-                    MigraDoc.DocumentObjectModel.Section lSection = this.cOBRAVOMain.BuildStandardReportHeader(lDocument, lNotes.DisplayedName(OBRAVOElement.DISPLAY_NAME_MODE.INVENTORY), true);
-                    lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                    MigraDocCore.DocumentObjectModel.Document lDocument = new MigraDocCore.DocumentObjectModel.Document();
+                    MigraDocCore.DocumentObjectModel.Section lSection = this.cOBRAVOMain.BuildStandardReportHeader(lDocument, lNotes.DisplayedName(OBRAVOElement.DISPLAY_NAME_MODE.INVENTORY), true);
+                    lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
 
-                    MigraDoc.DocumentObjectModel.Paragraph lParagraph = null;
+                    MigraDocCore.DocumentObjectModel.Paragraph lParagraph = null;
 
                     // An empty paragraph with a blue top border separates the report header from
                     // the note text.
                     lParagraph = lSection.AddParagraph("\n");
-                    lParagraph.Format.Borders.Top.Color = MigraDoc.DocumentObjectModel.Colors.Blue;
-                    lParagraph.Format.Borders.Top.Width = new MigraDoc.DocumentObjectModel.Unit(0.025, MigraDoc.DocumentObjectModel.UnitType.Inch);
+                    lParagraph.Format.Borders.Top.Color = MigraDocCore.DocumentObjectModel.Colors.Blue;
+                    lParagraph.Format.Borders.Top.Width = new MigraDocCore.DocumentObjectModel.Unit(0.025, MigraDocCore.DocumentObjectModel.UnitType.Inch);
 
                     lParagraph = lSection.AddParagraph();
                     lNotes.ToMigradoc(lParagraph);

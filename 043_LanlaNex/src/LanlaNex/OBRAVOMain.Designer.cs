@@ -1,6 +1,6 @@
 namespace LanlaNex
 {
-    partial class OBRAVOMain
+    partial class PPLMain
     {
         private void InitializeComponent()
         {

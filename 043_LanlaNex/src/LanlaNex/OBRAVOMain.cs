@@ -18,11 +18,11 @@ using System.Windows.Media.Media3D;
 using System.Windows;
 using WeifenLuo.WinFormsUI.Docking;
 using uk.org.faun.rtf;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Management;
-using PdfSharp.Pdf;
-using MigraDoc.Rendering;
+using PdfSharpCore.Pdf;
+using MigraDocCore.Rendering;
 using OCalcNotesEditor;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
@@ -35,7 +35,7 @@ namespace LanlaNex
     /// O-CALC Pro main form. This form also serves as a general base class for common variables, methods,
     /// and classes of O-CALC Pro.
     /// </summary>
-    public partial class OBRAVOMain : UserControl
+    public partial class PPLMain : UserControl
     {
         /// <summary>
         /// Builds the O-Calc Pro main form.

@@ -13,14 +13,14 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Management;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using MigraDoc.RtfRendering;
-using MigraDoc.Rendering.Printing;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using MigraDocCore.RtfRendering;
+using MigraDocCore.Rendering.Printing;
 using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 
 using ZedGraph;
 
@@ -560,7 +560,7 @@ namespace LanlaNex
             // 
             Document lMigraDocDocument = new Document();
             Section lReportHeaderSection1 = BuildStandardReportHeader(lMigraDocDocument, "Batch Report", true);
-            lReportHeaderSection1.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            lReportHeaderSection1.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
             Paragraph lReportHeaderSectionParagraph1 = lReportHeaderSection1.LastParagraph;
             lReportHeaderSectionParagraph1.AddLineBreak();
             lReportHeaderSectionParagraph1.AddLineBreak();
@@ -782,9 +782,9 @@ namespace LanlaNex
             pCell.Shading.Color = MigraDocColor(pControl.BackColor);
             return lParagraph;
         }
-        private MigraDoc.DocumentObjectModel.Color MigraDocColor(System.Drawing.Color pColor)
+        private MigraDocCore.DocumentObjectModel.Color MigraDocColor(System.Drawing.Color pColor)
         {
-            return new MigraDoc.DocumentObjectModel.Color(pColor.A, pColor.R, pColor.G, pColor.B);
+            return new MigraDocCore.DocumentObjectModel.Color(pColor.A, pColor.R, pColor.G, pColor.B);
         }
         /// <summary>
         /// Capacity summary in tab delimited format.

@@ -2,8 +2,8 @@ namespace LanlaNex
 {
     #region Using Directives
 
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Tables;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Tables;
     using PPL_CorvusImageViewer;
     using PriteNex;
     using LanlaNex.FemUtilities;

@@ -144,13 +144,13 @@ namespace LanlaNex
     /// <param name="pPDF"></param>
     private void schemaExplorer(bool pPDF)
     {
-      MigraDoc.DocumentObjectModel.Document doc = null;
-      MigraDoc.DocumentObjectModel.Section sec = null;
+      MigraDocCore.DocumentObjectModel.Document doc = null;
+      MigraDocCore.DocumentObjectModel.Section sec = null;
       StreamWriter outWriter = null;
 
       if (pPDF == true)
       {
-        doc = new MigraDoc.DocumentObjectModel.Document();
+        doc = new MigraDocCore.DocumentObjectModel.Document();
         sec = doc.AddSection();
       }
       else

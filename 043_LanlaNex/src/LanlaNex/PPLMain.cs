@@ -587,7 +587,7 @@ namespace LanlaNex
                         // First convert all individual pole reports to one pdf per pole
                         if (reportForm.cPrintToFilesMode == 1)
                         {
-                            PdfSharp.Pdf.PdfDocument outPDF = null;
+                            PdfSharpCore.Pdf.PdfDocument outPDF = null;
                             string cOutPDFDoc = string.Empty;
                             foreach (string cPDFFileName in cPDFFileNameCollection)
                             {
@@ -609,7 +609,7 @@ namespace LanlaNex
                                         }
 
                                         // Create the next output
-                                        outPDF = new PdfSharp.Pdf.PdfDocument();
+                                        outPDF = new PdfSharpCore.Pdf.PdfDocument();
                                         // The per-pole file name is built from the marker entry
                                         // itself, so it starts with "Reports" followed by the
                                         // made-legal marker text.
@@ -622,12 +622,12 @@ namespace LanlaNex
                                         // Strict letter checking in the reader is turned on only
                                         // for standalone report files, which carry ".ms." in their
                                         // names.
-                                        PdfSharp.Pdf.IO.PdfReader.gUseStrictIsLetter = cPDFFileName.ToUpper().Contains(@".MS.");
-                                        PdfSharp.Pdf.PdfDocument inPDF = PdfSharp.Pdf.IO.PdfReader.Open(cPDFFileName, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+                                        PdfSharpCore.Pdf.IO.PdfReader.gUseStrictIsLetter = cPDFFileName.ToUpper().Contains(@".MS.");
+                                        PdfSharpCore.Pdf.PdfDocument inPDF = PdfSharpCore.Pdf.IO.PdfReader.Open(cPDFFileName, PdfSharpCore.Pdf.IO.PdfDocumentOpenMode.Import);
                                         int inCount = inPDF.PageCount;
                                         for (int idx = 0; idx < inCount; idx++)
                                         {
-                                            PdfSharp.Pdf.PdfPage page = inPDF.Pages[idx];
+                                            PdfSharpCore.Pdf.PdfPage page = inPDF.Pages[idx];
                                             outPDF.AddPage(page);
                                         }
 
@@ -670,7 +670,7 @@ namespace LanlaNex
                             DebugAssert(reportForm.cPrintToFilesMode == 2, "Illegal PDF merge mode", "DoBatchReportInner", 554);
 
                             // A single unified output
-                            PdfSharp.Pdf.PdfDocument outPDF = new PdfSharp.Pdf.PdfDocument();
+                            PdfSharpCore.Pdf.PdfDocument outPDF = new PdfSharpCore.Pdf.PdfDocument();
                             string cOutPDFDoc = cFinalSinglePDFOutputFile;
                             foreach (string cPDFFileName in cPDFFileNameCollection)
                             {
@@ -685,7 +685,7 @@ namespace LanlaNex
                                     // Append the file to our working file
                                     try
                                     {
-                                        PdfSharp.Pdf.PdfDocument inPDF = PdfSharp.Pdf.IO.PdfReader.Open(cSanitizedReport, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+                                        PdfSharpCore.Pdf.PdfDocument inPDF = PdfSharpCore.Pdf.IO.PdfReader.Open(cSanitizedReport, PdfSharpCore.Pdf.IO.PdfDocumentOpenMode.Import);
                                         int cNumPages = inPDF.PageCount;
 
                                         // An entire page is sometimes lost if you use
@@ -694,7 +694,7 @@ namespace LanlaNex
                                         // Do all the pages
                                         for (int idx = 0; idx < cNumPages; idx++)
                                         {
-                                            PdfSharp.Pdf.PdfPage page = inPDF.Pages[idx];
+                                            PdfSharpCore.Pdf.PdfPage page = inPDF.Pages[idx];
                                             // Each page is appended on its own so a page that
                                             // fails to import is skipped rather than losing the
                                             // rest of the file.

@@ -9,10 +9,10 @@ using SpreadsheetLight;
 using ZedGraph;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using GalrovikSupportReporting;
 
 
@@ -518,7 +518,7 @@ namespace LanlaNex
                 Document lDoc = new Document();
                 Section lSection = BuildStandardReportHeader(lDoc, "Forces Summary", true);
 
-                lSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                lSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
 
                 using (PPLWorkingDialog lDialog = new PPLWorkingDialog(false, this))
                 {

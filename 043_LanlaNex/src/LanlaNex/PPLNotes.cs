@@ -120,7 +120,7 @@ namespace LanlaNex
 		/// Writes a plain-text summary: owner, author, date and contents with the RTF formatting
 		/// stripped.
 		/// </summary>
-		public void WriteToDocument(MigraDoc.DocumentObjectModel.Document pDocument)
+		public void WriteToDocument(MigraDocCore.DocumentObjectModel.Document pDocument)
 		{
 			pDocument.LastSection.AddParagraph("\n");
 
@@ -307,12 +307,12 @@ namespace LanlaNex
 			return -2;
 		}
 
-		public void ToMigradoc(MigraDoc.DocumentObjectModel.Paragraph pParagraph)
+		public void ToMigradoc(MigraDocCore.DocumentObjectModel.Paragraph pParagraph)
 		{
 			this.ToMigradocInner(pParagraph);
 		}
 
-		public void ToMigradoc(MigraDoc.DocumentObjectModel.Tables.Table pTable)
+		public void ToMigradoc(MigraDocCore.DocumentObjectModel.Tables.Table pTable)
 		{
 			this.ToMigradocInner(pTable);
 		}
@@ -323,7 +323,7 @@ namespace LanlaNex
 		/// </summary>
 		private void ToMigradocInner(object pTableOrParagraph)
 		{
-			PPLMain.DebugAssert(pTableOrParagraph is MigraDoc.DocumentObjectModel.Paragraph || pTableOrParagraph is MigraDoc.DocumentObjectModel.Tables.Table);
+			PPLMain.DebugAssert(pTableOrParagraph is MigraDocCore.DocumentObjectModel.Paragraph || pTableOrParagraph is MigraDocCore.DocumentObjectModel.Tables.Table);
 
 			try
 			{
@@ -333,15 +333,15 @@ namespace LanlaNex
 				// written.
 				if (lRtf != string.Empty)
 				{
-					if (pTableOrParagraph is MigraDoc.DocumentObjectModel.Paragraph)
+					if (pTableOrParagraph is MigraDocCore.DocumentObjectModel.Paragraph)
 					{
-						MigraDoc.DocumentObjectModel.Paragraph lParagraph = pTableOrParagraph as MigraDoc.DocumentObjectModel.Paragraph;
+						MigraDocCore.DocumentObjectModel.Paragraph lParagraph = pTableOrParagraph as MigraDocCore.DocumentObjectModel.Paragraph;
 						RTF_to_MigraDoc lConverter = new RTF_to_MigraDoc();
 						lConverter.Convert(lRtf, lParagraph);
 					}
-					else if (pTableOrParagraph is MigraDoc.DocumentObjectModel.Tables.Table)
+					else if (pTableOrParagraph is MigraDocCore.DocumentObjectModel.Tables.Table)
 					{
-						MigraDoc.DocumentObjectModel.Tables.Table lTable = pTableOrParagraph as MigraDoc.DocumentObjectModel.Tables.Table;
+						MigraDocCore.DocumentObjectModel.Tables.Table lTable = pTableOrParagraph as MigraDocCore.DocumentObjectModel.Tables.Table;
 						RTF_to_MigraDoc lConverter = new RTF_to_MigraDoc();
 						lConverter.Convert(lRtf, lTable);
 					}
@@ -372,17 +372,17 @@ namespace LanlaNex
 
 				if (lMiniSpreadSheet.ContainsData() == true)
 				{
-					MigraDoc.DocumentObjectModel.Paragraph lContainer = null;
+					MigraDocCore.DocumentObjectModel.Paragraph lContainer = null;
 
-					if (pTableOrParagraph is MigraDoc.DocumentObjectModel.Paragraph)
+					if (pTableOrParagraph is MigraDocCore.DocumentObjectModel.Paragraph)
 					{
-						lContainer = pTableOrParagraph as MigraDoc.DocumentObjectModel.Paragraph;
+						lContainer = pTableOrParagraph as MigraDocCore.DocumentObjectModel.Paragraph;
 					}
-					else if (pTableOrParagraph is MigraDoc.DocumentObjectModel.Tables.Table)
+					else if (pTableOrParagraph is MigraDocCore.DocumentObjectModel.Tables.Table)
 					{
 						// For a table target, the spreadsheet goes after a paragraph in a new
 						// row's first cell.
-						lContainer = (pTableOrParagraph as MigraDoc.DocumentObjectModel.Tables.Table).AddRow().Cells[0].AddParagraph();
+						lContainer = (pTableOrParagraph as MigraDocCore.DocumentObjectModel.Tables.Table).AddRow().Cells[0].AddParagraph();
 					}
 
 					lContainer.AddText("\n");
@@ -390,7 +390,7 @@ namespace LanlaNex
 					// content rather than nesting inside the paragraph.
 					var lTable2 = lContainer.Section.AddTable();
 					lTable2.Style = "Table";
-					lTable2.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+					lTable2.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 					lTable2.Borders.Width = 0.25;
 					lTable2.Borders.Left.Width = 0.25;
 					lTable2.Borders.Right.Width = 0.25;
@@ -430,7 +430,7 @@ namespace LanlaNex
 						{
 							// Blank cells between used cells are still written, which keeps the
 							// grid layout intact.
-							lRow.Cells[c].AddParagraph().AddFormattedText(lMiniSpreadSheet.dataGridView1.Rows[i].Cells[c].Value.ToString()).Font.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+							lRow.Cells[c].AddParagraph().AddFormattedText(lMiniSpreadSheet.dataGridView1.Rows[i].Cells[c].Value.ToString()).Font.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 						}
 					}
 				}

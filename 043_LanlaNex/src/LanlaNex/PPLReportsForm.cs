@@ -6,9 +6,9 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-using MigraDoc.DocumentObjectModel;
-using Section = MigraDoc.DocumentObjectModel.Section;
-using SectionOrientation = MigraDoc.DocumentObjectModel.Orientation;
+using MigraDocCore.DocumentObjectModel;
+using Section = MigraDocCore.DocumentObjectModel.Section;
+using SectionOrientation = MigraDocCore.DocumentObjectModel.Orientation;
 
 using WeifenLuo.WinFormsUI.Docking;
 using PriteNex;

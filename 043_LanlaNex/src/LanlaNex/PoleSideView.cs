@@ -8,10 +8,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.RtfRendering;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.RtfRendering;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 
 using Color = System.Drawing.Color;
 using Font = System.Drawing.Font;
@@ -2106,27 +2106,27 @@ namespace LanlaNex
                     // With a header, a new section is created and switched to portrait. Otherwise
                     // the image goes into the document's last section.
                     mainSection = cOBRAVOMain.BuildStandardReportHeader(pDocument, "Schematic View", true);
-                    mainSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                    mainSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
                 }
                 else
                 {
                     mainSection = pDocument.LastSection;
                 }
-                MigraDoc.DocumentObjectModel.Shapes.Image pic = mainSection.AddImage(imagePath);
+                MigraDocCore.DocumentObjectModel.Shapes.Image pic = mainSection.AddImage(imagePath);
                 pic.Left = ShapePosition.Center;
                 mainSection.AddParagraph("\n");
                 Table paramTable;
                 paramTable = mainSection.AddTable();
                 paramTable.Style = "Table";
-                paramTable.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+                paramTable.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
                 paramTable.Borders.Width = 0.25;
                 paramTable.Borders.Left.Width = 0.25;
                 paramTable.Borders.Right.Width = 0.25;
                 paramTable.Rows.LeftIndent = 0;
-                paramTable.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+                paramTable.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
                 paramTable.Rows.Alignment = RowAlignment.Center;
-                Column column = paramTable.AddColumn(new MigraDoc.DocumentObjectModel.Unit(7, UnitType.Centimeter));
-                column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+                Column column = paramTable.AddColumn(new MigraDocCore.DocumentObjectModel.Unit(7, UnitType.Centimeter));
+                column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
                 int legNum = 0;
 
                 // One row per group in list order, numbered from 1, showing the height above
@@ -2136,9 +2136,9 @@ namespace LanlaNex
                 {
                     Row row = paramTable.AddRow();
                     Paragraph cell = row.Cells[0].AddParagraph();
-                    cell.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+                    cell.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
                     cell.Format.Font.Size = 8;
-                    cell.Format.Shading.Color = new MigraDoc.DocumentObjectModel.Color(group.cColor.A, group.cColor.R, group.cColor.G, group.cColor.B);
+                    cell.Format.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(group.cColor.A, group.cColor.R, group.cColor.G, group.cColor.B);
                     byte black = 255;
                     // Rec. 601 luma weights. Light fills (darkness under 0.5) get black text, and
                     // dark fills get white. The variable black holds the channel value, with 255
@@ -2148,12 +2148,12 @@ namespace LanlaNex
                     {
                         black = 0;
                     }
-                    cell.Format.Font.Color = new MigraDoc.DocumentObjectModel.Color(black, black, black);
+                    cell.Format.Font.Color = new MigraDocCore.DocumentObjectModel.Color(black, black, black);
                     double dispHeight = group.cActualHeightFromButt - cPoleDepthInches;
                     cell.AddText((legNum + 1).ToString() + " - " + InchesToDisplayUnits(dispHeight));
                     cell.AddLineBreak();
                     Paragraph elems = row.Cells[0].AddParagraph();
-                    elems.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+                    elems.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
                     elems.Format.Font.Size = 8;
                     foreach (OBRAVOElement elem in group.cElements)
                     {

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Data;
 using System.IO;
 
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace LanlaNex
 {
