@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using PPLGridModel;
+using static LanlaNex.PPLGridModel;
 
 namespace LanlaNex
 {

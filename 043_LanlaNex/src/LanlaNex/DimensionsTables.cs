@@ -62,9 +62,9 @@ namespace LanlaNex
     /// Holds the minimum top circumference for each pole class. The class is text, so codes such as
     /// "H1" can sit beside the numbered classes.
     /// </summary>
-    public class OBRAVOTopCircumferenceTable : DataTable
+    public class PPLTopCircumferenceTable : DataTable
     {
-        public OBRAVOTopCircumferenceTable()
+        public PPLTopCircumferenceTable()
         {
             this.InitializeTableData();
         }

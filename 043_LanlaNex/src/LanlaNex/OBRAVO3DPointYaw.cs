@@ -5,11 +5,11 @@ namespace LanlaNex {
     /// <summary>
     /// Rotates a point about the Y axis; Y passes through unchanged.
     /// </summary>
-    public class OBRAVO3DPointYaw {
+    public class PPL3DPointYaw {
         private double sinVal = s.Math.Sin(0.0);
         private double cosVal = s.Math.Cos(0.0);
 
-        public OBRAVO3DPointYaw(double pRotationRadians) {
+        public PPL3DPointYaw(double pRotationRadians) {
             SetRotation(pRotationRadians);
         }
 

@@ -8,7 +8,7 @@ using PriteNex;
 
 namespace LanlaNex
 {
-    public class OBRAVOBeam : OBRAVOElement
+    public class PPLBeam : OBRAVOElement
     {
         public OBRAVONode                  cNodeCached1            = null;
         public OBRAVONode                  cNodeCached2            = null;
@@ -67,7 +67,7 @@ namespace LanlaNex
 
         // Ctor
         //-------------------------------------------------------------------------------------------
-        public OBRAVOBeam(OBRAVOSchema pSchema) : base (pSchema)
+        public PPLBeam(OBRAVOSchema pSchema) : base (pSchema)
         {
             LegalChildren_Add(typeof(OBRAVOBeamLoad));
             LegalChildren_Add(typeof(OBRAVONotes));

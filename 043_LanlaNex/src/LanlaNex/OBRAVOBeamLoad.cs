@@ -10,7 +10,7 @@ namespace LanlaNex
     /// <summary>
     /// This class implements a uniform or point load applied to a beam.
     /// </summary>
-    public class OBRAVOBeamLoad : OBRAVOElement
+    public class PPLBeamLoad : OBRAVOElement
     {
         public static string SchemaKey = "BeamLoad";
         
@@ -59,7 +59,7 @@ namespace LanlaNex
             }
         }
 
-        public OBRAVOBeamLoad(OBRAVOSchema pSchema) : base(pSchema)
+        public PPLBeamLoad(OBRAVOSchema pSchema) : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVONotes));    
             LegalChildren_Add(typeof(OBRAVOLinkedURI));

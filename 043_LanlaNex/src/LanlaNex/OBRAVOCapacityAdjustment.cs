@@ -10,17 +10,17 @@ using System.Diagnostics;
 //
 using OBRAVO_LoadCase;
 using OBRAVO_Utility;
-using ReportItems;
+using static LanlaNex.ReportItems;
 #endregion
 
 namespace LanlaNex
 {
-    public class OBRAVOCapacityAdjustment : OBRAVOElement
+    public class PPLCapacityAdjustment : OBRAVOElement
     {
         public static string SchemaKey = "CapacityAdjustment";
 
         // Constructor
-        public OBRAVOCapacityAdjustment(OBRAVOSchema pSchema) : base(pSchema)
+        public PPLCapacityAdjustment(OBRAVOSchema pSchema) : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVONotes));
             LegalChildren_Add(typeof(OBRAVOLinkedURI));

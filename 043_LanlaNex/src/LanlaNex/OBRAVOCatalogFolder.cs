@@ -7,7 +7,7 @@ using System.Windows.Media.Media3D;
 
 namespace LanlaNex
 {
-    public class OBRAVOCatalogFolder : OBRAVOElement
+    public class PPLCatalogFolder : OBRAVOElement
     {
         /// <summary>
         /// These are process-wide flags, raised by HasChanged for master and user folders
@@ -21,7 +21,7 @@ namespace LanlaNex
         public int cImageIndex = 1;
         private string cName = "Catalog Folder";
 
-        public OBRAVOCatalogFolder(OBRAVOSchema pSchema) : base(pSchema)
+        public PPLCatalogFolder(OBRAVOSchema pSchema) : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVOCatalogFolder));
             LegalChildren_Add(typeof(OBRAVOWoodPole));

@@ -6,7 +6,7 @@ using System.Windows.Media.Media3D;
 
 namespace LanlaNex
 {
-	public class OBRAVOCompositePole : OBRAVOSteelPole
+	public class PPLCompositePole : OBRAVOSteelPole
 	{
 		public override double BendingMomentCapacityAtHeight(LoadAnalysisConstants pLAC, double pHeightAGL)
 
@@ -61,7 +61,7 @@ namespace LanlaNex
 
 		#endregion
 
-		public OBRAVOCompositePole(OBRAVOSchema pSchema)
+		public PPLCompositePole(OBRAVOSchema pSchema)
 			: base(pSchema)
 		{
 			OBRAVOMain.DebugAssert(this != null);

@@ -8,7 +8,7 @@ namespace LanlaNex
     /// Concrete pole built on the steel pole model. Capacity, material and schema come from the
     /// steel pole, with concrete defaults and a torque attribute added.
     /// </summary>
-    public class OBRAVOConcretePole : OBRAVOSteelPole
+    public class PPLConcretePole : OBRAVOSteelPole
     {
         public static String SchemaKeyConcretePole = "ConcretePole";
 
@@ -119,7 +119,7 @@ namespace LanlaNex
             return 90; // single; not multi-pole.
         }
 
-        public OBRAVOConcretePole(OBRAVOSchema pSchema)
+        public PPLConcretePole(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             OBRAVOMain.DebugAssert(this != null);

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 namespace LanlaNex {
-  public class OBRAVOEditElementDialog : Form {
+  public class PPLEditElementDialog : Form {
     #region  members
     public OBRAVOMain cOBRAVOMain;
     public OBRAVOElement cElement;
@@ -17,7 +17,7 @@ namespace LanlaNex {
     #endregion members
 
     #region construction
-    public OBRAVOEditElementDialog(OBRAVOElement pElement, OBRAVOMain pOBRAVOMain, bool pSupportUndo) {
+    public PPLEditElementDialog(OBRAVOElement pElement, OBRAVOMain pOBRAVOMain, bool pSupportUndo) {
       cElement = pElement;
       this.InitializeComponent();
       this.MinimumSize = new Size(323, 150);
@@ -170,5 +170,5 @@ namespace LanlaNex {
       this.ResumeLayout(false);
     }
     #endregion designer
-  }//class OBRAVOEditElementDialog : Form
+  }//class PPLEditElementDialog : Form
 }

@@ -10,7 +10,7 @@ namespace LanlaNex
     /// <summary>
     /// Represent a generic equipment 
     /// </summary>
-    public class OBRAVOGenericEquipment : OBRAVOElement
+    public class PPLGenericEquipment : OBRAVOElement
     {
         public static string SchemaKey = "GenericEquipment";
 
@@ -223,7 +223,7 @@ namespace LanlaNex
             return weight;
         }
 
-        public OBRAVOGenericEquipment(OBRAVOSchema pSchema)
+        public PPLGenericEquipment(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVOGenericEquipment));
@@ -869,7 +869,7 @@ namespace LanlaNex
                     {
                         // The cylinder axis is built from two end points at ±height/2 around the
                         // origin, rotated by the same orientation as the equipment.
-                        var rotation = new OBRAVOMeshHelper.OBRAVOObjectRotation(magnitudeOffset, (2 * Math.PI) - (Math.PI - absoluteBranchAngle), rwHeightFromButt, roll, pitch, yaw);
+                        var rotation = new PPLMeshHelper.PPLObjectRotation(magnitudeOffset, (2 * Math.PI) - (Math.PI - absoluteBranchAngle), rwHeightFromButt, roll, pitch, yaw);
                         Point3D bottom = rotation.ConvertCoordinate(new Point3D(0, -height / 2, 0));
                         bottom.X += relativeOrigin.X;
                         bottom.Z += relativeOrigin.Z;

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
-using OBRAVOGridModel;
+using static LanlaNex.PPLGridModel;
 using PriteNex;
 using LanlaNex.GridControl;
 using System.Drawing.Design;
@@ -17,7 +17,7 @@ namespace LanlaNex
 	/// A borderless child form that paints the whole grid itself. There is one column per element
 	/// and one row per attribute, and the cell in row j and column i is cRows[j].cCells[i].
 	/// </summary>
-	public class OBRAVOGridControl : System.Windows.Forms.Form
+	public class PPLGridControl : System.Windows.Forms.Form
 	{
         /// <summary>
         /// This cache is shared by every grid control and keyed by element schema. Each set is
@@ -100,7 +100,7 @@ namespace LanlaNex
             return false;
         }
 
-        public OBRAVOGridControl(OBRAVOGridPanel pParentPanel)
+        public PPLGridControl(OBRAVOGridPanel pParentPanel)
 		{ 
             cParentPanel = pParentPanel;
 

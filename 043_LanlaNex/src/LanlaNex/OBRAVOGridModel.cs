@@ -1,7 +1,7 @@
 using DocumentFormat.OpenXml.Bibliography;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
-using OBRAVO_CorvusImageViewer;
+using PPL_CorvusImageViewer;
 using OBRAVO_RTF_Support;
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using System.Runtime.InteropServices;
 
 namespace LanlaNex
 {
-    public class OBRAVOGridModel
+    public class PPLGridModel
     {
         public Dictionary<string, Object> cObjects = new Dictionary<string, Object>();
 

@@ -16,7 +16,7 @@ namespace LanlaNex
     /// A panel to hold several element grids and arrange them in a reasonable layout.
     /// Each grid shows one kind of element; every element added becomes a column of that grid.
     /// </summary>
-    public class OBRAVOGridPanel : UserControl
+    public class PPLGridPanel : UserControl
     {
 
         public OBRAVOGridModel cModel;
@@ -92,7 +92,7 @@ namespace LanlaNex
         /// <summary>
         /// Constructor per WinForms.
         /// </summary>
-        public OBRAVOGridPanel()
+        public PPLGridPanel()
         {
             cSimpleEdit = true;
             cModel = null;
@@ -103,7 +103,7 @@ namespace LanlaNex
         /// <summary>
         /// Constructor per WinForms.
         /// </summary>
-        public OBRAVOGridPanel(bool pSimpleEdit)
+        public PPLGridPanel(bool pSimpleEdit)
         {
             cSimpleEdit = pSimpleEdit;
             cModel = null;
@@ -258,7 +258,7 @@ namespace LanlaNex
 			// cGroupAlt is not checked. If none matches, "<  All  >" is kept with no custom
 			// filter, and any other name falls back to "Standard" with a second lookup. The same
 			// steps run in AddObjectToGrids.
-			GridControl.OBRAVOGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(element_list[0].GetSchemaKey(), pGridControl.cFilter);
+			GridControl.PPLGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(element_list[0].GetSchemaKey(), pGridControl.cFilter);
             if (filter == null)
             {
                 bool found = false;
@@ -527,7 +527,7 @@ namespace LanlaNex
                 if (OBRAVOMain.gRememberCategoryInEdit)
                 {
                     // Default Filter is the value Saved to the DB. 
-                    grid_control.cFilter = GridControl.OBRAVOGridFilters.GetValue("Selected_" + pElement.GetSchemaKey(), "Standard");
+                    grid_control.cFilter = GridControl.PPLGridFilters.GetValue("Selected_" + pElement.GetSchemaKey(), "Standard");
                     if ((pElement is OBRAVOPole) && (!(pElement.Parent is OBRAVOMultiPoleStructure)) && (grid_control.cFilter == "Multi Pole"))
                     {
                         grid_control.cFilter = "Standard";
@@ -535,7 +535,7 @@ namespace LanlaNex
                 }
 
 
-                GridControl.OBRAVOGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(pElement.GetSchemaKey(), grid_control.cFilter);
+                GridControl.PPLGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(pElement.GetSchemaKey(), grid_control.cFilter);
                 if (filter == null)
                 {
                     bool found = false;
@@ -675,7 +675,7 @@ namespace LanlaNex
                 // alike and adds the element's column. The filter is resolved again against this
                 // element's schema key.
                 OBRAVOGridControl grid = cGrids[index_of_grid_to_adjust];
-                GridControl.OBRAVOGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(pElement.GetSchemaKey(), grid.cFilter);
+                GridControl.PPLGridFilters.Filter filter = OBRAVOGridControl.GetCustomGridFilter(pElement.GetSchemaKey(), grid.cFilter);
                 if (filter == null)
                 {
                     bool found = false;
@@ -1177,5 +1177,5 @@ namespace LanlaNex
 
         } // private void InitializeComponent
 
-    }//public class OBRAVOGridPanel : UserControl
+    }//public class PPLGridPanel : UserControl
 }//namespace LanlaNex

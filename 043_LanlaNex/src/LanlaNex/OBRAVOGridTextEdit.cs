@@ -9,7 +9,7 @@ namespace LanlaNex
     /// Borderless fixed-size popup editor with one text box. Enter, Up and Down accept, Escape
     /// cancels, and a click outside the popup accepts.
     /// </summary>
-    public class OBRAVOGridTextEdit : Form
+    public class PPLGridTextEdit : Form
     {
         public enum MODE { STRING, INTEGER, FLOAT }
         private MODE cMode;
@@ -17,7 +17,7 @@ namespace LanlaNex
         private System.ComponentModel.IContainer components;
         private OBRAVOMain cOBRAVOMain;
 
-        public OBRAVOGridTextEdit (MODE pMode, OBRAVOMain pOBRAVOMain)
+        public PPLGridTextEdit (MODE pMode, OBRAVOMain pOBRAVOMain)
         {
             cOBRAVOMain = pOBRAVOMain;
             cMode = pMode;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace LanlaNex
 {
-    public class OBRAVOInsulator : OBRAVOElement
+    public class PPLInsulator : OBRAVOElement
     {
         public static string SchemaKey = "Insulator";
 
@@ -70,7 +70,7 @@ namespace LanlaNex
             // This insulator's own loads come first; each child's summary is then folded in
             // through Combine.
             LanlaNex.ForceSummary returnValue = BuildForceSummary(pLAC, pMode);
-            foreach (LanlaNex.OBRAVOElement child in Children)
+            foreach (LanlaNex.PPLElement child in Children)
             {
                 if (child is OBRAVOSpan)
                 {
@@ -173,7 +173,7 @@ namespace LanlaNex
             double returnValue = LengthInInches*WidthInInches;
             if(pIncludeChildren)
             {
-                foreach(LanlaNex.OBRAVOElement child in this.Children)
+                foreach(LanlaNex.PPLElement child in this.Children)
                 {
                     returnValue+= child.ProjectedWindArea(pLAC,pIncludeChildren);
                 }
@@ -187,7 +187,7 @@ namespace LanlaNex
             double returnValue = this.GetValueDouble("Weight");
             if(pIncludeChildren)
             {
-                foreach(LanlaNex.OBRAVOElement child in this.Children)
+                foreach(LanlaNex.PPLElement child in this.Children)
                 {
                     returnValue+= child.ElementWeightInLbs(pLAC, pIncludeChildren);
                 }
@@ -464,7 +464,7 @@ namespace LanlaNex
         //---------------------------------------------------
         // Constructor
         //---------------------------------------------------
-        public OBRAVOInsulator(OBRAVOSchema pSchema)
+        public PPLInsulator(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             // These are the only child types accepted under an insulator.

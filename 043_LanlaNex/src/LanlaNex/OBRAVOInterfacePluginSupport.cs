@@ -18,7 +18,7 @@ namespace LanlaNex
     };
 
 
-    public interface OBRAVOPluginInterface
+    public interface PPLPluginInterface
     {
         PLUGIN_TYPE Type { get; }
 

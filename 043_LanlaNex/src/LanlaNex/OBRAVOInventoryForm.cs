@@ -18,7 +18,7 @@ using RTF_Parser;
 
 namespace LanlaNex
 {
-    public class OBRAVOInventoryForm : WeifenLuo.WinFormsUI.Docking.DockContent
+    public class PPLInventoryForm : WeifenLuo.WinFormsUI.Docking.DockContent
     {
         public enum MENU_MODE
         {
@@ -57,7 +57,7 @@ namespace LanlaNex
         /// Initializes a new instance of the <see cref="OBRAVOInventoryForm"/> class.
         /// </summary>
         /// <param name="pOBRAVOMain">The p OBRAVO main.</param>
-        public OBRAVOInventoryForm(OBRAVOMain pOBRAVOMain)
+        public PPLInventoryForm(OBRAVOMain pOBRAVOMain)
         {
           InitializeComponent();
 

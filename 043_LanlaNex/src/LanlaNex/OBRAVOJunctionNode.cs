@@ -3,14 +3,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using ZedGraph;
-using OBRAVO_CorvusImageViewer;
+using PPL_CorvusImageViewer;
 using System.Windows.Media.Media3D;
 
 
 namespace LanlaNex
 {
 	// ====================================================================================================================================================
-	public class OBRAVOJunctionNode : OBRAVOElement
+	public class PPLJunctionNode : OBRAVOElement
 	{
 		public static string SchemaKey = "NodeJunction" ;
 
@@ -18,7 +18,7 @@ namespace LanlaNex
 		public static bool gRebindNodes = false ;
 		
 		// --------------------------------------------
-		public OBRAVOJunctionNode (OBRAVOSchema pSchema)
+		public PPLJunctionNode (OBRAVOSchema pSchema)
 			: base (pSchema)
 		{
 			// Any new junction flags that lattice nodes must be rebound across the model.

@@ -10,7 +10,7 @@ namespace LanlaNex
 	/// Lattice Group is a generic set of members - no distinquishing purely geometrical characteristics
 	/// Here it is referred to as a lattice group.
 	/// </summary>
-	public class OBRAVOLatticeGroup : OBRAVOElement
+	public class PPLLatticeGroup : OBRAVOElement
 	{
 		public override double ProjectedWindArea(LoadAnalysisConstants pLAC, bool pIncludeChildren)
 		{
@@ -74,7 +74,7 @@ namespace LanlaNex
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public OBRAVOLatticeGroup(OBRAVOSchema pSchema)
+		public PPLLatticeGroup(OBRAVOSchema pSchema)
 			: base(pSchema)
 		{
 			LegalChildren_Add(typeof(OBRAVONode));

@@ -14,7 +14,7 @@ namespace LanlaNex
     /// The pole radius, depth and capacity members either return 0 or throw, so callers must go
     /// through the FEM path.
     /// </summary>
-    public class OBRAVOLatticeStructure : OBRAVOPole
+    public class PPLLatticeStructure : OBRAVOPole
     {
         public override double RadiusAtTipInInches { get { return 0; } }
         public override double RadiusAtDistanceFromButt(double pDistanceToButt)
@@ -823,7 +823,7 @@ namespace LanlaNex
         /// <summary>
         /// Only sections, environment, notes and links may be added as children.
         /// </summary>
-        public OBRAVOLatticeStructure(OBRAVOSchema pSchema)
+        public PPLLatticeStructure(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVOLatticeSection));

@@ -14,7 +14,7 @@ using System.Windows.Media.Media3D;
 
 namespace LanlaNex
 {
-    public class OBRAVOMaterial : OBRAVOElement
+    public class PPLMaterial : OBRAVOElement
     {
         public class MaterialDefinition
         {
@@ -217,7 +217,7 @@ namespace LanlaNex
         }
         //-----------------------------------------
         private const string cDefaultMaterialName = "<tbd>"; //Hope no one names a material this. :)
-        public OBRAVOMaterial(OBRAVOSchema pSchema)
+        public PPLMaterial(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             this.LegalChildren_Add(typeof(OBRAVONotes));

@@ -8,7 +8,7 @@ using System.Windows.Media.Media3D;
 
 namespace LanlaNex
 {
-    public class OBRAVOMeshHelper
+    public class PPLMeshHelper
     {
         /// <summary>
         /// Holds the three steps in the order they were added. Transform3DGroup applies its
@@ -20,7 +20,7 @@ namespace LanlaNex
         /// Tilt and offset directions are angles in radians measured in the X-Z plane, with sin
         /// feeding X and cos feeding Z. The tilt amount is in radians.
         /// </summary>
-        public OBRAVOMeshHelper(double pPoleTiltDirection, double pPoleTiltAmountInRadians, double pPoleOffsetDirection, double pPoleOffset, double pPoleSettingDepth)
+        public PPLMeshHelper(double pPoleTiltDirection, double pPoleTiltAmountInRadians, double pPoleOffsetDirection, double pPoleOffset, double pPoleSettingDepth)
         {
             cPoleTansformationGroup = new Transform3DGroup();
             // The depth shift comes before the tilt, so the pole pivots about the point that was
@@ -1874,7 +1874,7 @@ namespace LanlaNex
         /// Places a local shape: it spins the shape about its own centre, pushes it out and up from
         /// the pole, then swings it around the pole.
         /// </summary>
-        public class OBRAVOObjectRotation
+        public class PPLObjectRotation
         {
             private OBRAVO3DPointPitch pitchAboutCenter;
             private OBRAVO3DPointRoll rollAboutCenter;
@@ -1886,14 +1886,14 @@ namespace LanlaNex
             /// <summary>
             /// Yaw about the pole only, with no spin about the centre.
             /// </summary>
-            public OBRAVOObjectRotation(double pHorizontalOffset, double pRotation, double pVerticalOffset)
+            public PPLObjectRotation(double pHorizontalOffset, double pRotation, double pVerticalOffset)
             {
                 yawAboutPole = new OBRAVO3DPointYaw(pRotation);
                 cHorizontalOffset = pHorizontalOffset;
                 cVerticalOffset = pVerticalOffset;
             }
 
-            public OBRAVOObjectRotation(double pHorizontalOffset, double pYawAboutPole, double pVerticalOffset, double pRollAboutCenter, double pPitchAboutCenter, double pYawAboutCenter)
+            public PPLObjectRotation(double pHorizontalOffset, double pYawAboutPole, double pVerticalOffset, double pRollAboutCenter, double pPitchAboutCenter, double pYawAboutCenter)
             {
                 // Zero angles leave a rotation null so ConvertCoordinate skips it.
                 if (pRollAboutCenter != 0)

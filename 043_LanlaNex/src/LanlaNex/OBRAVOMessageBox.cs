@@ -9,7 +9,7 @@ namespace LanlaNex
   /// Wraps MessageBox. When cSuppressMessageBoxes is set, each text is collected in cMessages and
   /// the default button's result is returned, so batch runs never block.
   /// </summary>
-  public class OBRAVOMessageBox
+  public class PPLMessageBox
   {
     public static bool cSuppressMessageBoxes = false;
     public static StringCollection cMessages = new StringCollection();

@@ -1,6 +1,6 @@
 namespace LanlaNex
 {
-	partial class OBRAVONewElementForm
+	partial class PPLNewElementForm
 	{
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Button buttonOk;

@@ -4,7 +4,7 @@ using PriteNex;
 
 namespace LanlaNex
 {
-	public partial class OBRAVONewElementForm : System.Windows.Forms.Form
+	public partial class PPLNewElementForm : System.Windows.Forms.Form
 	{
 		private OBRAVOMain cOBRAVOMain;
 		private OBRAVOElement cCreateElement;
@@ -13,7 +13,7 @@ namespace LanlaNex
 
 		private int cCacheUserLevelCurrent = 50;
 
-		public OBRAVONewElementForm(OBRAVOMain pOBRAVOMain, OBRAVOElement pElement, bool pCreate)
+		public PPLNewElementForm(OBRAVOMain pOBRAVOMain, OBRAVOElement pElement, bool pCreate)
 		{
 			this.cOBRAVOMain = pOBRAVOMain;
 			this.cCreateElement = pElement;

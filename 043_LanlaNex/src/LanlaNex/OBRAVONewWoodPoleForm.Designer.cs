@@ -1,6 +1,6 @@
 namespace LanlaNex
 {
-    partial class OBRAVONewWoodPoleForm
+    partial class PPLNewWoodPoleForm
     {
         /// <summary>
         /// Required designer variable.

@@ -8,7 +8,7 @@ using System.Collections.Specialized;
 
 namespace LanlaNex
 {
-    public partial class OBRAVONewWoodPoleForm : Form {
+    public partial class PPLNewWoodPoleForm : Form {
 
         public enum CreateModes { FromAttrValues, FromMasterCatalog}
         public CreateModes CreateMode { get; set; }
@@ -47,7 +47,7 @@ namespace LanlaNex
 
 
         public enum ChartedValues { ExistingCapacity, SubstituteCapacity, CurrentLoad }
-        public OBRAVONewWoodPoleForm(OBRAVOMain pOBRAVOMain, OBRAVOWoodPole pElement, bool pCreate) {
+        public PPLNewWoodPoleForm(OBRAVOMain pOBRAVOMain, OBRAVOWoodPole pElement, bool pCreate) {
             InitializeComponent();
 
 

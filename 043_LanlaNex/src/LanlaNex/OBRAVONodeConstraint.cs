@@ -10,7 +10,7 @@ namespace LanlaNex
     /// Model element that fixes, frees or displaces the degrees of freedom of its parent node. It
     /// adds no weight or wind area of its own; only its children count toward either.
     /// </summary>
-    public class OBRAVONodeConstraint : OBRAVOElement
+    public class PPLNodeConstraint : OBRAVOElement
     {
         public static string SchemaKey = "NodeConstraint";
 
@@ -60,7 +60,7 @@ namespace LanlaNex
         /// dialog was accepted and Tag still holds a node constraint; any other outcome, including
         /// a Tag replaced by another type, gives Cancel.
         /// </summary>
-        public override DialogResult CreateNewElementFromScratchOrSubstitute(LanlaNex.OBRAVOMain pParentWindow, bool pCreate)
+        public override DialogResult CreateNewElementFromScratchOrSubstitute(LanlaNex.PPLMain pParentWindow, bool pCreate)
         {
             using (OBRAVONewElementForm form = new OBRAVONewElementForm(pParentWindow , this , pCreate))
             {
@@ -79,7 +79,7 @@ namespace LanlaNex
             }
         }
 
-        public OBRAVONodeConstraint(OBRAVOSchema pSchema):base(pSchema)
+        public PPLNodeConstraint(OBRAVOSchema pSchema):base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVONotes)); // OBRAVONotes and derived classes are legal for this object.
             LegalChildren_Add(typeof(OBRAVOLinkedURI)); // OBRAVOLinkedURI and derived classes are legal for this object.

@@ -10,7 +10,7 @@ namespace LanlaNex
     /// Model element that applies a force and a moment at its parent node. Like a constraint, it
     /// adds no weight or wind area of its own, only its children's.
     /// </summary>
-    public class OBRAVONodeLoad : OBRAVOElement
+    public class PPLNodeLoad : OBRAVOElement
     {
         public static string SchemaKey = "NodeLoad";
 
@@ -58,7 +58,7 @@ namespace LanlaNex
         /// OK is returned only if the dialog was accepted and form.Tag still holds a node load;
         /// otherwise Cancel.
         /// </summary>
-        public override DialogResult CreateNewElementFromScratchOrSubstitute(LanlaNex.OBRAVOMain pParentWindow, bool pCreate)
+        public override DialogResult CreateNewElementFromScratchOrSubstitute(LanlaNex.PPLMain pParentWindow, bool pCreate)
         {
             using (OBRAVONewElementForm form = new OBRAVONewElementForm(pParentWindow , this , pCreate))
             {
@@ -81,7 +81,7 @@ namespace LanlaNex
         /// </summary>
         Boolean cRenderingOn = true;
 
-        public OBRAVONodeLoad(OBRAVOSchema pSchema):base(pSchema)
+        public PPLNodeLoad(OBRAVOSchema pSchema):base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVONotes)); // OBRAVONotes and derived classes are legal for this object.
             LegalChildren_Add(typeof(OBRAVOLinkedURI)); // OBRAVOLinkedURI and derived classes are legal for this object.

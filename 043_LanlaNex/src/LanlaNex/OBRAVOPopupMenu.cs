@@ -9,13 +9,13 @@ namespace LanlaNex
   /// Builds a pop-up menu from item lists and shows it modally through a tiny hidden form,
   /// returning the chosen item's index, or 0 when nothing was chosen.
   /// </summary>
-  public class OBRAVOPopupMenu
+  public class PPLPopupMenu
   {
     public List<OBRAVOPopupMenu.OBRAVOMenuItem> cMenu = new List<OBRAVOPopupMenu.OBRAVOMenuItem>();
     private List<OBRAVOPopupMenu> cSubMenus = new List<OBRAVOPopupMenu>();
     public static bool gMenuVisible;
 
-    public OBRAVOPopupMenu()
+    public PPLPopupMenu()
     {
     }
 
@@ -23,7 +23,7 @@ namespace LanlaNex
     /// Non-separator items are numbered from 1 in order, so the return value of TrackPopupMenu is
     /// the 1-based position among real items. For { "Cut", "-", "Paste" }, Cut is 1 and Paste is 2.
     /// </summary>
-    public OBRAVOPopupMenu(string[] pItems)
+    public PPLPopupMenu(string[] pItems)
     {
       int pIndex = 1;
       foreach (string str in pItems)

@@ -7,7 +7,7 @@ using LanlaNex.Utility;
 
 namespace LanlaNex
 {
-    public class OBRAVOSchema
+    public class PPLSchema
     {
         // This is the currently loaded object model
         private OBRAVOGridModel cModel = new OBRAVOGridModel();

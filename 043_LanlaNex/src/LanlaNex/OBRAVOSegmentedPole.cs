@@ -14,7 +14,7 @@ namespace LanlaNex
     /// <summary>
     /// This defines a new class to handle Poles that are composed of segments.
     /// </summary>
-    public class OBRAVOSegmentedPole : OBRAVOPole
+    public class PPLSegmentedPole : OBRAVOPole
     {
         public static string SchemaKey = "SegmentedPole";
 
@@ -761,7 +761,7 @@ namespace LanlaNex
 
         #endregion Schema
         #region Constructor
-        public OBRAVOSegmentedPole(OBRAVOSchema pSchema) : base(pSchema)
+        public PPLSegmentedPole(OBRAVOSchema pSchema) : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVOCrossArm));
             LegalChildren_Add(typeof(OBRAVOTransformer));

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using ReportItems;
+using static LanlaNex.ReportItems;
 using LanteRio;
 
 using ZedGraph;
@@ -17,7 +17,7 @@ namespace LanlaNex
   /// child span is one cable lashed to it. Weights, cross sections and bounding circles combine the
   /// messenger with every direct child span.
   /// </summary>
-  public class OBRAVOSpanBundle : OBRAVOSpan
+  public class PPLSpanBundle : OBRAVOSpan
   {
     public static string SchemaKey = "SpanBundle";
 
@@ -30,7 +30,7 @@ namespace LanlaNex
     double cBundleBoundingCircleRadius = double.NaN;
 
 
-    public OBRAVOSpanBundle(OBRAVOSchema pSchema) : base(pSchema)
+    public PPLSpanBundle(OBRAVOSchema pSchema) : base(pSchema)
     {
       LegalChildren_Clear();
       LegalChildren_Add(typeof(OBRAVOSpan));

@@ -7,7 +7,7 @@ using System.Windows.Media.Media3D;
 
 namespace LanlaNex
 {
-    public class OBRAVOStreetlight : OBRAVOElement
+    public class PPLStreetlight : OBRAVOElement
     {
         /// <summary>
         /// This builds the load summary for the light: an offset bending moment from its weight at
@@ -93,7 +93,7 @@ namespace LanlaNex
             return rval;
         }
 
-        public OBRAVOStreetlight(OBRAVOSchema pSchema)
+        public PPLStreetlight(OBRAVOSchema pSchema)
             : base(pSchema)
         {
             LegalChildren_Add(typeof(OBRAVONotes));

@@ -7,7 +7,7 @@ using PoleCalc;
 
 namespace LanlaNex
 {
-    public class OBRAVOStrengthReductionForm : Form
+    public class PPLStrengthReductionForm : Form
     {
         PoleStrengthCalculator cStrengthCalc;
         /// <summary>
@@ -55,7 +55,7 @@ namespace LanlaNex
             set { cOriginalEffectiveCircum = value;  }
         }
 
-        public OBRAVOStrengthReductionForm()
+        public PPLStrengthReductionForm()
         {
             InitializeComponent();
             // Closing with the window's close box leaves Cancel. Apply returns OK and Clear
@@ -68,7 +68,7 @@ namespace LanlaNex
         /// default heart rot thickness. The default thickness is what the load code treats as
         /// "heart rot not included".
         /// </summary>
-        public OBRAVOStrengthReductionForm(double pOrigGLCircum, PoleStrengthCalculator pStrengthData)
+        public PPLStrengthReductionForm(double pOrigGLCircum, PoleStrengthCalculator pStrengthData)
             : this()
         {
             if (pStrengthData == null)

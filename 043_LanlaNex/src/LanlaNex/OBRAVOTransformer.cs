@@ -5,10 +5,10 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using Attribute = LanlaNex.OBRAVOGridModel.Attribute;
+using Attribute = LanlaNex.PPLGridModel.Attribute;
 
 namespace LanlaNex {
-	public class OBRAVOTransformer : OBRAVOElement {
+	public class PPLTransformer : OBRAVOElement {
 		public override ForceSummary BuildForceSummary(LoadAnalysisConstants pLAC, OBRAVOElement.FORCE_SUMMARY_MODE pMode) {
 			//Build the basic force output summary structure
 			ForceSummary fs = base.BuildForceSummary(pLAC, pMode);
@@ -108,7 +108,7 @@ namespace LanlaNex {
 			return T;
 		}
 
-		public OBRAVOTransformer(OBRAVOSchema pSchema)
+		public PPLTransformer(OBRAVOSchema pSchema)
 			: base(pSchema) {
 			LegalChildren_Add(typeof(OBRAVONotes));
 			LegalChildren_Add(typeof(OBRAVOLinkedURI));

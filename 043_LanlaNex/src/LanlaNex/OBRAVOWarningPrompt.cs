@@ -7,7 +7,7 @@ namespace LanlaNex
   /// Optional confirmations that the user can turn off through a menu item registered in
   /// gDeletePrompts for each message id.
   /// </summary>
-  public class OBRAVOWarningPrompt
+  public class PPLWarningPrompt
   {
     /// <summary>
     /// The Checked state of each menu item decides whether its prompt is shown. An id that is not

@@ -10,7 +10,7 @@ namespace LanlaNex {
     /// equipment loads, insulators and anchors, and supplies section properties and vertical
     /// capacity.
     /// </summary>
-    public class OBRAVOWoodPole : OBRAVOPole {
+    public class PPLWoodPole : OBRAVOPole {
 
         /// <summary>
         /// Key under which the wood pole schema is registered and looked up in the grid model's
@@ -40,7 +40,7 @@ namespace LanlaNex {
         /// Constructs a wood pole, whose characteristics are determined by a wood pole schema.
         /// </summary>
         /// <param name="pSchema">The schema (a type of template) that drives the construction of this wood pole.</param>
-        public OBRAVOWoodPole(OBRAVOSchema pSchema)
+        public PPLWoodPole(OBRAVOSchema pSchema)
             : base(pSchema) {
             //  Set up the legal children for any wood pole.
             LegalChildren_Add(typeof(OBRAVOCrossArm));

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using ReportItems;
+using static LanlaNex.ReportItems;
 using PPL_CorvusImageViewer;
 using PriteNex;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;//ContainsKey
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
-using LanlaNex.LanteRio;
+using LanteRio;
 using System.Data.SqlClient;
 using PPLRegistry = Microsoft.Win32;
 using PPLIO = System.IO;

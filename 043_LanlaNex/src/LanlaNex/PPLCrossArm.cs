@@ -8,7 +8,7 @@ using System.Windows.Media.Media3D;
 using System.Xml.Linq;
 using PriteNex;
 using RTF_Parser;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex;
 
 namespace LanlaNex

@@ -1,4 +1,4 @@
-using ReportItems;
+using static LanlaNex.ReportItems;
 using System;
 
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Windows.Media.Media3D;
 using PriteNex;
-using ReportItems;
+using static LanlaNex.ReportItems;
 
 namespace LanlaNex
 {

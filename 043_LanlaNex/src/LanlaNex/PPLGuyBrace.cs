@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 
-using ReportItems;
+using static LanlaNex.ReportItems;
 using PPL_NativeMethods;
 
 namespace LanlaNex

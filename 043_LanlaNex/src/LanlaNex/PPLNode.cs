@@ -8,7 +8,7 @@ using Utilities.Excel;
 using PPL_CorvusImageViewer;
 using System.Windows.Forms;
 using SpreadsheetLight;
-using ReportItems;
+using static LanlaNex.ReportItems;
 
 
 namespace LanlaNex

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
-using ReportItems;
+using static LanlaNex.ReportItems;
 
 namespace LanlaNex
 {

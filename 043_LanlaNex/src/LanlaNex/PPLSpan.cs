@@ -9,7 +9,7 @@ using TableDataPairEdit;
 
 using PPLMesh;
 
-using LanlaNex.LanteRio;
+using LanteRio;
 using System.Collections.Specialized;
 
 namespace LanlaNex

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PriteNex;
 using LanlaNex;
-using ReportItems;
+using static LanlaNex.ReportItems;
 using System.Windows.Media.Media3D;
 
 namespace LanlaNex

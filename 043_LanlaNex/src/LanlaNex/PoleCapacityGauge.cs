@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using PoleCapacitySummary;
+using static LanlaNex.PoleCapacitySummary;
 
 
 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 
 using MigraDocCore.DocumentObjectModel;
-using OBRAVO_CorvusImageViewer;
+using PPL_CorvusImageViewer;
 
 namespace LanlaNex {
 

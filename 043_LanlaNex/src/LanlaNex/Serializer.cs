@@ -9,7 +9,7 @@ namespace LanlaNex
     /// A widely applicable diagnostic tool for serializing any object in XML format
     /// so that it can be quickly evaluated or tested.
     /// </summary>
-    public class OBRAVOSerializerGroup
+    public class PPLSerializerGroup
     {
         /// <summary>
         /// The name of this group
@@ -25,7 +25,7 @@ namespace LanlaNex
         /// Creates a new instance of the group.
         /// </summary>
         /// <param name="pName">The name of the tag</param>
-        public OBRAVOSerializerGroup(string pName)
+        public PPLSerializerGroup(string pName)
         {
             cName = pName;
         }
@@ -93,7 +93,7 @@ namespace LanlaNex
     /// A widely applicable diagnostic tool for serializing any object in XML format
     /// so that it can be quickly evaluated or tested.
     /// </summary>
-    public class OBRAVOSerializer
+    public class PPLSerializer
     {
         public enum SERIALIZE_MODE
         {
@@ -122,7 +122,7 @@ namespace LanlaNex
         /// Creates a new instance of the serializer.
         /// </summary>
         /// <param name="pName">The name of the tag</param>
-        public OBRAVOSerializer(string pName)
+        public PPLSerializer(string pName)
         {
             cName = pName;
         }

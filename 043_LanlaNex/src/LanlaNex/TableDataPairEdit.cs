@@ -9,7 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using ZedGraph;
-using static OBRAVOGridModel.Attribute;
+using static LanlaNex.PPLGridModel.Attribute;
 using static LanlaNex.TableDataPairEdit.DataPairSet;
 using System.Resources;
 

@@ -71,7 +71,7 @@ namespace LanteRio
             {
             }
 
-        public SpanWrapper(LanlaNex.OBRAVOSpan pSpan, LanlaNex.LoadAnalysisConstants pLAC, bool pUseDefaultTension)
+        public SpanWrapper(LanlaNex.PPLSpan pSpan, LanlaNex.LoadAnalysisConstants pLAC, bool pUseDefaultTension)
             {
             double tInitialSag = pSpan.GetValueDouble("MidspanDeflection");
             double tSpanLengthIn = pSpan.GetValueDouble("SpanDistanceInInches");
@@ -133,7 +133,7 @@ namespace LanteRio
             double tIceFactor = 0.75;
             double tWindFactor = 24;
 
-            if (pSpan is LanlaNex.OBRAVOSpanBundle)
+            if (pSpan is LanlaNex.PPLSpanBundle)
                 {
                 double tTotalCrossSectionalArea = 0;
                 tUnitWeightLbPerIn = 0;
@@ -149,7 +149,7 @@ namespace LanteRio
 
                 foreach (var tx in pSpan.Children)
                     {
-                    if (tx is LanlaNex.OBRAVOSpan)
+                    if (tx is LanlaNex.PPLSpan)
                         {
                         double tCondPercentSolid = tx.GetValueDouble("PercentSolid");
                         double tCondDiameter = tx.GetValueDouble("ConductorDiameter");
@@ -166,7 +166,7 @@ namespace LanteRio
                         // half its weight. The 0.1 floors avoid division by zero.
                         if (tx.GetValueBoolean("StopAtTap"))
                             {
-                            var tap = (tx as LanlaNex.OBRAVOSpan).GetTap();
+                            var tap = (tx as LanlaNex.PPLSpan).GetTap();
                             if (tap != null)
                                 {
                                 double tOffsetIn = Math.Max(0.1, tap.GetValueDouble("OffsetInches"));
@@ -202,27 +202,27 @@ namespace LanteRio
                     tCreepCoefficient += tCreepList[i] * tAreaList[i] / tTotalCrossSectionalArea;
                     }
 
-                LanlaNex.OBRAVOSpanBundle tSpanBundle = (LanlaNex.OBRAVOSpanBundle)pSpan;
+                LanlaNex.PPLSpanBundle tSpanBundle = (LanlaNex.PPLSpanBundle)pSpan;
                 tSpanBundle.ClearCachedValues();
                 double tem_rad = tConductorRadiusIn;
                 // The ice circumference uses a radius chosen by ice mode. SOLID_CIRCLE and
                 // CONCAVE_HULL both use the total circle radius, and any other mode is expected to
                 // be CONVEX_HULL.
-                if (tSpanBundle.IceMode == LanlaNex.OBRAVOSpanBundle.WINDICE_MODE.MIN_CIRCLE)
+                if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.MIN_CIRCLE)
                     {
                     tem_rad = tSpanBundle.BundleBoundingCircleRadius;
                     }
-                else if (tSpanBundle.IceMode == LanlaNex.OBRAVOSpanBundle.WINDICE_MODE.SOLID_CIRCLE)
+                else if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.SOLID_CIRCLE)
                     {
                     tem_rad = tSpanBundle.BundleTotalCircleRadius;
                     }
-                else if (tSpanBundle.IceMode == LanlaNex.OBRAVOSpanBundle.WINDICE_MODE.CONCAVE_HULL)
+                else if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.CONCAVE_HULL)
                     {
                     tem_rad = tSpanBundle.BundleTotalCircleRadius;
                     }
                 else
                     {
-                    LanlaNex.OBRAVOMain.DebugAssert(tSpanBundle.IceMode == LanlaNex.OBRAVOSpanBundle.WINDICE_MODE.CONVEX_HULL);
+                    LanlaNex.PPLMain.DebugAssert(tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.CONVEX_HULL);
                     tem_rad = tSpanBundle.BundleBoundingHullEffectiveRadius;
                     }
                 tConductorIceCircumferenceIn = tem_rad * 2 * Math.PI;
@@ -241,7 +241,7 @@ namespace LanteRio
                 tIceFactor = pSpan.GetValueDouble("IceAccumulationFactor");
                 tWindFactor = pSpan.GetValueDouble("WindTensionFactor");
 
-                LanlaNex.OBRAVOPole tPole0 = pSpan.GetPole();
+                LanlaNex.PPLPole tPole0 = pSpan.GetPole();
                 // On an AS7000 pole the wind factor is forced to -1. The form locks the wind
                 // factor whenever it is zero or below.
                 if (tPole0?.AS7000 == true) tWindFactor = -1;
@@ -261,7 +261,7 @@ namespace LanteRio
                 tIceFactor = pSpan.GetValueDouble("IceAccumulationFactor");
                 tWindFactor = pSpan.GetValueDouble("WindTensionFactor");
 
-                LanlaNex.OBRAVOPole tPole1 = pSpan.GetPole();
+                LanlaNex.PPLPole tPole1 = pSpan.GetPole();
                 if (tPole1?.AS7000 == true) tWindFactor = -1;
                 }
 
@@ -324,7 +324,7 @@ namespace LanteRio
             WindFactor = tWindFactor;
             }
 
-        public double SpanLengthMeters => LanlaNex.OBRAVOGridModel.Attribute.FeetToMeters(SpanLengthFt);
+        public double SpanLengthMeters => LanlaNex.PPLGridModel.Attribute.FeetToMeters(SpanLengthFt);
 
         /// <summary>
         /// Writes one value per line in a fixed order that Restore reads back in the same order. A
@@ -341,7 +341,7 @@ namespace LanteRio
             // Delete the file if it exists.
             try
                 {
-                LanlaNex.OBRAVOMain.FileDelete(tpath);
+                LanlaNex.PPLMain.FileDelete(tpath);
                 }
             catch
                 {
@@ -536,8 +536,8 @@ namespace LanteRio
             // less than half of L.
             double tLengthAtTmpMin = tL + tL * cCatenarySpan.ThermalCoefficient * tDeltaT;
             tLengthAtTmpMin = Math.Max(tL / 2, tLengthAtTmpMin);
-            LanlaNex.OBRAVOMain.DebugAssert(tL > 1);
-            LanlaNex.OBRAVOMain.DebugAssert(tLengthAtTmpMin > 1);
+            LanlaNex.PPLMain.DebugAssert(tL > 1);
+            LanlaNex.PPLMain.DebugAssert(tLengthAtTmpMin > 1);
 
             //	Remember the nominal catenary tension for later (restore at the end)
             OBRAVOCatenary tNominalCatenaryNominal = tNominalCatenary.Clone();
@@ -621,8 +621,8 @@ namespace LanteRio
                 // lbs add 0.3 ft. cMinTempCatenary must therefore be solved first.
                 tLengthAtTmpMax += tL * cCatenarySpan.CreepCoefficient * cMinTempCatenary.Tav;
                 tLengthAtTmpMax = Math.Max(tL / 2, tLengthAtTmpMax);
-                LanlaNex.OBRAVOMain.DebugAssert(tL > 1);
-                LanlaNex.OBRAVOMain.DebugAssert(tLengthAtTmpMax > 1);
+                LanlaNex.PPLMain.DebugAssert(tL > 1);
+                LanlaNex.PPLMain.DebugAssert(tLengthAtTmpMax > 1);
 
                 //	Sag/tension solution at temperature max
                 tNominalCatenary.Computew(false);
@@ -695,12 +695,12 @@ namespace LanteRio
 
     public class LanteRioForm : Form
         {
-        private LanlaNex.OBRAVOSpan cSpan;
-        private LanlaNex.OBRAVOMain cOBRAVOMain;
+        private LanlaNex.PPLSpan cSpan;
+        private LanlaNex.PPLMain cOBRAVOMain;
         private System.ComponentModel.IContainer components;
         private OBRAVOCatenaryExplorer obravoCatenaryExplorer1;
 
-        public LanteRioForm(LanlaNex.OBRAVOSpan pSpan, LanlaNex.LoadAnalysisConstants pLAC, LanlaNex.OBRAVOMain pOBRAVOMain, bool pReferenceOnly)
+        public LanteRioForm(LanlaNex.PPLSpan pSpan, LanlaNex.LoadAnalysisConstants pLAC, LanlaNex.PPLMain pOBRAVOMain, bool pReferenceOnly)
             {
             this.cSpan = pSpan;
             this.cOBRAVOMain = pOBRAVOMain;
@@ -733,14 +733,14 @@ namespace LanteRio
                 tTypeCollection.Add("Slack");
                 tTypeCollection.Add("Sag to Tension");
                 tTypeCollection.Add("Tension to Sag");
-                if (LanlaNex.OBRAVOMain.gAllowManualTension)
+                if (LanlaNex.PPLMain.gAllowManualTension)
                     {
                     tTypeCollection.Add("Manual");
                     }
 
                 string tExistingTenType = cSpan.GetValueString("Tension Type");
 
-                LanlaNex.OBRAVOPopupMenu tPopupMenu = new LanlaNex.OBRAVOPopupMenu();
+                LanlaNex.PPLPopupMenu tPopupMenu = new LanlaNex.PPLPopupMenu();
                 tPopupMenu.AppendString(100, "&Apply Keeping Mode as \"" + tExistingTenType + "\"");
                 tPopupMenu.AppendSeparator();
                 int cnt = 0;
@@ -797,14 +797,14 @@ namespace LanteRio
                                 double tSpanSag = Convert.ToDouble(obravoCatenaryExplorer1.sag.Text);
 
                                 // These values are entered in feet or meters, depending on your units convention
-                                if (LanlaNex.OBRAVOGridModel.Attribute.UnitsConvention == LanlaNex.OBRAVOGridModel.Attribute.UNITS_CONVENTION.METRIC)
-                                    cSpan.SetValue("MidspanDeflection", LanlaNex.OBRAVOGridModel.Attribute.MetersToInches(tSpanSag));
+                                if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
+                                    cSpan.SetValue("MidspanDeflection", LanlaNex.PPLGridModel.Attribute.MetersToInches(tSpanSag));
                                 else
-                                    cSpan.SetValue("MidspanDeflection", LanlaNex.OBRAVOGridModel.Attribute.FeetToInches(tSpanSag));
+                                    cSpan.SetValue("MidspanDeflection", LanlaNex.PPLGridModel.Attribute.FeetToInches(tSpanSag));
                                 }
                             catch (Exception ex)
                                 {
-                                LanlaNex.OBRAVOMain.LogException(ex);
+                                LanlaNex.PPLMain.LogException(ex);
                                 }
 
                             break;
@@ -812,13 +812,13 @@ namespace LanteRio
                         default:
                             try
                                 {
-                                LanlaNex.OBRAVOMain.DebugAssert(tNew == "Tension to Sag");
+                                LanlaNex.PPLMain.DebugAssert(tNew == "Tension to Sag");
                                 // Text boxes hold display units: newtons or pounds here, meters or
                                 // feet for sag. Span values are stored in pounds and inches. A
                                 // parse failure is logged and the apply still goes on.
                                 double tTension = Convert.ToDouble(obravoCatenaryExplorer1.stringingTension.Text);
-                                if (LanlaNex.OBRAVOGridModel.Attribute.UnitsConvention == LanlaNex.OBRAVOGridModel.Attribute.UNITS_CONVENTION.METRIC)
-                                    cSpan.SetValue("Tension", LanlaNex.OBRAVOGridModel.Attribute.NewtonsToPounds(tTension));
+                                if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
+                                    cSpan.SetValue("Tension", LanlaNex.PPLGridModel.Attribute.NewtonsToPounds(tTension));
                                 else
                                     cSpan.SetValue("Tension", tTension);
 
@@ -826,7 +826,7 @@ namespace LanteRio
                                 }
                             catch (Exception ex)
                                 {
-                                LanlaNex.OBRAVOMain.LogException(ex);
+                                LanlaNex.PPLMain.LogException(ex);
                                 }
 
                             break;

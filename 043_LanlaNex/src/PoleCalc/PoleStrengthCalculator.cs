@@ -37,16 +37,16 @@ namespace PoleCalc
         {
         }
 
-        public void Serialize(LanlaNex.OBRAVOSerializer pSerializer)
+        public void Serialize(LanlaNex.PPLSerializer pSerializer)
         {
-            if (pSerializer.Mode == LanlaNex.OBRAVOSerializer.SERIALIZE_MODE.STORING)
+            if (pSerializer.Mode == LanlaNex.PPLSerializer.SERIALIZE_MODE.STORING)
             {
                 //---------------------------------------------
                 //Serialize to XML
                 //---------------------------------------------
-                LanlaNex.OBRAVOSerializerGroup lGroup = pSerializer.AddChildGroup(groupNameSet);
+                LanlaNex.PPLSerializerGroup lGroup = pSerializer.AddChildGroup(groupNameSet);
 
-                LanlaNex.OBRAVOSerializer lSubGroupPoleCondition = new LanlaNex.OBRAVOSerializer(serGrpNamePoleCondition);
+                LanlaNex.PPLSerializer lSubGroupPoleCondition = new LanlaNex.PPLSerializer(serGrpNamePoleCondition);
                 lGroup.cSubItems.Add(lSubGroupPoleCondition);
 
                 lSubGroupPoleCondition.Exchange("OrigGlCircum", ref this.m_OrigGlCircum);
@@ -57,21 +57,21 @@ namespace PoleCalc
 
                 // The Reductions group is written only if at least one list is non-empty. It is
                 // created once and shared by all four kinds.
-                LanlaNex.OBRAVOSerializer lGroupDecay = null;
+                LanlaNex.PPLSerializer lGroupDecay = null;
                 
                 if (m_Enclosed_Pockets.Count > 0)
                 {
                     if (lGroupDecay == null) 
                     {
-                        lGroupDecay = new LanlaNex.OBRAVOSerializer(serGrpNameReductions); 
+                        lGroupDecay = new LanlaNex.PPLSerializer(serGrpNameReductions); 
                         lGroup.cSubItems.Add(lGroupDecay);
                     }
                     
-                    LanlaNex.OBRAVOSerializerGroup lGoupDecayPockedEnclosed = lGroupDecay.AddChildGroup(serGrpNamePocketReductions);
+                    LanlaNex.PPLSerializerGroup lGoupDecayPockedEnclosed = lGroupDecay.AddChildGroup(serGrpNamePocketReductions);
                     
                     foreach (PocketReduction lReduction in this.m_Enclosed_Pockets)
                     {
-                        LanlaNex.OBRAVOSerializer lSubGroupPocket = new LanlaNex.OBRAVOSerializer(serGrpNamePocket);
+                        LanlaNex.PPLSerializer lSubGroupPocket = new LanlaNex.PPLSerializer(serGrpNamePocket);
                         lGoupDecayPockedEnclosed.cSubItems.Add(lSubGroupPocket);
                         lReduction.Serialize(lSubGroupPocket);
                     }
@@ -80,14 +80,14 @@ namespace PoleCalc
                 {
                     if (lGroupDecay == null)
                     {
-                        lGroupDecay = new LanlaNex.OBRAVOSerializer(serGrpNameReductions);
+                        lGroupDecay = new LanlaNex.PPLSerializer(serGrpNameReductions);
                         lGroup.cSubItems.Add(lGroupDecay);
                     }
                     
-                    LanlaNex.OBRAVOSerializerGroup lGrpDecayPocketExposed = lGroupDecay.AddChildGroup(serGrpNamePieReductions);
+                    LanlaNex.PPLSerializerGroup lGrpDecayPocketExposed = lGroupDecay.AddChildGroup(serGrpNamePieReductions);
                     foreach (PieReduction lReduction in this.m_Exposed_Pockets)
                     {
-                        LanlaNex.OBRAVOSerializer lSubGroupPockets = new LanlaNex.OBRAVOSerializer(serGrpNamePie);
+                        LanlaNex.PPLSerializer lSubGroupPockets = new LanlaNex.PPLSerializer(serGrpNamePie);
                         lGrpDecayPocketExposed.cSubItems.Add(lSubGroupPockets);
                         lReduction.Serialize(lSubGroupPockets);
                     }
@@ -96,13 +96,13 @@ namespace PoleCalc
                 {
                     if (lGroupDecay == null)
                     {
-                        lGroupDecay = new LanlaNex.OBRAVOSerializer(serGrpNameReductions);
+                        lGroupDecay = new LanlaNex.PPLSerializer(serGrpNameReductions);
                         lGroup.cSubItems.Add(lGroupDecay);
                     }
-                    LanlaNex.OBRAVOSerializerGroup lGrpDecayImpact = lGroupDecay.AddChildGroup(serGrpNameSlotReductions);
+                    LanlaNex.PPLSerializerGroup lGrpDecayImpact = lGroupDecay.AddChildGroup(serGrpNameSlotReductions);
                     foreach (SlotReduction lReduction in this.m_Impact_Damages)
                     {
-                        LanlaNex.OBRAVOSerializer lSubGroupSlot = new LanlaNex.OBRAVOSerializer(serGrpNameSlot);
+                        LanlaNex.PPLSerializer lSubGroupSlot = new LanlaNex.PPLSerializer(serGrpNameSlot);
                         lGrpDecayImpact.cSubItems.Add(lSubGroupSlot);
                         lReduction.Serialize(lSubGroupSlot);
                     }
@@ -111,13 +111,13 @@ namespace PoleCalc
                 {
                     if (lGroupDecay == null)
                     {
-                        lGroupDecay = new LanlaNex.OBRAVOSerializer(serGrpNameReductions);
+                        lGroupDecay = new LanlaNex.PPLSerializer(serGrpNameReductions);
                         lGroup.cSubItems.Add(lGroupDecay);
                     }
-                    LanlaNex.OBRAVOSerializerGroup lGrpDecayTrimmer = lGroupDecay.AddChildGroup(serGrpNameArcReductions);
+                    LanlaNex.PPLSerializerGroup lGrpDecayTrimmer = lGroupDecay.AddChildGroup(serGrpNameArcReductions);
                     foreach (ArcReduction lReduction in this.m_Trimmer_Damages)
                     {
-                        LanlaNex.OBRAVOSerializer lSubGroupArc = new LanlaNex.OBRAVOSerializer(serGrpNameArc);
+                        LanlaNex.PPLSerializer lSubGroupArc = new LanlaNex.PPLSerializer(serGrpNameArc);
                         lGrpDecayTrimmer.cSubItems.Add(lSubGroupArc);
                         lReduction.Serialize(lSubGroupArc);
                     }
@@ -136,11 +136,11 @@ namespace PoleCalc
                 // appending to it. Stored results are read back as they were saved, not
                 // recomputed.
                 this.m_ErrorMessages.Clear();
-                foreach (LanlaNex.OBRAVOSerializerGroup lGroup in pSerializer.SubItems)
+                foreach (LanlaNex.PPLSerializerGroup lGroup in pSerializer.SubItems)
                 {
                     if (lGroup.cName == groupNameSet)
                     {
-                        foreach (LanlaNex.OBRAVOSerializer lSubGroup in lGroup.cSubItems)
+                        foreach (LanlaNex.PPLSerializer lSubGroup in lGroup.cSubItems)
                         {
                             if (lSubGroup.Name == serGrpNamePoleCondition)
                             {
@@ -152,7 +152,7 @@ namespace PoleCalc
                             }
                             else if (lSubGroup.Name == serGrpNameReductions)
                             {
-                                foreach (LanlaNex.OBRAVOSerializer bla in lSubGroup.GetChildGroup(serGrpNamePocketReductions).cSubItems)
+                                foreach (LanlaNex.PPLSerializer bla in lSubGroup.GetChildGroup(serGrpNamePocketReductions).cSubItems)
                                 {
                                     // These are placeholder values. Serialize in load mode fills
                                     // in the real ones.
@@ -160,19 +160,19 @@ namespace PoleCalc
                                     lDA.Serialize(bla);
                                     this.m_Enclosed_Pockets.Add(lDA);
                                 }
-                                foreach (LanlaNex.OBRAVOSerializer bla in lSubGroup.GetChildGroup(serGrpNamePieReductions).cSubItems)
+                                foreach (LanlaNex.PPLSerializer bla in lSubGroup.GetChildGroup(serGrpNamePieReductions).cSubItems)
                                 {
                                     PieReduction lDA = new PieReduction(0, 0, 0);
                                     lDA.Serialize(bla);
                                     this.m_Exposed_Pockets.Add(lDA);
                                 }
-                                foreach (LanlaNex.OBRAVOSerializer bla in lSubGroup.GetChildGroup(serGrpNameSlotReductions).cSubItems)
+                                foreach (LanlaNex.PPLSerializer bla in lSubGroup.GetChildGroup(serGrpNameSlotReductions).cSubItems)
                                 {
                                     SlotReduction lDA = new SlotReduction(0, 0, 0);
                                     lDA.Serialize(bla);
                                     this.m_Impact_Damages.Add(lDA);
                                 }
-                                foreach (LanlaNex.OBRAVOSerializer bla in lSubGroup.GetChildGroup(serGrpNameArcReductions).cSubItems)
+                                foreach (LanlaNex.PPLSerializer bla in lSubGroup.GetChildGroup(serGrpNameArcReductions).cSubItems)
                                 {
                                     ArcReduction lDA = new ArcReduction(0, 0, 0);
                                     lDA.Serialize(bla);

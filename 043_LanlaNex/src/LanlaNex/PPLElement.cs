@@ -1,0 +1,8 @@
+global using OBRAVOElement = LanlaNex.PPLElement;
+
+namespace LanlaNex
+{
+    public abstract class PPLElement
+    {
+    }
+}
