@@ -4,7 +4,7 @@ using System.Linq;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex.Functions.Units;
 using LanlaNex.Functions.Guying;
 

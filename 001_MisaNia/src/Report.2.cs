@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 namespace MisaNia
 {
     public partial class Report : ReportTemplate

@@ -6,7 +6,7 @@ using System.Data;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex.ImageHelp;
 using PPL_CorvusImageViewer;
 

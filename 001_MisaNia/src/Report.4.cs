@@ -4,7 +4,7 @@ using System.Linq;
 using MigraDocCore.DocumentObjectModel;
 
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 
 using ReportFont = LanlaNex.ReportItems.ReportParameters;
 

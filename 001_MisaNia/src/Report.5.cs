@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;

@@ -4,7 +4,7 @@ namespace MisaNia
 {
 	using System.Linq;
 	using LanlaNex;
-	using LanlaNex.ReportItems;
+	using static LanlaNex.ReportItems;
 	using System;
 	using LanlaNex.DeflectionRule.Attachments;
 	using PPL_CorvusImageViewer;

@@ -6,9 +6,9 @@ using System.Data.OleDb;
 
 using LanlaNex;
 using LanlaNex.ReportTemplate_Classes;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex.PLSCADModel;
-using LanlaNex.PPLGridModel;
+using static LanlaNex.PPLGridModel;
 using PPL_CorvusImageViewer;
 
 using MigraDocCore.DocumentObjectModel;

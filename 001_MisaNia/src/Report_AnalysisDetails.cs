@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using LanlaNex;
 using LanlaNex.Reports;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using LanlaNex.TWCML;
 using LanlaNex.TWCML.PPLPole;
 using MigraDocCore.DocumentObjectModel;

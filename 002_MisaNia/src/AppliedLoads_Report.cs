@@ -50,7 +50,7 @@ namespace MisaNia
         private int cIndentStore = 0;
 
         public override int SubtypesCount { get { return 0; } }
-        public override REPORT_TYPE Type { get { return REPORT_TYPE.STANDALONE;  } }
+        public override REPORT_TYPE Type { get { return REPORT_TYPE.DASHBOARD;  } }
         public override string Name { get { return "Applied Loads Summary"; } }
         public override string Description { get { return this.Name; } }
         public override string ToString() { return this.Name; }

@@ -12,7 +12,8 @@ using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.Rendering;
 using ZedGraph;
 using LanlaNex;
-using PPLFiniteElementSolver;
+using OBRAVOFiniteElementSolver;
+using PPLFiniteElementSolver = OBRAVOFiniteElementSolver;
 using PriteNex;
 using PPL_CorvusImageViewer;
 using Accord.Math.Decompositions;
@@ -39,7 +40,7 @@ namespace MisaNia
 
         public override REPORT_TYPE Type
         {
-            get { return REPORT_TYPE.STANDALONE; }
+            get { return REPORT_TYPE.DASHBOARD; }
         }
 
         public override string Description
@@ -98,7 +99,7 @@ namespace MisaNia
 
         public override void ShowReport(PPLMain pPPLMain, PPLPole pPole)
         {
-            // A standalone report is built through CreateReport, AddPole and GetReport rather than
+            // A dashboard report is built through CreateReport, AddPole and GetReport rather than
             // through this method.
             throw new NotImplementedException("Report is not REPORT_TYPE.STANDALONE");
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using OBRAVO_FiniteElementSolver;
+using OBRAVOFiniteElementSolver;
 
 
 using System.Xml;

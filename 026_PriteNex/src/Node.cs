@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 
-using OBRAVO_FiniteElementSolver;
+using OBRAVOFiniteElementSolver;
 
 using System.Xml;
 

@@ -176,9 +176,9 @@ namespace PriteNex
 
               OBRAVOFiniteElementSolver.Beam1D lMemb;
               
-              // Only BEAM gets a full frame element with shear areas, torsion, bending inertias
+              // Only FRAME gets a full frame element with shear areas, torsion, bending inertias
               // and mass. Every other beam type becomes a truss, which uses only area, E and G.
-              if (lBeam.cBeamType == Beam.BEAM_TYPE.BEAM)
+              if (lBeam.cBeamType == Beam.BEAM_TYPE.FRAME)
               {
                 FrameElement2Node lFrame = new FrameElement2Node(lHead, lTail);
 

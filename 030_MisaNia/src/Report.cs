@@ -15,7 +15,7 @@ namespace MisaNia
         PPLMain cPPLMain;
         private Document cDocument;
 
-        public override REPORT_TYPE Type { get { return REPORT_TYPE.STANDALONE; } }
+        public override REPORT_TYPE Type { get { return REPORT_TYPE.DASHBOARD; } }
         public override string Name { get { return "Schematic View"; } }
         public override string Description { get { return "Schematic View"; } }
         public override string ToString() { return Name; }

@@ -23,7 +23,7 @@ namespace MisaNia
         // Report Type
         public override ReportTemplate.REPORT_TYPE Type
         {
-            get { return ReportTemplate.REPORT_TYPE.STANDALONE; }
+            get { return ReportTemplate.REPORT_TYPE.DASHBOARD; }
         }
 
         // Menu Title

@@ -148,5 +148,22 @@ namespace OCalcLE_Test {
             }
             return false;
         }
+        /// <summary>
+        /// Nearest point (pQx, pQy, pQz) to P on the segment A-B, clamped to its ends; pDist is
+        /// the distance from P to it and pPct how far along A-B it lies, in percent. A zero-length
+        /// segment gives A.
+        /// </summary>
+        public static void PointNearLseg3D( double pAx, double pAy, double pAz, double pBx, double pBy, double pBz, double pPx, double pPy, double pPz,
+                                            ref double pQx, ref double pQy, ref double pQz, ref double pDist, ref double pPct ) {
+            double dx = pBx - pAx, dy = pBy - pAy, dz = pBz - pAz;
+            double len2 = dx * dx + dy * dy + dz * dz;
+            double t = len2 == 0.0 ? 0.0 : ( ( pPx - pAx ) * dx + ( pPy - pAy ) * dy + ( pPz - pAz ) * dz ) / len2;
+            t = Math.Max( 0.0, Math.Min( 1.0, t ) );
+            pQx = pAx + t * dx;
+            pQy = pAy + t * dy;
+            pQz = pAz + t * dz;
+            pDist = Math.Sqrt( Math.Pow( pPx - pQx, 2 ) + Math.Pow( pPy - pQy, 2 ) + Math.Pow( pPz - pQz, 2 ) );
+            pPct = t * 100.0;
+        }
     }
 }

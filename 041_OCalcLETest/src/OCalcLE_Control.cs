@@ -14,6 +14,7 @@ using LoadCalc;
 using LoadCalcEngine;
 
 using LoadCase = LoadCalc.LoadCase;
+using Analysis = LoadCalc.Analysis;
 
 namespace OCalcLE_Test
 {
@@ -289,18 +290,18 @@ namespace OCalcLE_Test
                 // This throws if no load case is selected. The empty catch then leaves lengthAGL
                 // unchanged, and the class list is still filled below.
                 LoadCase env = cSchema.LoadCases.Get(loadCaseCombo.Text);
-                // The 2010 standard is the default. The 1995 variant is used only when the load
-                // case's StandardsBody entry contains "95".
-                OCalcLE_Engine.LoadCase.STANDARDS_BODY sb = OCalcLE_Engine.LoadCase.STANDARDS_BODY.ASCE_010_10_USA;
+                // NESC depths are the default. GO 95 depths are used only when the load case's
+                // StandardsBody entry contains "95".
+                OCalcLE_Engine.LoadCase.STANDARDS_BODY sb = OCalcLE_Engine.LoadCase.STANDARDS_BODY.NESC;
                 string tmp;
                 if (env.AnalysisEnvironment.TryGetValue("StandardsBody", out tmp))
                 {
                     if (tmp.Contains("95"))
                     {
-                        sb = OCalcLE_Engine.LoadCase.STANDARDS_BODY.ASCE_010_95_USA;
+                        sb = OCalcLE_Engine.LoadCase.STANDARDS_BODY.GO_95;
                     }
                 }
-                double groundEmbedmentIn = Pole.GetDefaultDepth(groundLineIn, sb, OCalcLE_Engine.LoadCase.SOIL_CLASS.STANDARD);
+                double groundEmbedmentIn = Pole.GetDefaultDepth(groundLineIn, sb, OCalcLE_Engine.LoadCase.SOIL_CLASS.Class_4);
 
                 // The height above ground is the nominal length minus the default embedment,
                 // rounded to hundredths of a foot. For example, a 40 ft pole with a 72 in
@@ -494,9 +495,9 @@ namespace OCalcLE_Test
                             cg.DistanceAndBearing.BearingDeg = pGuyAngleDegrees;
                             // A head guy gets a fixed 200 ft lead and a sidewalk guy a fixed 10 ft
                             // lead.
-                            if (cg.Type == CollectedGuy.GuyType.HeadGuy)
+                            if (cg.Type == CollectedGuy.GuyType.SPAN_HEAD)
                                 cg.DistanceAndBearing.DistanceFt = 200.0;
-                            else if (cg.Type == CollectedGuy.GuyType.SidewalkGuy)
+                            else if (cg.Type == CollectedGuy.GuyType.SIDEWALK)
                                 cg.DistanceAndBearing.DistanceFt = 10.0;
                             else
                                 cg.DistanceAndBearing.DistanceFt = Math.Round(cg.HeightSpecification.AbsHeightFeet(cAnalysis) * 2 / 3);
@@ -537,9 +538,9 @@ namespace OCalcLE_Test
                             cg.HeightSpecification.Type = pHeight.Type;
                             cg.HeightSpecification.DistanceInFeet = pHeight.DistanceInFeet;
                             cg.DistanceAndBearing.BearingDeg = pGuyAngleDegrees;
-                            if (cg.Type == CollectedGuy.GuyType.HeadGuy)
+                            if (cg.Type == CollectedGuy.GuyType.SPAN_HEAD)
                                 cg.DistanceAndBearing.DistanceFt = 200.0;
-                            else if (cg.Type == CollectedGuy.GuyType.SidewalkGuy)
+                            else if (cg.Type == CollectedGuy.GuyType.SIDEWALK)
                                 cg.DistanceAndBearing.DistanceFt = 10.0;
                             else
                                 cg.DistanceAndBearing.DistanceFt = Math.Round(cg.HeightSpecification.AbsHeightFeet(cAnalysis) * 2 / 3);

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using LoadCalc;
-using OCalcLE_Utility;
 using System.Drawing.Drawing2D;
 
 namespace OCalcLE_Test
@@ -286,15 +285,15 @@ namespace OCalcLE_Test
                     Color c = Color.DarkGray;
                     // Any guy type not matched below stays DownGuy.
                     GroupGuyDisplay.GuyType tp = GroupGuyDisplay.GuyType.DownGuy;
-                    if (guy.Type == CollectedGuy.GuyType.SpanGuy)
+                    if (guy.Type == CollectedGuy.GuyType.SPAN_HEAD)
                     {
                         tp = GroupGuyDisplay.GuyType.SpanGuy;
                     }
-                    else if (guy.Type == CollectedGuy.GuyType.SidewalkGuy)
+                    else if (guy.Type == CollectedGuy.GuyType.SIDEWALK)
                     {
                         tp = GroupGuyDisplay.GuyType.SidewalkGuy;
                     }
-                    else if (guy.Type == CollectedGuy.GuyType.DownGuy)
+                    else if (guy.Type == CollectedGuy.GuyType.DOWN)
                     {
                         tp = GroupGuyDisplay.GuyType.DownGuy;
                     }

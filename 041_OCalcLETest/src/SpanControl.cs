@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using LoadCalc;
-using LoadCalc.LoadCase;
+using static LoadCalc.LoadCase;
 
 namespace OCalcLE_Test
 {
@@ -164,7 +164,11 @@ namespace OCalcLE_Test
                 }
             }            
 
+            // Mono's grid sizes columns by every row while binding adds them one at a time, and
+            // fails on rows that lack the new cell; the columns are sized once bound instead.
+            dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             this.dataGridView1.DataSource = distsAndBearings;
+            dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             AdjustHeight();
             cLoading = false;
         }

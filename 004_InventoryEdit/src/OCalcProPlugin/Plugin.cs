@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using LanlaNex;
-using LanlaNex.PPLClearance;
+using static LanlaNex.PPLClearance;
 using InventoryEdit;
 
 namespace OCalcProPlugin

@@ -11,7 +11,7 @@ using MigraDocCore.DocumentObjectModel.Shapes.Charts;
 using System.Linq;
 using static LanlaNex.PPLMain;
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 
 namespace DamageDecayReport
 {

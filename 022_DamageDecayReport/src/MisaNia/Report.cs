@@ -9,7 +9,7 @@ using MigraDocCore.DocumentObjectModel.Shapes.Charts;
 using static LanlaNex.PPLMain;
 using DamageDecayReport;
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 
 namespace MisaNia
 {

@@ -8,7 +8,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
 using LanlaNex;
-using LanlaNex.ReportItems;
+using static LanlaNex.ReportItems;
 using Color = MigraDocCore.DocumentObjectModel.Color;
 
 

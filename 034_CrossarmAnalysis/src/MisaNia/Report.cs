@@ -15,7 +15,7 @@ namespace MisaNia
 
         public override REPORT_TYPE Type
         {
-            get { return REPORT_TYPE.STANDALONE; }
+            get { return REPORT_TYPE.DASHBOARD; }
         }
 
         public override int SubtypesCount

@@ -80,13 +80,13 @@ namespace LanlaNex
 
             string lcRegKey = OBRAVOMain.cRegistryBase + "BatchProcPoles";
             string lcRegValue = "Last";
-            OBRAVOMain.OBRAVORegistry.RegistryKey lKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(lcRegKey);
+            OBRAVOMain.PPLRegistry.RegistryKey lKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(lcRegKey);
             if (lKey == null)
             {
-                lKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lcRegKey);
+                lKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lcRegKey);
             }
             // Falls back to My Documents when no folder has been saved yet.
-            loOpenFileDialog1.InitialDirectory = lKey.GetValue(lcRegValue, cOBRAVOMain.GetFolderPath(OBRAVOMain.OBRAVOFolder.MyDocuments)).ToString();
+            loOpenFileDialog1.InitialDirectory = lKey.GetValue(lcRegValue, cOBRAVOMain.GetFolderPath(OBRAVOMain.PPLFolder.MyDocuments)).ToString();
 
             if (loOpenFileDialog1.ShowDialog() == DialogResult.OK)
             {
@@ -137,7 +137,7 @@ namespace LanlaNex
                 lKey = null;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                lKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lcRegKey);
+                lKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lcRegKey);
                 // FileName is the first selected file, so its folder becomes the next starting
                 // folder.
                 lKey.SetValue(lcRegValue, Path.GetDirectoryName(loOpenFileDialog1.FileName));

@@ -14,7 +14,10 @@ namespace LanlaNex
         /// Implementations of this type supply both AddForm and AddToMenu.
         /// </summary>
         BOTH_DOCKED_AND_MENU,
-        CLEARANCE_SAG_PROVIDER
+        CLEARANCE_SAG_PROVIDER,
+        // The plug-in parts' own names; each of them works through AddToMenu.
+        PROCEDURE_CALL = MENU_ITEM, MENU_ONLY = MENU_ITEM, PPLMenuOnly = MENU_ITEM, INJECTED = MENU_ITEM, FormPlugin = MENU_ITEM, FormBefore = MENU_ITEM,
+        DATA_TRANSLATION = MENU_ITEM, EXTERNAL = MENU_ITEM, Tools = MENU_ITEM, TOOL = MENU_ITEM, MODULE = MENU_ITEM
     };
 
 
@@ -30,6 +33,6 @@ namespace LanlaNex
 
         void AddToMenu(OBRAVOMain pMain, ToolStrip pToolStrip);
 
-        OBRAVOClearance.ClearanceSagProvider GetClearanceSagProvider(OBRAVOMain pMain);
+        PPLClearance.ClearanceSagProvider GetClearanceSagProvider(OBRAVOMain pMain);
     }
 }

@@ -45,7 +45,7 @@ namespace LanlaNex
         /// <param name="pProductName">See 'Build' method overload documentation.</param>
         /// <param name="pLoadCatalogs">If true, immediately begin loading catalogs.</param>
         /// <param name="pHeadless">If true, create no user interface controls.</param>
-        public void BuildOBRAVOMain(string pKey, System.Windows.Forms.Form pSplashScreen, string pProductName, bool pLoadCatalogs, bool pHeadless)
+        public void BuildPPLMain(string pKey, System.Windows.Forms.Form pSplashScreen, string pProductName, bool pLoadCatalogs, bool pHeadless = false)
         {
             // Headless mode forces single-threaded mode, so a headless caller must pass
             // pLoadCatalogs as false or the check further down throws.
@@ -65,8 +65,8 @@ namespace LanlaNex
 
             // The registry value overrides the wind length multiplier, and the current value is
             // used as the default.
-            LanteRio.OBRAVOCatenary.gWindUnitLengthMult = GetRegistryValueDouble("SagTension", "WindUnitLengthMult", 
-                LanteRio.OBRAVOCatenary.gWindUnitLengthMult);
+            LanteRio.PPLCatenary.gWindUnitLengthMult = GetRegistryValueDouble("SagTension", "WindUnitLengthMult", 
+                LanteRio.PPLCatenary.gWindUnitLengthMult);
 
             CamScene.gPoleInfoProvider = new OBRAVOPoleInfoProvider(this);
 
@@ -566,7 +566,7 @@ namespace LanlaNex
 
                 // Clearance rules are shared by all users through the common application data
                 // folder, unlike the aliases and filters below, which are per user.
-                String vFileName = GetFolderPath(OBRAVOFolder.CommonApplicationData) + "\\GalrovikOBRAVO\\ClearanceRules.xml";
+                String vFileName = GetFolderPath(PPLFolder.CommonApplicationData) + "\\GalrovikOBRAVO\\ClearanceRules.xml";
 
                 // Main Clearances:
                 OBRAVOClearance.gClearance = new Clearance();
@@ -677,8 +677,8 @@ namespace LanlaNex
                     toolStripStatusUserLevel.BackColor = System.Drawing.Color.LightYellow;
                 }
 
-                OBRAVOGridModel.Attribute.LoadAliases(GetFolderPath(OBRAVOFolder.ApplicationData) + "\\GalrovikOBRAVO\\AttributeAliases.xml");
-                OBRAVOGridFilters.gFiltersPath = GetFolderPath(OBRAVOFolder.ApplicationData) + "\\GalrovikOBRAVO\\DEP\\Filter_";
+                OBRAVOGridModel.Attribute.LoadAliases(GetFolderPath(PPLFolder.ApplicationData) + "\\GalrovikOBRAVO\\AttributeAliases.xml");
+                OBRAVOGridFilters.gFiltersPath = GetFolderPath(PPLFolder.ApplicationData) + "\\GalrovikOBRAVO\\DEP\\Filter_";
                 try
                 {
                     // gFiltersPath ends in a file-name prefix. Appending a dummy file name and

@@ -404,7 +404,7 @@ namespace LanlaNex
         private void buttonOk_Click(object sender, EventArgs e) {
             // Retain in registry
             if (tabControlSelectOptions.SelectedTab == tabPageStandards) {
-                var _registryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(registryKey);
+                var _registryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(registryKey);
                 _registryKey.SetValue(comboBoxSpeciesCode.Name, this.comboBoxSpeciesCode.Text);
                 _registryKey.SetValue(comboBoxSpeciesType.Name, this.comboBoxSpeciesType.Text);
                 _registryKey.SetValue(comboBoxLength.Name, this.comboBoxLength.Text);
@@ -491,7 +491,7 @@ namespace LanlaNex
                 cPoleClassSolver = new OBRAVOPoleClassSolver(GetMasterCatalogPoles(), cOBRAVOMain.GetPole(), cOBRAVOMain.CurrentPoleLoadInfo);
                 OBRAVOPoleClassSolver.SolverPoleData _solutionPole = cPoleClassSolver.SolutionPoleData;
                 // Get the treenode that relates to the selected data.
-                TreeNode _result = GetNodeByElement(_solutionPole.OBRAVOPole, obravoTreeBasePoleCatalog.Nodes[0]);
+                TreeNode _result = GetNodeByElement(_solutionPole.PPLPole, obravoTreeBasePoleCatalog.Nodes[0]);
                 if (_result != null) {
                     obravoTreeBasePoleCatalog.SelectedNode = _result;
                     obravoTreeBasePoleCatalog.SelectedNode.EnsureVisible();
@@ -525,7 +525,7 @@ namespace LanlaNex
         private void FillCombo(ComboBox pCombo, DataTable pTable, string pWhere, string pRowName) {
             // Store the current selection in the registry
             if (pCombo.Text != string.Empty) {
-                var _registryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(registryKey);
+                var _registryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(registryKey);
                 _registryKey.SetValue(pCombo.Name, pCombo.Text);
 
             }
@@ -563,7 +563,7 @@ namespace LanlaNex
                     // OpenSubKey returns null when the key was never written, and the
                     // NullReferenceException falls into the catch below. A missing value comes
                     // back as "UNSET".
-                    string _value = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(registryKey).GetValue(pCombo.Name, "UNSET").ToString();
+                    string _value = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(registryKey).GetValue(pCombo.Name, "UNSET").ToString();
                     // FindString is a case-insensitive prefix match and returns the first item
                     // that starts with the saved text.
                     int _index = pCombo.FindString(_value);

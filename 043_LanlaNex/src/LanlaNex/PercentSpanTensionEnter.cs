@@ -64,9 +64,9 @@ namespace LanlaNex {
             vDialog.Title = "Save Percent of Tension Set";
             String lKeyPath = OBRAVOMain.cRegistryBase + @"PercentTensionSetPath";
             String lValueName = "Last";
-            var vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(lKeyPath);
+            var vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(lKeyPath);
             if (vKey == null)
-                vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
+                vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
             // The stored "Last" value falls back to the Documents folder when absent.
             vDialog.InitialDirectory = vKey.GetValue(lValueName, Environment.GetFolderPath(Environment.SpecialFolder.Personal)).ToString();
             if (vDialog.ShowDialog() == DialogResult.OK) {
@@ -74,7 +74,7 @@ namespace LanlaNex {
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 // CreateSubKey also opens an existing key. This one is used for the write below.
-                vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
+                vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
                 vKey.SetValue(lValueName, vDialog.FileName);
                 try {
                     try {
@@ -108,15 +108,15 @@ namespace LanlaNex {
             vDialog.Title = "Load Percent of Tension Set";
             String lKeyPath = OBRAVOMain.cRegistryBase + @"PercentTensionSetPath";
             String lValueName = "Last";
-            var vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(lKeyPath);
+            var vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(lKeyPath);
             if (vKey == null)
-                vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
+                vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
             vDialog.InitialDirectory = vKey.GetValue(lValueName, Environment.GetFolderPath(Environment.SpecialFolder.Personal)).ToString();
             if (vDialog.ShowDialog() == DialogResult.OK) {
                 vKey = null;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
+                vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lKeyPath);
                 vKey.SetValue(lValueName, vDialog.FileName);
                 try {
                     using (XmlTextReader vReader = new XmlTextReader(vDialog.FileName)) {

@@ -147,7 +147,7 @@ namespace LanlaNex
             string lKey1 = OBRAVOMain.cRegistryBase + "RepositionPole_Guys_Mode";
 
             string lValue1 = "Mode";
-            OBRAVOMain.OBRAVORegistry.RegistryKey lRegistry = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(@lKey1);
+            OBRAVOMain.PPLRegistry.RegistryKey lRegistry = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(@lKey1);
             // A missing key gives 0. A stored value that cannot be converted, or that lies outside
             // the two combo items, throws and also falls back to 0.
             try
@@ -306,8 +306,8 @@ namespace LanlaNex
             string lKey1 = OBRAVOMain.cRegistryBase + "RepositionPole_Guys_Mode";
             string lValue1 = "Mode";
 
-            OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(@lKey1);
-            OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(lKey1).SetValue(lValue1, comboBoxMode.SelectedIndex);
+            OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(@lKey1);
+            OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(lKey1).SetValue(lValue1, comboBoxMode.SelectedIndex);
         }
 
 

@@ -2473,15 +2473,15 @@ namespace LanlaNex
             extract.Title = "Save Schematic Image";
             string imageFolder = OBRAVOMain.cRegistryBase + @"Poles";
             string imageFolderName = @"SchematicPng";
-            OBRAVOMain.OBRAVORegistry.RegistryKey regKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(imageFolder);
+            OBRAVOMain.PPLRegistry.RegistryKey regKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(imageFolder);
             if (regKey == null)
             {
-                regKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(imageFolder);
+                regKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(imageFolder);
             }
-            extract.InitialDirectory = regKey.GetValue(imageFolderName, cOBRAVOMain.GetFolderPath(OBRAVOMain.OBRAVOFolder.MyDocuments)).ToString();
+            extract.InitialDirectory = regKey.GetValue(imageFolderName, cOBRAVOMain.GetFolderPath(OBRAVOMain.PPLFolder.MyDocuments)).ToString();
             if (extract.ShowDialog() == DialogResult.OK)
             {
-                regKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(imageFolder);
+                regKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(imageFolder);
                 regKey.SetValue(imageFolderName, System.IO.Path.GetDirectoryName(extract.FileName));
                 PoleLoadInfo info = pPoleSideView.cOBRAVOMain.CurrentPoleLoadInfo;
                 string poleStr = string.Empty;

@@ -16,7 +16,12 @@ namespace LanlaNex {
         #region ABSTRACT DEFINITIONS
         #region TYPES
         public enum REPORT_TYPE {
-            INTEGRATED, STANDALONE, BULK_SUMMARY, BATCH_ONLY
+            INTEGRATED, STANDALONE, BULK_SUMMARY, BATCH_ONLY,
+            // The names the host and the report parts use: shown in the reports pane and built per pole,
+            // built once over the selected files, or per pole in batch only.
+            DASHBOARD = INTEGRATED, NONE = INTEGRATED, STATISTICS = INTEGRATED, ADDPOLE = INTEGRATED, POST_ANALYSIS = INTEGRATED, CONCATENATED = INTEGRATED,
+            CUSTOM = INTEGRATED, REPORT_TEMPLATE = INTEGRATED, DOCUMENT = INTEGRATED, POLE = INTEGRATED, IMAGE = INTEGRATED,
+            GROUP = BULK_SUMMARY, CONTRIBUTING = BATCH_ONLY
         };
         #endregion TYPES
         #region PROPERTIES
@@ -40,21 +45,21 @@ namespace LanlaNex {
         /// </summary>
         /// <param name="pPole">The pole.</param>
         /// <returns>Whether the given pole is applicable to the report.</returns>
-        public abstract Boolean IsApplicable(OBRAVOMain pOBRAVOMain, OBRAVOPole pPole);
+        public abstract Boolean IsApplicable(PPLMain pOBRAVOMain, PPLPole pPole);
 
-        public abstract Boolean IsApplicableForType(OBRAVOMain.POLE_TYPE pType);
+        public abstract Boolean IsApplicableForType(PPLMain.POLE_TYPE pType);
 
         /// <summary>
         /// Creates the report.
         /// </summary>
         /// <param name="pSelectedFiles">The selected files, if any.</param>
-        public abstract void CreateReport(OBRAVOMain pOBRAVOMain, List<FileInfo> pSelectedFiles);
+        public abstract void CreateReport(PPLMain pOBRAVOMain, List<FileInfo> pSelectedFiles);
         /// <summary>
         /// Adds the given pole to the report.
         /// </summary>
         /// <param name="pPole">The pole.</param>
         /// <param name="pPoleName">The name of the pole.</param>
-        public abstract void AddPole(OBRAVOPole pPole, String pPoleName);
+        public abstract void AddPole(PPLPole pPole, String pPoleName);
         /// <summary>
         /// Gets the report.
         /// </summary>
@@ -65,7 +70,7 @@ namespace LanlaNex {
         /// Shows the report.
         /// </summary>
         /// <param name="pPole">The pole.</param>
-        public abstract void ShowReport(OBRAVOMain pOBRAVOMain, OBRAVOPole pPole);
+        public abstract void ShowReport(PPLMain pOBRAVOMain, PPLPole pPole);
         /// <summary>
         /// Resets the report.
         /// </summary>
@@ -95,7 +100,7 @@ namespace LanlaNex {
                 // and is still returned by the getter.
                 try {
                     cFiltered = value;
-                    OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(OBRAVOMain.cRegistryBase + @"ReportFilters").SetValue(this.Name, this.cFiltered);
+                    OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(OBRAVOMain.cRegistryBase + @"ReportFilters").SetValue(this.Name, this.cFiltered);
                 } catch (Exception ex) {
                     OBRAVOMain.LogException(ex);
                 }
@@ -106,16 +111,16 @@ namespace LanlaNex {
                     // If it throws, cFilterSet stays false and the next get tries again.
                     if (!cFilterSet) {
                         String vKeyPath = OBRAVOMain.cRegistryBase + @"ReportFilters";
-                        var vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(vKeyPath);
+                        var vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(vKeyPath);
                         // With no key or no value yet, the current default (false) is written so
                         // later reads find a stored value.
                         if (vKey == null) { //no report filters stored so far, so let's create such a key
-                            vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey((String)vKeyPath);
+                            vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey((String)vKeyPath);
                             vKey.SetValue(this.Name, cFiltered);
                         } else {
                             var vValue = vKey.GetValue(this.Name);
                             if(vValue == null) {
-                                vKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey((String)vKeyPath);
+                                vKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey((String)vKeyPath);
                                 vKey.SetValue(this.Name, cFiltered);
                             } else {
                                 // Convert.ToBoolean also accepts a string such as "True", not only
@@ -162,10 +167,10 @@ namespace LanlaNex {
         /// Standalone Only If Applicable
         /// </summary>
         /// <returns>Path to the pdf file</returns>
-        public virtual String SaveStandaloneReportToPDF(OBRAVOMain pOBRAVOMain, String pPath) {
+        public virtual String SaveStandaloneReportToPDF(PPLMain pOBRAVOMain, String pPath) {
             throw new NotImplementedException("Not implemented");
         }
-        public virtual void PrintStandaloneReport(OBRAVOMain pOBRAVOMain, String pPrinterName) {
+        public virtual void PrintStandaloneReport(PPLMain pOBRAVOMain, String pPrinterName) {
             throw new NotImplementedException("Not implemented");
 
         }

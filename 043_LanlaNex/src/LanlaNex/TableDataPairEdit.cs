@@ -706,9 +706,9 @@ namespace LanlaNex
             // fallback is the user's Documents folder.
             string tRegistryKeyLocation = OBRAVOMain.cRegistryBase + @"DataTables";
             string tRegistryValueName = @"LastCSV";
-            OBRAVOMain.OBRAVORegistry.RegistryKey tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(tRegistryKeyLocation);
+            OBRAVOMain.PPLRegistry.RegistryKey tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(tRegistryKeyLocation);
             if (tRegistryKey == null)
-                tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
+                tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
             tOpenFileDialog.InitialDirectory = tRegistryKey.GetValue(tRegistryValueName, Environment.GetFolderPath(Environment.SpecialFolder.Personal)).ToString();
 
             if (tOpenFileDialog.ShowDialog() == DialogResult.OK)
@@ -744,7 +744,7 @@ namespace LanlaNex
                 tRegistryKey = null;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
+                tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
                 // The folder is saved even when reading failed.
                 tRegistryKey.SetValue(tRegistryValueName, Path.GetDirectoryName(tOpenFileDialog.FileName));
             }
@@ -764,9 +764,9 @@ namespace LanlaNex
 
             string tRegistryKeyLocation = OBRAVOMain.cRegistryBase + @"DataTables";
             string tRegistryValueName = @"LastCSV";
-            OBRAVOMain.OBRAVORegistry.RegistryKey tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.OpenSubKey(tRegistryKeyLocation);
+            OBRAVOMain.PPLRegistry.RegistryKey tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.OpenSubKey(tRegistryKeyLocation);
             if (tRegistryKey == null)
-                tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
+                tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
             tSaveFileDialog.InitialDirectory = tRegistryKey.GetValue(tRegistryValueName, Environment.GetFolderPath(Environment.SpecialFolder.Personal)).ToString();
 
             if (tSaveFileDialog.ShowDialog() == DialogResult.OK)
@@ -791,7 +791,7 @@ namespace LanlaNex
                 tRegistryKey = null;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                tRegistryKey = OBRAVOMain.OBRAVORegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
+                tRegistryKey = OBRAVOMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(tRegistryKeyLocation);
                 tRegistryKey.SetValue(tRegistryValueName, Path.GetDirectoryName(tSaveFileDialog.FileName));
             }
 

@@ -8,6 +8,8 @@ namespace OCalcLE_ServerControl
     /// </summary>
     public static class OBRAVORegistry
     {
+        public static readonly string cRegistryBase = OBRAVORegistryHelper.cRegistryBase;
+
         public static string GetValueString(string pPath, string pKey, string pDefaultValue)
         {
             using (OBRAVORegistryHelper lHelper = new OBRAVORegistryHelper(pPath, pKey))

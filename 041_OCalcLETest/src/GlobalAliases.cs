@@ -1,0 +1,2 @@
+global using PPLRegistry = OCalcLE_ServerControl.OBRAVORegistry;
+global using PPLPopupMenu = OCalcLE_Test.OBRAVOPopupMenu;
