@@ -4,7 +4,6 @@ using LanlaNex;
 using LanlaNex.Reports;
 using static LanlaNex.ReportItems;
 using LanlaNex.TWCML;
-using LanlaNex.TWCML.PPLPole;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Fields;
 using MigraDocCore.DocumentObjectModel.Shapes;

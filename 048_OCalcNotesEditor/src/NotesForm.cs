@@ -88,7 +88,8 @@ namespace OCalcNotesEditor
         /// </summary>
         public void AddText(string pText)
         {
-            notesControl1.richTextBox1.SelectedText = pText + " ";
+            RichTextBox r = notesControl1.richTextBox1;
+            r.SelectedText = (r.SelectionStart > 0 && !char.IsWhiteSpace(r.Text[r.SelectionStart - 1]) ? " " : "") + pText;
         }
 
         protected override void OnLoad(EventArgs e)

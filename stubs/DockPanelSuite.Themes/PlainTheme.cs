@@ -55,9 +55,17 @@ namespace WeifenLuo.WinFormsUI.Docking
         {
             using (SolidBrush b = new SolidBrush(back)) g.FillRectangle(b, r);
             using (Pen p = new Pen(fore)) g.DrawRectangle(p, r.X, r.Y, r.Width - 1, r.Height - 1);
+            GraphicsState lState = g.Save();
+            if (vertical)
+            {
+                g.TranslateTransform(r.Right, r.Top);
+                g.RotateTransform(90);
+                r = new Rectangle(0, 0, r.Height, r.Width);
+            }
             using (SolidBrush b = new SolidBrush(fore))
-            using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap | (vertical ? StringFormatFlags.DirectionVertical : 0) })
+            using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap })
                 g.DrawString(text, font, b, r, sf);
+            g.Restore(lState);
         }
 
         class Factory : IAutoHideStripFactory, IAutoHideWindowFactory, IDockIndicatorFactory, IDockOutlineFactory, IDockPaneCaptionFactory,
@@ -207,6 +215,14 @@ namespace WeifenLuo.WinFormsUI.Docking
 
             protected override int MeasureHeight() { return Font.Height + 6; }
             protected override void OnRefreshChanges() { Invalidate(); }
+
+            // The strip covers the whole DockPanel and Mono ignores the Region that cuts it down to the
+            // edges, so it stays behind the dock windows, which leave the edges free for it.
+            protected override void OnLayout(LayoutEventArgs levent)
+            {
+                base.OnLayout(levent);
+                if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1) SendToBack();
+            }
 
             IEnumerable<KeyValuePair<Tab, Rectangle>> Layout()
             {

@@ -19,7 +19,7 @@ namespace LanlaNex
     {
         public enum DISPLAY_NAME_MODE
         {
-            INVENTORY, CATALOG, DESCRIPTION, DISPLAY, NORMAL, REGULAR, MODEL, COUNT, DIFF, DASH_LABEL,
+            INVENTORY, CATALOG, DESCRIPTION, IDENTIFICATION, DISPLAY, NORMAL, REGULAR, MODEL, COUNT, DIFF, DASH_LABEL,
             DISP_NAME_SHORT, GENERAL_AND_GENERIC_TYPE, SHOW_NUMBERS_ONLY, for_SITE_REQUEST_form
         }
 
@@ -425,6 +425,31 @@ namespace LanlaNex
             return lValues;
         }
 
+        /// <summary>
+        /// The text the grid shows for the attribute: the display modification's text if any,
+        /// Yes/No for flags, numbers in display units and the attribute's format.
+        /// </summary>
+        public string DisplayedValue(PPLGridModel.Attribute pAttribute)
+        {
+            object lValue = cData[pAttribute.cAttrName];
+            AttributeDisplayModification lMod = ModifyAttributeDisplay(pAttribute);
+            if (lMod != null && lMod.cDisplayedValue != null)
+                return lMod.cDisplayedValue;
+            if (lValue is bool)
+                return (bool)lValue ? "Yes" : "No";
+            if (lValue is double)
+            {
+                PPLGridModel.Attribute.DISPLAY_UNITS lUnits = pAttribute.cDisplayUnits;
+                if (lMod != null && lMod.cDisplayedUnits != PPLGridModel.Attribute.DISPLAY_UNITS.store_as_ONE_display_as_indeterminate)
+                    lUnits = lMod.cDisplayedUnits;
+                double lDisplayed = PPLGridModel.Attribute.StoredToDisplayed(lUnits, GetPole(), (double)lValue);
+                return pAttribute.cFormat != string.Empty ? lDisplayed.ToString(pAttribute.cFormat) : lDisplayed.ToString();
+            }
+            if (lValue is int && pAttribute.cFormat != string.Empty)
+                return ((int)lValue).ToString(pAttribute.cFormat);
+            return Convert.ToString(lValue);
+        }
+
         public virtual AttributeDisplayModification ModifyAttributeDisplay(PPLGridModel.Attribute pAttribute)
         {
             return null;
@@ -543,7 +568,7 @@ namespace LanlaNex
             get { return GetSchemaKey(); }
         }
 
-        public string DisplayedName(DISPLAY_NAME_MODE pMode)
+        public string DisplayedName(DISPLAY_NAME_MODE pMode = DISPLAY_NAME_MODE.INVENTORY)
         {
             if (cDescriptionOverride != string.Empty)
                 return cDescriptionOverride;

@@ -1,4 +1,3 @@
-using Geo;
 using PriteNex;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Media3D;
 
-using TableDataPairEdit;
+using static LanlaNex.TableDataPairEdit;
 
 using PPLMesh;
 
