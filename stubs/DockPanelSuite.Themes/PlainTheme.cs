@@ -209,20 +209,18 @@ namespace WeifenLuo.WinFormsUI.Docking
             }
         }
 
+        // The strip covers the whole DockPanel and Mono ignores the Region that cuts it down to the edges,
+        // so it keeps behind the dock windows, which leave the edges free for it.
         class AutoHideStrip : AutoHideStripBase
         {
-            public AutoHideStrip(DockPanel panel) : base(panel) { SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); }
+            public AutoHideStrip(DockPanel panel) : base(panel)
+            {
+                SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true);
+                panel.Layout += (s, e) => { if (Parent == panel && panel.Controls.GetChildIndex(this) != panel.Controls.Count - 1) SendToBack(); };
+            }
 
             protected override int MeasureHeight() { return Font.Height + 6; }
             protected override void OnRefreshChanges() { Invalidate(); }
-
-            // The strip covers the whole DockPanel and Mono ignores the Region that cuts it down to the
-            // edges, so it stays behind the dock windows, which leave the edges free for it.
-            protected override void OnLayout(LayoutEventArgs levent)
-            {
-                base.OnLayout(levent);
-                if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1) SendToBack();
-            }
 
             IEnumerable<KeyValuePair<Tab, Rectangle>> Layout()
             {

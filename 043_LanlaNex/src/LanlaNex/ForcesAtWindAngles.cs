@@ -14,26 +14,29 @@ namespace LanlaNex
             public double cWindAngle;
             public double cWindPressure;
             public bool cSweepHasBeenProcessed;
+            public bool cFineSweep;
             public List<ForceSummary> cBasicForces = new List<ForceSummary>();
             public List<PPLPole.GuyVectorWorkingClass> cGuyVectors = new List<PPLPole.GuyVectorWorkingClass>();
             public EulerBeam cBeamWithLoadFactorsApplied;
         }
 
-        public SortedDictionary<double, BasicForces> cForcesAtWindAngles = new SortedDictionary<double, BasicForces>();
+        public SortedDictionary<double, BasicForces> cBasicForcesAtWindAngles = new SortedDictionary<double, BasicForces>();
 
         /// <summary>
-        /// The pole's forces at the wind angle (pLAC.cWindAngle must be that angle). With
-        /// pUseCache an angle already built is returned as it is. For the classic solver the
+        /// The pole's forces at the wind angle (pLAC.cWindAngle must be that angle); an angle
+        /// already built is returned as it is. pFineSweep marks the sweep's refinement passes.
+        /// For the classic solver the
         /// pole's working guys are solved here: each guy takes its share of the groundline moment
         /// as tension, which is added to the guy's force summary.
         /// </summary>
-        public BasicForces ForceListAtWindAngleAndPressure(PPLPole pPole, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, bool pUseCache)
+        public BasicForces ForceListAtWindAngleAndPressure(PPLPole pPole, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, bool pFineSweep)
         {
             BasicForces lForces;
-            if (pUseCache && cForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
+            if (cBasicForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
                 return lForces;
             lForces = new BasicForces();
             lForces.cWindAngle = pWindAngle;
+            lForces.cFineSweep = pFineSweep;
             lForces.cWindPressure = pWindPressure;
             lForces.cBasicForces = pPole.ForceListAtWindAngleAndPressure(pLAC, pWindAngle, pWindPressure);
 
@@ -76,7 +79,7 @@ namespace LanlaNex
             foreach (ForceSummary lSummary in lForces.cBasicForces)
                 lForces.cBeamWithLoadFactorsApplied.AddForce(lSummary);
 
-            cForcesAtWindAngles[pWindAngle] = lForces;
+            cBasicForcesAtWindAngles[pWindAngle] = lForces;
             return lForces;
         }
 
@@ -84,13 +87,14 @@ namespace LanlaNex
         /// The crossarm's forces at the wind angle, with the crossarm guys' tensions as the pole's
         /// analysis reported them.
         /// </summary>
-        public BasicForces ForceListAtWindAngleAndPressure(PPLCrossArm pCrossArm, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, List<PPLGuyBrace> pCrossarmGuys, PoleLoadInfo pPoleLoadInfo, bool pUseCache)
+        public BasicForces ForceListAtWindAngleAndPressure(PPLCrossArm pCrossArm, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, List<PPLGuyBrace> pCrossarmGuys, PoleLoadInfo pPoleLoadInfo, bool pFineSweep)
         {
             BasicForces lForces;
-            if (pUseCache && cForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
+            if (cBasicForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
                 return lForces;
             lForces = new BasicForces();
             lForces.cWindAngle = pWindAngle;
+            lForces.cFineSweep = pFineSweep;
             lForces.cWindPressure = pWindPressure;
             lForces.cBasicForces = pCrossArm.ForceListAtWindAngleAndPressure(pLAC, pWindAngle, pWindPressure);
             if (pCrossarmGuys != null && pPoleLoadInfo != null)
@@ -107,7 +111,7 @@ namespace LanlaNex
                     lForces.cBasicForces.Add(lSummary);
                 }
             }
-            cForcesAtWindAngles[pWindAngle] = lForces;
+            cBasicForcesAtWindAngles[pWindAngle] = lForces;
             return lForces;
         }
     }

@@ -285,15 +285,20 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// The schema key a class publishes in its static SchemaKey... string.
+        /// The schema key a class publishes in its static SchemaKey... string (its own, else the
+        /// one it inherits).
         /// </summary>
         public static string SchemaNameOf(Type pType)
         {
-            foreach (BindingFlags lFlags in new[] { BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy })
-                foreach (FieldInfo lField in pType.GetFields(lFlags))
-                    if (lField.Name.StartsWith("SchemaKey") && lField.FieldType == typeof(string))
-                        return (string)lField.GetValue(null);
-            return pType.Name;
+            return DeclaredSchemaKey(pType, BindingFlags.DeclaredOnly) ?? DeclaredSchemaKey(pType, BindingFlags.FlattenHierarchy) ?? pType.Name;
+        }
+
+        private static string DeclaredSchemaKey(Type pType, BindingFlags pScope)
+        {
+            foreach (FieldInfo lField in pType.GetFields(BindingFlags.Public | BindingFlags.Static | pScope))
+                if (lField.Name.StartsWith("SchemaKey") && lField.FieldType == typeof(string))
+                    return (string)lField.GetValue(null);
+            return null;
         }
 
         private static Dictionary<string, Type> gClassesBySchemaKey;
@@ -307,8 +312,8 @@ namespace LanlaNex
             {
                 Dictionary<string, Type> lClasses = new Dictionary<string, Type>();
                 foreach (Type lType in typeof(PPLElement).Assembly.GetTypes())
-                    if (!lType.IsAbstract && typeof(PPLElement).IsAssignableFrom(lType) && lType.GetConstructor(new[] { typeof(PPLSchema) }) != null)
-                        lClasses[SchemaNameOf(lType)] = lType;
+                    if (!lType.IsAbstract && typeof(PPLElement).IsAssignableFrom(lType) && lType.GetConstructor(new[] { typeof(PPLSchema) }) != null && DeclaredSchemaKey(lType, BindingFlags.DeclaredOnly) != null)
+                        lClasses[DeclaredSchemaKey(lType, BindingFlags.DeclaredOnly)] = lType;
                 gClassesBySchemaKey = lClasses;
             }
             Type lFound;

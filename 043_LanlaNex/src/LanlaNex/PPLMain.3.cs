@@ -802,7 +802,7 @@ namespace LanlaNex
                 }
 
             }
-            catch (Exception exc) { this.LogException(exc); }
+            catch (Exception exc) { LogException(exc); }
 
             // Panels that the layout did not place, such as ones added since it was saved, are
             // shown as document tabs so that none is left invisible.
@@ -840,15 +840,15 @@ namespace LanlaNex
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(configFile));
             }
-            catch (Exception exc) { this.LogException(exc); }
+            catch (Exception exc) { LogException(exc); }
 
             try
             {
                 // The old file is deleted before writing; if SaveAsXml then throws, no saved
                 // layout remains and the embedded default is used on the next restore.
-                this.FileDelete(configFile);
+                FileDelete(configFile);
             }
-            catch (Exception exc) { this.LogException(exc); }
+            catch (Exception exc) { LogException(exc); }
 
             dockPanel1.SaveAsXml(configFile);
         }
@@ -888,7 +888,7 @@ namespace LanlaNex
             }
             catch (Exception exc)
             {
-                this.LogException(exc);
+                LogException(exc);
             }
         }
         private void namedDockingLayoutComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -912,7 +912,7 @@ namespace LanlaNex
             }
             catch (Exception exc)
             {
-                this.LogException(exc);
+                LogException(exc);
             }
         }
         #endregion Paths / DockingState

@@ -130,7 +130,7 @@ namespace LanlaNex
                     string path = this.GetFolderPath(PPLFolder.ApplicationData) + cDockingStatesPath + savedName + ".xml";
                     try
                     {
-                        this.FileDelete(path);
+                        FileDelete(path);
                         this.namedDockingLayoutComboBox.Items.Remove(savedName);
                         this.namedDockingLayoutComboBox.SelectedIndex = -1;
                         this.namedDockingLayoutComboBox.Text = string.Empty;
@@ -725,7 +725,7 @@ namespace LanlaNex
                 }
                 catch (Exception ex)
                 {
-                    this.LogException(ex);
+                    LogException(ex);
                 }
             }
         }

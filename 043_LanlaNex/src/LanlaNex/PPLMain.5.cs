@@ -558,7 +558,7 @@ namespace LanlaNex
                 deferredImageLoadTimer.Enabled = false;
             }
         }
-        string VersionString(int pVersion)
+        public static string VersionString(int pVersion)
         {
             try
             {
