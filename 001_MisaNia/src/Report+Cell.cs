@@ -5,8 +5,6 @@ using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using LanlaNex;
 using static LanlaNex.ReportItems;
-using LanlaNex.Functions.Units;
-using LanlaNex.Functions.Guying;
 
 namespace MisaNia
 {

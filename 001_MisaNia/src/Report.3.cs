@@ -7,7 +7,6 @@ using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
 using static LanlaNex.ReportItems;
-using LanlaNex.ImageHelp;
 using PPL_CorvusImageViewer;
 
 #endregion

@@ -6,7 +6,6 @@ namespace MisaNia
 	using LanlaNex;
 	using static LanlaNex.ReportItems;
 	using System;
-	using LanlaNex.DeflectionRule.Attachments;
 	using PPL_CorvusImageViewer;
 	
 	using MigraDocCore.DocumentObjectModel;

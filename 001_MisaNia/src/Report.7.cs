@@ -9,8 +9,6 @@ using LanlaNex;
 using MigraDocCore.DocumentObjectModel.Tables;
 using System.IO;
 using System.Runtime.InteropServices;
-using LanlaNex.FEM_Solv;
-using LanlaNex.FEM_Manager;
 using PPL_CorvusImageViewer;
 
 namespace MisaNia

@@ -5,9 +5,7 @@ using System.Data;
 using System.Data.OleDb;
 
 using LanlaNex;
-using LanlaNex.ReportTemplate_Classes;
 using static LanlaNex.ReportItems;
-using LanlaNex.PLSCADModel;
 using static LanlaNex.PPLGridModel;
 using PPL_CorvusImageViewer;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using LanlaNex;
-using LanlaNex.Reports;
 using static LanlaNex.ReportItems;
-using LanlaNex.TWCML;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Fields;
 using MigraDocCore.DocumentObjectModel.Shapes;

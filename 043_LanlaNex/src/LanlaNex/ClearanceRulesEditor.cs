@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 using System.Reflection;
-using Settings = LanlaNex.Properties.Settings;
 
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;

@@ -20,7 +20,15 @@ namespace LanlaNex
             public EulerBeam cBeamWithLoadFactorsApplied;
         }
 
-        public SortedDictionary<double, BasicForces> cBasicForcesAtWindAngles = new SortedDictionary<double, BasicForces>();
+        /// <summary>
+        /// Keyed by the wind angle in microradians.
+        /// </summary>
+        public SortedDictionary<int, BasicForces> cBasicForcesAtWindAngles = new SortedDictionary<int, BasicForces>();
+
+        static int Key(double pWindAngle)
+        {
+            return (int)Math.Round(pWindAngle * 1e6);
+        }
 
         /// <summary>
         /// The pole's forces at the wind angle (pLAC.cWindAngle must be that angle); an angle
@@ -32,7 +40,7 @@ namespace LanlaNex
         public BasicForces ForceListAtWindAngleAndPressure(PPLPole pPole, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, bool pFineSweep)
         {
             BasicForces lForces;
-            if (cBasicForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
+            if (cBasicForcesAtWindAngles.TryGetValue(Key(pWindAngle), out lForces))
                 return lForces;
             lForces = new BasicForces();
             lForces.cWindAngle = pWindAngle;
@@ -79,7 +87,7 @@ namespace LanlaNex
             foreach (ForceSummary lSummary in lForces.cBasicForces)
                 lForces.cBeamWithLoadFactorsApplied.AddForce(lSummary);
 
-            cBasicForcesAtWindAngles[pWindAngle] = lForces;
+            cBasicForcesAtWindAngles[Key(pWindAngle)] = lForces;
             return lForces;
         }
 
@@ -90,7 +98,7 @@ namespace LanlaNex
         public BasicForces ForceListAtWindAngleAndPressure(PPLCrossArm pCrossArm, LoadAnalysisConstants pLAC, double pWindAngle, double pWindPressure, List<PPLGuyBrace> pCrossarmGuys, PoleLoadInfo pPoleLoadInfo, bool pFineSweep)
         {
             BasicForces lForces;
-            if (cBasicForcesAtWindAngles.TryGetValue(pWindAngle, out lForces))
+            if (cBasicForcesAtWindAngles.TryGetValue(Key(pWindAngle), out lForces))
                 return lForces;
             lForces = new BasicForces();
             lForces.cWindAngle = pWindAngle;
@@ -111,7 +119,7 @@ namespace LanlaNex
                     lForces.cBasicForces.Add(lSummary);
                 }
             }
-            cBasicForcesAtWindAngles[pWindAngle] = lForces;
+            cBasicForcesAtWindAngles[Key(pWindAngle)] = lForces;
             return lForces;
         }
     }

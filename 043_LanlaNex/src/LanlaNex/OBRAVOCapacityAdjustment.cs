@@ -8,8 +8,6 @@ using System.Windows.Media.Media3D;
 using System.Diagnostics;
 
 //
-using OBRAVO_LoadCase;
-using OBRAVO_Utility;
 using static LanlaNex.ReportItems;
 #endregion
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Media.Media3D;
-using LanlaNex.Utilities;
 
 namespace LanlaNex
 {

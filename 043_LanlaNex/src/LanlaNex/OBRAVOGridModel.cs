@@ -1,4 +1,3 @@
-using DocumentFormat.OpenXml.Bibliography;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using PPL_CorvusImageViewer;

@@ -11,7 +11,6 @@ using System.Drawing;
 using Microsoft.Win32;
 using WeifenLuo.WinFormsUI.Docking;
 
-using LanlaNex.ControlsAndForms.StdReport;
 
 using _RTF = RTF;
 using RTF_Parser;

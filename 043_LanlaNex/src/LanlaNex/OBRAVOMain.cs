@@ -3,21 +3,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using OBRAVOGridModel;
-using OBRAVO_CorvusImageViewer;
 using LanlaNex;
 using LanlaNex.GridControl;
-using OBRAVOPole;
 using LanteRio;
 using PriteNex;
 using System.Threading;
-using SpreadsheetLight;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Media.Media3D;
 using System.Windows;
 using WeifenLuo.WinFormsUI.Docking;
-using uk.org.faun.rtf;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using System.Management;
@@ -27,7 +22,6 @@ using OCalcNotesEditor;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing.Drawing2D;
-using rtf;
 
 namespace LanlaNex
 {

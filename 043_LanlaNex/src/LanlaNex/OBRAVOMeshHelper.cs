@@ -936,10 +936,10 @@ namespace LanlaNex
             // The horizontal length feeds the pitch angle and the full 3D length is used as the
             // tube height. The pitch turns local Y to point from butt toward tip.
             double pLengthInInches = Math.Sqrt(Math.Pow(pTip.X - pButt.X, 2) + Math.Pow(pTip.Z - pButt.Z, 2));
-            double thetaX = (Math.PI * 2) - Geo.GenAngle(new FPOINT(0, 0), new FPOINT(pLengthInInches, pButt.Y - pTip.Y));
+            double thetaX = (Math.PI * 2) - Geo.GenAngle(0, 0, pLengthInInches, pButt.Y - pTip.Y);
             thetaX -= Math.PI;
 
-            double thetaZ = (Math.PI * 2) - Geo.GenAngle(new FPOINT(pButt.X, pButt.Z), new FPOINT(pTip.X, pTip.Z));
+            double thetaZ = (Math.PI * 2) - Geo.GenAngle(pButt.X, pButt.Z, pTip.X, pTip.Z);
             thetaZ -= Math.PI / 2;
 
             // One rotation does the pitch, taken about a horizontal axis set by the compass
@@ -1003,10 +1003,10 @@ namespace LanlaNex
             double len = Math.Sqrt(Math.Pow(pTip.X - pButt.X, 2) + Math.Pow(pTip.Y - pButt.Y, 2) + Math.Pow(pTip.Z - pButt.Z, 2));
 
             double pLengthInInches = Math.Sqrt(Math.Pow(pTip.X - pButt.X, 2) + Math.Pow(pTip.Z - pButt.Z, 2));
-            double thetaX = (Math.PI * 2) - Geo.GenAngle(new FPOINT(0, 0), new FPOINT(pLengthInInches, pButt.Y - pTip.Y));
+            double thetaX = (Math.PI * 2) - Geo.GenAngle(0, 0, pLengthInInches, pButt.Y - pTip.Y);
             thetaX -= Math.PI;
 
-            double thetaZ = (Math.PI * 2) - Geo.GenAngle(new FPOINT(pButt.X, pButt.Z), new FPOINT(pTip.X, pTip.Z));
+            double thetaZ = (Math.PI * 2) - Geo.GenAngle(pButt.X, pButt.Z, pTip.X, pTip.Z);
             thetaZ -= Math.PI / 2;
 
             RotateTransform3D rotationXOnPlaneZ = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(Math.Sin(thetaZ), 0, Math.Cos(thetaZ)), thetaX * 180 / Math.PI), new Point3D(0, 0, 0));
@@ -1292,7 +1292,7 @@ namespace LanlaNex
 
             // The geometry is built with the span along local +Z from pStart and then yawed toward
             // pEnd. Only X and Z get pStart added, since Y is already absolute.
-            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(new FPOINT(pStart.X, pStart.Z), new FPOINT(pEnd.X, pEnd.Z)));
+            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(pStart.X, pStart.Z, pEnd.X, pEnd.Z));
 
             double topAngle = Math.Cosh(Math.PI);
             double bottomAngle = Math.Cosh(0);
@@ -1390,7 +1390,7 @@ namespace LanlaNex
 
             MeshGeometry3D mesh = new MeshGeometry3D();
 
-            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(new FPOINT(pStart.X, pStart.Z), new FPOINT(pEnd.X, pEnd.Z)));
+            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(pStart.X, pStart.Z, pEnd.X, pEnd.Z));
 
             double topAngle = Math.Cosh(Math.PI);
             double bottomAngle = Math.Cosh(0);
@@ -1518,7 +1518,7 @@ namespace LanlaNex
 
             MeshGeometry3D mesh = new MeshGeometry3D();
 
-            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(new FPOINT(pStart.X, pStart.Z), new FPOINT(pEnd.X, pEnd.Z)));
+            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(pStart.X, pStart.Z, pEnd.X, pEnd.Z));
 
             double topAngle = Math.Cosh(Math.PI);
             double bottomAngle = Math.Cosh(0);
@@ -1609,7 +1609,7 @@ namespace LanlaNex
 
             MeshGeometry3D mesh = new MeshGeometry3D();
 
-            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(new FPOINT(pStart.X, pStart.Z), new FPOINT(pEnd.X, pEnd.Z)));
+            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(pStart.X, pStart.Z, pEnd.X, pEnd.Z));
 
             double topAngle = Math.Cosh(Math.PI);
             double bottomAngle = Math.Cosh(0);
@@ -1735,7 +1735,7 @@ namespace LanlaNex
 
             MeshGeometry3D mesh = new MeshGeometry3D();
 
-            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(new FPOINT(pStart.X, pStart.Z), new FPOINT(pEnd.X, pEnd.Z)));
+            OBRAVO3DPointYaw rot = new OBRAVO3DPointYaw(Geo.GenAngle(pStart.X, pStart.Z, pEnd.X, pEnd.Z));
 
             double topAngle = Math.Cosh(Math.PI);
             double bottomAngle = Math.Cosh(0);

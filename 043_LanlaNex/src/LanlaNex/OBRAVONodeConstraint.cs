@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Media.Media3D;
 using System.Windows.Forms;
-using LanlaNex.Visual_Verification;
 
 namespace LanlaNex
 {

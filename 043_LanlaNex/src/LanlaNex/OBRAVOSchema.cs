@@ -3,7 +3,6 @@ using System.Text;
 using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using LanlaNex.Utility;
 
 namespace LanlaNex
 {

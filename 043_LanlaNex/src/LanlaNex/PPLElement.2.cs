@@ -158,7 +158,7 @@ namespace LanlaNex
         /// </summary>
         public virtual PPLElement ShallowCopyElement()
         {
-            PPLElement lCopy = ClassFactory(GetSchemaKey(), cSchema);
+            PPLElement lCopy = (PPLElement)Activator.CreateInstance(GetType(), cSchema);
             lCopy.ShallowFillFromElement(this);
             return lCopy;
         }

@@ -322,13 +322,27 @@ namespace LanlaNex
             return (PPLElement)Activator.CreateInstance(lFound, pSchema);
         }
 
+        /// <summary>
+        /// Values are kept as the attribute's CLR type; text such as a schema default is read as
+        /// the grid writes it ("Yes"/"No" for flags, invariant numbers).
+        /// </summary>
         private static object ToAttrType(PPLGridModel.Attribute pAttr, object pValue)
         {
             Type lType = pAttr.GetAttrType();
             if (pValue == null || pValue.GetType() == lType)
                 return pValue;
-            if (pValue is string && ((string)pValue).Trim() == string.Empty && lType != typeof(string))
-                return Activator.CreateInstance(lType);
+            string lText = pValue as string;
+            if (lText != null)
+            {
+                lText = lText.Trim();
+                if (lType == typeof(bool))
+                    return lText == "Yes" || lText.Equals("True", StringComparison.OrdinalIgnoreCase);
+                double lNumber;
+                if (lType == typeof(double))
+                    return double.TryParse(lText, NumberStyles.Float, CultureInfo.InvariantCulture, out lNumber) ? lNumber : 0.0;
+                if (lType == typeof(int))
+                    return double.TryParse(lText, NumberStyles.Float, CultureInfo.InvariantCulture, out lNumber) ? (int)lNumber : 0;
+            }
             if (pValue is IConvertible)
                 return Convert.ChangeType(pValue, lType, CultureInfo.InvariantCulture);
             return pValue;
@@ -765,7 +779,7 @@ namespace LanlaNex
         public virtual double GetRealWorldCoordinateA()
         {
             double lParentAngle = Parent != null ? Parent.GetRealWorldCoordinateA() : 0.0;
-            return (cData.ContainsKey("CoordinateA") ? CoordinateA : 0.0) + lParentAngle;
+            return CoordinateA + lParentAngle;
         }
 
         public virtual void SetRealWorldCoordinateA(double pAngleInRadians)

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Media3D;
 
 using static LanlaNex.ReportItems;
-using PPL_NativeMethods;
 
 namespace LanlaNex
 {

@@ -16,9 +16,7 @@ using System.Management;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.Rendering;
-using MigraDocCore.RtfRendering;
 using MigraDocCore.Rendering.Printing;
-using PdfSharp;
 using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
 
@@ -26,10 +24,7 @@ using ZedGraph;
 
 using PPL_CorvusImageViewer;
 
-using SpreadsheetLight;
-using RTF.Core;
 using OCalcNotesEditor;
-using Microsoft.Win32;
 
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
@@ -617,7 +612,7 @@ namespace LanlaNex
 
             try
             {
-                PdfDocumentRenderer lMigraDocPdfDocumentRenderer = new PdfDocumentRenderer(false, PdfFontEmbedding.Default);
+                PdfDocumentRenderer lMigraDocPdfDocumentRenderer = new PdfDocumentRenderer(false);
                 lMigraDocPdfDocumentRenderer.Document = pDocument;
                 lMigraDocPdfDocumentRenderer.RenderDocument();
                 PPLMain.FileDelete(pPath);
@@ -708,18 +703,18 @@ namespace LanlaNex
             lTable.Borders.Width = 0.01;
             Unit lWidth = new Unit(1.25, UnitType.Inch);
             Unit lHeight = new Unit(0.25, UnitType.Inch);
-            Column lColumn1 = lTable.AddColumn();
-            Column lColumn2 = lTable.AddColumn();
-            Column lColumn3 = lTable.AddColumn();
-            Column lColumn4 = lTable.AddColumn();
-            Column lColumn5 = lTable.AddColumn();
+            MigraDocCore.DocumentObjectModel.Tables.Column lColumn1 = lTable.AddColumn();
+            MigraDocCore.DocumentObjectModel.Tables.Column lColumn2 = lTable.AddColumn();
+            MigraDocCore.DocumentObjectModel.Tables.Column lColumn3 = lTable.AddColumn();
+            MigraDocCore.DocumentObjectModel.Tables.Column lColumn4 = lTable.AddColumn();
+            MigraDocCore.DocumentObjectModel.Tables.Column lColumn5 = lTable.AddColumn();
             lColumn1.Width = lWidth;
             lColumn2.Width = lWidth;
             lColumn3.Width = lWidth;
             lColumn4.Width = lWidth;
             lColumn5.Width = lWidth;
 
-            Row lTableRow = lTable.AddRow();
+            MigraDocCore.DocumentObjectModel.Tables.Row lTableRow = lTable.AddRow();
             lTableRow.Cells[0].MergeRight = 4;
             Paragraph lParagraph;
             lParagraph = lTableRow.Cells[0].AddParagraph(pLabel + pIdent);
@@ -771,7 +766,7 @@ namespace LanlaNex
             lParagraph = FormatItemCell(lTableRow[0], this.cCapReport.poleCapacitySummary1.GuyWireStatus, 4);
             lParagraph.Format.Alignment = ParagraphAlignment.Center;
         }
-        private Paragraph FormatItemCell(Cell pCell, Control pControl, int pColspan = 0)
+        private Paragraph FormatItemCell(MigraDocCore.DocumentObjectModel.Tables.Cell pCell, Control pControl, int pColspan = 0)
         {
             if (pColspan > 1)
             {

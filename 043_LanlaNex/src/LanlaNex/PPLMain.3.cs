@@ -35,11 +35,11 @@ namespace LanlaNex
             // The Guid cInventory.cGuid is used as a dictionary key below, so without an inventory
             // form nothing else gets wired up.
             if (cInventory == null) return;
-            cInventory.cPPLMain = this;
+            cInventory.cOBRAVOMain = this;
             cInventory.Text = "Inventory";
             cInventory.TabText = "Inventory";
             cInventory.cGuid = new Guid(0xfa496a7bU, 0xEF5D, 0x455E, 0xba, 0x32, 0x8, 0x9a, 0x49, 0x58, 0x40, 0x3b); //put Guid on form
-            cInventory.pplTreeBase1.AfterSelect += new TreeViewEventHandler(this.cInventory_AfterSelect);
+            cInventory.obravoTreeBase1.AfterSelect += new TreeViewEventHandler(this.cInventory_AfterSelect);
 
             //Catalogs........
             cCatalogManager.BuildCatalogForms();
@@ -56,7 +56,7 @@ namespace LanlaNex
             c2DView.cGuid = new Guid(0xfa496a7bU, 0xEF5D, 0x455E, 0xba, 0x32, 0x8, 0x9a, 0x49, 0x58, 0x43, 0x6e);
 
             //Data Entry Panel
-            cDEP.pplGridPanel1.cPPLMain = this;
+            cDEP.obravoGridPanel1.cPPLMain = this;
             cDEP.Text = "Data Entry"; //put string on form
             cDEP.TabText = "Data Entry";
             cDEP.cGuid = new Guid(0xfa496a7bU, 0xEF5D, 0x455E, 0xba, 0x32, 0x8, 0x9a, 0x49, 0x58, 0x44, 0x7f);

@@ -7,9 +7,6 @@ namespace LanlaNex
     using PPL_CorvusImageViewer;
     using PriteNex;
     using LanlaNex.FemUtilities;
-    using SpreadsheetLight;
-    using RTF_Parser;
-    using RTF_Parser_Utilities;
     using System;
     using System.Collections.Generic;
     using System.Collections.Specialized;
@@ -76,19 +73,19 @@ namespace LanlaNex
                 {
                     if (!this.cDEPactive)
                     {
-                        if (this.cDEP.pplGridPanel1.cGridRects.Count < 1)
+                        if (this.cDEP.obravoGridPanel1.cGridRects.Count < 1)
                         {
-                            this.cDEP.pplGridPanel1.LayoutGrids();
+                            this.cDEP.obravoGridPanel1.LayoutGrids();
                         }
                         else
                         {
-                            for (int i = 0; i < this.cDEP.pplGridPanel1.cGrids.Count; i++)
+                            for (int i = 0; i < this.cDEP.obravoGridPanel1.cGrids.Count; i++)
                             {
-                                PPLGridControl grid = this.cDEP.pplGridPanel1.cGrids[i];
-                                Rectangle boundingBox = this.cDEP.pplGridPanel1.cGridRects[i];
+                                PPLGridControl grid = this.cDEP.obravoGridPanel1.cGrids[i];
+                                Rectangle boundingBox = this.cDEP.obravoGridPanel1.cGridRects[i];
                                 if (!grid.LayoutComplete)
                                 {
-                                    this.cDEP.pplGridPanel1.LayoutGrids();
+                                    this.cDEP.obravoGridPanel1.LayoutGrids();
                                     break;
                                 }
                             }
@@ -1069,14 +1066,14 @@ namespace LanlaNex
                     return;
                 }
 
-                if (this.cInventory.pplTreeBase1.SelectedNodes == null)
+                if (this.cInventory.obravoTreeBase1.SelectedNodes == null)
                 {
                     cCurrentGroundlineElement.HighlightElement(false, true);
                     return;
                 }
 
                 PPLElementCollection elements = new PPLElementCollection();
-                foreach (System.Windows.Forms.TreeNode node in this.cInventory.pplTreeBase1.SelectedNodes)
+                foreach (System.Windows.Forms.TreeNode node in this.cInventory.obravoTreeBase1.SelectedNodes)
                 {
                     if (node.Tag != null && node.Tag is PPLElement)
                     {
@@ -1087,12 +1084,12 @@ namespace LanlaNex
 
                 // If the grid already shows exactly the selected set, in any order, the rebuild is
                 // skipped to avoid flicker.
-                if (this.cDEP.pplGridPanel1.cElements.Count == elements.Count)
+                if (this.cDEP.obravoGridPanel1.cElements.Count == elements.Count)
                 {
                     bool lAllElementsAlreadyDisplayed = true;
                     foreach (PPLElement elem in elements)
                     {
-                        if (!this.cDEP.pplGridPanel1.cElements.Contains(elem))
+                        if (!this.cDEP.obravoGridPanel1.cElements.Contains(elem))
                         {
                             lAllElementsAlreadyDisplayed = false;
                             break;
@@ -1111,21 +1108,21 @@ namespace LanlaNex
                 // Layout is suspended while the grids are cleared and refilled so they are laid
                 // out once at the end.
                 this.cDEP.SuspendLayout();
-                this.cDEP.pplGridPanel1.SuspendLayout();
-                this.cDEP.pplGridPanel1.Clear();
+                this.cDEP.obravoGridPanel1.SuspendLayout();
+                this.cDEP.obravoGridPanel1.Clear();
 
                 foreach (PPLElement elem in elements)
                 {
                     elem.HighlightElement(true, false);
-                    this.cDEP.pplGridPanel1.cModel = cSchema.Model;
-                    elem.AddToDEP(this.cDEP.pplGridPanel1, false);
+                    this.cDEP.obravoGridPanel1.cModel = cSchema.Model;
+                    elem.AddToDEP(this.cDEP.obravoGridPanel1, false);
                 }
 
-                this.cInventory.pplTreeBase1.Invalidate();
-                this.cInventory.pplTreeBase1.Update();
-                this.cDEP.pplGridPanel1.LayoutGrids();
+                this.cInventory.obravoTreeBase1.Invalidate();
+                this.cInventory.obravoTreeBase1.Update();
+                this.cDEP.obravoGridPanel1.LayoutGrids();
                 this.Rebuild2DDisplays();
-                this.cDEP.pplGridPanel1.ResumeLayout();
+                this.cDEP.obravoGridPanel1.ResumeLayout();
                 this.cDEP.ResumeLayout();
             }
             catch (Exception error)
@@ -1168,12 +1165,12 @@ namespace LanlaNex
                     return;
                 }
 
-                if (this.cInventory.pplTreeBase1.SelectedNodes == null)
+                if (this.cInventory.obravoTreeBase1.SelectedNodes == null)
                 {
                     cCurrentGroundlineElement.HighlightElement(false, true);
                     return;
                 }
-                plplTreeBase = this.cInventory.pplTreeBase1;
+                plplTreeBase = this.cInventory.obravoTreeBase1;
             }
 
             PPLElementCollection elements = new PPLElementCollection();
@@ -1194,26 +1191,26 @@ namespace LanlaNex
             }
 
             this.cDEP.SuspendLayout();
-            this.cDEP.pplGridPanel1.SuspendLayout();
-            this.cDEP.pplGridPanel1.Clear();
+            this.cDEP.obravoGridPanel1.SuspendLayout();
+            this.cDEP.obravoGridPanel1.Clear();
 
             foreach (PPLElement elem in elements)
             {
                 elem.HighlightElement(true, false);
-                this.cDEP.pplGridPanel1.cModel = cSchema.Model;
-                elem.AddToDEP(this.cDEP.pplGridPanel1, false);
+                this.cDEP.obravoGridPanel1.cModel = cSchema.Model;
+                elem.AddToDEP(this.cDEP.obravoGridPanel1, false);
             }
 
             plplTreeBase.Invalidate();
             plplTreeBase.Update();
-            this.cDEP.pplGridPanel1.LayoutGrids();
+            this.cDEP.obravoGridPanel1.LayoutGrids();
 
             if (!lFromCatalogManager)
             {
                 this.Rebuild2DDisplays();
             }
             
-            this.cDEP.pplGridPanel1.ResumeLayout();
+            this.cDEP.obravoGridPanel1.ResumeLayout();
             this.cDEP.ResumeLayout();
         }
 

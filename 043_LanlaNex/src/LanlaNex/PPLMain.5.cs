@@ -3,13 +3,10 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using ZedGraph;
-using PPL_PoleDisplay;
 using System.Xml;
 using System.IO;
 using System.IO.Compression;
-using PPLFE;
 using System.Drawing;
-using SpreadsheetLight;   //Free Excell reader/writer lib
 using LanlaNex.DB_Tables;
 using static LanlaNex.AppLogger;
 using System.Net.Mail;
@@ -307,7 +304,7 @@ namespace LanlaNex
             // A fresh empty groundline is kept instead of null, so code that reads
             // cCurrentGroundlineElement after a close still has a structure.
             cCurrentGroundlineElement = new PPLGroundLine(cSchema);
-            cInventory.pplTreeBase1.Nodes.Clear();
+            cInventory.obravoTreeBase1.Nodes.Clear();
             cInventory.ClearSelection();
             CurrentPoleLoadInfo = null;
             cCapReport.SignalNoPole();
@@ -382,7 +379,7 @@ namespace LanlaNex
             emailPole.Enabled = closePole.Enabled;
 
             if (cDEP != null)
-                cDEP.pplGridPanel1.Clear();
+                cDEP.obravoGridPanel1.Clear();
 
             cCapReport.poleCapacitySummary1.ShowPoleCapacityUtilization(null, flatVisualStyleToolStripMenuItem.Checked);
 
@@ -496,9 +493,9 @@ namespace LanlaNex
                 RebuildAllDisplays();
                 c3DView.ResetCameraPosition();
 
-                cInventory.pplTreeBase1.Nodes.Clear();
-                cCurrentGroundlineElement.BuildTreeView(cInventory.pplTreeBase1.Nodes, PPLElement.DISPLAY_NAME_MODE.INVENTORY, this);
-                cDEP.pplGridPanel1.cModel = cSchema.Model; //hack hacj hack
+                cInventory.obravoTreeBase1.Nodes.Clear();
+                cCurrentGroundlineElement.BuildTreeView(cInventory.obravoTreeBase1.Nodes, PPLElement.DISPLAY_NAME_MODE.INVENTORY, this);
+                cDEP.obravoGridPanel1.cModel = cSchema.Model; //hack hacj hack
                 cInventory.RestoreExpansionState();
             }
 

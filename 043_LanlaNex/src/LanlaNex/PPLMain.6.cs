@@ -9,8 +9,7 @@ using System.Windows.Forms;
 using ZedGraph;
 using PriteNex;
 using PoleCalc;
-using PPLGridModel;
-using Attribute = PPLGridModel.Attribute;
+using Attribute = LanlaNex.PPLGridModel.Attribute;
 
 namespace LanlaNex
 {

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
-using SpreadsheetLight;
 using System.Management;
 
 using WeifenLuo.WinFormsUI.Docking;
@@ -110,7 +109,7 @@ namespace LanlaNex
         {
             showTBDItemStatusToolStripMenuItem.Checked = !showTBDItemStatusToolStripMenuItem.Checked;
             SaveCheckedState(showTBDItemStatusToolStripMenuItem);
-            cInventory.pplTreeBase1.Invalidate();
+            cInventory.obravoTreeBase1.Invalidate();
         }
 
         private void componentLoadInfoTipsEnabledToolStripMenuItem_Click(object sender, EventArgs e)

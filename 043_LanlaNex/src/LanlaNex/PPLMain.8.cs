@@ -194,7 +194,7 @@ namespace LanlaNex
         private string cCurrentKey = String.Empty;
         private string cLoadedPolePathBatch = String.Empty;
         private readonly string cGalrovik = "GALROVIK";
-        private readonly string cDefaultEnvironmentRootPath = @"\OsmosePPL\DefaultEnvironments\";
+        private readonly string cDefaultEnvironmentRootPath = @"\OsmosePPL\DefaultEnvironment\";
         public string femAuthKey = "UNKEYED";
 
         public const string CFSTR_FILEDESCRIPTORW = "FileGroupDescriptorW";
@@ -536,6 +536,342 @@ namespace LanlaNex
 
         #endregion
 
+        #region Calculation
+
+        /// <summary>
+        /// Asks for the capacity of the pole under the current load case. The worker thread
+        /// computes it; in single-threaded mode it is computed here.
+        /// </summary>
+        public void UpdateCapacitySummary()
+        {
+            if (cSingleThreadedMode)
+            {
+                UpdateCapacitySummaryBlocking();
+                return;
+            }
+            if (cCapReport != null) cCapReport.SignalCalculating();
+            tRequestPoleInfoUpdate = true;
+        }
+
+        public void UpdateCapacitySummaryAndKillTimer()
+        {
+            idleTimer.Stop();
+            UpdateCapacitySummary();
+        }
+
+        public void UpdateCapacitySummaryBlocking()
+        {
+            CurrentPoleLoadInfo = ComputePoleLoadInfo();
+            UpdateCapacitySummaryView();
+        }
+
+        /// <summary>
+        /// Shows CurrentPoleLoadInfo in the capacity panel and the views.
+        /// </summary>
+        public void UpdateCapacitySummaryView()
+        {
+            if (cCapReport == null) return;
+            if (CurrentPoleLoadInfo == null)
+            {
+                cCapReport.SignalRecalculationNeeded();
+            }
+            else
+            {
+                cCapReport.ShowPoleCapacityUtilization(CurrentPoleLoadInfo);
+                cCapReport.Ready();
+            }
+            Rebuild3DDisplay();
+            DoRebuildDisplays();
+        }
+
+        private PoleLoadInfo ComputePoleLoadInfo()
+        {
+            PPLPole lPole = GetMainStructure();
+            PPLEnvironment lEnvironment = null;
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(delegate { lEnvironment = toolStripComboBoxActiveLoadCase.SelectedItem as PPLEnvironment; }));
+            }
+            else
+            {
+                lEnvironment = toolStripComboBoxActiveLoadCase.SelectedItem as PPLEnvironment;
+            }
+            if ((lPole == null) || (lEnvironment == null)) return null;
+            lock (cCurrentGroundlineElement)
+            {
+                return lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnvironment));
+            }
+        }
+
+        /// <summary>
+        /// The worker: computes the pole each time tRequestPoleInfoUpdate is raised, until
+        /// KillWorkerThreads. The interaction timer shows the result on the UI thread.
+        /// </summary>
+        private void CalculatePoleInfoThread()
+        {
+            while (tThreadRunning)
+            {
+                if (tRequestPoleInfoUpdate)
+                {
+                    tRequestPoleInfoUpdate = false;
+                    try
+                    {
+                        CurrentPoleLoadInfo = ComputePoleLoadInfo();
+                    }
+                    catch (Exception ex)
+                    {
+                        LogException(ex);
+                    }
+                }
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// Removes the editor's temporary images left from earlier runs (older than a day).
+        /// </summary>
+        private void CleanTempThread()
+        {
+            try
+            {
+                foreach (string lFile in Directory.GetFiles(Path.GetTempPath(), "PPLTempImage*.*"))
+                {
+                    if (!tThreadRunning) return;
+                    if (File.GetLastWriteTime(lFile) < DateTime.Now.AddDays(-1))
+                    {
+                        FileDelete(lFile);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogException(ex);
+            }
+        }
+
+        public void KillWorkerThreads()
+        {
+            tThreadRunning = false;
+            foreach (Thread lThread in new Thread[] { tLoadThread, tCleanTempThread })
+            {
+                if ((lThread != null) && !lThread.Join(2000))
+                {
+                    lThread.Abort();
+                }
+            }
+            tLoadThread = null;
+            tCleanTempThread = null;
+        }
+
+        /// <summary>
+        /// The schematic and the heat map follow the structure and its last result.
+        /// </summary>
+        public void DoRebuildDisplays()
+        {
+            if (cInventory == null) return;
+            c2DView.poleSideView1.SceneToRender = cCurrentGroundlineElement;
+            c2DView.poleSideView1.Invalidate();
+            cOverheadView.Invalidate(true);
+            cHeatMap.ShowHeatMap(CurrentPoleLoadInfo);
+        }
+
+        public void RebuildInventory()
+        {
+            if ((cInventory == null) || (cCurrentGroundlineElement == null)) return;
+            cInventory.SaveExpansionState();
+            cInventory.obravoTreeBase1.Nodes.Clear();
+            cCurrentGroundlineElement.BuildTreeView(cInventory.obravoTreeBase1.Nodes, PPLElement.DISPLAY_NAME_MODE.INVENTORY, this);
+            cInventory.RestoreExpansionState();
+        }
+
+        #endregion
+
+        #region New poles
+
+        /// <summary>
+        /// Closes the current pole and opens a copy of pTemplate as a new, unsaved pole.
+        /// </summary>
+        public void NewPoleFromTemplate(PPLPole pTemplate, bool pPromptSave = true)
+        {
+            if (!AllowEditOperation(EditControlEventArgs.OPERATION.NEW_POLE_FROM_TEMPLATE)) return;
+            if (pPromptSave && !TestAndPromptSave()) return;
+            PPLPole lPole = pTemplate.CopyElement() as PPLPole;
+            DoClosePole();
+            lPole.ActiveVersion = true;
+            cCurrentGroundlineElement.AddChild(lPole);
+            LoadedPolePath = String.Empty;
+            PoleCreatedOrVersioned();
+        }
+
+        /// <summary>
+        /// Adds a copy of pTemplate to the loaded pole as its new active version.
+        /// </summary>
+        public void NewVersionFromTemplate(PPLPole pTemplate)
+        {
+            if (!AllowEditOperation(EditControlEventArgs.OPERATION.VERSION_POLE)) return;
+            if (cCurrentGroundlineElement == null) return;
+            SnapForUndo("New Version", cCurrentGroundlineElement);
+            PPLPole lPole = pTemplate.CopyElement() as PPLPole;
+            cCurrentGroundlineElement.AddChild(lPole);
+            LockUpdate(true);
+            SetActiveVersion(lPole);
+            LockUpdate(false);
+            PoleCreatedOrVersioned();
+        }
+
+        public void CreateNewPole(POLE_TYPE pType)
+        {
+            PPLPole lPole = MakePole(pType);
+            if (lPole != null) NewPoleFromTemplate(lPole, false);
+        }
+
+        /// <summary>
+        /// After a pole or version is made: the pole may be saved and closed, the inventory,
+        /// load cases and views show it, and it is calculated.
+        /// </summary>
+        public void PoleCreatedOrVersioned()
+        {
+            closePole.Enabled = true;
+            savePole.Enabled = closePole.Enabled;
+            savePoleAs.Enabled = closePole.Enabled;
+            emailPole.Enabled = closePole.Enabled;
+            PPLPole lPole = GetMainStructure();
+            if (lPole != null) ApplyDefaultEnvironmentIfRequired(lPole);
+            RebuildInventory();
+            FillEnvironmentCombo();
+            RebuildAllDisplays();
+            if (c3DView != null) c3DView.ResetCameraPosition();
+            CurrentPoleLoadInfo = null;
+            KickIdleTimer();
+        }
+
+        /// <summary>
+        /// Saves to pFileName, or to the loaded file; a pole never saved asks for a name.
+        /// </summary>
+        public void SavePole(string pFileName)
+        {
+            if (pFileName == String.Empty) pFileName = LoadedPolePath;
+            if (pFileName == String.Empty)
+            {
+                DoSave(false, false);
+                return;
+            }
+            DoSavePole(pFileName, SaveAsVersion, cCurrentGroundlineElement.ContainsEmbeddedImages, false);
+        }
+
+        public void SetPoleImagesWithoutLoad(StringCollection pImagePaths)
+        {
+            PPLPole lPole = GetPole();
+            if (lPole == null) return;
+            lPole.cImages.Clear();
+            foreach (string lPath in pImagePaths)
+            {
+                lPole.cImages.AddImagePath(lPath);
+            }
+        }
+
+        #endregion
+
+        #region Notifications
+
+        public delegate void BeforeSubstitutionEventHandler(PPLElement pTarget, ref bool pVeto);
+        public event BeforeSubstitutionEventHandler BeforeSubstitution;
+
+        public void RaiseBeforeSubstitutionEvent(PPLElement pTarget, ref bool pVeto)
+        {
+            if (BeforeSubstitution != null) BeforeSubstitution(pTarget, ref pVeto);
+        }
+
+        /// <summary>
+        /// A grid edit is done: the same follow-up as any other completed edit.
+        /// </summary>
+        public void EditComplete(List<PPLElement> pElementsEdited, PPLGridModel.Attribute pAttributeEdited)
+        {
+            SignalEditCompleted((pElementsEdited.Count > 0) ? pElementsEdited[0] : null, pAttributeEdited.cAttrName);
+        }
+
+        public void ShowErrors(StringCollection pErrors)
+        {
+            if (cReports != null) cReports.ShowErrors(this, pErrors, showErrorTabAutomaticallyToolStripMenuItem.Checked);
+        }
+
+        /// <summary>
+        /// Opens a linked file or address with the program the system gives it.
+        /// </summary>
+        public void ShowURI(PPLLinkedURI pURI)
+        {
+            if (pURI == null) return;
+            try
+            {
+                System.Diagnostics.Process.Start(pURI.GetValueString("URI"));
+            }
+            catch (Exception ex)
+            {
+                PPLMessageBox.Show(ex, "Linked Content");
+            }
+        }
+
+        /// <summary>
+        /// The settings, layouts and default load cases live in OsmosePPL under the user's
+        /// application data; it is made on the first start.
+        /// </summary>
+        private void TestEnvironment()
+        {
+            try
+            {
+                Directory.CreateDirectory(GetFolderPath(PPLFolder.ApplicationData) + @"\OsmosePPL");
+            }
+            catch (Exception ex)
+            {
+                LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// A recent file that is gone leaves the list; any other is opened once the current pole
+        /// may be closed.
+        /// </summary>
+        private void MruItemClicked(int pNumber, string pFileName)
+        {
+            if (!File.Exists(pFileName))
+            {
+                PPLMessageBox.Show(pFileName + " was not found.", "Recent Files");
+                cMRU.RemoveFile(pNumber);
+                return;
+            }
+            if (TestAndPromptSave())
+            {
+                LoadPoleFromFile(pFileName, true, true);
+            }
+        }
+
+        /// <summary>
+        /// The 3D view's filter mark: a click clears every filter.
+        /// </summary>
+        private void pictureBoxFilterApplied_Click(object sender, EventArgs e)
+        {
+            cInventory.Filtered = false;
+            c2DView.poleSideView1.ResetFilter();
+            cOverheadView.poleTopView1.ResetFilter();
+            Rebuild3DDisplay();
+        }
+
+        /// <summary>
+        /// Wheel and moves over the main control go on to the 3D view, which acts on them only
+        /// when the pointer is over it.
+        /// </summary>
+        private void OBRAVOMain_MouseWheel(object sender, MouseEventArgs e)
+        {
+            if (c3DView != null) c3DView.pole3Dview1.ExternalMouseWheel(sender, e);
+        }
+
+        private void OBRAVOMain_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (c3DView != null) c3DView.pole3Dview1.ExternalMouseMove(sender, e);
+        }
+
+        #endregion
+
         #region Load cases
 
         public void SelectLoadCase(PPLEnvironment pEnvironment)
@@ -664,8 +1000,8 @@ namespace LanlaNex
             CurrentPoleLoadInfo = null;
             if (cInventory != null)
             {
-                cInventory.pplTreeBase1.Nodes.Clear();
-                cCurrentGroundlineElement.BuildTreeView(cInventory.pplTreeBase1.Nodes, PPLElement.DISPLAY_NAME_MODE.INVENTORY, this);
+                cInventory.obravoTreeBase1.Nodes.Clear();
+                cCurrentGroundlineElement.BuildTreeView(cInventory.obravoTreeBase1.Nodes, PPLElement.DISPLAY_NAME_MODE.INVENTORY, this);
             }
             FillEnvironmentCombo();
             RebuildAllDisplays();

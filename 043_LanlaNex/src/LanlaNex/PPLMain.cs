@@ -17,16 +17,9 @@ namespace LanlaNex
     using System.Threading;
     using System.Windows.Forms;
     using System.Windows.Media;
-    using O_Calc.My;
-    using OCalc;
-    using OCalc.Code_Support;
     using PPL_CorvusImageViewer;
     using PPL_CorvusImageViewer.Properties;
     using PriteNex;
-    using PriteNex.Code_Support;
-    using PriteNex.Constraint_Elements;
-    using PriteNex.Node_Elements;
-    using PriteNex.Wire_Elements;
 
     /// <summary>
     /// The proverbial main user interface control for Pole Loading Analysis

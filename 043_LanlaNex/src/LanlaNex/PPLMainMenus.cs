@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Diagnostics;
-using SpreadsheetLight;
 using ZedGraph;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
@@ -833,7 +832,7 @@ namespace LanlaNex
             // Force everything to redraw.
             cInventory.ClearSelection();
 
-            cDEP.pplGridPanel1.Clear();
+            cDEP.obravoGridPanel1.Clear();
 
             cInventory.Rebuild();
             cCatalogManager.Rebuild();

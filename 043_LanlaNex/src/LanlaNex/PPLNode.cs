@@ -4,10 +4,8 @@ using System.Collections.Specialized;
 using System.Drawing;
 using System.Windows.Media.Media3D;
 using ZedGraph;
-using Utilities.Excel;
 using PPL_CorvusImageViewer;
 using System.Windows.Forms;
-using SpreadsheetLight;
 using static LanlaNex.ReportItems;
 
 

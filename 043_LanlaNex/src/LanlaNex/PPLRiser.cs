@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Media3D;
 using System.Windows.Forms;
-using AppResources;
 
 namespace LanlaNex
 {

@@ -7,7 +7,6 @@ using System.Windows.Media.Media3D;
 
 using static LanlaNex.TableDataPairEdit;
 
-using PPLMesh;
 
 using LanteRio;
 using System.Collections.Specialized;
@@ -2664,7 +2663,7 @@ namespace LanlaNex
             {
                 hl = 1.0;
             }
-            PPL3DPointYaw planeCoord = new PPL3DPointYaw(Geo.GenAngle(new FPOINT(spanBase.X, spanBase.Z), new FPOINT(spanEnd.X, spanEnd.Z)));
+            PPL3DPointYaw planeCoord = new PPL3DPointYaw(Geo.GenAngle(spanBase.X, spanBase.Z, spanEnd.X, spanEnd.Z));
 
             double minTan =
                 Math.Cosh(Math.PI) - Math.Cosh(0);

@@ -361,20 +361,27 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// Wood pole moment capacity (ft-lbs): strength factor x MOR x section modulus, less the
-        /// GO 95 arm deduction, never below zero.
+        /// Wood pole moment capacity (ft-lbs): strength factor x MOR x section modulus (of the
+        /// effective radius where the pole applies one near the groundline), less the GO 95 arm
+        /// deduction, never below zero.
         /// </summary>
         public double WoodPopulateBendingMomentCapacityAtHeight(double pHeightAboveGLinInches)
         {
-            double lMoment = cLAC.GetPoleSF(cPole) * GetAppliedModulusOfRuptureAtHeight(pHeightAboveGLinInches) * SectionModulus(pHeightAboveGLinInches) / 12.0;
+            double lRadius = cPole.ApplyEffectiveRadiusGL(pHeightAboveGLinInches) ? cPole.EffectiveRadiusGL : cPole.RadiusAtHeight(pHeightAboveGLinInches);
+            double lMoment = cLAC.GetPoleSF(cPole) * GetAppliedModulusOfRuptureAtHeight(pHeightAboveGLinInches) * Math.PI * Math.Pow(lRadius, 3) / 4.0 / 12.0;
             if (cLAC.cApplyGO95ArmDeduction)
                 lMoment -= cLAC.cGO95ArmMomentDeduction;
             return Math.Max(lMoment, 0);
         }
 
-        public virtual double OriginalBendingMomentCapacityAtHeight(double pHeightAboveGLinInches)
+        /// <summary>
+        /// Wood from its fiber strength; other poles from their own capacity (tables, ratings).
+        /// </summary>
+        public double OriginalBendingMomentCapacityAtHeight(double pHeightAboveGLinInches)
         {
-            return WoodPopulateBendingMomentCapacityAtHeight(pHeightAboveGLinInches);
+            if (cPole is PPLWoodPole)
+                return WoodPopulateBendingMomentCapacityAtHeight(pHeightAboveGLinInches);
+            return cPole.BendingMomentCapacityAtHeight(cLAC, pHeightAboveGLinInches);
         }
 
         public virtual double BendingMomentCapacityAtHeight(double pHeightAboveGLinInches)
@@ -578,9 +585,19 @@ namespace LanlaNex
             return cForces.cBeamWithLoadFactorsApplied;
         }
 
+        /// <summary>
+        /// The deflection at the height on the two horizontal axes; a solver without a beam
+        /// (FEM) gives it through DeflectionAtHeight, which reports it reversed.
+        /// </summary>
         public BeamNode GetNodeForDeflectionReporting(double pHeightAboveGLinInches)
         {
-            EulerBeam.Node lNode = GetBeamForDeflectionReporting().GetNode(pHeightAboveGLinInches);
+            EulerBeam lBeam = GetBeamForDeflectionReporting();
+            if (lBeam == null)
+            {
+                LoadComponent lDeflection = DeflectionAtHeight(pHeightAboveGLinInches);
+                return new BeamNode() { cX = -lDeflection.cForceAxisA, cY = -lDeflection.cForceAxisB, cZ = pHeightAboveGLinInches };
+            }
+            EulerBeam.Node lNode = lBeam.GetNode(pHeightAboveGLinInches);
             return new BeamNode() { cX = lNode.cDeflectionA, cY = lNode.cDeflectionB, cZ = lNode.cHeightAboveGLinInches };
         }
 
@@ -593,7 +610,8 @@ namespace LanlaNex
         {
             BeamNode lNode = GetNodeForDeflectionReporting(pHeightAboveGLinInches);
             LoadComponent lDeflection = new LoadComponent();
-            lDeflection.SetHorizontalForce(lNode.AngleOfDeflection, lNode.MagnitudeOfDeflection, 1.0);
+            // Reported opposite the deflection, as the FEM solver reports it.
+            lDeflection.SetHorizontalForce(Math.PI + lNode.AngleOfDeflection, lNode.MagnitudeOfDeflection, 1.0);
             return lDeflection;
         }
 
@@ -713,13 +731,13 @@ namespace LanlaNex
         {
             double lWorstAngle = cLAC.cWindAngle;
             double lWorstLoad = double.MinValue;
-            foreach (KeyValuePair<double, ForcesAtWindAngles.BasicForces> lPair in cForcesAtWindAngles.cBasicForcesAtWindAngles)
+            foreach (ForcesAtWindAngles.BasicForces lForces in cForcesAtWindAngles.cBasicForcesAtWindAngles.Values)
             {
-                double lLoad = Buckling_Load_For_Forces(lPair.Value.cBasicForces, true);
+                double lLoad = Buckling_Load_For_Forces(lForces.cBasicForces, true);
                 if (lLoad > lWorstLoad)
                 {
                     lWorstLoad = lLoad;
-                    lWorstAngle = lPair.Key;
+                    lWorstAngle = lForces.cWindAngle;
                 }
             }
             return lWorstAngle;

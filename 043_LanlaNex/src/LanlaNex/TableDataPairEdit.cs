@@ -1,4 +1,3 @@
-using SpreadsheetLight;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

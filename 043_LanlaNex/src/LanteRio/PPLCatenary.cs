@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using PPLCommon;
-using PPLMath;
-using PPLSpans;
 using LanlaNex;
 
 namespace LanteRio
