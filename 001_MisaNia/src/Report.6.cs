@@ -194,7 +194,7 @@ namespace MisaNia
 			// The location row is added only when the main structure sits directly on a ground
 			// line, since only that parent carries a pole location. Otherwise the table ends at
 			// the wind row.
-			PPLStructure Structure = cPPLMain.GetMainStructure() ;
+			PPLPole Structure = cPPLMain.GetMainStructure() ;
 			if ( Structure != null )
 			{
 				if ( Structure.Parent is PPLGroundLine )

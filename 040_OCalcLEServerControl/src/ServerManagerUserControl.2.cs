@@ -204,7 +204,8 @@ namespace OCalcLE_ServerControl
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             try
             {
-                cServiceEndPoint = new EndpointAddress(new Uri("http://analysis-service.example/OCalcLEService.svc"));
+                // The service address is a per-user registry value; by default the service on this machine.
+                cServiceEndPoint = new EndpointAddress(new Uri(OBRAVORegistry.GetValueString("OCalcLE/Server", "Address", "http://127.0.0.1:8733/OCalcLEService.svc")));
 
                 BasicHttpBinding xBindingD = new BasicHttpBinding();
 

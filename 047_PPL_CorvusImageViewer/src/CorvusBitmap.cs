@@ -1,13 +1,11 @@
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 
 namespace PPL_CorvusImageViewer
 {
     /// <summary>
     /// Loads a photo into memory and closes the file at once, so the file stays free to be
-    /// edited, replaced or deleted while the picture is in use. The photo's own data (camera,
-    /// date) comes along.
+    /// edited, replaced or deleted while the picture is in use.
     /// </summary>
     public static class CorvusBitmap
     {
@@ -16,10 +14,7 @@ namespace PPL_CorvusImageViewer
             using (FileStream lStream = File.OpenRead(pPath))
             using (Image lImage = Image.FromStream(lStream))
             {
-                Bitmap lBitmap = new Bitmap(lImage);
-                foreach (PropertyItem p in lImage.PropertyItems)
-                    lBitmap.SetPropertyItem(p);
-                return lBitmap;
+                return new Bitmap(lImage);
             }
         }
     }

@@ -472,6 +472,16 @@ namespace PPL_CorvusImageViewer
             ReDraw();
         }
 
+        /// <summary>
+        /// Whether the photo file names the camera model (EXIF tag 0x0110).
+        /// </summary>
+        static bool CameraRecorded(string pPath)
+        {
+            using (FileStream s = File.OpenRead(pPath))
+            using (Image i = Image.FromStream(s, false, false))
+                return Array.IndexOf(i.PropertyIdList, 0x0110) >= 0;
+        }
+
         public double GenAngle(PointF pFrom, PointF pTo)
         {
             return Math.Atan2(pTo.Y - pFrom.Y, pTo.X - pFrom.X);
@@ -540,7 +550,7 @@ namespace PPL_CorvusImageViewer
                     GetPoleLengthByRuleEvent(out lLength);
                 pData.cCalibrationGround = pTo;
                 pData.cCalibrationLength = lLength;
-                if (warnCamNotFound && Array.IndexOf(cImage.PropertyIdList, 0x0110) < 0)
+                if (warnCamNotFound && !CameraRecorded(pData.cImagePath))
                     CorvusImage_MessageBox.Show("The photo does not record its camera; the calibration assumes an undistorted lens.", cApplicationName);
                 if (cAutoSaveCalibration)
                 {

@@ -35,6 +35,8 @@ namespace Tests.CorvusAndNotes
             }
             string lOut = Path.Combine(lDir, "PoleImage0001.jpg");
 
+            // as in a batch run: a failure must not wait on a message box
+            CorvusImage_MessageBox.cSuppressMessageBoxes = true;
             using (CorvusImageControl cic = new CorvusImageControl())
             {
                 cic.ActivateCorvusImageControl("PelteRel");

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using MigraDocCore.DocumentObjectModel;
-using PriteNex.PoleDataStructures;
 
 namespace LanlaNex
 {

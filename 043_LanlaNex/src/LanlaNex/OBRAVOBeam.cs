@@ -86,7 +86,7 @@ namespace LanlaNex
         public override void Serialize(OBRAVOSerializer pSerializer)
         {
             base.Serialize(pSerializer);
-            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZATION_MODE.WRITE)
+            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.STORING)
             {
                 // Coordinates are constrained only when writing, after the base class has
                 // serialised the attributes.

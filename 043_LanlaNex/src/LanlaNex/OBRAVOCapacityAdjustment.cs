@@ -221,7 +221,7 @@ namespace LanlaNex
         {
             base.Serialize(pSerializer);
 
-            if (pSerializer.Mode == OBRAVOSerializer.MODE.FOR_WRITING)
+            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.STORING)
             {
                 // Before writing, the location is clamped onto the pole so a saved file never
                 // holds a CoordinateZ below the setting depth or beyond the total length.

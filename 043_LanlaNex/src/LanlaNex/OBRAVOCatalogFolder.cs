@@ -192,7 +192,7 @@ namespace LanlaNex
 
             // The checksum is only captured on save, after base.Serialize has written the
             // children, so a freshly loaded folder keeps whatever cCRC it had before loading.
-            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZER_MODE.SAVE)
+            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.STORING)
             {
                 cCRC = GetCRC(true);
             }

@@ -1024,7 +1024,7 @@ namespace LanlaNex
             pElementInfo.ShapeFactor = WindDragCoefficient_or_NESCShapeFactor();
 
             // Determine the angle applied to the pole that will have the greatest combined stress from all elements and solve for that.
-            LoadAnalysisConstants.LOADING_ANGLE greatestCombinedStressAngle = pPoleLoadInfo.MaximumCapacityUtilization().cLoadAngle;
+            double greatestCombinedStressAngle = pPoleLoadInfo.MaximumCapacityUtilization().cLoadAngle;
             List<ForceSummary> fsL = pPoleLoadInfo.GetForceSummariesForElement((OBRAVOElement)this);
 
             // The stresses and loads add to whatever the element info already holds, so a reused

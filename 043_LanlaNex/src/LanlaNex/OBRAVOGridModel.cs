@@ -220,7 +220,7 @@ namespace LanlaNex
                 }
                 return lDataTable;
             }
-            public Attribute AddAttrDef(string pName, string pDescription, Attribute.ATTR_TYPE pAttrType, int pUserLevelRequiredForEdit)
+            public Attribute AddAttrDef(string pName, string pDescription, Attribute.ATTR_TYPE pAttrType, int pUserLevelRequiredForEdit = 0)
             {
                 return AddAttrDef(null,pName,pDescription,pAttrType, pUserLevelRequiredForEdit);
             }
@@ -825,7 +825,9 @@ namespace LanlaNex
                 store_as_IN4_display_as_IN4_or_CM4,
                 store_as_SQINPERIN_display_as_SQINPERFOOT_or_SQCMPERMETER,
                 store_as_INCHES_PERSEC_PERSEC_display_as_FEET_PERSEC_PERSEC_or_METERS_PERSEC_PERSEC,
-                INVERTED
+                INVERTED,
+                store_as_ONE_display_as_indeterminate,
+                dimensionless = store_as_ONE_display_as_indeterminate
             }
             public static UNITS_CONVENTION UnitsConvention
             {

@@ -221,4 +221,18 @@ namespace LanlaNex
             this.ResumeLayout(false);
         }
     }
+
+    /// <summary>
+    /// A text box that takes only the characters of a number; control keys pass on.
+    /// </summary>
+    public class NumericTextBox : TextBox
+    {
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            string lSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            if (!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && "-+eE".IndexOf(e.KeyChar) < 0 && lSeparator.IndexOf(e.KeyChar) < 0)
+                e.Handled = true;
+            base.OnKeyPress(e);
+        }
+    }
 }

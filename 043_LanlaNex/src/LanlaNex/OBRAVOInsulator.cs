@@ -65,16 +65,16 @@ namespace LanlaNex
         //---------------------------------------------------
         // Computation
         //---------------------------------------------------
-        public virtual ForceSummary BuildForceSummaryIncludingChildren(LanlaNex.LoadAnalysisConstants pLAC, FORCE_SUMMARY_MODE pMode)
+        public override ForceSummary BuildForceSummaryIncludingChildren(LanlaNex.LoadAnalysisConstants pLAC, FORCE_SUMMARY_MODE pMode)
         {
             // This insulator's own loads come first; each child's summary is then folded in
             // through Combine.
-            LanlaNex.ForceSummary returnValue = BuildForceSummary(pLAC, pMode);
+            ForceSummary returnValue = BuildForceSummary(pLAC, pMode);
             foreach (LanlaNex.PPLElement child in Children)
             {
                 if (child is OBRAVOSpan)
                 {
-                    LanlaNex.ForceSummary childSummary = child.BuildForceSummaryIncludingChildren(pLAC, pMode);
+                    ForceSummary childSummary = child.BuildForceSummaryIncludingChildren(pLAC, pMode);
                     OBRAVOSpan  span = child as OBRAVOSpan;
                     // VerticalOffset is in inches. Zero means the span attaches level with the
                     // insulator and adds no extra moment.
@@ -104,7 +104,7 @@ namespace LanlaNex
         {
             // Shared loads come from the base element; the double-arm case and offset bending
             // below adjust them.
-            LanlaNex.ForceSummary returnValue = base.BuildForceSummary(pLAC, pMode);
+            ForceSummary returnValue = base.BuildForceSummary(pLAC, pMode);
             double rot = GetRealWorldCoordinateA();
             System.Windows.Media.Media3D.Point3D stalkStart = GetStalkOriginInRealWorldCoordinates(rot, false);
             // A "Both" insulator on a two-arm crossarm stands for one unit on each arm. Its weight
@@ -147,7 +147,7 @@ namespace LanlaNex
 
             // The angle is that of the horizontal tip position about the pole axis, with Z negated
             // to match GetVectorAngle's convention.
-            double angle = LanlaNex.LoadComponent.GetVectorAngle(tip.X,-tip.Z, 0.0, 0.0);
+            double angle = LoadComponent.GetVectorAngle(tip.X,-tip.Z, 0.0, 0.0);
             // The horizontal tip distance in inches, divided by 12, gives the lever in feet; times
             // the vertical weight it gives foot-pounds. For example, a tip at X=9, Z=12 is 15 in =
             // 1.25 ft, and 20 lbs gives 25.
@@ -819,7 +819,7 @@ namespace LanlaNex
                     // On a pole the position is the height above ground line; on a crossarm it is
                     // the offset along the arm.
                     double heightFromGL = GetRealWorldHeightFromGL();
-                    if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.eUnitsConvention.USCustomary)
+                    if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                     {
                         height += " H:" + OBRAVOMain.FeetAndInches(heightFromGL);
                     }
@@ -831,7 +831,7 @@ namespace LanlaNex
                 else if (this.Parent is OBRAVOCrossArm)
                 {
                     double xOffset = CoordinateX;
-                    if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.eUnitsConvention.USCustomary)
+                    if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                     {
                         height += " O:" + xOffset.ToString("0.##") + "\"";
                     }
@@ -841,7 +841,7 @@ namespace LanlaNex
                     }
                 }
             }
-            if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.eUnitsConvention.USCustomary)
+            if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
             {
                 size = this.LengthInInches.ToString("0.##") + "\"";
             }

@@ -12,8 +12,6 @@ using Microsoft.Win32;
 using WeifenLuo.WinFormsUI.Docking;
 
 
-using _RTF = RTF;
-using RTF_Parser;
 
 namespace LanlaNex
 {
@@ -2904,7 +2902,7 @@ namespace LanlaNex
                       string s = lElement.GetValueString("TensionTable");
                       using (TableDataPairEdit lTable = new TableDataPairEdit("Span Tension vs Length",
                         lTableLengthCaption, lTableTensionCaption,
-                        lTableLengthUnitText, lTableTensionUnitText))
+                        lTableLengthUnitText, lTableTensionUnitText, false, 2, 2))
                       {
                         // These units are static and apply to every pair parsed after this point,
                         // so they are set before ParseTokens.

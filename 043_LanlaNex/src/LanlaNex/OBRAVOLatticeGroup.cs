@@ -97,7 +97,7 @@ namespace LanlaNex
 			base.Serialize(pSerializer);
 			// Coordinates are constrained only when saving, after the base class has written its
 			// values.
-			if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.Save)
+			if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.STORING)
 				ConstrainCoordinates(string.Empty);
 		}
 

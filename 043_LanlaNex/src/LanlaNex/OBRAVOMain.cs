@@ -560,7 +560,7 @@ namespace LanlaNex
 
                 // Clearance rules are shared by all users through the common application data
                 // folder, unlike the aliases and filters below, which are per user.
-                String vFileName = GetFolderPath(PPLFolder.CommonApplicationData) + "\\GalrovikOBRAVO\\ClearanceRules.xml";
+                String vFileName = GetFolderPath(PPLFolder.CommonApplicationData) + "\\GalrovikPPL\\ClearanceRules.xml";
 
                 // Main Clearances:
                 OBRAVOClearance.gClearance = new Clearance();

@@ -470,7 +470,7 @@ namespace LanlaNex
         {
             base.Serialize(pSerializer);
             // The name is normalised only when writing out, not when reading in.
-            if (pSerializer.Mode == OBRAVOSerializer.MODE.SERIALIZE_OUT)
+            if (pSerializer.Mode == OBRAVOSerializer.SERIALIZE_MODE.STORING)
             {
                 this.ConstrainCoordinates(string.Empty);
             }

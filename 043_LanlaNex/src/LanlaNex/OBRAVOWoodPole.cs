@@ -150,7 +150,7 @@ namespace LanlaNex {
                     double lInsulatorCoordA = lInsulator.GetRealWorldCoordinateA();
                     Point3D lInsulatorTip = lInsulator.GetTipInRealWorldCoordinates();
                     lInsulatorTip.Y = lInsulatorTip.Y - lPoleDepth;
-                    Point3D lInsulatorBase = lInsulator.GetStalkOriginInRealWorldCoordinates(lInsulatorCoordA);
+                    Point3D lInsulatorBase = lInsulator.GetStalkOriginInRealWorldCoordinates(lInsulatorCoordA, false);
                     lInsulatorBase.Y = lInsulatorBase.Y - lPoleDepth;
 
                     // An insulator with a stalk material becomes a real beam; one without is

@@ -216,7 +216,7 @@ namespace LanlaNex
                         wire.cNode1 = anchorPointNodePlaneA1;
                         wire.cNode2 = tensionSpanNode;
                         // Span wires are modelled as able to carry both tension and compression.
-                        wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                        wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
                     }
                     else
                     {
@@ -327,7 +327,7 @@ namespace LanlaNex
                             lUpperLowerAnchorBeam.cNode2 = lUniqueStrutGuyNode;
                             lUpperLowerAnchorBeam.Tag = lGuyBrace;
                             lUpperLowerAnchorBeam.cBeamName = "Strut to Anchor - " + lGuyBrace.DisplayedName(DISPLAY_NAME_MODE.INVENTORY);
-                            lUpperLowerAnchorBeam.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                            lUpperLowerAnchorBeam.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
 
                             Point3D lGuyPoleEnd = lGuyBrace.GetPoleEnd();
                             PriteNex.Node tensionSidewalkNode;
@@ -345,7 +345,7 @@ namespace LanlaNex
                             sidewalkUpperWire.cBeamName = lGuyBrace.DisplayedName(DISPLAY_NAME_MODE.INVENTORY);
                             sidewalkUpperWire.cNode1 = lUniqueStrutGuyNode;
                             sidewalkUpperWire.cNode2 = tensionSidewalkNode;
-                            sidewalkUpperWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;                                                        
+                            sidewalkUpperWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;                                                        
 
                             // Sidewalk manual load uses the lower-leg force and is applied at the
                             // strut tip, not at the anchor.
@@ -432,7 +432,7 @@ namespace LanlaNex
                             lUpperLowerAnchorBeam.cNode2 = lUniqueStrutLowerNode;
                             lUpperLowerAnchorBeam.Tag = lGuyBrace;
                             lUpperLowerAnchorBeam.cBeamName = "Lower Strut to Anchor - " + lGuyBrace.DisplayedName(DISPLAY_NAME_MODE.INVENTORY);
-                            lUpperLowerAnchorBeam.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                            lUpperLowerAnchorBeam.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
                             Point3D lGuyPoleEnd = lGuyBrace.GetPoleEnd();
                             PriteNex.Node tensionSidewalkNode = pFEM.AddNode();
                             tensionSidewalkNode.cCoordinateX = lGuyPoleEnd.X;
@@ -447,7 +447,7 @@ namespace LanlaNex
                             sidewalkUpperWire.cBeamName = lGuyBrace.DisplayedName(DISPLAY_NAME_MODE.INVENTORY);
                             sidewalkUpperWire.cNode1 = lUniqueStrutGuyNode;
                             sidewalkUpperWire.cNode2 = tensionSidewalkNode;
-                            sidewalkUpperWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                            sidewalkUpperWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
                             lReturnList.Add(tensionSidewalkNode);
                             // This wire links the upper strut tip to the lower strut tip. It
                             // closes the truss between the two struts.
@@ -456,7 +456,7 @@ namespace LanlaNex
                             sidewalkLowerWire.cBeamName = lGuyBrace.DisplayedName(DISPLAY_NAME_MODE.INVENTORY);
                             sidewalkLowerWire.cNode1 = lUniqueStrutGuyNode;
                             sidewalkLowerWire.cNode2 = lUniqueStrutLowerNode;
-                            sidewalkLowerWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                            sidewalkLowerWire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
 
                             // A truss under manual tension gets its load at the upper strut tip,
                             // using the sidewalk lower-leg forces.
@@ -507,9 +507,9 @@ namespace LanlaNex
                             // A pushbrace can only carry compression. All other single-beam guys
                             // are built to carry both tension and compression.
                             if (lGuyBrace.TypeString == "Pushbrace")
-                                wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.COMPRESSION;
+                                wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.COMPRESSION_ONLY;
                             else
-                                wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.TENSION_COMPRESSION;
+                                wire.cTensionCompressionMode = Beam.TENSION_COMPRESSION_MODE.STANDARD;
 
                             if (lGuyBrace.GetValueString("Tension Mode") == "Manual")
                             {
@@ -674,7 +674,7 @@ namespace LanlaNex
         {
             base.Serialize(pSerializer);
             // Loaded files are forced back onto the current pole's setting depth and minimum lead.
-            if (pSerializer.Mode == PPLSerializer.MODE.SERIALIZE_IN)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
             {
                 ConstrainCoordinates(string.Empty);
             }

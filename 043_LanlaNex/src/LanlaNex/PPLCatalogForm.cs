@@ -1126,7 +1126,7 @@ namespace LanlaNex
                                     return;
                             }
 
-                            TreeNode xTn = cPPLMain.cInventory.FindTreeNode(cPPLMain.GetMainStructure(), cPPLMain.cInventory.pplTreeBase1.Nodes);
+                            TreeNode xTn = cPPLMain.cInventory.FindTreeNode(cPPLMain.GetMainStructure(), cPPLMain.cInventory.obravoTreeBase1.Nodes);
                             PPLMain.DebugAssert(xTn != null, "Assert Fails", "DoMenu", 895);
                             if (xTn != null)
                             {

@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using System.Xml.Linq;
 using PriteNex;
-using RTF_Parser;
 using static LanlaNex.ReportItems;
 using LanlaNex;
 

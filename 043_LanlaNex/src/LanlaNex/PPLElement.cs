@@ -31,7 +31,7 @@ namespace LanlaNex
 
         public enum IMAGE_INDEX { TreeIcon_user_folder = 1, TreeIcon_master_folder = 12 }
 
-        public enum PPLImagesLigth { green_dot, active_version, deenergized_multi_pole_structure }
+        public enum PPLImagesLigth { deenergized_multi_pole_structure = 87, active_version = 88, green_dot = 89 }
 
         /// <summary>
         /// How the grid shows one attribute of one element: a replacement text, other units, or a
@@ -619,6 +619,11 @@ namespace LanlaNex
             get { return PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC ? "mm" : "in"; }
         }
 
+        public static string LabelInOrCm
+        {
+            get { return PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC ? "cm" : "in"; }
+        }
+
         /// <summary>
         /// Asks for a new description; on OK the description is set and the label override cleared.
         /// </summary>
@@ -810,11 +815,12 @@ namespace LanlaNex
             return false;
         }
 
-        public void ConstrainCoordinatesIncludingChildren()
+        public bool ConstrainCoordinatesIncludingChildren()
         {
-            ConstrainCoordinates(string.Empty);
+            bool lChanged = ConstrainCoordinates(string.Empty);
             foreach (PPLElement lChild in cChildren)
-                lChild.ConstrainCoordinatesIncludingChildren();
+                lChanged |= lChild.ConstrainCoordinatesIncludingChildren();
+            return lChanged;
         }
 
         /// <summary>
@@ -838,7 +844,7 @@ namespace LanlaNex
             return lArea;
         }
 
-        public virtual double ElementWeightInLbs(LoadAnalysisConstants pLAC, bool pIncludeChildren)
+        public virtual double ElementWeightInLbs(LoadAnalysisConstants pLAC, bool pIncludeChildren = false)
         {
             double lWeight = 0.0;
             if (pIncludeChildren)
@@ -847,7 +853,7 @@ namespace LanlaNex
             return lWeight;
         }
 
-        public virtual double VerticalLoadHeightInInches(LoadAnalysisConstants pLAC, bool pIncludeChildren)
+        public virtual double VerticalLoadHeightInInches(LoadAnalysisConstants pLAC, bool pIncludeChildren = false)
         {
             return GetForceHeightFromButt() - BuryDepth;
         }

@@ -351,7 +351,7 @@ namespace LanlaNex
             // all. The "unset" sentinel stays in place only when the exchange found no Solver
             // item, which marks data written before Solver existed.
             bool lAlreadySet = true;
-            if (pSerializer.Mode == PPLSerializer.SERIALIZER_MODE.IN)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
             {
                 string lTest = "unset";
                 pSerializer.Exchange("Solver", ref lTest);
@@ -387,7 +387,7 @@ namespace LanlaNex
             // The sealed flag is exchanged through the backing field cIsSealed, not the cSealed
             // property. The global seal mode therefore never affects what gets stored.
             pSerializer.Exchange("Sealed", ref cIsSealed);
-            if (pSerializer.Mode == PPLSerializer.SERIALIZER_MODE.IN)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
             {
                 // Wind Speed is recomputed from pressure whenever either value is non-negative, so
                 // the pressure value wins if the two stored values disagree.
@@ -471,7 +471,7 @@ namespace LanlaNex
             {
                 if (GetValueString("Algorithm").Contains("Chol"))
                 {
-                    return FiniteElementBase.Algorithm.Cholesky;
+                    return FiniteElementBase.Algorithm.CholeskyDecomposition;
                 }
                 return FiniteElementBase.Algorithm.ConjugateGradient;
             }

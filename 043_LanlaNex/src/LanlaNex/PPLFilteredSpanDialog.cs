@@ -365,7 +365,7 @@ namespace LanlaNex
             else if (tabControl1.SelectedTab == tabPage3)
             {
                 pParentNodes = new List<TreeNode>();
-                pParentNodes.Add(cPPLMain.cInventory.pplTreeBase1.Nodes[0]);
+                pParentNodes.Add(cPPLMain.cInventory.obravoTreeBase1.Nodes[0]);
             }
 
             BuildSpanData(pParentNodes, pplTreeBase1.Nodes);

@@ -56,7 +56,7 @@ namespace LanlaNex
             c2DView.cGuid = new Guid(0xfa496a7bU, 0xEF5D, 0x455E, 0xba, 0x32, 0x8, 0x9a, 0x49, 0x58, 0x43, 0x6e);
 
             //Data Entry Panel
-            cDEP.obravoGridPanel1.cPPLMain = this;
+            cDEP.obravoGridPanel1.cOBRAVOMain = this;
             cDEP.Text = "Data Entry"; //put string on form
             cDEP.TabText = "Data Entry";
             cDEP.cGuid = new Guid(0xfa496a7bU, 0xEF5D, 0x455E, 0xba, 0x32, 0x8, 0x9a, 0x49, 0x58, 0x44, 0x7f);

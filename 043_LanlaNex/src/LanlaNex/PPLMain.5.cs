@@ -7,8 +7,6 @@ using System.Xml;
 using System.IO;
 using System.IO.Compression;
 using System.Drawing;
-using LanlaNex.DB_Tables;
-using static LanlaNex.AppLogger;
 using System.Net.Mail;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;

@@ -642,15 +642,15 @@ namespace LanlaNex
 
             if (fullSpectrumToolStripMenuItem.Checked)
             {
-                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.WAVELENGTH;
+                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.FULL;
             }
             else if (redGreenToolStripMenuItem.Checked)
             {
-                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.GREEN_TO_RED;
+                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.RG;
             }
             else
             {
-                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.BLUE_GREEN_RED;
+                Colorizer.gSpectrumType = Colorizer.SPECTRUM_TYPE.RGB;
             }
         }
 

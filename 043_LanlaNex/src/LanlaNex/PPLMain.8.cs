@@ -49,6 +49,7 @@ namespace LanlaNex
             GEO_LOCATION_START,
             GEO_LOCATION_STOP,
             GEO_LOCATION_GET,
+            FIELD,
         }
 
         /// <summary>
@@ -361,10 +362,7 @@ namespace LanlaNex
 
         public static double DegreesToRadians(double pDegrees)
         {
-            double lRadians = pDegrees * Math.PI / 180.0;
-            lRadians %= 2 * Math.PI;
-            if (lRadians < 0) lRadians += 2 * Math.PI;
-            return lRadians;
+            return PPLGridModel.Attribute.DegreesToRadians(pDegrees);
         }
 
         private static readonly Regex cFeetInchesYards = new Regex(
@@ -418,14 +416,12 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// 0 is green, 0.5 yellow, 1 and above red.
+        /// The colour of a fraction of capacity in the user's visualization scheme (026's
+        /// Colorizer, which works in percent).
         /// </summary>
         public static Color GetColorFromPercentZeroToOne(double pPercent)
         {
-            double lPercent = Math.Max(0.0, Math.Min(1.0, pPercent));
-            int lRed = (int)Math.Round(Math.Min(1.0, lPercent * 2) * 255);
-            int lGreen = (int)Math.Round(Math.Min(1.0, (1 - lPercent) * 2) * 255);
-            return Color.FromArgb(lRed, lGreen, 0);
+            return PriteNex.Colorizer.GetColorFromPercentZeroToHundred((int)Math.Round(pPercent * 100));
         }
 
         private static int VersionNumberFromString(string pVersion)
@@ -433,6 +429,7 @@ namespace LanlaNex
             string[] lParts = pVersion.Split('.');
             return Convert.ToInt32(lParts[0]) * 100 + Convert.ToInt32(lParts[1]) * 10 + Convert.ToInt32(lParts[2]);
         }
+
         #endregion
 
         #region Structure
@@ -697,6 +694,7 @@ namespace LanlaNex
             if (pPromptSave && !TestAndPromptSave()) return;
             PPLPole lPole = pTemplate.CopyElement() as PPLPole;
             DoClosePole();
+            if (cCurrentGroundlineElement == null) cCurrentGroundlineElement = new PPLGroundLine(cSchema);
             lPole.ActiveVersion = true;
             cCurrentGroundlineElement.AddChild(lPole);
             LoadedPolePath = String.Empty;
@@ -770,6 +768,82 @@ namespace LanlaNex
             }
         }
 
+        /// <summary>
+        /// Shows the pole's photos, with their measurement marks, in the measuring window.
+        /// </summary>
+        public void LoadImagesForMeasurement(PPLPole pPole)
+        {
+            if (cPhotoMeasure == null) return;
+            cPhotoMeasure.Reset();
+            foreach (PPLPole.PoleImageSet.PoleImage lImage in pPole.cImages.cImages)
+            {
+                PPL_CorvusImageViewer.CorvusImageData lData = new PPL_CorvusImageViewer.CorvusImageData();
+                lData.cImagePath = lImage.cImagePath;
+                lData.cEmbeddedImage = lImage.cEmbedded;
+                if (lImage.cDecorations != null)
+                {
+                    lData.cDecorations = new List<PPL_CorvusImageViewer.CorvusImageData.Decoration>();
+                    foreach (PPLPole.PoleImageSet.PoleImage.Decoration lMark in lImage.cDecorations)
+                    {
+                        PPL_CorvusImageViewer.CorvusImageData.Decoration lDecoration = new PPL_CorvusImageViewer.CorvusImageData.Decoration();
+                        lDecoration.cColor = MeasurementColor;
+                        lDecoration.cFontSize = MeasurementFontSize;
+                        lDecoration.cExternalId = lMark.cId;
+                        lDecoration.cText = lMark.cText;
+                        lDecoration.cPoints = lMark.IsLine()
+                            ? new PointF[] { new PointF((float)lMark.cPoint1_X, (float)lMark.cPoint1_Y), new PointF((float)lMark.cPoint2_X, (float)lMark.cPoint2_Y) }
+                            : new PointF[] { new PointF((float)lMark.cPoint1_X, (float)lMark.cPoint1_Y) };
+                        lData.cDecorations.Add(lDecoration);
+                    }
+                }
+                lData.LoadCalibrationPoints();
+                cPhotoMeasure.corvusImageControl1.AddImage(lData);
+            }
+        }
+
+        /// <summary>
+        /// Gives the pole the photos in pImagePaths, after the ones it has when pAppend (else in
+        /// their place), and shows them for measuring when pLoadForMeasurement.
+        /// </summary>
+        public void AssociatePoleImages(StringCollection pImagePaths, bool pAppend, bool pLoadForMeasurement, bool pSnapForUndo)
+        {
+            PPLPole lPole = GetPole();
+            if (lPole == null) return;
+            if (pSnapForUndo) SnapForUndo("Pole Images", lPole);
+            if (!pAppend) lPole.cImages.Clear();
+            foreach (string lPath in pImagePaths)
+            {
+                lPole.cImages.AddImagePath(lPath);
+            }
+            if (pLoadForMeasurement) LoadImagesForMeasurement(lPole);
+        }
+
+        private static readonly string[] cImageExtensions = { ".JPG", ".JPEG", ".PNG", ".BMP", ".GIF", ".TIF", ".TIFF" };
+
+        /// <summary>
+        /// Photo files dropped on the measuring window join the loaded pole, unless the window is
+        /// read-only (the viewer).
+        /// </summary>
+        private void corvusImageControl1_DragEnter(object sender, DragEventArgs e)
+        {
+            e.Effect = DragDropEffects.None;
+            if ((GetPole() == null) || cPhotoMeasure.corvusImageControl1.ReadOnly) return;
+            string[] lFiles = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if ((lFiles != null) && Array.TrueForAll(lFiles, f => Array.IndexOf(cImageExtensions, Path.GetExtension(f).ToUpper()) >= 0))
+            {
+                e.Effect = DragDropEffects.Copy;
+            }
+        }
+
+        private void corvusImageControl1_DragDrop(object sender, DragEventArgs e)
+        {
+            string[] lFiles = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if ((lFiles == null) || (e.Effect == DragDropEffects.None)) return;
+            StringCollection lPaths = new StringCollection();
+            lPaths.AddRange(lFiles);
+            AssociatePoleImages(lPaths, GetPole().cImages.cImages.Count > 0, true, true);
+        }
+
         #endregion
 
         #region Notifications
@@ -798,7 +872,7 @@ namespace LanlaNex
         /// <summary>
         /// Opens a linked file or address with the program the system gives it.
         /// </summary>
-        public void ShowURI(PPLLinkedURI pURI)
+        public void ShowURI(PPLElement pURI)
         {
             if (pURI == null) return;
             try
@@ -939,29 +1013,28 @@ namespace LanlaNex
         /// Keeps a copy of the whole structure before a change, so Undo can bring it back.
         /// Repeated edits of one value on one element make one step.
         /// </summary>
-        public void SnapForUndo(string pDescription, PPLElement pElement)
+        public string SnapForUndo(string pDescription, PPLElement pElement)
         {
-            if (cCurrentGroundlineElement == null) return;
+            if (cCurrentGroundlineElement == null) return null;
             string lValueName = pDescription + (pElement == null ? String.Empty : pElement.GetHashCode().ToString());
-            if ((lValueName == cUndoLastSnappedValueName) && (cUndoList.Count > 0)) return;
+            if ((lValueName == cUndoLastSnappedValueName) && (cUndoList.Count > 0)) return null;
             cUndoLastSnappedValueName = lValueName;
             cUndoList.Push(pDescription, SnapshotStructure());
             cRedoList.Clear();
             SetUndoRedoMenuEnabled();
+            return pDescription;
         }
 
         /// <summary>
-        /// Drops the last snapshot again when the change it was taken for did not happen.
+        /// Brings the last snapshot back when the change it was taken for is cancelled, without
+        /// putting the cancelled state on the redo stack.
         /// </summary>
-        public void UndoSkipRedo(PPLElement pElement = null)
+        public void UndoSkipRedo(string pDescription = null)
         {
-            if (cUndoList.Count > 0)
-            {
-                string lDescription;
-                cUndoList.Pop(out lDescription);
-            }
-            cUndoLastSnappedValueName = String.Empty;
-            SetUndoRedoMenuEnabled();
+            if (cUndoList.Count == 0) return;
+            if ((pDescription != null) && (cUndoList.Peek().Key != pDescription)) return;
+            string lDescription;
+            RestoreStructure(cUndoList.Pop(out lDescription));
         }
 
         public void Undo()

@@ -612,10 +612,6 @@ namespace LanlaNex
 
                                     try
                                     {
-                                        // Strict letter checking in the reader is turned on only
-                                        // for standalone report files, which carry ".ms." in their
-                                        // names.
-                                        PdfSharpCore.Pdf.IO.PdfReader.gUseStrictIsLetter = cPDFFileName.ToUpper().Contains(@".MS.");
                                         PdfSharpCore.Pdf.PdfDocument inPDF = PdfSharpCore.Pdf.IO.PdfReader.Open(cPDFFileName, PdfSharpCore.Pdf.IO.PdfDocumentOpenMode.Import);
                                         int inCount = inPDF.PageCount;
                                         for (int idx = 0; idx < inCount; idx++)

@@ -6,13 +6,10 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Diagnostics;
 using ZedGraph;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Presentation;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.Rendering;
 using PdfSharpCore.Pdf;
-using GalrovikSupportReporting;
 
 
 namespace LanlaNex

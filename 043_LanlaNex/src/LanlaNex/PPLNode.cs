@@ -128,7 +128,7 @@ namespace LanlaNex
       base.Serialize(pSerializer);
 
       // fix up the mess from x,y,z -> coord x, coord y, coord z
-      if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.READ)
+      if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
         {
         ConstrainCoordinates(string.Empty);
         }
@@ -558,7 +558,7 @@ namespace LanlaNex
       PPLPole lPole = GetPole();
       if (lPole != null)
         {
-        PPLStructure lStructure = this.GetMainStructure();
+        PPLPole lStructure = this.GetMainStructure();
         // The line of lead is read from the main structure only when a pole is found; otherwise it
         // stays 0 and no rotation is applied.
         lLOL = lStructure.GetValueDouble("LineOfLead"); // we are only concerned with structure LOL

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Collections.Generic;
+using OBRAVO_RTF_Support;
 
 namespace LanlaNex
 {
@@ -727,12 +728,9 @@ namespace LanlaNex
 							if (lType == PPLGridModel.Attribute.ATTR_TYPE.FLOAT ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.INTEGER ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERX ||
-								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERY ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERZ ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERA ||
-								lType == PPLGridModel.Attribute.ATTR_TYPE.AREA ||
-								lType == PPLGridModel.Attribute.ATTR_TYPE.MOMENT_TABLE ||
-								lType == PPLGridModel.Attribute.ATTR_TYPE.HVDistRatio)
+								lType == PPLGridModel.Attribute.ATTR_TYPE.MOMENT_TABLE)
 							{
 								PPLGridModel.Attribute.DISPLAY_UNITS lDisplayUnits = lAttrObject.cDisplayUnits;
 

@@ -9,7 +9,7 @@ using static LanlaNex.ReportItems;
 
 namespace LanlaNex
 {
-    public abstract class PPLPole : PPLElement
+    public abstract class PPLPole : PPLElement, PPLVerticalElement
     {
         protected const string femAuthKey = "YOUR_FEM_AUTH_KEY";
 
@@ -398,7 +398,7 @@ namespace LanlaNex
                 if (LdlgForm.ShowDialog() == DialogResult.OK)
                 {
                     PPLPole lNewElem = this as PPLPole;
-                    if (LdlgForm.CreateMode == PPLNewWoodPoleForm.CreateModes.FromSpecs)
+                    if (LdlgForm.CreateMode == PPLNewWoodPoleForm.CreateModes.FromAttrValues)
                     {
                         SetValue("Table No", LdlgForm.comboBoxTable_No.Text);
                         try
@@ -1219,7 +1219,7 @@ namespace LanlaNex
             {
                 if (AS7000 || GetValueString("Species Code").Contains("7000"))
                 {
-                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.US)
+                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                         return "Char Bending Str (psi)";
                     else
                         return "Char Bending Str (kPa)";

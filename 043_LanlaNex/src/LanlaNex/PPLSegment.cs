@@ -123,7 +123,7 @@ namespace LanlaNex
         {
             base.Serialize(pSerializer);
             // Coordinates are constrained only when saving to XML, not on load.
-            if (pSerializer.Mode == SerializationMode.SAVE_TO_XML)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.STORING)
             {
                 ConstrainCoordinates("");
             }
@@ -681,7 +681,7 @@ namespace LanlaNex
             }
             if (IsInCatalog() == false)
             {
-                if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.US)
+                if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                 {
                     ccResult = ccResult + " H:" + PPLGridModel.Attribute.InchesToFeet(CoordinateZ).ToString("0.0##") + " ft";
                 }

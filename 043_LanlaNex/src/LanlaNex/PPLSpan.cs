@@ -22,6 +22,9 @@ namespace LanlaNex
         /// The schema key for this object
         /// </summary>
         public static string SchemaKey = "Span";
+        public const string kType = "Type", kOwner = "Owner", kSpanDistanceInInches = "SpanDistanceInInches", kSpanEndHeightDelta = "SpanEndHeightDelta",
+            kConductorDiameter = "ConductorDiameter", kPoundsPerInch = "PoundsPerInch", kMidspanDeflection = "MidspanDeflection",
+            kVerticalOffset = "VerticalOffset", kHorizontalOffset = "HorizontalOffset", kSlackTension = "SlackTension", kTensionTable = "TensionTable";
         /// <summary>
         /// Collection of attributes hidden under a span bundle
         /// </summary>
@@ -1164,7 +1167,7 @@ namespace LanlaNex
             string ratedStrengthAttrName = "RatedStrength";
             // Must be checked before base.Serialize, because after the load the attribute exists
             // with its schema default and the check would always pass.
-            if (pSerializer.Mode == PPLGridModel.IOMode.LOAD)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
             {
                 if (!pSerializer.ContainsValue(ratedStrengthAttrName))
                 {
@@ -1173,7 +1176,7 @@ namespace LanlaNex
             }
             
             base.Serialize(pSerializer);
-            if (pSerializer.Mode == PPLGridModel.IOMode.LOAD)
+            if (pSerializer.Mode == PPLSerializer.SERIALIZE_MODE.LOADING)
             {
                 // Saves the loaded diameter and weight as the base for proportional weight scaling
                 // in ConstrainCoordinates.
@@ -2539,10 +2542,10 @@ namespace LanlaNex
                 gemometryModel = new GeometryModel3D(spanMesh, myDiffuseMaterial);
             }
 
-            // Each geometry and material is also kept in the shared lists, so highlighting and
+            // Each geometry and material is also kept in the element's lists, so highlighting and
             // material changes can reach them later.
-            PPLElement.DisplayedGeometries.Add(gemometryModel);
-            PPLElement.DisplayedMaterials.Add(myDiffuseMaterial);
+            DisplayedGeometries.Add(gemometryModel);
+            DisplayedMaterials.Add(myDiffuseMaterial);
             pGroup.Children.Add(gemometryModel);
 
             if (GetValueBoolean("HasInlineBox"))
@@ -2566,8 +2569,8 @@ namespace LanlaNex
                 {
                     gemometryModelBox = new GeometryModel3D(boxMesh, myDiffuseMaterial);
                 }
-                PPLElement.DisplayedGeometries.Add(gemometryModelBox);
-                PPLElement.DisplayedMaterials.Add(myDiffuseMaterial);
+                DisplayedGeometries.Add(gemometryModelBox);
+                DisplayedMaterials.Add(myDiffuseMaterial);
                 pGroup.Children.Add(gemometryModelBox);
             }
 
@@ -2588,8 +2591,8 @@ namespace LanlaNex
                 {
                     gemometryModelBox = new GeometryModel3D(boxMesh, myDiffuseMaterial);
                 }
-                PPLElement.DisplayedGeometries.Add(gemometryModelBox);
-                PPLElement.DisplayedMaterials.Add(myDiffuseMaterial);
+                DisplayedGeometries.Add(gemometryModelBox);
+                DisplayedMaterials.Add(myDiffuseMaterial);
                 pGroup.Children.Add(gemometryModelBox);
             }
 

@@ -1607,7 +1607,7 @@ namespace LanlaNex
             {
                 if (structure != null && !(structure is OBRAVOMultiPoleStructure)&& !(structure is OBRAVOLatticeStructure))
                 {
-                    if((int)OBRAVOGridModel.Attribute.UnitsConvention == (int)OBRAVOGridModel.Attribute.UNITS_CONVENTION.INCH)
+                    if((int)OBRAVOGridModel.Attribute.UnitsConvention == (int)OBRAVOGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                     {
                         OBRAVOMeshHelper meshHelper = new OBRAVOMeshHelper(0, 0, 0, 0, zOffset);
 

@@ -287,10 +287,12 @@ namespace LanlaNex
 
         public List<ForceSummary> GetForceSummariesForElement(PPLElement pElement)
         {
-            return GetForceSummariesForElement(new List<PPLElement>() { pElement });
+            PPLElementCollection lElements = new PPLElementCollection();
+            lElements.Add(pElement);
+            return GetForceSummariesForElement(lElements);
         }
 
-        public List<ForceSummary> GetForceSummariesForElement(List<PPLElement> pElements)
+        public List<ForceSummary> GetForceSummariesForElement(PPLElementCollection pElements)
         {
             List<ForceSummary> lList = new List<ForceSummary>();
             foreach (ForceSummary lForce in cForces.cBasicForces)

@@ -656,7 +656,7 @@ namespace LanlaNex
 
             double heightOneFoot = 12;
 
-            double LoadBelow = cPole.ElementWeightInLbs(cLAC) * cLAC.cVerticalOLF;
+            double LoadBelow = cPole.ElementWeightInLbs(cLAC, false) * cLAC.cVerticalOLF;
             // The weight is treated as a point load at the center of gravity. The moment is the
             // load times the height squared in feet, and this is a second moment rather than a
             // bending moment.
@@ -1138,7 +1138,7 @@ namespace LanlaNex
             PushEngines();//fea
             // The center of gravity and the weight come straight from the leg, in feet and in
             // pounds. The leg info is not consulted.
-            return LegBeingProcessed.VerticalLoadHeightInInches(cLAC) / 12;//fea
+            return LegBeingProcessed.VerticalLoadHeightInInches(cLAC, false) / 12;//fea
         }//Center_Of_Gravity_Above_GL
 
         /// <summary>
@@ -1149,7 +1149,7 @@ namespace LanlaNex
         {
             PoleLoadInfoFEM info = cLegInfos[LegBeingProcessed];//fea
             PushEngines();//fea
-            return LegBeingProcessed.ElementWeightInLbs(cLAC);//fea
+            return LegBeingProcessed.ElementWeightInLbs(cLAC, false);//fea
         }//Weight_Above_GL
 
         /// <summary>

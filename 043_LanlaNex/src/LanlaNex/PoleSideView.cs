@@ -9,7 +9,6 @@ using System.Linq;
 using System.ComponentModel;
 
 using MigraDocCore.DocumentObjectModel;
-using MigraDocCore.RtfRendering;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.DocumentObjectModel.Shapes;
 
@@ -951,7 +950,7 @@ namespace LanlaNex
         private double GetHighestPointInches()
         {
             double poleHeightInches = cPoleHeightInches;
-            List<OBRAVOElement> elems = cPole.GetElementList();
+            OBRAVOElementCollection elems = cPole.GetElementList();
             foreach (var elem in elems)
             {
                 double elemHeightFromGL = elem.GetRealWorldHeightFromGL();
@@ -2125,7 +2124,7 @@ namespace LanlaNex
                 paramTable.Rows.LeftIndent = 0;
                 paramTable.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
                 paramTable.Rows.Alignment = RowAlignment.Center;
-                Column column = paramTable.AddColumn(new MigraDocCore.DocumentObjectModel.Unit(7, UnitType.Centimeter));
+                MigraDocCore.DocumentObjectModel.Tables.Column column = paramTable.AddColumn(new MigraDocCore.DocumentObjectModel.Unit(7, UnitType.Centimeter));
                 column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
                 int legNum = 0;
 
@@ -2134,7 +2133,7 @@ namespace LanlaNex
                 // including groups with no label on the image.
                 foreach (GroupDisplay group in cGroupDisplays)
                 {
-                    Row row = paramTable.AddRow();
+                    MigraDocCore.DocumentObjectModel.Tables.Row row = paramTable.AddRow();
                     Paragraph cell = row.Cells[0].AddParagraph();
                     cell.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
                     cell.Format.Font.Size = 8;

@@ -6,6 +6,7 @@ namespace LanlaNex
     using System.Drawing.Drawing2D;
     using System.Drawing.Printing;
     using ZedGraph;
+    using Label = System.Windows.Forms.Label;
 
     public partial class SteelPoleExplorer
     {

@@ -178,7 +178,7 @@ namespace LanlaNex
                     {
                         switch (gPositionUnits)
                         {
-                            case OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_display_as_INCHES:
+                            case OBRAVOGridModel.Attribute.DISPLAY_UNITS.NATIVE:
                                 return cPosition;
                             case OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_display_as_FEET_or_METERS:
                                 if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.METRIC)

@@ -205,14 +205,14 @@ namespace LanteRio
                 LanlaNex.PPLSpanBundle tSpanBundle = (LanlaNex.PPLSpanBundle)pSpan;
                 tSpanBundle.ClearCachedValues();
                 double tem_rad = tConductorRadiusIn;
-                // The ice circumference uses a radius chosen by ice mode. SOLID_CIRCLE and
+                // The ice circumference uses a radius chosen by ice mode. INDIVIDUAL and
                 // CONCAVE_HULL both use the total circle radius, and any other mode is expected to
                 // be CONVEX_HULL.
                 if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.MIN_CIRCLE)
                     {
                     tem_rad = tSpanBundle.BundleBoundingCircleRadius;
                     }
-                else if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.SOLID_CIRCLE)
+                else if (tSpanBundle.IceMode == LanlaNex.PPLSpanBundle.WINDICE_MODE.INDIVIDUAL)
                     {
                     tem_rad = tSpanBundle.BundleTotalCircleRadius;
                     }
