@@ -281,7 +281,7 @@ namespace OCalcProPlugin
                                         // Tension is kept in pounds and converted only for SI
                                         // output; the sign is dropped, so the column is a
                                         // magnitude.
-                                        if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.SI)
+                                        if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
                                         {
                                             writer.Write(Math.Round(LanlaNex.PPLGridModel.Attribute.PoundsToNewtons(tension)
                                                 ,2).ToString());

@@ -173,10 +173,11 @@ namespace OCalcProPlugin
                 }
                 if (bShow)
                 {
-                    if (kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.ATTACH_POINT ||
-                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.TABLE_440 ||
-                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.TABLE_POSITION ||
-                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.TABLE_POSITION_ADD_ON_WITH_MIN)
+                    if (kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.TENSION_TABLE ||
+                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.SAG_TABLE ||
+                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.MOMENT_TABLE ||
+                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.BUCKLING_TABLE ||
+                        kAttr.cAttrType == PPLGridModel.Attribute.ATTR_TYPE.THICKNESS_TABLE)
                     {
                         Write("\"" + kAttr.cAttrName + "\" : [");
                         cTab += cIndent;

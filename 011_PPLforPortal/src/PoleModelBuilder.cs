@@ -2455,8 +2455,8 @@ namespace PPLforPortal
                                                     case PPLGridModel.Attribute.ATTR_TYPE.STRING:
                                                         pole.SetValue(kvp.Key, kvp.Value);
                                                         break;
-                                                    case PPLGridModel.Attribute.ATTR_TYPE.INT:
-                                                    case PPLGridModel.Attribute.ATTR_TYPE.DOUBLE:
+                                                    case PPLGridModel.Attribute.ATTR_TYPE.INTEGER:
+                                                    case PPLGridModel.Attribute.ATTR_TYPE.FLOAT:
                                                         pole.SetValue(kvp.Key, Convert.ToDouble(kvp.Value));
                                                         break;
                                                 }

@@ -273,14 +273,14 @@ namespace OCalcProPlugin
                             }
                         }
                     }
-                    else if (cToolForm is GGEForm)
+                    else if (cToolForm is PoleRepositionForm)
                     {
                         if (e.Result.Semantics.Count < 2)
                             return;
                         if (e.Result.Semantics.ContainsKey("measure_rotation"))
                         {
                             double v = GetNumericValue("number1", e);
-                            (cToolForm as GGEForm).textBoxAngle.Text = v.ToString();
+                            (cToolForm as PoleRepositionForm).textBoxAngle.Text = v.ToString();
                         }
                         else if (e.Result.Semantics.ContainsKey("measure_dimension"))
                         {
@@ -292,7 +292,7 @@ namespace OCalcProPlugin
                             if (sV.Value.ToString() == "length")
                             {
                                 double v = GetDimensionValue("number1", e);
-                                (cToolForm as GGEForm).textBoxLength.Text = (v / 12).ToString("0.###");
+                                (cToolForm as PoleRepositionForm).textBoxLength.Text = (v / 12).ToString("0.###");
                             }
                         }
                     }

@@ -822,7 +822,7 @@ namespace OCalcProPlugin
                         // LOCAL loads are written as given. Other loads are first turned into
                         // element local axes by GlobalToLocal, because this section is read in
                         // local coordinates.
-                        if (lBeamUniformLoad.cCoordinateSpace == LoadCase.BeamUniformLoad.COORDINATE_SPACE.LOCAL)
+                        if (lBeamUniformLoad.cCoordinateSpace == LoadCase.BeamUniformLoad.COORDINATE_SPACE.BEAM_LOCAL)
                         {
                             Format(lBeamUniformLoad.cBeam.cBeamId.ToString(),
                             LbsPerInToForcePerUnitLen(lBeamUniformLoad.cBeamUniformLoadX),
@@ -897,7 +897,7 @@ namespace OCalcProPlugin
 
                         // Only the force components are rotated into local axes. cLocation is a
                         // distance along the element and is written unchanged.
-                        if (lBeamPointLoad.cCoordinateSpace == LoadCase.BeamPointLoad.COORDINATE_SPACE.LOCAL)
+                        if (lBeamPointLoad.cCoordinateSpace == LoadCase.BeamPointLoad.COORDINATE_SPACE.BEAM_LOCAL)
                         {
                             Format(lBeamPointLoad.cBeam.cBeamId.ToString(),
                                 LbsToForceUnits(lBeamPointLoad.cBeamPointLoadX),

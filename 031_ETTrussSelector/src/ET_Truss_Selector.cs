@@ -170,7 +170,7 @@ namespace ET_Truss_Selector
             // is false.
             cProcChanges = false;
 
-            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 this.label4.Text = "Meters";
 
@@ -264,7 +264,7 @@ namespace ET_Truss_Selector
             ShowInfo("Fit Angle:", "N/A");
             if (this.ShowCalculations)
             {
-                if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+                if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
                 {
                     this.ShowInfo("Rigidity N-cm^2:", PPLGridModel.Attribute.IN2toCM2(PPLGridModel.Attribute.PoundsToNewtons(cTrussCalcs.cPoleRigidity_C43)).ToString("0.00###E+0"));
                 }
@@ -306,7 +306,7 @@ namespace ET_Truss_Selector
                     {
                         this.cTrussCalcs.cLengthFt = i;
                         lFound = true;
-                        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+                        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
                         {
                             this.trussLength.Value = (decimal)PPLGridModel.Attribute.FeetToMeters(i);
                         }
@@ -473,7 +473,7 @@ namespace ET_Truss_Selector
                 this.UpdateInfo("Fit Angle:", this.cTrussFitAngleDeg.ToString("0.##"), this.cTrussFitAngleDeg > (double)this.maxFitAngle.Value);
                 if (this.ShowCalculations)
                 {
-                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
                     {
                         this.UpdateInfo("Rigidity N-cm^2:", PPLGridModel.Attribute.IN2toCM2(PPLGridModel.Attribute.PoundsToNewtons(cTrussCalcs.cPoleRigidity_C43)).ToString("0.00###E+0"), false);
                     }
@@ -530,7 +530,7 @@ namespace ET_Truss_Selector
             string poleCurveTitle = "Bending Load";
             myPane.Title.Text = "Bending Moment vs Height";
             double restorationHeight = 0;
-            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 myPane.XAxis.Title.Text = "Moment in Newton-Meters";
                 myPane.YAxis.Title.Text = "Height in Meters";
@@ -714,7 +714,7 @@ namespace ET_Truss_Selector
         /// </summary>
         private double DisplayHeight(double pFeet)
         {
-            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 return (PPLGridModel.Attribute.FeetToMeters(pFeet));
             }
@@ -730,7 +730,7 @@ namespace ET_Truss_Selector
         /// </summary>
         private double DisplayBending(double pFtLbs)
         {
-            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 return (PPLGridModel.Attribute.FootPoundsToNewtonMeters(pFtLbs));
             }
@@ -902,7 +902,7 @@ namespace ET_Truss_Selector
             lRestoration.SetValue("Description", this.cTrussCalcs.cSelectedTruss.Size);
 
             double lTrussLenInch = 0;
-            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 // Rounded to whole inches in both unit systems.
                 lTrussLenInch = Math.Round(PPLGridModel.Attribute.MetersToInches((double)this.trussLength.Value));
@@ -1049,7 +1049,7 @@ namespace ET_Truss_Selector
 
                     this.cTargetLengthFt = i;
 
-                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.STANDARD_METRIC)
+                    if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
                     {
                         this.trussLength.Value = (decimal)PPLGridModel.Attribute.FeetToMeters(i);
                     }

@@ -8,7 +8,7 @@ using OCalcLE_ServerControl.OCalcLEService;
 
 namespace OCalcLEService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, UseSynchronizationContext = false)]
     public class OCalcLEServiceStub : IOCalcLEService
     {
         List<Customer> cCustomers = new List<Customer>();

@@ -39,7 +39,7 @@ namespace InventoryEdit
         {
             PPLGridPanel newPanel = new PPLGridPanel(true);
             newPanel.cModel = cPPLMain.cSchema.Model;
-            newPanel.cPPLMain = cPPLMain;
+            newPanel.cOBRAVOMain = cPPLMain;
             pElem.AddToDEP(newPanel, false);
             // Sizes the panel from its first grid plus fixed padding; AddToDEP must have created
             // at least one grid, or the index throws.

@@ -6,7 +6,7 @@ namespace LanlaNex
 {
     /// <summary>
     /// A calendar for one date. The caller sets and reads monthCalendar1.SelectionRange; OK
-    /// (or a double click on a day) closes with DialogResult.OK.
+    /// (or a click on a day) closes with DialogResult.OK.
     /// </summary>
     public class DatePicker : Form
     {

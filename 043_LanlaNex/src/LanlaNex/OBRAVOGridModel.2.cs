@@ -42,6 +42,8 @@ namespace LanlaNex
         }
     }
 
+    // The grid's own Row, Column and Cell (reached in 043 through GlobalAliases.cs), kept apart from MigraDoc's table types of the same names.
+    namespace GridControl {
     public class Column
     {
         /// <summary>
@@ -790,6 +792,7 @@ namespace LanlaNex
         }
 
         public abstract bool UsesEditButton();
+    }
     }
 
 

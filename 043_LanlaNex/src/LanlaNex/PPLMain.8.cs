@@ -351,7 +351,7 @@ namespace LanlaNex
         /// Lets the message loop run, so a control repaints while a long job works on the UI
         /// thread.
         /// </summary>
-        public static void DoEvents(Control pControl = null)
+        public static void DoEvents(object pCaller = null)
         {
             Application.DoEvents();
         }
@@ -974,9 +974,10 @@ namespace LanlaNex
         #region Editing
 
         /// <summary>
-        /// The viewer shows poles; only the full program edits them.
+        /// The viewer shows poles; only the full program edits them. pTarget is the element, or the
+        /// element type when one is added.
         /// </summary>
-        public bool AllowEditOperation(EditControlEventArgs.OPERATION pOperation, PPLElement pElement = null, object pAttribute = null)
+        public bool AllowEditOperation(EditControlEventArgs.OPERATION pOperation, object pTarget = null, object pAttribute = null)
         {
             return !cViewerMode;
         }

@@ -33,6 +33,7 @@ namespace LanlaNex
         {
             public double cHeight;
             public PPLElement cElement;
+            public int cIndex;
             public int CompareTo(ChartHeight pOther) { return cHeight.CompareTo(pOther.cHeight); }
         }
 
@@ -448,6 +449,8 @@ namespace LanlaNex
                 lList.Add(new ChartHeight() { cHeight = lHeight + 1, cElement = lElement });
             }
             lList.Sort();
+            for (int i = 0; i < lList.Count; i++)
+                lList[i].cIndex = i;
             return lList;
         }
 

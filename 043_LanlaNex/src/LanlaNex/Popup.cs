@@ -20,6 +20,10 @@ namespace LanlaNex
         public PopupAnimations ShowingAnimation = PopupAnimations.None;
         public PopupAnimations HidingAnimation = PopupAnimations.None;
         public bool FocusOnOpen = true;
+
+        // The callers size the popup to its content themselves, so the drop-down's own layout
+        // (which would shrink it round its host) stays off whatever this says.
+        public new bool AutoSize { get; set; }
         private Control cContent;
         private ToolStripControlHost cHost;
         private Timer cFade;
@@ -35,8 +39,11 @@ namespace LanlaNex
             Padding = Padding.Empty;
             Margin = Padding.Empty;
             DropShadowEnabled = false;
-            AutoSize = false;
+            base.AutoSize = false;
             Items.Add(cHost);
+            // The host goes with the popup's items; left to its finalizer, Mono's host disposes its
+            // control from the finalizer thread and fails.
+            GC.SuppressFinalize(cHost);
             Size = pContent.Size;
         }
 
@@ -45,21 +52,18 @@ namespace LanlaNex
             base.OnSizeChanged(e);
             if (cHost != null)
             {
-                cHost.Size = Size;
+                // The content first: the host places it by its size when its own size changes.
                 cContent.Size = Size;
+                cHost.Size = Size;
             }
-        }
-
-        protected override void OnOpening(System.ComponentModel.CancelEventArgs e)
-        {
-            if (AutoSize && cContent.AutoSize)
-                Size = cContent.PreferredSize;
-            base.OnOpening(e);
         }
 
         protected override void OnOpened(EventArgs e)
         {
             base.OnOpened(e);
+            // The host fills the popup, so its content starts at the corner (Mono's host centres
+            // it by an older height).
+            cContent.Location = Point.Empty;
             if (FocusOnOpen) cContent.Focus();
             if ((ShowingAnimation & PopupAnimations.Blend) != 0)
             {

@@ -157,7 +157,7 @@ namespace LanteRio
             {
                 double v = f.cGet();
                 if (Metric) v = f.cToMetric(v);
-                f.cBox.Text = Math.Round(v, 4).ToString();
+                f.cBox.Text = v.ToString("G7");
             }
         }
 
@@ -184,9 +184,8 @@ namespace LanteRio
                 lEngine.cCatenarySpan = cCatenarySpan;
                 if (cSagDriven) lEngine.SagToTensionCalculation(LanteRioEngine.MODE.CLEARANCE);
                 else lEngine.TensionToSagCalculation(LanteRioEngine.MODE.CLEARANCE);
-                // The sag box and the stringing tension box both show the nominal state.
-                cCatenarySpan.InitialSagFt = cCatenarySpan.NomTempMidspanSagFt;
-                cCatenarySpan.StringingTensionLbs = cCatenarySpan.NomTempTensionLbs;
+                // The sag the tension gives was set by the engine; the tension a sag gives is set here.
+                if (cSagDriven) cCatenarySpan.StringingTensionLbs = cCatenarySpan.NomTempTensionLbs;
                 cSpanNominal = lEngine.cNominalCatenary;
                 cSpanMinTemp = lEngine.cMinTempCatenary;
                 cSpanMaxTemp = lEngine.cMaxTempCatenary;
@@ -264,6 +263,7 @@ namespace LanteRio
             float lSpan = (float)Math.Max(cSpanNominal.S, 1);
             float sx = r.Width / lSpan;
             float sy = autoScaleYaxisCatenary.Checked ? r.Height / Math.Max(lMaxY - lMinY, 0.01f) : sx;
+            float lTop = r.Top + Math.Max(0, (r.Height - (lMaxY - lMinY) * sy) / 2);
             Color[] lColors = { Color.Blue, Color.Red, Color.Green };
             e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             for (int i = 0; i < lCurves.Count; i++)
@@ -272,7 +272,7 @@ namespace LanteRio
                 PointF[] lScreen = new PointF[lCurves[i].Length];
                 for (int j = 0; j < lScreen.Length; j++)
                 {
-                    lScreen[j] = new PointF(r.Left + lCurves[i][j].X * sx, r.Top + (lMaxY - lCurves[i][j].Y) * sy);
+                    lScreen[j] = new PointF(r.Left + lCurves[i][j].X * sx, lTop + (lMaxY - lCurves[i][j].Y) * sy);
                 }
                 using (Pen p = new Pen(lColors[i], 2)) e.Graphics.DrawLines(p, lScreen);
             }
@@ -364,25 +364,25 @@ namespace LanteRio
             }
 
             this.panelCatenary = new Panel();
-            this.panelCatenary.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.panelCatenary.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.panelCatenary.BackColor = Color.White;
             this.panelCatenary.BorderStyle = BorderStyle.FixedSingle;
             this.panelCatenary.Location = new Point(508, 10);
             this.panelCatenary.Name = "panelCatenary";
-            this.panelCatenary.Size = new Size(310, lTop - 40);
+            this.panelCatenary.Size = new Size(310, lTop - 44);
             this.panelCatenary.Paint += new PaintEventHandler(this.panelCatenary_Paint);
             this.panelCatenary.Resize += (o, e) => this.panelCatenary.Invalidate();
 
             this.autoScaleYaxisCatenary = new CheckBox();
-            this.autoScaleYaxisCatenary.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.autoScaleYaxisCatenary.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.autoScaleYaxisCatenary.AutoSize = true;
-            this.autoScaleYaxisCatenary.Location = new Point(508, lTop - 24);
+            this.autoScaleYaxisCatenary.Location = new Point(508, lTop - 28);
             this.autoScaleYaxisCatenary.Name = "autoScaleYaxisCatenary";
             this.autoScaleYaxisCatenary.Text = "Auto-scale Y axis";
             this.autoScaleYaxisCatenary.CheckedChanged += new EventHandler(this.autoScaleYaxisCatenary_CheckedChanged);
 
             this.buttonApply = new Button();
-            this.buttonApply.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.buttonApply.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.buttonApply.Location = new Point(738, lTop - 28);
             this.buttonApply.Name = "buttonApply";
             this.buttonApply.Size = new Size(80, 24);
