@@ -399,8 +399,8 @@ namespace MisaNia
             // When the text fits, sOutString stays empty and the input comes back unchanged; when
             // it does not fit, the result always ends in three '•' characters.
             String sOutString = string.Empty;
-            System.Drawing.SizeF sizF;
-            TextMeasurement textMeasurement = new TextMeasurement(textFont);
+            PdfSharpCore.Drawing.XSize sizF;
+            TextMeasurement textMeasurement = new TextMeasurement(PdfSharpCore.Drawing.XGraphics.CreateMeasureContext(new PdfSharpCore.Drawing.XSize(2000, 2000), PdfSharpCore.Drawing.XGraphicsUnit.Point, PdfSharpCore.Drawing.XPageDirection.Downwards), textFont);
 
             sizF = textMeasurement.MeasureString(sInputString, UnitType.Inch);
             // Text exactly as wide as the cell also counts as too wide and goes through

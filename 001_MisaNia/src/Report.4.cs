@@ -49,9 +49,9 @@ namespace MisaNia
       {
         string DeductionDisplay;
 
-        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.Normal)
+        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
         {
-          // The deduction is stored in pounds and converted only for display under the Normal
+          // The deduction is stored in pounds and converted only for display under the metric
           // units convention.
           DeductionDisplay = PPLGridModel.Attribute.PoundsToKilograms(cPPLMain.CurrentPoleLoadInfo.cLAC.cGO95ArmVerticalDeduction).ToString("0.##") + " Kg";
         }

@@ -129,7 +129,7 @@ namespace MisaNia
                                                     // through InchesToFeet. Otherwise it is multiplied
                                                     // by .01, so 250 prints as 2.50 under a "0.00"
                                                     // format.
-                                                    if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.English)
+                                                    if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.ENGLISH)
                                                         cFormatted = LanlaNex.PPLGridModel.Attribute.InchesToFeet(cValue).ToString(ColDetails.StringFormat);
                                                     else
                                                         cFormatted = (cValue * .01).ToString(ColDetails.StringFormat);

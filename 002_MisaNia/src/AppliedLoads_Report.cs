@@ -13,6 +13,7 @@ using MigraDocCore.DocumentObjectModel.Tables;
 using Color = MigraDocCore.DocumentObjectModel.Color;
 using Font = MigraDocCore.DocumentObjectModel.Font;
 using Image = System.Drawing.Image;
+using OCalcLE_Engine;
 
 namespace MisaNia
 {
@@ -195,7 +196,7 @@ namespace MisaNia
                 lGraph.Height = 500;
                 lGraph.AxisChange();
 
-                Image lImage = lGraph.ImageRender();
+                Image lImage = lGraph.GetImage();
                 // GetTempFileName creates an empty temporary file. Appending ".jpg" gives a
                 // different path, and that path is where the chart is written.
                 string lPath = Path.GetTempFileName() + ".jpg";
@@ -562,10 +563,10 @@ namespace MisaNia
 
         private string AddEllipses(string sInputString, Font textFont, double cellWidth)
         {
-            SizeF newStringSize;
+            PdfSharpCore.Drawing.XSize newStringSize;
             string appendedString = string.Empty;
 
-            TextMeasurement textMeasurement = new TextMeasurement(textFont);
+            TextMeasurement textMeasurement = new TextMeasurement(PdfSharpCore.Drawing.XGraphics.CreateMeasureContext(new PdfSharpCore.Drawing.XSize(2000, 2000), PdfSharpCore.Drawing.XGraphicsUnit.Point, PdfSharpCore.Drawing.XPageDirection.Downwards), textFont);
 
             newStringSize = textMeasurement.MeasureString(sInputString, UnitType.Inch);
             //If text fits into the cell but is modified place holders, just display the text directly, otherwise add ellipses to

@@ -12,6 +12,7 @@ namespace SpanTensionSagCalculator
     using System.Text;
     using MigraDocCore.DocumentObjectModel.Shapes;
     using PPLRegistryHelper = LanlaNex.PPLMain.PPLRegistryHelper;
+    using AboutBox = SolroNix.AboutBox;
 
     public partial class SpanTensionSagCalculatorForm : Form 
     {
@@ -541,6 +542,30 @@ namespace SpanTensionSagCalculator
             {
                 MessageBox.Show(pEx.Message);
             }
+        }
+
+        /// <summary>
+        /// One catenary as a block: its name, then the elevation at 41 points along the span, in
+        /// the units shown (feet or meters). A state the explorer could not work out is skipped.
+        /// </summary>
+        private void SpanToCSV(StringBuilder pStringBuilder, string pName, LanteRio.PPLCatenary pSpan)
+        {
+            if (pSpan == null) return;
+            bool lMetric = PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC;
+            double lFactor = lMetric ? PPLGridModel.Attribute.FeetToMeters(1) : 1;
+            LanteRio.PPLCatenary lCat = pSpan.Clone();
+            lCat.ComputeXl();
+            lCat.ComputeXr();
+            lCat.ComputeDl();
+            lCat.ComputeDr();
+            pStringBuilder.AppendLine("\"" + pName + " Catenary\"");
+            pStringBuilder.AppendLine(lMetric ? "\"Distance (m)\",\"Elevation (m)\"" : "\"Distance (ft)\",\"Elevation (ft)\"");
+            for (int i = 0; i <= 40; i++)
+            {
+                double x = lCat.S * i / 40.0;
+                pStringBuilder.AppendLine(Math.Round(x * lFactor, 3) + "," + Math.Round(lCat.YatX(x) * lFactor, 3));
+            }
+            pStringBuilder.AppendLine();
         }
     }
 }

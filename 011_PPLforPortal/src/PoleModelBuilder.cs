@@ -43,7 +43,8 @@ namespace PPLforPortal
                 NESC,
                 NESC_ALTERNATE,
                 OTHER,
-                AS7000
+                AS7000,
+                CSA
             }            
             //...................................................................
             public static CODE StringToCode(string pCodeName)

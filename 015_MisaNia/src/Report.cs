@@ -78,7 +78,7 @@ namespace MisaNia
         {
             cPPLMain = pPPLMain;
             cDocument = new Document();
-            section = cPPLMain.BuildStandardReportHeader(cDocument, Name, showGraphHeader: true);
+            section = cPPLMain.BuildStandardReportHeader(cDocument, Name, pShowPoleInfo: true);
             // The header has already created a section, so both the default setup and that
             // existing section are switched to landscape.
             cDocument.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
@@ -127,7 +127,7 @@ namespace MisaNia
                             SortedDictionary<uint, uint> lSortedDictionary = new SortedDictionary<uint, uint>();
                             // The model is solved before the element matrices are read, so the
                             // matrices reflect the solved state.
-                            lFEMGen2.SolveCycle(FiniteElementBase.Algorithm.Newmark);
+                            lFEMGen2.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
                             foreach (BeamBase lBeamBase in lFEMGen2.Solver.Elements)
                             {
                                 PPLFiniteElementSolver.Matrix lStifnessMatrix = lBeamBase.GetGlobalStifnessMatrix();
@@ -187,13 +187,13 @@ namespace MisaNia
 	                            LineItem lLineItem = lGraphPane.AddCurve("Response", lPointPairList, System.Drawing.Color.Blue, SymbolType.Star);
 
 	                            lLineItem.Line.Width = 2.0F;
-	                            // The size is set before AxisChange and ImageRender so that the
+	                            // The size is set before AxisChange and GetImage so that the
 	                            // axes are laid out for, and rendered at, 640 by 500.
 	                            lZedGraphControl.Width = 640;
 	                            lZedGraphControl.Height = 500;
 	                            lZedGraphControl.AxisChange();
 
-	                            System.Drawing.Image lImage = lZedGraphControl.ImageRender();
+	                            System.Drawing.Image lImage = lZedGraphControl.GetImage();
 	                            // GetTempFileName creates an empty file, so appending ".jpg" gives
 	                            // a separate path for the rendered image.
 	                            String lImage_File_Name = Path.GetTempFileName() + ".jpg";

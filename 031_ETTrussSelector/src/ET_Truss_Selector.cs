@@ -11,6 +11,7 @@ using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using System.IO;
 using Color = System.Drawing.Color;
+using BendingComponent = OCalcLE_Engine.BendingComponent;
 
 namespace ET_Truss_Selector
 {
@@ -492,8 +493,7 @@ namespace ET_Truss_Selector
                 {
                 }
 
-                PoleLoadInfo lPoleLoadInfo = cPPLMain.CurrentPoleLoadInfo;
-                ReportItems lReportItems = new ReportItems(lPoleLoadInfo, cPPLMain, lFileName);
+                ReportItems lReportItems = new ReportItems(cPPLMain.CurrentPoleLoadInfo, cPPLMain, lFileName);
                 ReportItems.ReportParameters lReportParameters = lReportItems.cReportParameters;
 
 
@@ -1516,7 +1516,7 @@ namespace ET_Truss_Selector
             this.FinalizeTable();
 
             // The chart is rendered to a temporary JPEG that the report image refers to by path.
-            System.Drawing.Image lImage = this.zedGraphControl1.ImageRender();
+            System.Drawing.Image lImage = this.zedGraphControl1.GetImage();
             string lFilenameString = System.IO.Path.GetTempFileName() + ".jpg";
             lImage.Save(lFilenameString);
 

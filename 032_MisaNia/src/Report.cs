@@ -175,10 +175,10 @@ namespace MisaNia {
                                 lBuilder.AppendLine(lElem.GetSchemaKey());
                                 lBuilder.Append("Description : ");
                                 lBuilder.AppendLine(lElem.DisplayedName(PPLElement.DISPLAY_NAME_MODE.DASH_LABEL));
-                                if (PPLGridModel.Attribute.UnitsConvention != PPLGridModel.Attribute.UNITS_CONVENTION.METRIC_LENGTH) {
-                                    lBuilder.AppendLine("Position (in) : " + lBeamToReport.PositionString(REPORT_UNITS.ENGLISH));
+                                if (PPLGridModel.Attribute.UnitsConvention != PPLGridModel.Attribute.UNITS_CONVENTION.METRIC) {
+                                    lBuilder.AppendLine("Position (in) : " + lBeamToReport.PositionString(REPORT_UNITS.INCHES));
                                 } else {
-                                    lBuilder.AppendLine("Position (cm) : " + lBeamToReport.PositionString(REPORT_UNITS.METRIC));
+                                    lBuilder.AppendLine("Position (cm) : " + lBeamToReport.PositionString(REPORT_UNITS.CENTIMETERS));
                                 }
 
                                 // add the title line
@@ -247,10 +247,10 @@ namespace MisaNia {
                                         if (BeamIsMemberOf(lBeam, lElem)) {
                                             double lPctOfCapacity = 0.0;
                                             lBuilder = new StringBuilder();
-                                            if (PPLGridModel.Attribute.UnitsConvention != PPLGridModel.Attribute.UNITS_CONVENTION.METRIC_LENGTH) {
-                                                lBuilder.AppendLine("Position (in) : " + lBeam.PositionString(REPORT_UNITS.ENGLISH));
+                                            if (PPLGridModel.Attribute.UnitsConvention != PPLGridModel.Attribute.UNITS_CONVENTION.METRIC) {
+                                                lBuilder.AppendLine("Position (in) : " + lBeam.PositionString(REPORT_UNITS.INCHES));
                                             } else {
-                                                lBuilder.AppendLine("Position (cm) : " + lBeam.PositionString(REPORT_UNITS.METRIC));
+                                                lBuilder.AppendLine("Position (cm) : " + lBeam.PositionString(REPORT_UNITS.CENTIMETERS));
                                             }
 
                                             // Guy braces are reported against rated tensile

@@ -412,12 +412,12 @@ namespace OCalcLE_ModelGen
             double lArmOffset = 0;
             switch (lThisSpan.Construction)
             {
-               case LoadCalc.CollectedSpan.ConstructionCode.X1:
-               case LoadCalc.CollectedSpan.ConstructionCode.X2:
-               case LoadCalc.CollectedSpan.ConstructionCode.COMM:
-               case LoadCalc.CollectedSpan.ConstructionCode.ALLEY:
-               case LoadCalc.CollectedSpan.ConstructionCode.EXTEN:
-               case LoadCalc.CollectedSpan.ConstructionCode.BRACKET:
+               case LoadCalc.CollectedSpan.ConstructionCode.CROSSARM_X1:
+               case LoadCalc.CollectedSpan.ConstructionCode.CROSSARM_X2:
+               case LoadCalc.CollectedSpan.ConstructionCode.COMM_ARM:
+               case LoadCalc.CollectedSpan.ConstructionCode.ALLEY_ARM_X1:
+               case LoadCalc.CollectedSpan.ConstructionCode.ALLEY_ARM_X2:
+               case LoadCalc.CollectedSpan.ConstructionCode.EXTENSION:
                   {
                      // The arm options are read from the enum's name text, so renaming an enum
                      // member changes the behaviour here.
@@ -462,7 +462,7 @@ namespace OCalcLE_ModelGen
                   // length.
                   lInsulator.LengthInInches = 24;
                   break;
-               case LoadCalc.CollectedSpan.ConstructionCode.POST:
+               case LoadCalc.CollectedSpan.ConstructionCode.ON_POLE:
                   lPoleOrCrossarm = cPole;
                   lInsulator.TypeString = "Post";
                   break;
@@ -581,7 +581,7 @@ namespace OCalcLE_ModelGen
                case LoadCalc.CollectedGuy.GuyType.SPAN_HEAD:
                   lNewGuy.TypeString = "Span/Head";
                   break;
-               case LoadCalc.CollectedGuy.GuyType.PUSH:
+               case LoadCalc.CollectedGuy.GuyType.PUSHBRACE:
                   lNewGuy.TypeString = "Pushbrace";
                   // Only push braces get an explicit diameter.
                   lNewGuy.SetValue("Diameter", 11.0);

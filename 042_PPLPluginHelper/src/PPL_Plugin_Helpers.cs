@@ -676,6 +676,9 @@ namespace PPL_Plugin_Helper
                 this.cElement.SetValue("Description",value);
             }
         }
+        public enum Group_val
+        {
+        }
         [Category("Standard"), Description("Group")]
         public Group_val Group
         {

@@ -1327,7 +1327,7 @@ namespace PoleScreeningToolBase
                     case 3:
                         return PPLforPortal.PoleModelBuilder.PoleDefinition.CODE.CSA;
                     case 4:
-                        return PPLforPortal.PoleModelBuilder.PoleDefinition.CODE.AS;
+                        return PPLforPortal.PoleModelBuilder.PoleDefinition.CODE.AS7000;
                     default:
                         return PPLforPortal.PoleModelBuilder.PoleDefinition.CODE.NESC;
                 }

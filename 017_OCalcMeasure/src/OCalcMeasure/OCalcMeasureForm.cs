@@ -12,6 +12,7 @@ using System.Collections.Specialized;
 using Microsoft.Win32;
 
 using PPL_CorvusImageViewer; 
+using LanlaNex;
 
 namespace OCalcMeasure
 {
@@ -905,7 +906,7 @@ namespace OCalcMeasure
         
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            PPLAboutBox.AboutBox ab = new PPLAboutBox.AboutBox();
+            SolroNix.AboutBox ab = new SolroNix.AboutBox();
             ab.AppTitle = "Standalone DMT Tool";
             ab.AppDescription = "Galrovik Standalone DMT Tool";
             ab.AppCopyright = "Copyright Galrovik Utilities Services.  2009-2016";

@@ -110,7 +110,7 @@ namespace DamageDecayReport
 
                 var cDisplayWidth = 200;
                 var imageRect = new Rectangle(0, 0, cDisplayWidth, cDisplayWidth);
-                var o = new Point( imageRect.X + (imageRect.Width / 2),
+                var o = new System.Drawing.Point( imageRect.X + (imageRect.Width / 2),
                        imageRect.Y + (imageRect.Height / 2));
                 // This relies on the first element being the pole; if it is not, pole is null and
                 // the scale and outline calls below will throw.

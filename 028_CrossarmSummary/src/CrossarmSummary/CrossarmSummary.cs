@@ -4,6 +4,7 @@ using System.Text;
 
 using LanlaNex;
 using static LanlaNex.ReportItems;
+using OCalcLE_Engine;
 
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;

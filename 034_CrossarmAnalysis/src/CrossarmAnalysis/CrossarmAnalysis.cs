@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using LanlaNex;
 using static LanlaNex.ReportItems;
+using OCalcLE_Engine;
 using Color = MigraDocCore.DocumentObjectModel.Color;
 
 
@@ -233,7 +234,7 @@ namespace CrossarmAnalysis
         wRow.Shading.Color = Colors.LightCyan;
         String wLabel = sCrossarm.DisplayedName() + " @ ";
         wLabel += ReportingUnitsConversion.InchesAsFeetOrMeters(sCrossarm.GetRealWorldHeightFromGL()).ToString("0.0");
-        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.Metric)
+        if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
         {
           wLabel += " m";
         }
@@ -297,7 +298,7 @@ namespace CrossarmAnalysis
       string wLbsString = " lbs";
       string wPsiString = " psi";
 
-      if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.Metric)
+      if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
       {
         wFtLbsString = " N-m";
         wLbsString = " N";
@@ -352,7 +353,7 @@ namespace CrossarmAnalysis
       string wCarmLabel = pCarmOrig.DisplayedName() + " @ ";
       double wHeight = ReportingUnitsConversion.InchesAsFeetOrMeters(pCarmOrig.GetRealWorldHeightFromGL());
       wCarmLabel += wHeight.ToString("0.0");
-      if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.Metric)
+      if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
       {
         wCarmLabel += " m";
       }

@@ -95,8 +95,7 @@ namespace LanlaNex
         {
             customPoleReportsToolStripMenuItem.Enabled = customPoleReportsToolStripMenuItem.Visible = gAllowExcelReports;
             bulkDataEditorToolStripMenuItem.Enabled = bulkDataEditorToolStripMenuItem.Visible = gAllowBulkEdit;
-            // A comparison needs at least two load cases.
-            if (!ViewerMode) loadCaseComparisonToolStripMenuItem.Enabled = toolStripComboBoxActiveLoadCase.Items.Count > 1;
+            if (!ViewerMode) loadCaseComparisonToolStripMenuItem.Enabled = toolStripComboBoxActiveLoadCase.Items.Count > 0;
         }
 
         private void toolStripDropDownButton2_DropDownOpened(object sender, EventArgs e)
@@ -504,6 +503,7 @@ namespace LanlaNex
         private void showTextAndImagesInInventoryMenuToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ToggleOption(showTextAndImagesInInventoryMenuToolStripMenuItem);
+            UpdateInventoryAndCatalogMenu();
         }
 
         private void invertMouseWheelToolStripMenuItem_Click(object sender, EventArgs e)

@@ -81,6 +81,9 @@ namespace LanlaNex {
 
         public Int32 SubtypeIndex = 0;
 
+        protected PPLMain cPPLMain;
+        protected Document cDocument;
+
         public virtual Int32 SubtypesCount {
             get {
                 return 0;
