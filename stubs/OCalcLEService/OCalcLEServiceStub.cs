@@ -234,7 +234,7 @@ namespace OCalcLEService
             return new RemoveCollectorFromProjectResponse { Body = new RemoveCollectorFromProjectResponseBody() };
         }
 
-        // Operations the control does not call.
+        // The Task forms hand on to the operations above; those the control does not call are not served.
         public Task<AddAnalysisResponse> AddAnalysisAsync(AddAnalysisRequest request) => Task.FromResult(AddAnalysis(request));
         public Task<AddCustomerResponse> AddCustomerAsync(AddCustomerRequest request) => Task.FromResult(AddCustomer(request));
         public Task<AddCollectorResponse> AddCollectorAsync(AddCollectorRequest request) => Task.FromResult(AddCollector(request));

@@ -23,6 +23,9 @@ namespace OCalcLEService
         [STAThread]
         static void Main(string[] args)
         {
+            // Under Mono a client call made on a thread holding the WinForms SynchronizationContext now and then gets no reply
+            // before its timeout: the control's calls run on the UI thread, so that thread holds none.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             int lPort = args.Length > 0 ? int.Parse(args[0]) : 8733;
             using (ServiceHost lHost = OCalcLEServiceStub.Open(lPort))
             {
