@@ -728,9 +728,12 @@ namespace LanlaNex
 							if (lType == PPLGridModel.Attribute.ATTR_TYPE.FLOAT ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.INTEGER ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERX ||
+								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERY ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERZ ||
 								lType == PPLGridModel.Attribute.ATTR_TYPE.TRACKERA ||
-								lType == PPLGridModel.Attribute.ATTR_TYPE.MOMENT_TABLE)
+								lType == PPLGridModel.Attribute.ATTR_TYPE.AREA ||
+								lType == PPLGridModel.Attribute.ATTR_TYPE.MOMENT_TABLE ||
+								lType == PPLGridModel.Attribute.ATTR_TYPE.HVDistRatio)
 							{
 								PPLGridModel.Attribute.DISPLAY_UNITS lDisplayUnits = lAttrObject.cDisplayUnits;
 
