@@ -1,0 +1,166 @@
+using System;
+using LanlaNex;
+using Xunit;
+
+namespace Tests.Elements
+{
+    // A 40 ft wood pole set 6 ft, cylindrical (radius 5 in at tip and groundline), MOR 8000 psi,
+    // strength factor 1, all load factors 1, 4 psf wind, drag 1, 36 in segments, classic solver.
+    // A span on a post insulator pulls 1000 lbs (static tension, no conductor area or weight); a
+    // cylindrical piece of equipment on the pole's axis with no wind area adds its weight only.
+    public class PoleLoadInfoTests
+    {
+        const double Radius = 5, AboveGL = 408;
+
+        static void Add(PPLElement pParent, PPLElement pChild)
+        {
+            pParent.Children.Add(pChild);
+            pChild.Parent = pParent;
+        }
+
+        static PPLWoodPole BuildPole(PPLSchema pSchema, double pSpanAngle, out PPLEnvironment pEnv, out PPLSpan pSpan)
+        {
+            PPLMain.gDefaultPoleSegmentLength = 36;
+            PPLWoodPole lPole = new PPLWoodPole(pSchema);
+            lPole.SetValue("LengthInInches", 480.0);
+            lPole.SetValue("BuryDepthInInches", 72.0);
+            lPole.SetValue("RadiusAtTipInInches", Radius);
+            lPole.SetValue("GLCircumMethod", "Measured");
+            lPole.SetValue("MeasuredRadiusGL", Radius);
+            lPole.SetValue("Modulus of Rupture", 8000.0);
+            lPole.SetValue("Density", 0.02);
+
+            pEnv = new PPLEnvironment(pSchema);
+            pEnv.SetValue("Method", "N/A");
+            pEnv.SetValue("Solver", "Legacy");
+            pEnv.SetValue("Deflection", "Linear");
+            pEnv.SetValue("Override Wind", false);
+            pEnv.SetValue("Horiz Wind Pres", 4.0);
+            pEnv.SetValue("Radial Ice", 0.0);
+            foreach (string lFactor in new[] { "Vertical LF", "TransWind LF", "TransTension LF", "Guy Vertical LF", "Guy TransTension LF", "Pole Strength Factor", "Guy Strength Factor", "Anchor Strength Factor" })
+                pEnv.SetValue(lFactor, 1.0);
+            Add(lPole, pEnv);
+
+            PPLInsulator lInsulator = new PPLInsulator(pSchema);
+            lInsulator.SetValue("Type", "Post");
+            lInsulator.SetValue("CoordinateZ", 468.0);
+            lInsulator.SetValue("CoordinateA", pSpanAngle);
+            // No size or weight: the insulator adds no wind and no offset moment.
+            lInsulator.SetValue("LengthInInches", 0.0);
+            lInsulator.SetValue("WidthInInches", 0.0);
+            lInsulator.SetValue("Weight", 0.0);
+            Add(lPole, lInsulator);
+            pSpan = new PPLSpan(pSchema);
+            pSpan.SetValue("Tension Type", "Static");
+            pSpan.SetValue("Tension", 1000.0);
+            pSpan.SetValue("SpanDistanceInInches", 1200.0);
+            pSpan.SetValue("SpanEndHeightDelta", 0.0);
+            pSpan.SetValue("ConductorDiameter", 0.0);
+            pSpan.SetValue("PoundsPerInch", 0.0);
+            pSpan.SetValue("CoordinateA", 0.0);
+            Add(lInsulator, pSpan);
+
+            PPLGenericEquipment lEquipment = new PPLGenericEquipment(pSchema);
+            lEquipment.SetValue("Shape", "Cylinder");
+            lEquipment.SetValue("Weight", 500.0);
+            lEquipment.SetValue("DiameterOrWidthInInches", 0.0);
+            lEquipment.SetValue("HeightInInches", 0.0);
+            lEquipment.SetValue("CoordinateZ", 420.0);
+            Add(lPole, lEquipment);
+            return lPole;
+        }
+
+        static PPLSchema NewSchema()
+        {
+            PPLSchema lSchema = new PPLSchema();
+            lSchema.BuildSchema();
+            return lSchema;
+        }
+
+        // Pole wind: 11 segments of 408/11 in, each 2r·h/144 sq ft × 4 psf at the segment top, so
+        // M = 4·2·5·408²·(11+1)/(2·11·144·12) = 2101.82 ft-lbs.
+        const double PoleWindMoment = 4.0 * 2 * Radius * AboveGL * AboveGL * 12 / (2 * 11 * 144 * 12);
+        // Capacity at the groundline: 1 × 8000 × π·5³/4 / 12 = 65449.85 ft-lbs.
+        static readonly double Capacity = 8000 * Math.PI * Math.Pow(Radius, 3) / 4 / 12;
+
+        static double SpanMoment(PPLPole pPole, PPLSpan pSpan)
+        {
+            // 1000 lbs × the attachment height above the groundline, in ft.
+            return 1000.0 * (pSpan.GetRealWorldHeightFromButt() - pPole.SettingDepth) / 12.0;
+        }
+
+        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        public void WoodPoleWithSpanAndEquipment_GroundlineMomentAndPercentCapacity()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            // The wind along the span's pull is the worst: M = 1000·h + 2101.82.
+            double lExpected = SpanMoment(lPole, lSpan) + PoleWindMoment;
+            Assert.Equal(0.0, lInfo.worstAngle_GCU_WithGuys, 6);
+            Assert.Equal(lExpected, lInfo.GLMoment(true).cFootLbs, 1);
+            Assert.Equal(lExpected / Capacity, lInfo.worstPercent_GCU_WithGuys, 4);
+            // A cylinder has the same capacity all the way up, so the worst section is the groundline.
+            Assert.Equal(0.0, lInfo.MaximumCapacityUtilization().cLoadHeight, 6);
+            // The equipment carries its 500 lbs into the pole's vertical load.
+            foreach (PPLElement lChild in lPole.Children)
+                if (lChild is PPLGenericEquipment)
+                    Assert.Equal(500.0, lInfo.VerticalLoadLbs(lInfo.GetForceSummariesForElement(lChild)), 6);
+        }
+
+        // The sweep walks 10° steps, then halves the step around the worst angle down to under
+        // 1°: the worst wind lands within 1° of the span's pull, where cos(1°) leaves the moment
+        // within 0.02 % of the aligned sum.
+        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [InlineData(60.0)]
+        [InlineData(135.0)]
+        public void WorstWindAngleFollowsTheSpanPull(double pSpanDegrees)
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), pSpanDegrees * Math.PI / 180, out lEnv, out lSpan);
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            Assert.True(PPLPole.AbsoluteAngleDifference(lInfo.worstAngle_GCU_NoGuys, pSpanDegrees * Math.PI / 180) < Math.PI / 180);
+            double lExpected = SpanMoment(lPole, lSpan) + PoleWindMoment;
+            Assert.InRange(lInfo.worst_GCU_NoGuys, lExpected * 0.9998, lExpected * 1.0001);
+        }
+
+        // A down guy at the span's height, anchored opposite the pull: the guy's horizontal pull
+        // takes the whole moment along its line (1000 lbs × h_span / h_guy = 1000 lbs), so with
+        // guys the worst wind blows across the line (90° or 270°) and leaves only the pole wind.
+        // Without guys nothing changes from the unguyed pole.
+        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        public void GuyTakesTheMomentAlongItsLine()
+        {
+            PPLSchema lSchema = NewSchema();
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(lSchema, 0.0, out lEnv, out lSpan);
+            PPLAnchor lAnchor = new PPLAnchor(lSchema);
+            lAnchor.SetValue("CoordinateA", Math.PI);
+            lAnchor.SetValue("CoordinateX", 300.0);
+            Add(lPole, lAnchor);
+            PPLGuyBrace lGuy = new PPLGuyBrace(lSchema);
+            lGuy.SetValue("Type", "Down");
+            lGuy.SetValue("CoordinateZ", 468.0);
+            lGuy.SetValue("Diameter", 0.0);
+            lGuy.SetValue("RTS Strength", 20000.0);
+            lGuy.SetValue("Tension Mode", "Calculated");
+            Add(lAnchor, lGuy);
+
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            double lSpanMoment = SpanMoment(lPole, lSpan);
+            Assert.Equal(0.0, lInfo.worstAngle_GCU_NoGuys, 6);
+            Assert.Equal(lSpanMoment + PoleWindMoment, lInfo.worst_GCU_NoGuys, 1);
+            Assert.Equal(1.0, Math.Abs(Math.Sin(lInfo.worstAngle_GCU_WithGuys)), 6);
+            Assert.Equal(PoleWindMoment, lInfo.worst_GCU_WithGuys, 1);
+            Assert.Equal(PoleWindMoment / Capacity, lInfo.worstPercent_GCU_WithGuys, 5);
+            double lGuyHeightFt = (lGuy.GetRealWorldHeightFromButt() - lPole.SettingDepth) / 12.0;
+            Assert.Equal(lSpanMoment / lGuyHeightFt, lInfo.cForces.cGuyVectors[0].HorizontalTension, 1);
+        }
+    }
+}
