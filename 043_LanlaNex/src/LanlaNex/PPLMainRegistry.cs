@@ -160,72 +160,12 @@ namespace LanlaNex
         public class OBRAVORegistry : PPLRegistry { }
 
         /// <summary>
-        /// Reads and writes one value named by Key under HKCU, at cRegistryBase plus Path. A
-        /// missing value gets the default written and returned; any failure returns the default.
+        /// The registry helper 041 holds (one value named by Key under HKCU, at cRegistryBase plus
+        /// Path), with the typed reads PPLMain uses.
         /// </summary>
-        public class PPLRegistryHelper : IDisposable
+        public class PPLRegistryHelper : OCalcLE_ServerControl.OBRAVORegistryHelper
         {
-            string cPath;
-            string cKey;
-
-            public PPLRegistryHelper(string pPath, string pKey)
-            {
-                cPath = pPath;
-                cKey = pKey;
-            }
-
-            public string Path
-            {
-                get { return cPath; }
-                set { cPath = value; }
-            }
-
-            public string Key
-            {
-                get { return cKey; }
-                set { cKey = value; }
-            }
-
-            public void Dispose()
-            {
-                cPath = null;
-                cKey = null;
-            }
-
-            private string FullPath
-            {
-                get { return cRegistryBase + cPath.Replace(@"/", @"\").Trim(); }
-            }
-
-            public object GetValue(object pDefaultValue)
-            {
-                try
-                {
-                    using (PPLRegistry.RegistryKey lRegSubKey = PPLRegistry.Registry.CurrentUser.CreateSubKey(FullPath))
-                    {
-                        object lReturn = lRegSubKey.GetValue(cKey);
-                        if (lReturn != null) return lReturn;
-                        lRegSubKey.SetValue(cKey, pDefaultValue);
-                        return pDefaultValue;
-                    }
-                }
-                catch
-                {
-                    return pDefaultValue;
-                }
-            }
-
-            public string GetValueString(string pDefaultValue)
-            {
-                try
-                {
-                    return GetValue(pDefaultValue).ToString();
-                }
-                catch
-                {
-                    return pDefaultValue;
-                }
-            }
+            public PPLRegistryHelper(string pPath, string pKey) : base(pPath, pKey) { }
 
             public int GetValueInt(int pDefaultValue)
             {
@@ -260,21 +200,6 @@ namespace LanlaNex
                 catch
                 {
                     return pDefaultValue;
-                }
-            }
-
-            public void SetValue(object pValue)
-            {
-                try
-                {
-                    using (PPLRegistry.RegistryKey lRegSubKey = PPLRegistry.Registry.CurrentUser.CreateSubKey(FullPath))
-                    {
-                        lRegSubKey.SetValue(cKey, pValue);
-                    }
-                }
-                catch
-                {
-                    ;
                 }
             }
         }
