@@ -7,10 +7,10 @@ namespace Tests.Elements
     public class UndoRedoTests
     {
         // An edit snapped before it is made comes back with Undo and goes again with Redo.
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
-        public void UndoAndRedoOfAnEdit()
+        [Fact]
+        public void UndoAndRedoOfAnEdit() => BehindTheCheck.OnSta(() =>
         {
-            PPLMain lMain = new PPLMain(true);
+            PPLMain lMain = BehindTheCheck.NewMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             double lLength = lMain.GetPole().GetValueDouble("LengthInInches");
 
@@ -26,13 +26,13 @@ namespace Tests.Elements
             Assert.Equal(lLength + 120.0, lMain.GetPole().GetValueDouble("LengthInInches"));
             Assert.Equal(1, lMain.cUndoList.Count);
             Assert.Equal(0, lMain.cRedoList.Count);
-        }
+        });
 
         // Repeated snaps of one value of one element make one step; a new snap clears redo.
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
-        public void RepeatedSnapsOfOneValueMakeOneStep()
+        [Fact]
+        public void RepeatedSnapsOfOneValueMakeOneStep() => BehindTheCheck.OnSta(() =>
         {
-            PPLMain lMain = new PPLMain(true);
+            PPLMain lMain = BehindTheCheck.NewMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             PPLPole lPole = lMain.GetPole();
             lMain.SnapForUndo("Length", lPole);
@@ -43,6 +43,6 @@ namespace Tests.Elements
             lMain.SnapForUndo("Class", lMain.GetPole());
             Assert.Equal(1, lMain.cUndoList.Count);
             Assert.Equal(0, lMain.cRedoList.Count);
-        }
+        });
     }
 }

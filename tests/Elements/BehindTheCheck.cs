@@ -1,0 +1,54 @@
+using System;
+using System.Threading;
+using LanlaNex;
+using Xunit;
+
+namespace Tests.Elements
+{
+    // Tests begin behind BuildPPLMain's key check: they build PPLMain as the program does, with 044's
+    // placeholder key (the check fails, its message suppressed and recorded), then set up what
+    // BuildPPLMain sets up after the check, and call the program's own code from there.
+    public static class BehindTheCheck
+    {
+        public const string PlaceholderKey = "LICENSE_KEY_PLACEHOLDER";
+
+        public static void OnSta(Action pAction)
+        {
+            Exception lError = null;
+            Thread lThread = new Thread(() => { try { pAction(); } catch (Exception e) { lError = e; } });
+            lThread.SetApartmentState(ApartmentState.STA);
+            lThread.Start();
+            lThread.Join();
+            if (lError != null) throw new Exception("On the UI thread", lError);
+        }
+
+        // No windows: the schema, the capacity report and a groundline, as BuildPPLMain makes them.
+        public static PPLMain NewHeadlessMain()
+        {
+            PPLMain.gHeadless = true;
+            PPLMessageBox.cSuppressMessageBoxes = true;
+            PPLMain lMain = new PPLMain(true);
+            lMain.cSchema = new PPLSchema();
+            lMain.cSchema.BuildSchema();
+            lMain.cCapReport = new OBRAVOCapacityReport(lMain);
+            lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
+            return lMain;
+        }
+
+        // With its windows: BuildPPLMain makes the docked windows before the check; after it, the
+        // schema and the 3D view's link to the main window.
+        public static PPLMain NewMain()
+        {
+            PPLMain.gHeadless = false;
+            PPLMessageBox.cSuppressMessageBoxes = true;
+            PPLMain lMain = new PPLMain();
+            lMain.BuildPPLMain(PlaceholderKey, null, "PPLV", false);
+            Assert.False(lMain.Loaded);
+            lMain.cSchema = new PPLSchema();
+            lMain.cSchema.BuildSchema();
+            lMain.c3DView.pole3Dview1.cOBRAVOMain = lMain;
+            lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
+            return lMain;
+        }
+    }
+}
