@@ -7,7 +7,9 @@ namespace Tests.Elements
     // A 40 ft wood pole set 6 ft, cylindrical (radius 5 in at tip and groundline), MOR 8000 psi,
     // strength factor 1, all load factors 1, 4 psf wind, drag 1, 36 in segments, classic solver.
     // A span on a post insulator pulls 1000 lbs (static tension, no conductor area or weight); a
-    // cylindrical piece of equipment on the pole's axis with no wind area adds its weight only.
+    // cylindrical piece of equipment with no wind area, on the pole at the span's angle, hangs its
+    // 500 lbs at CoordinateX (the pole's surface, 5 in, as SnapToParent sets it) + "Parent Gap"
+    // (6 in by default) + half its diameter (0) from the axis: 500 × 11/12 = 458.33 ft-lbs.
     public class PoleLoadInfoTests
     {
         const double Radius = 5, AboveGL = 408;
@@ -66,6 +68,8 @@ namespace Tests.Elements
             lEquipment.SetValue("DiameterOrWidthInInches", 0.0);
             lEquipment.SetValue("HeightInInches", 0.0);
             lEquipment.SetValue("CoordinateZ", 420.0);
+            lEquipment.SetValue("CoordinateX", Radius);
+            lEquipment.SetValue("CoordinateA", pSpanAngle);
             Add(lPole, lEquipment);
             return lPole;
         }
@@ -83,13 +87,16 @@ namespace Tests.Elements
         // Capacity at the groundline: 1 × 8000 × π·5³/4 / 12 = 65449.85 ft-lbs.
         static readonly double Capacity = 8000 * Math.PI * Math.Pow(Radius, 3) / 4 / 12;
 
+        const double EquipmentMoment = 500.0 * (Radius + 6) / 12;
+
+        // 1000 lbs × the attachment height above the groundline, in ft, and the equipment's offset
+        // weight, both along the span's angle.
         static double SpanMoment(PPLPole pPole, PPLSpan pSpan)
         {
-            // 1000 lbs × the attachment height above the groundline, in ft.
-            return 1000.0 * (pSpan.GetRealWorldHeightFromButt() - pPole.SettingDepth) / 12.0;
+            return 1000.0 * (pSpan.GetRealWorldHeightFromButt() - pPole.SettingDepth) / 12.0 + EquipmentMoment;
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void WoodPoleWithSpanAndEquipment_GroundlineMomentAndPercentCapacity()
         {
             PPLEnvironment lEnv;
@@ -97,7 +104,7 @@ namespace Tests.Elements
             PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
             PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
 
-            // The wind along the span's pull is the worst: M = 1000·h + 2101.82.
+            // The wind along the span's pull is the worst: M = 1000·h + 458.33 + 2101.82.
             double lExpected = SpanMoment(lPole, lSpan) + PoleWindMoment;
             Assert.Equal(0.0, lInfo.worstAngle_GCU_WithGuys, 6);
             Assert.Equal(lExpected, lInfo.GLMoment(true).cFootLbs, 1);
@@ -113,7 +120,7 @@ namespace Tests.Elements
         // The sweep walks 10° steps, then halves the step around the worst angle down to under
         // 1°: the worst wind lands within 1° of the span's pull, where cos(1°) leaves the moment
         // within 0.02 % of the aligned sum.
-        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Theory]
         [InlineData(60.0)]
         [InlineData(135.0)]
         public void WorstWindAngleFollowsTheSpanPull(double pSpanDegrees)
@@ -129,10 +136,10 @@ namespace Tests.Elements
         }
 
         // A down guy at the span's height, anchored opposite the pull: the guy's horizontal pull
-        // takes the whole moment along its line (1000 lbs × h_span / h_guy = 1000 lbs), so with
+        // takes the whole moment along its line ((1000 lbs × 33 ft + 458.33) / 33 ft = 1013.89 lbs), so with
         // guys the worst wind blows across the line (90° or 270°) and leaves only the pole wind.
         // Without guys nothing changes from the unguyed pole.
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void GuyTakesTheMomentAlongItsLine()
         {
             PPLSchema lSchema = NewSchema();
