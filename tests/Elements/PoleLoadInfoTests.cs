@@ -169,5 +169,55 @@ namespace Tests.Elements
             double lGuyHeightFt = (lGuy.GetRealWorldHeightFromButt() - lPole.SettingDepth) / 12.0;
             Assert.Equal(lSpanMoment / lGuyHeightFt, lInfo.cForces.cGuyVectors[0].HorizontalTension, 1);
         }
+
+        // The program's path: a new pole (PPLMain.CreateNewPole) with a crossarm (3.5 x 4.5
+        // in, MOR 8000 psi, "Superposition", no allowable connection loads) carrying 1500 lbs on
+        // an insulator 30 in out on one side and 1500 lbs 20 in out on the other, under a
+        // classic-solver load case with no wind or ice, load factor 1, crossarm strength factor 0.5,
+        // calculated as the main window does (RecalculateImmediateBlocking). Each side is a
+        // cantilever from the pole: the arm's moment is the larger side's, 1500 x 30/12 = 3750
+        // ft-lbs (both sides summed would be 6250), a stress of 3750 x 12 / (3.5 x 4.5^2 / 6) =
+        // 3809.5 psi against 0.5 x 8000: 95.24 %, under capacity.
+        [Fact]
+        public void CrossArmCarriesItsLargerSideAtTheInsulatorOffsets() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            PPLPole lPole = lMain.GetPole();
+            PPLEnvironment lEnv = new PPLEnvironment(lMain.cSchema);
+            lEnv.SetValue("Solver", "Legacy");
+            lEnv.SetValue("Horiz Wind Pres", 0.0);
+            lEnv.SetValue("Radial Ice", 0.0);
+            lEnv.SetValue("Vertical LF", 1.0);
+            lEnv.SetValue("Crossarm Strength Factor", 0.5);
+            Add(lPole, lEnv);
+            PPLCrossArm lArm = new PPLCrossArm(lMain.cSchema);
+            lArm.SetValue("CoordinateZ", 460.0);
+            lArm.SetValue("DepthInInches", 3.5);
+            lArm.SetValue("HeightInInches", 4.5);
+            lArm.SetValue("Modulus of Rupture", 8000.0);
+            lArm.SetValue("Analysis Method", "Superposition");
+            lArm.SetValue("AllowableLoadTransverse", 0.0);
+            Add(lPole, lArm);
+            foreach (double lOffset in new[] { 30.0, -20.0 })
+            {
+                PPLInsulator lInsulator = new PPLInsulator(lMain.cSchema);
+                lInsulator.SetValue("CoordinateX", lOffset);
+                lInsulator.SetValue("Weight", 0.0);
+                Add(lArm, lInsulator);
+                PPLGenericEquipment lEquipment = new PPLGenericEquipment(lMain.cSchema);
+                lEquipment.SetValue("Weight", 1500.0);
+                Add(lInsulator, lEquipment);
+            }
+            lMain.FillEnvironmentCombo();
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.False(lArm.OverCapacity);
+
+            // As the crossarm report (034) asks for it.
+            CrossArmLoadInfo lArmInfo = lArm.GetCrossArmLoadInfo(new LoadAnalysisConstants(lEnv), lArm.GetCrossArmGuys(), lMain.CurrentPoleLoadInfo);
+            CrossArmLoadInfo.CrossArmLoad lLoad = lArmInfo.CrossArmLoadAtPole(lArm, lArmInfo.cForces.cBasicForces);
+            Assert.Equal(3750.0, lLoad.cVerticalMomentInArm, 6);
+            Assert.Equal(3750.0 * 12 / (3.5 * 4.5 * 4.5 / 6) / 4000, lArmInfo.worstPercentCapacity_CrossArmAnalysis, 6);
+        });
     }
 }

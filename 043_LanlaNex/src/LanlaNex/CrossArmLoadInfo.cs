@@ -90,17 +90,23 @@ namespace LanlaNex
 
         /// <summary>
         /// Sums the forces at the connection and the moments they make along the arm; each
-        /// attachment's lever arm is its distance along the arm (CoordinateZ), the arm's own
-        /// forces act at the pole.
+        /// attachment's lever arm is the offset along the arm (CoordinateX) of what it hangs from
+        /// on the arm (a span that of its insulator), a crossarm guy's its lateral offset; the arm's
+        /// own forces act at the pole.
         /// </summary>
         public CrossArmLoad CrossArmLoadAtPole(PPLCrossArm pCrossArm, List<ForceSummary> pForces)
         {
             CrossArmLoad lLoad = new CrossArmLoad();
             double lFace = pCrossArm.GetRealWorldCoordinateA();
+            // Each side of the pole is its own cantilever: the arm's moment is the larger side's.
+            double[] lVerticalMoment = new double[2], lLongitudinalMoment = new double[2];
             foreach (ForceSummary lForce in pForces)
             {
                 PPLElement lElement = lForce.cElement as PPLElement;
-                double lOffset = (lElement == null || lElement == pCrossArm) ? 0 : lElement.CoordinateZ;
+                double lOffset = lElement is PPLGuyBrace ? (lElement as PPLGuyBrace).LateralOffset() : 0;
+                for (PPLElement lOnArm = lElement; lOnArm != null && lOnArm != pCrossArm; lOnArm = lOnArm.Parent)
+                    if (lOnArm.Parent == pCrossArm)
+                        lOffset = lOnArm.CoordinateX;
                 OCalcLE_Engine.LoadComponent lHorizontal = new OCalcLE_Engine.LoadComponent();
                 lHorizontal.Plus(lForce);
                 double lLongitudinal = lHorizontal.RelativeMagnitude(lFace);
@@ -108,11 +114,14 @@ namespace LanlaNex
                 lLoad.cVerticalForceAtConnection += lForce.ForceVertical;
                 lLoad.cLongitudinalForceAtConnection += lLongitudinal;
                 lLoad.cTransverseForceAtConnection += lTransverse;
-                lLoad.cVerticalMomentInArm += lForce.ForceVertical * Math.Abs(lOffset) / 12.0;
-                lLoad.cLongitudinalMomentInArm += lLongitudinal * Math.Abs(lOffset) / 12.0;
+                int lSide = lOffset < 0 ? 0 : 1;
+                lVerticalMoment[lSide] += lForce.ForceVertical * Math.Abs(lOffset) / 12.0;
+                lLongitudinalMoment[lSide] += lLongitudinal * Math.Abs(lOffset) / 12.0;
                 // A pull along the arm towards the pole compresses the arm.
                 lLoad.cCompressionInArm += -Math.Sign(lOffset) * lTransverse;
             }
+            lLoad.cVerticalMomentInArm = Math.Abs(lVerticalMoment[0]) > Math.Abs(lVerticalMoment[1]) ? lVerticalMoment[0] : lVerticalMoment[1];
+            lLoad.cLongitudinalMomentInArm = Math.Abs(lLongitudinalMoment[0]) > Math.Abs(lLongitudinalMoment[1]) ? lLongitudinalMoment[0] : lLongitudinalMoment[1];
             return lLoad;
         }
 

@@ -734,8 +734,9 @@ namespace LanlaNex
 
         public virtual double WorstWindAngleForVerticalLoad()
         {
+            // Equal loads (no load that changes with the wind) keep the reported angle.
             double lWorstAngle = cLAC.cWindAngle;
-            double lWorstLoad = double.MinValue;
+            double lWorstLoad = Buckling_Load_For_Forces(cForces.cBasicForces, true);
             foreach (ForcesAtWindAngles.BasicForces lForces in cForcesAtWindAngles.cBasicForcesAtWindAngles.Values)
             {
                 double lLoad = Buckling_Load_For_Forces(lForces.cBasicForces, true);
