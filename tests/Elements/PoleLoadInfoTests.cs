@@ -219,5 +219,41 @@ namespace Tests.Elements
             Assert.Equal(3750.0, lLoad.cVerticalMomentInArm, 6);
             Assert.Equal(3750.0 * 12 / (3.5 * 4.5 * 4.5 / 6) / 4000, lArmInfo.worstPercentCapacity_CrossArmAnalysis, 6);
         });
+
+        // P-Delta, with no wind and no pole weight, E = 1.6e6 psi: the span's 1000 lbs at
+        // L = 396 in deflects that height d0 = 1000 L^3 / (3 EI) (I = pi 5^4 / 4); 2000 lbs on the
+        // pole's axis there adds 2000 d0 / 12 ft-lbs, and that moment deflects L by r = 2000 L^2 /
+        // (2 EI) = 0.1997 times d0, so each further cycle adds the last one's moment times r: one
+        // iteration adds 2000 d0 / 12, the converged analysis's five cycles 2000 d0 (1 + r + ... +
+        // r^4) / 12. The beam integrates in 12 in steps: within 2 ft-lbs of the closed form.
+        [Theory]
+        [InlineData("1 Iteration P-\u0394", 1)]
+        [InlineData("2nd Order P-\u0394", 5)]
+        public void PDeltaCyclesAddTheMomentOfTheDeflection(string pMode, int pCycles)
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            const double E = 1.6e6, L = 468.0 - 72.0, Weight = 2000.0;
+            lPole.SetValue("Modulus of Elasticity", E);
+            lPole.SetValue("Density", 0.0);
+            lEnv.SetValue("Horiz Wind Pres", 0.0);
+            lEnv.SetValue("Deflection", pMode);
+            foreach (PPLElement lChild in lPole.Children)
+                if (lChild is PPLGenericEquipment)
+                {
+                    lChild.SetValue("Weight", Weight);
+                    lChild.SetValue("CoordinateZ", 468.0);
+                    lChild.SetValue("CoordinateX", 0.0);
+                    lChild.SetValue("Parent Gap", 0.0);
+                }
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            double lEI = E * Math.PI * Math.Pow(Radius, 4) / 4;
+            double lD0 = 1000 * Math.Pow(L, 3) / (3 * lEI), lR = Weight * L * L / (2 * lEI), lSum = 0;
+            for (int i = 0; i < pCycles; i++)
+                lSum += Math.Pow(lR, i);
+            Assert.InRange(lInfo.GLMoment(true).cFootLbs - (1000 * L / 12 + Weight * lD0 * lSum / 12), -2.0, 2.0);
+        }
     }
 }

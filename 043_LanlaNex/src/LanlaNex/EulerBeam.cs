@@ -66,6 +66,9 @@ namespace LanlaNex
         List<Node> cNodes = new List<Node>();
         PPLPole cPole;
         bool cSolved;
+        // Moment loads wait for the next Save (a delayed beam): a P-Delta cycle reads the
+        // deflections its cycle started from, not those its own moments make.
+        bool cDelayed;
 
         public EulerBeam(PPLPole pPole, double pHeightAboveGLinInches)
         {
@@ -75,7 +78,16 @@ namespace LanlaNex
             cNodes.Add(new Node() { cHeightAboveGLinInches = pHeightAboveGLinInches });
         }
 
-        public List<Node> Nodes { get { Solve(); return cNodes; } }
+        public List<Node> Nodes
+        {
+            get
+            {
+                if (cDelayed)
+                    Save();
+                Solve();
+                return cNodes;
+            }
+        }
 
         public void AddForce(ForceSummary pForce)
         {
@@ -88,19 +100,24 @@ namespace LanlaNex
             BendingComponent lMoment = new BendingComponent();
             lMoment.SetBending(pAngle, pMomentFtLbs, 1);
             cLoads.Add(new Load() { cHeight = pHeightAboveGLinInches, cMomentA = lMoment.cBendingLoadAxisA, cMomentB = lMoment.cBendingLoadAxisB });
-            cSolved = false;
+            cDelayed = true;
         }
 
         /// <summary>
-        /// Keeps the present deflections; the ...ComparedToSaved values are measured from them.
+        /// Keeps the present deflections, then solves with the moments added since: the
+        /// ...ComparedToSaved values are what those moments added.
         /// </summary>
         public void Save()
         {
-            foreach (Node lNode in Nodes)
+            Solve();
+            foreach (Node lNode in cNodes)
             {
                 lNode.cSavedDeflectionA = lNode.cDeflectionA;
                 lNode.cSavedDeflectionB = lNode.cDeflectionB;
             }
+            cDelayed = false;
+            cSolved = false;
+            Solve();
         }
 
         /// <summary>
@@ -108,9 +125,9 @@ namespace LanlaNex
         /// </summary>
         public Node GetNode(double pHeightAboveGLinInches)
         {
-            List<Node> lNodes = Nodes;
-            Node lBest = lNodes[0];
-            foreach (Node lNode in lNodes)
+            Solve();
+            Node lBest = cNodes[0];
+            foreach (Node lNode in cNodes)
                 if (Math.Abs(lNode.cHeightAboveGLinInches - pHeightAboveGLinInches) < Math.Abs(lBest.cHeightAboveGLinInches - pHeightAboveGLinInches))
                     lBest = lNode;
             return lBest;

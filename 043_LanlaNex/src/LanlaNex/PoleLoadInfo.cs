@@ -602,6 +602,8 @@ namespace LanlaNex
                 LoadComponent lDeflection = DeflectionAtHeight(pHeightAboveGLinInches);
                 return new BeamNode() { cX = -lDeflection.cForceAxisA, cY = -lDeflection.cForceAxisB, cZ = pHeightAboveGLinInches };
             }
+            // Nodes brings in P-Delta's last moments, which GetNode leaves waiting.
+            _ = lBeam.Nodes;
             EulerBeam.Node lNode = lBeam.GetNode(pHeightAboveGLinInches);
             return new BeamNode() { cX = lNode.cDeflectionA, cY = lNode.cDeflectionB, cZ = lNode.cHeightAboveGLinInches };
         }
