@@ -255,5 +255,20 @@ namespace Tests.Elements
                 lSum += Math.Pow(lR, i);
             Assert.InRange(lInfo.GLMoment(true).cFootLbs - (1000 * L / 12 + Weight * lD0 * lSum / 12), -2.0, 2.0);
         }
+
+        // A sweep that stops before its first angle (a newer request, PPLMain.tRequestPoleInfoUpdate)
+        // hands the views a result whose forces have no beam, as GetPoleLoadInfo(.., true) leaves
+        // it: the deflection the views ask for is none.
+        [Fact]
+        public void ResultWithoutBeamReportsNoDeflection()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv), true);
+
+            Assert.Equal(0.0, lInfo.BeamTip().MagnitudeOfDeflection);
+            Assert.Equal(0.0, lInfo.DeflectionAtHeight(100).ForceHorizontalMagnitude);
+        }
     }
 }

@@ -615,8 +615,11 @@ namespace LanlaNex
 
         public virtual LoadComponent DeflectionAtHeight(double pHeightAboveGLinInches)
         {
-            BeamNode lNode = GetNodeForDeflectionReporting(pHeightAboveGLinInches);
             LoadComponent lDeflection = new LoadComponent();
+            // No beam (a sweep left before its first angle): no deflection.
+            if (GetBeamForDeflectionReporting() == null)
+                return lDeflection;
+            BeamNode lNode = GetNodeForDeflectionReporting(pHeightAboveGLinInches);
             // Reported opposite the deflection, as the FEM solver reports it.
             lDeflection.SetHorizontalForce(Math.PI + lNode.AngleOfDeflection, lNode.MagnitudeOfDeflection, 1.0);
             return lDeflection;
