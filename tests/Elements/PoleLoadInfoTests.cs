@@ -136,8 +136,9 @@ namespace Tests.Elements
         }
 
         // A down guy at the span's height, anchored opposite the pull: the guy's horizontal pull
-        // takes the whole moment along its line ((1000 lbs × 33 ft + 458.33) / 33 ft = 1013.89 lbs), so with
-        // guys the worst wind blows across the line (90° or 270°) and leaves only the pole wind.
+        // takes the whole moment along its line ((1000 lbs × 33 ft + 458.33) / 33 ft = 1013.89
+        // lbs), so with guys the worst wind blows across the line (90° or 270°) and leaves only
+        // the pole wind.
         // Without guys nothing changes from the unguyed pole.
         [Fact]
         public void GuyTakesTheMomentAlongItsLine()
