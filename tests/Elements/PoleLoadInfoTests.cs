@@ -7,7 +7,9 @@ namespace Tests.Elements
     // A 40 ft wood pole set 6 ft, cylindrical (radius 5 in at tip and groundline), MOR 8000 psi,
     // strength factor 1, all load factors 1, 4 psf wind, drag 1, 36 in segments, classic solver.
     // A span on a post insulator pulls 1000 lbs (static tension, no conductor area or weight); a
-    // cylindrical piece of equipment on the pole's axis with no wind area adds its weight only.
+    // cylindrical piece of equipment with no wind area, on the pole at the span's angle, hangs its
+    // 500 lbs at CoordinateX (the pole's surface, 5 in, as SnapToParent sets it) + "Parent Gap"
+    // (6 in by default) + half its diameter (0) from the axis: 500 × 11/12 = 458.33 ft-lbs.
     public class PoleLoadInfoTests
     {
         const double Radius = 5, AboveGL = 408;
@@ -66,6 +68,8 @@ namespace Tests.Elements
             lEquipment.SetValue("DiameterOrWidthInInches", 0.0);
             lEquipment.SetValue("HeightInInches", 0.0);
             lEquipment.SetValue("CoordinateZ", 420.0);
+            lEquipment.SetValue("CoordinateX", Radius);
+            lEquipment.SetValue("CoordinateA", pSpanAngle);
             Add(lPole, lEquipment);
             return lPole;
         }
@@ -83,13 +87,16 @@ namespace Tests.Elements
         // Capacity at the groundline: 1 × 8000 × π·5³/4 / 12 = 65449.85 ft-lbs.
         static readonly double Capacity = 8000 * Math.PI * Math.Pow(Radius, 3) / 4 / 12;
 
+        const double EquipmentMoment = 500.0 * (Radius + 6) / 12;
+
+        // 1000 lbs × the attachment height above the groundline, in ft, and the equipment's offset
+        // weight, both along the span's angle.
         static double SpanMoment(PPLPole pPole, PPLSpan pSpan)
         {
-            // 1000 lbs × the attachment height above the groundline, in ft.
-            return 1000.0 * (pSpan.GetRealWorldHeightFromButt() - pPole.SettingDepth) / 12.0;
+            return 1000.0 * (pSpan.GetRealWorldHeightFromButt() - pPole.SettingDepth) / 12.0 + EquipmentMoment;
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void WoodPoleWithSpanAndEquipment_GroundlineMomentAndPercentCapacity()
         {
             PPLEnvironment lEnv;
@@ -97,7 +104,7 @@ namespace Tests.Elements
             PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
             PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
 
-            // The wind along the span's pull is the worst: M = 1000·h + 2101.82.
+            // The wind along the span's pull is the worst: M = 1000·h + 458.33 + 2101.82.
             double lExpected = SpanMoment(lPole, lSpan) + PoleWindMoment;
             Assert.Equal(0.0, lInfo.worstAngle_GCU_WithGuys, 6);
             Assert.Equal(lExpected, lInfo.GLMoment(true).cFootLbs, 1);
@@ -113,7 +120,7 @@ namespace Tests.Elements
         // The sweep walks 10° steps, then halves the step around the worst angle down to under
         // 1°: the worst wind lands within 1° of the span's pull, where cos(1°) leaves the moment
         // within 0.02 % of the aligned sum.
-        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Theory]
         [InlineData(60.0)]
         [InlineData(135.0)]
         public void WorstWindAngleFollowsTheSpanPull(double pSpanDegrees)
@@ -129,10 +136,11 @@ namespace Tests.Elements
         }
 
         // A down guy at the span's height, anchored opposite the pull: the guy's horizontal pull
-        // takes the whole moment along its line (1000 lbs × h_span / h_guy = 1000 lbs), so with
-        // guys the worst wind blows across the line (90° or 270°) and leaves only the pole wind.
+        // takes the whole moment along its line ((1000 lbs × 33 ft + 458.33) / 33 ft = 1013.89
+        // lbs), so with guys the worst wind blows across the line (90° or 270°) and leaves only
+        // the pole wind.
         // Without guys nothing changes from the unguyed pole.
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void GuyTakesTheMomentAlongItsLine()
         {
             PPLSchema lSchema = NewSchema();
@@ -161,6 +169,107 @@ namespace Tests.Elements
             Assert.Equal(PoleWindMoment / Capacity, lInfo.worstPercent_GCU_WithGuys, 5);
             double lGuyHeightFt = (lGuy.GetRealWorldHeightFromButt() - lPole.SettingDepth) / 12.0;
             Assert.Equal(lSpanMoment / lGuyHeightFt, lInfo.cForces.cGuyVectors[0].HorizontalTension, 1);
+        }
+
+        // The program's path: a new pole (PPLMain.CreateNewPole) with a crossarm (3.5 x 4.5
+        // in, MOR 8000 psi, "Superposition", no allowable connection loads) carrying 1500 lbs on
+        // an insulator 30 in out on one side and 1500 lbs 20 in out on the other, under a
+        // classic-solver load case with no wind or ice, load factor 1, crossarm strength factor 0.5,
+        // calculated as the main window does (RecalculateImmediateBlocking). Each side is a
+        // cantilever from the pole: the arm's moment is the larger side's, 1500 x 30/12 = 3750
+        // ft-lbs (both sides summed would be 6250), a stress of 3750 x 12 / (3.5 x 4.5^2 / 6) =
+        // 3809.5 psi against 0.5 x 8000: 95.24 %, under capacity.
+        [Fact]
+        public void CrossArmCarriesItsLargerSideAtTheInsulatorOffsets() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            PPLPole lPole = lMain.GetPole();
+            PPLEnvironment lEnv = new PPLEnvironment(lMain.cSchema);
+            lEnv.SetValue("Solver", "Legacy");
+            lEnv.SetValue("Horiz Wind Pres", 0.0);
+            lEnv.SetValue("Radial Ice", 0.0);
+            lEnv.SetValue("Vertical LF", 1.0);
+            lEnv.SetValue("Crossarm Strength Factor", 0.5);
+            Add(lPole, lEnv);
+            PPLCrossArm lArm = new PPLCrossArm(lMain.cSchema);
+            lArm.SetValue("CoordinateZ", 460.0);
+            lArm.SetValue("DepthInInches", 3.5);
+            lArm.SetValue("HeightInInches", 4.5);
+            lArm.SetValue("Modulus of Rupture", 8000.0);
+            lArm.SetValue("Analysis Method", "Superposition");
+            lArm.SetValue("AllowableLoadTransverse", 0.0);
+            Add(lPole, lArm);
+            foreach (double lOffset in new[] { 30.0, -20.0 })
+            {
+                PPLInsulator lInsulator = new PPLInsulator(lMain.cSchema);
+                lInsulator.SetValue("CoordinateX", lOffset);
+                lInsulator.SetValue("Weight", 0.0);
+                Add(lArm, lInsulator);
+                PPLGenericEquipment lEquipment = new PPLGenericEquipment(lMain.cSchema);
+                lEquipment.SetValue("Weight", 1500.0);
+                Add(lInsulator, lEquipment);
+            }
+            lMain.FillEnvironmentCombo();
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.False(lArm.OverCapacity);
+
+            // As the crossarm report (034) asks for it.
+            CrossArmLoadInfo lArmInfo = lArm.GetCrossArmLoadInfo(new LoadAnalysisConstants(lEnv), lArm.GetCrossArmGuys(), lMain.CurrentPoleLoadInfo);
+            CrossArmLoadInfo.CrossArmLoad lLoad = lArmInfo.CrossArmLoadAtPole(lArm, lArmInfo.cForces.cBasicForces);
+            Assert.Equal(3750.0, lLoad.cVerticalMomentInArm, 6);
+            Assert.Equal(3750.0 * 12 / (3.5 * 4.5 * 4.5 / 6) / 4000, lArmInfo.worstPercentCapacity_CrossArmAnalysis, 6);
+        });
+
+        // P-Delta, with no wind and no pole weight, E = 1.6e6 psi: the span's 1000 lbs at
+        // L = 396 in deflects that height d0 = 1000 L^3 / (3 EI) (I = pi 5^4 / 4); 2000 lbs on the
+        // pole's axis there adds 2000 d0 / 12 ft-lbs, and that moment deflects L by r = 2000 L^2 /
+        // (2 EI) = 0.1997 times d0, so each further cycle adds the last one's moment times r: one
+        // iteration adds 2000 d0 / 12, the converged analysis's five cycles 2000 d0 (1 + r + ... +
+        // r^4) / 12. The beam integrates in 12 in steps: within 2 ft-lbs of the closed form.
+        [Theory]
+        [InlineData("1 Iteration P-\u0394", 1)]
+        [InlineData("2nd Order P-\u0394", 5)]
+        public void PDeltaCyclesAddTheMomentOfTheDeflection(string pMode, int pCycles)
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            const double E = 1.6e6, L = 468.0 - 72.0, Weight = 2000.0;
+            lPole.SetValue("Modulus of Elasticity", E);
+            lPole.SetValue("Density", 0.0);
+            lEnv.SetValue("Horiz Wind Pres", 0.0);
+            lEnv.SetValue("Deflection", pMode);
+            foreach (PPLElement lChild in lPole.Children)
+                if (lChild is PPLGenericEquipment)
+                {
+                    lChild.SetValue("Weight", Weight);
+                    lChild.SetValue("CoordinateZ", 468.0);
+                    lChild.SetValue("CoordinateX", 0.0);
+                    lChild.SetValue("Parent Gap", 0.0);
+                }
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            double lEI = E * Math.PI * Math.Pow(Radius, 4) / 4;
+            double lD0 = 1000 * Math.Pow(L, 3) / (3 * lEI), lR = Weight * L * L / (2 * lEI), lSum = 0;
+            for (int i = 0; i < pCycles; i++)
+                lSum += Math.Pow(lR, i);
+            Assert.InRange(lInfo.GLMoment(true).cFootLbs - (1000 * L / 12 + Weight * lD0 * lSum / 12), -2.0, 2.0);
+        }
+
+        // A sweep that stops before its first angle (a newer request, PPLMain.tRequestPoleInfoUpdate)
+        // hands the views a result whose forces have no beam, as GetPoleLoadInfo(.., true) leaves
+        // it: the deflection the views ask for is none.
+        [Fact]
+        public void ResultWithoutBeamReportsNoDeflection()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv), true);
+
+            Assert.Equal(0.0, lInfo.BeamTip().MagnitudeOfDeflection);
+            Assert.Equal(0.0, lInfo.DeflectionAtHeight(100).ForceHorizontalMagnitude);
         }
     }
 }

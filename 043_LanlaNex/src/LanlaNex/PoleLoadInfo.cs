@@ -602,6 +602,8 @@ namespace LanlaNex
                 LoadComponent lDeflection = DeflectionAtHeight(pHeightAboveGLinInches);
                 return new BeamNode() { cX = -lDeflection.cForceAxisA, cY = -lDeflection.cForceAxisB, cZ = pHeightAboveGLinInches };
             }
+            // Nodes brings in P-Delta's last moments, which GetNode leaves waiting.
+            _ = lBeam.Nodes;
             EulerBeam.Node lNode = lBeam.GetNode(pHeightAboveGLinInches);
             return new BeamNode() { cX = lNode.cDeflectionA, cY = lNode.cDeflectionB, cZ = lNode.cHeightAboveGLinInches };
         }
@@ -613,8 +615,11 @@ namespace LanlaNex
 
         public virtual LoadComponent DeflectionAtHeight(double pHeightAboveGLinInches)
         {
-            BeamNode lNode = GetNodeForDeflectionReporting(pHeightAboveGLinInches);
             LoadComponent lDeflection = new LoadComponent();
+            // No beam (a sweep left before its first angle): no deflection.
+            if (GetBeamForDeflectionReporting() == null)
+                return lDeflection;
+            BeamNode lNode = GetNodeForDeflectionReporting(pHeightAboveGLinInches);
             // Reported opposite the deflection, as the FEM solver reports it.
             lDeflection.SetHorizontalForce(Math.PI + lNode.AngleOfDeflection, lNode.MagnitudeOfDeflection, 1.0);
             return lDeflection;
@@ -734,8 +739,9 @@ namespace LanlaNex
 
         public virtual double WorstWindAngleForVerticalLoad()
         {
+            // Equal loads (no load that changes with the wind) keep the reported angle.
             double lWorstAngle = cLAC.cWindAngle;
-            double lWorstLoad = double.MinValue;
+            double lWorstLoad = Buckling_Load_For_Forces(cForces.cBasicForces, true);
             foreach (ForcesAtWindAngles.BasicForces lForces in cForcesAtWindAngles.cBasicForcesAtWindAngles.Values)
             {
                 double lLoad = Buckling_Load_For_Forces(lForces.cBasicForces, true);
