@@ -153,7 +153,7 @@ namespace MisaNia
       string tempFolder = System.IO.Path.GetTempPath();
 
       // A trailing separator is appended so the file name can be concatenated directly.
-      if (!tempFolder.EndsWith("\\"))
+      if (!tempFolder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
       {
         tempFolder += "\\";
       }
@@ -252,7 +252,7 @@ namespace MisaNia
         psv.ZoomToFitRect(rect);
 
         string folder = System.IO.Path.GetTempPath();
-        if (!folder.EndsWith("\\")) { folder += "\\"; }
+        if (!folder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString())) { folder += "\\"; }
         folder += "Schematic.jpg";
 
         using (System.Drawing.Bitmap image3 = new System.Drawing.Bitmap(480, 480))

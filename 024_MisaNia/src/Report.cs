@@ -88,7 +88,7 @@ namespace MisaNia
             // chart type name, for example "Batch1_Type.png"; without a batch it is just the chart
             // type name.
             string imagePath = Path.GetTempPath();
-            if (!imagePath.EndsWith("\\"))
+            if (!imagePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 imagePath += "\\";
             }

@@ -176,7 +176,7 @@ namespace MisaNia
                         // "<temp>\Route12_PoleImage0007.jpg"; with no batch name it is
                         // "<temp>\PoleImage0007.jpg".
                         string tfn = Path.GetTempPath();
-                        if (tfn.EndsWith("\\") == false)
+                        if (tfn.EndsWith(Path.DirectorySeparatorChar.ToString()) == false)
                             tfn += "\\";
                         string bfn = string.Empty;
                         // If the batch path cannot be parsed, the file name falls back to no

@@ -257,7 +257,7 @@ namespace MisaNia
                 string lTempPath = Path.GetTempPath();
                 // Path.GetTempPath normally ends with a separator already. This check keeps the
                 // concatenation right if it does not.
-                if (!lTempPath.EndsWith("\\"))
+                if (!lTempPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
                     lTempPath += "\\";
                 }
