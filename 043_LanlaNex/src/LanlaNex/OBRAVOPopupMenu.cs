@@ -236,11 +236,14 @@ namespace LanlaNex
 
       private void Mi_Click(object sender, EventArgs e)
       {
-        // This stops the pending collapse timer so it cannot overwrite the selection with 0. The
-        // handler assumes Collapse has already created that timer.
-        this.collapseTimer.Enabled = false;
-        this.collapseTimer.Stop();
-        this.collapseTimer = (Timer) null;
+        // This stops the pending collapse timer so it cannot overwrite the selection with 0. Mono
+        // raises Click before Collapse, so the timer may not exist yet.
+        if (this.collapseTimer != null)
+        {
+          this.collapseTimer.Enabled = false;
+          this.collapseTimer.Stop();
+          this.collapseTimer = (Timer) null;
+        }
         MenuItem menuItem = sender as MenuItem;
         if (menuItem != null && menuItem.Tag is int)
         {

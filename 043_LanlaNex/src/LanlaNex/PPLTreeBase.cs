@@ -26,7 +26,8 @@ namespace LanlaNex
 
         public List<TreeNode> SelectedNodes
         {
-            get { return cSelectedNodes; }
+            // Nodes removed from the tree (Mono clears SelectedNode on removal without AfterSelect) leave the selection.
+            get { cSelectedNodes.RemoveAll(n => n == null || n.TreeView != this); return cSelectedNodes; }
             set
             {
                 UnpaintSelection();
