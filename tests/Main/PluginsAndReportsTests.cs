@@ -5,19 +5,30 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using LanlaNex;
+using MigraDocCore.DocumentObjectModel;
+using Tests.Elements;
 using Xunit;
 
 namespace Tests.Main
 {
     // The host joins the plug-ins and reports that the build puts beside 044's SolroNix.exe
-    // (Directory.Build.targets). Under Mono PPLMain_Load, which runs the plug-in loop, cannot be
-    // compiled (it names PPLClearance, whose base needs WPF), so the loop's steps are taken here.
+    // (Directory.Build.targets): PPLMain_Load's plug-in loop, or its steps, and PPLReportsForm.LoadReport.
     // WinForms and GDI+ (libgdiplus) under Mono are not thread-safe: one collection, run in turn.
     [Collection("WinForms")]
     public class PluginsAndReportsTests
     {
         static readonly string Host = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "044_SolroNix", "bin", "Debug"));
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        // The parts find the libraries they use (zxing ...) beside SolroNix.exe, the program's base.
+        static PluginsAndReportsTests()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                string lPath = Path.Combine(Host, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(lPath) ? Assembly.LoadFrom(lPath) : null;
+            };
+        }
 
         static ToolStrip MainToolStrip(PPLMain pMain)
         {
@@ -110,20 +121,202 @@ namespace Tests.Main
         }
 
         // PPLReportsForm.LoadReport on the built *.pplrpt files (LoadReports looks beside the entry
-        // assembly, which the test host has not).
+        // assembly, which the test host has not). Every report part now loads (the WPF stand-in
+        // lets IsApplicable reach the element types); each gives 1 + SubtypesCount entries:
+        // 001 has 3 subtypes, 024 has 4 (CHART_TYPE's 5 names less one), 032/033/034/045/046 one.
         [Fact]
-        public void ReportsAreListedByNameWithOneEntryPerSubtype()
+        public void EveryReportLoadsWithOneEntryPerSubtype() => BehindTheCheck.OnSta(() =>
         {
-            PPLReportsForm lForm = new PPLReportsForm(new PPLMain(), null);
+            PPLReportsForm lForm = new PPLReportsForm(BehindTheCheck.NewMain(), null);
             lForm.cAvailableReports = new List<ReportTemplate>();
             MethodInfo lLoadReport = typeof(PPLReportsForm).GetMethod("LoadReport", Any);
-            // Reports whose IsApplicable(main, null) needs no element type (those would not load under Mono).
-            foreach (string lFile in new[] { "002_MisaNia.pplrpt", "020_MisaNia.pplrpt", "046_MisaNia.pplrpt" })
-                lLoadReport.Invoke(lForm, new object[] { Path.Combine(Host, "Reports", lFile) });
+            Dictionary<string, int> lEntries = new Dictionary<string, int>();
+            foreach (string lFile in Directory.GetFiles(Path.Combine(Host, "Reports"), "*.pplrpt"))
+            {
+                int lBefore = lForm.cAvailableReports.Count;
+                lLoadReport.Invoke(lForm, new object[] { lFile });
+                lEntries[Path.GetFileNameWithoutExtension(lFile)] = lForm.cAvailableReports.Count - lBefore;
+            }
+            Dictionary<string, int> lExpected = new[] { "001_MisaNia:4", "002_MisaNia:1", "015_MisaNia:1", "018_MisaNia:1", "019_MisaNia:1",
+                "020_MisaNia:1", "022_DamageDecayReport:1", "023_MisaNia:1", "024_MisaNia:5", "025_MisaNia:1", "028_CrossarmSummary:1",
+                "030_MisaNia:1", "032_MisaNia:2", "033_MisaNia:2", "034_CrossarmAnalysis:2", "035_MisaNia:1", "036_MisaNia:1",
+                "045_MisaNia:2", "046_MisaNia:2" }.ToDictionary(e => e.Split(':')[0], e => int.Parse(e.Split(':')[1]));
+            Assert.Equal(lExpected.OrderBy(e => e.Key), lEntries.OrderBy(e => e.Key));
+            // 001's entries are its four subtypes in order, 046's the 3D and the bird's-eye view.
+            Assert.Equal(new[] { "Analysis Summary", "Analysis Report", "GO95 Analysis Summary", "GO95 Analysis Report" },
+                lForm.cAvailableReports.Where(r => r.GetType().Assembly.GetName().Name == "001_MisaNia").Select(r => r.Name));
+            Assert.Equal(new[] { "View 3D", "View BirdsEye" }, lForm.cAvailableReports.Where(r => r.GetType().Assembly.GetName().Name == "046_MisaNia").Select(r => r.Name));
+        });
 
-            // 002 and 020 have no subtypes: one entry each; 046 has SubtypesCount 1: entries 0 and 1.
-            Assert.Equal(new[] { "Applied Loads Summary", "QR Code", "View 3D", "View BirdsEye" }, lForm.cAvailableReports.Select(r => r.Name));
-            Assert.Equal(new[] { 0, 0, 0, 1 }, lForm.cAvailableReports.Select(r => r.SubtypeIndex));
+        // PPLMain_Load's plug-in loop over every *.pplugin, all enabled: each loads and joins its
+        // menu, except 012 (System.Device) and 014 (System.Speech), which Mono lacks: the loop shows
+        // its load error and disables them.
+        [Fact]
+        public void TheMainWindowLoadsEveryPluginMonoCanRun() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            lMain.SetFolderPath(PPLMain.PPLFolder.PPLPlugins, Path.Combine(Host, "Plugins"));
+            Directory.CreateDirectory(Path.Combine(lMain.GetFolderPath(PPLMain.PPLFolder.PRIVATE), "GalrovikPPL"));
+            Dictionary<string, object> lBefore = new Dictionary<string, object>();
+            using (PPLMain.PPLRegistry.RegistryKey lKey = PPLMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(PPLMain.cRegistryBase + "Plugins"))
+            {
+                foreach (string lPath in lMain.GetPluginsAvailable())
+                {
+                    lBefore[Path.GetFileName(lPath)] = lKey.GetValue(Path.GetFileName(lPath));
+                    lKey.SetValue(Path.GetFileName(lPath), "Yes");
+                }
+                try
+                {
+                    PPLMessageBox.cMessages.Clear();
+                    typeof(PPLMain).GetMethod("PPLMain_Load", Any).Invoke(lMain, new object[] { lMain, EventArgs.Empty });
+                    System.Collections.IDictionary lLoaded = (System.Collections.IDictionary)typeof(PPLMain).GetField("cLoadedPlugins", Any).GetValue(lMain);
+                    Assert.Equal(new[] { "Export Analysis Data", "Export to STL", "External Tools", "FEM Model Export", "GPS_Plugin", "Json Import Export",
+                        "Open from QR code", "Photo Edit", "Whole Inventory Edit", "WorkingDataStore Demo" },
+                        lLoaded.Values.Cast<PPLPluginInterface>().Select(p => p.Name).OrderBy(n => n, StringComparer.Ordinal));
+                    Assert.Equal(new[] { "012_OCalcProPlugin.pplugin", "014_OCalcProPlugin.pplugin" },
+                        PPLMessageBox.cMessages.Cast<string>().Where(m => m.Contains("not able to load plugin")).Select(m => m.Split('"')[1].Trim()));
+                    Assert.False(lMain.IsPluginEnabled("012_OCalcProPlugin.pplugin"));
+                }
+                finally
+                {
+                    foreach (KeyValuePair<string, object> lPair in lBefore)
+                    {
+                        if (lPair.Value == null) lKey.DeleteValue(lPair.Key, false);
+                        else lKey.SetValue(lPair.Key, lPair.Value);
+                    }
+                }
+            }
+        });
+
+        // A wood pole as the program makes it, with an arm 450 in from the butt, an insulator
+        // 40 in out on it and a 150 ft span, and a load case, calculated as before a report. The
+        // classic solver: the finite-element one needs its licence key (PPLPole's is a placeholder).
+        static PPLMain LoadedPole()
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            PPLPole lPole = lMain.GetPole();
+            PPLEnvironment lEnv = new PPLEnvironment(lMain.cSchema);
+            lPole.AddChild(lEnv);
+            lEnv.SetValue("Solver", "Legacy");
+            PPLCrossArm lArm = new PPLCrossArm(lMain.cSchema);
+            lPole.AddChild(lArm);
+            lArm.CoordinateZ = 450.0;
+            PPLInsulator lInsulator = new PPLInsulator(lMain.cSchema);
+            lArm.AddChild(lInsulator);
+            lInsulator.CoordinateX = 40.0;
+            PPLSpan lSpan = new PPLSpan(lMain.cSchema);
+            lInsulator.AddChild(lSpan);
+            lSpan.SetValue("SpanDistanceInInches", 1800.0);
+            lMain.cCurrentGroundlineElement.ConstrainCoordinatesIncludingChildren();
+            lMain.FillEnvironmentCombo();
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.NotNull(lMain.CurrentPoleLoadInfo);
+            return lMain;
         }
+
+        static ReportTemplate Report(string pFile, int pSubtype)
+        {
+            ReportTemplate lReport = (ReportTemplate)Activator.CreateInstanceFrom(Path.Combine(Host, "Reports", pFile), "MisaNia.Report").Unwrap();
+            lReport.SubtypeIndex = pSubtype;
+            return lReport;
+        }
+
+        static IEnumerable<string> Texts(DocumentObjectCollection pElements)
+        {
+            foreach (DocumentObject o in pElements)
+            {
+                if (o is Paragraph) yield return string.Concat(((Paragraph)o).Elements.OfType<Text>().Select(t => t.Content));
+                else if (o is MigraDocCore.DocumentObjectModel.Tables.Table)
+                    foreach (MigraDocCore.DocumentObjectModel.Tables.Row r in ((MigraDocCore.DocumentObjectModel.Tables.Table)o).Rows)
+                        foreach (MigraDocCore.DocumentObjectModel.Tables.Cell c in r.Cells)
+                            foreach (string t in Texts(c.Elements)) yield return t;
+            }
+        }
+
+        // As the batch report does for each report that applies to the pole: CreateReport, AddPole,
+        // then SaveMigraDocToPDF (which returns "" when rendering fails).
+        [Fact]
+        public void EveryReportThatAppliesToALoadedPoleSavesItsPdf() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            List<string> lBuilt = new List<string>();
+            foreach (string lFile in Directory.GetFiles(Path.Combine(Host, "Reports"), "*.pplrpt").Select(Path.GetFileName).OrderBy(f => f))
+            {
+                for (int i = 0; i <= Math.Max(0, Report(lFile, 0).SubtypesCount); i++)
+                {
+                    ReportTemplate lReport = Report(lFile, i);
+                    if (!lReport.IsApplicable(lMain, lMain.GetPole())) continue;
+                    lReport.CreateReport(lMain, lReport.Type == ReportTemplate.REPORT_TYPE.BULK_SUMMARY ? new List<FileInfo>() : null);
+                    lReport.AddPole(lMain.GetPole(), "P-1");
+                    string lPdf = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+                    Assert.True(lMain.SaveMigraDocToPDF(lReport.GetReport(), lPdf) == lPdf, lReport.Name);
+                    Assert.True(new FileInfo(lPdf).Length > 0);
+                    File.Delete(lPdf);
+                    lBuilt.Add(lReport.Name);
+                }
+            }
+            // Those needing the finite-element solver (015, 023, 032), photos (033), clearance
+            // elements (035), damage (022), two versions (025) or a selection (045's first) do not apply.
+            Assert.Contains("Analysis Report", lBuilt);
+            Assert.Contains("Crossarm Summary", lBuilt);
+            Assert.Contains("Span Info (All Spans on Pole)", lBuilt);
+            Assert.DoesNotContain("Heat Map", lBuilt);
+        });
+
+        // 028 lists the arm at (450 - 72 bury) / 12 = 31.50 ft above ground, its insulator 40.0 in out.
+        [Fact]
+        public void CrossarmSummaryListsTheArmAtItsHeightAboveGround() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            ReportTemplate lReport = Report("028_CrossarmSummary.pplrpt", 0);
+            lReport.CreateReport(lMain, null);
+            lReport.AddPole(lMain.GetPole(), "P-1");
+            List<string> lTexts = lReport.GetReport().Sections.Cast<Section>().SelectMany(s => Texts(s.Elements)).ToList();
+            Assert.Contains(" Height(feet): 31.50", lTexts);
+            Assert.Equal("40.0", lTexts[lTexts.FindIndex(t => t.StartsWith("Pin")) + 1]);
+        });
+
+        // 003 writes its two strings into every element of the current structure and reads them back.
+        [Fact]
+        public void WorkingDataStoreDemoWritesEveryElementOfThePole() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            object lHandler = Activator.CreateInstanceFrom(Path.Combine(Host, "Plugins", "003_OCalcProPlugin.pplugin"), "OCalcProPlugin.MenuItemClickHandler").Unwrap();
+            lHandler.GetType().GetField("cPPLMain").SetValue(lHandler, lMain);
+            PPLElement lPole = lMain.GetMainStructure();
+            Assert.False((bool)lHandler.GetType().GetMethod("TestWorkingStore", Any).Invoke(lHandler, new object[] { lPole }));
+            lHandler.GetType().GetMethod("SetWorkingStore", Any).Invoke(lHandler, new object[] { lPole });
+            Assert.True((bool)lHandler.GetType().GetMethod("TestWorkingStore", Any).Invoke(lHandler, new object[] { lPole }));
+            PPLElement lSpan = lPole.Children.OfType<PPLCrossArm>().Single().Children[0].Children[0];
+            Assert.Equal("This is the beta data", lSpan.ReadWorkingDataStore("Beta"));
+        });
+
+        // 010's JSON import closes the pole first; the inventory's selection goes with it (the
+        // selected node is removed from the tree, which Mono does without AfterSelect).
+        [Fact]
+        public void ClosingThePoleLeavesNothingSelected() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            lMain.DoClosePole();
+            Assert.Empty(lMain.cInventory.obravoTreeBase1.SelectedNodes);
+            Assert.Null(lMain.GetMainStructure());
+        });
+
+        // 004's form shows one grid panel per element under the groundline: pole, load case, arm,
+        // insulator, span.
+        [Fact]
+        public void WholeInventoryEditShowsAGridForEveryElement() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            using (Form lForm = (Form)Activator.CreateInstanceFrom(Path.Combine(Host, "Plugins", "004_InventoryEdit.pplugin"), "InventoryEdit.InventoryEditForm",
+                false, Any, null, new object[] { lMain }, null, null).Unwrap())
+            {
+                lForm.Show();
+                Control lFlow = (Control)lForm.GetType().GetField("flowLayoutPanel1", Any).GetValue(lForm);
+                Assert.Equal(5, lFlow.Controls.OfType<PPLGridPanel>().Count());
+                lForm.Close();
+            }
+        });
     }
 }
