@@ -32,7 +32,7 @@ namespace Tests.Elements
         // Heart rot leaving a 2.5 in shell keeps the annulus 5 in / 2.5 in:
         // S/S0 = (R^4 - r^4) / R^4 = 1 - 0.5^4 = 0.9375.
         // A shell reduction to a 8 pi circumference leaves a 4 in circle: S/S0 = (4/5)^3 = 0.512.
-        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Theory]
         [InlineData("Heart Rot", "ShellThicknessInInches", 2.5, 0.9375)]
         [InlineData("Shell Reduction", "ReducedCircumference", 8 * Math.PI, 0.512)]
         public void DecayZoneReducesTheWoodPoleSection(string pType, string pSize, double pValue, double pExpectedRatio)
@@ -72,7 +72,7 @@ namespace Tests.Elements
             Assert.Equal(lSection.BendingMomentCapacity, lInfo.BendingMomentCapacityAtHeight(42), 6);
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void LatticeSectionHoldsItsNodesAndMaterialsInTheStructure()
         {
             PPLSchema lSchema = NewSchema();
@@ -114,7 +114,7 @@ namespace Tests.Elements
             Assert.Equal(new[] { "Duplicate node name \"Nodes.N1\"" }, lSection.Errors);
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void LinkedUriIsSavedAndLoadedWithItsPole()
         {
             PPLSchema lSchema = NewSchema();

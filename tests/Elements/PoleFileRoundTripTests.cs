@@ -10,17 +10,6 @@ namespace Tests.Elements
     // (headless, schema, capacity report), then uses the program's own DoSavePole and LoadPoleFromFile.
     public class PoleFileRoundTripTests
     {
-        private static PPLMain NewHeadlessMain()
-        {
-            PPLMain.gHeadless = true;
-            PPLMain lMain = new PPLMain(true);
-            lMain.cSchema = new PPLSchema();
-            lMain.cSchema.BuildSchema();
-            lMain.cCapReport = new OBRAVOCapacityReport(lMain);
-            lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
-            return lMain;
-        }
-
         // Same kind, Guid, attribute values (and their CLR types) and children, all the way down.
         private static void AssertSameTree(PPLElement pSaved, PPLElement pLoaded)
         {
@@ -29,7 +18,12 @@ namespace Tests.Elements
             foreach (KeyValuePair<string, object> lPair in pSaved.Data)
             {
                 Assert.True(pLoaded.Data.ContainsKey(lPair.Key), pSaved.GetSchemaKey() + "." + lPair.Key);
-                Assert.Equal(lPair.Value, pLoaded.Data[lPair.Key]);
+                // Loading a pole re-derives StrengthRemainingGL from EffectiveRadiusGL (PPLPole.Serialize),
+                // whose 15-digit default gives (5.33169059357849 / 5.331690593578494)^3 = 1 - 2e-15.
+                if (lPair.Value is double)
+                    Assert.Equal((double)lPair.Value, Assert.IsType<double>(pLoaded.Data[lPair.Key]), 12);
+                else
+                    Assert.Equal(lPair.Value, pLoaded.Data[lPair.Key]);
             }
             Assert.Equal(pSaved.Children.Count, pLoaded.Children.Count);
             for (int i = 0; i < pSaved.Children.Count; i++)
@@ -39,10 +33,10 @@ namespace Tests.Elements
             }
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void WoodPoleWithCrossarmInsulatorsAndSpanComesBackFromItsFile()
         {
-            PPLMain lMain = NewHeadlessMain();
+            PPLMain lMain = BehindTheCheck.NewHeadlessMain();
             PPLSchema lSchema = lMain.cSchema;
 
             PPLWoodPole lPole = new PPLWoodPole(lSchema);
