@@ -151,5 +151,32 @@ namespace Tests.Elements
             Assert.Equal(40.5, lLoaded.cPoleLocation.Latitude);
             Assert.Equal(-75.25, lLoaded.cPoleLocation.Longitude);
         }
+
+        // A junction has no "Type" attribute: the grid reads it as "" (not "Suspension"), so on a
+        // crossarm its height is N/A, and on a pole extension it shows in inches.
+        [Fact]
+        public void JunctionOnACrossarmShowsItsHeightByTheArmType()
+        {
+            PPLSchema lSchema = NewSchema();
+            PPLCrossArm lArm = new PPLCrossArm(lSchema);
+            PPLJunctionNode lJunction = new PPLJunctionNode(lSchema);
+            lArm.AddChild(lJunction);
+            PPLGridModel.Attribute lZ = lJunction.Object.GetAttrByName("CoordinateZ");
+
+            Assert.Equal("-N/A-", lJunction.DisplayedValue(lZ));
+            lArm.TypeString = "Pole Extension";
+            Assert.Equal(PPLGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_display_as_INCHES_or_CENTIMETERS, lJunction.ModifyAttributeDisplay(lZ).cDisplayedUnits);
+        }
+
+        // A concrete pole lists its own children after the steel pole's: the Add menu offers each once.
+        [Fact]
+        public void ConcretePoleOffersEachChildKindOnce()
+        {
+            PPLConcretePole lPole = new PPLConcretePole(NewSchema());
+            List<Type> lTypes = new List<Type>(lPole.LegalChildren_Iterator);
+            Assert.Equal(lTypes.Count, new HashSet<Type>(lTypes).Count);
+            Assert.Contains(typeof(PPLPoleInfoPoint), lTypes);
+            Assert.Equal(new PPLSteelPole(NewSchema()).LegalChildren_Count, lPole.LegalChildren_Count);
+        }
     }
 }

@@ -122,8 +122,13 @@ namespace LanlaNex
             pChild.Parent = this;
         }
 
+        /// <summary>
+        /// A type already listed (a subclass repeating its base's list) is listed once.
+        /// </summary>
         public void LegalChildren_Add(Type pType)
         {
+            if (LegalChildren_Contains(pType))
+                return;
             LegalChildrenIterator.LegalChild lChild = new LegalChildrenIterator.LegalChild();
             lChild.cType = pType;
             cLegalChildren.cLegalList.Add(lChild);
@@ -354,29 +359,39 @@ namespace LanlaNex
             cData[pName] = lAttr != null ? ToAttrType(lAttr, pValue) : pValue;
         }
 
+        /// <summary>
+        /// An attribute this element's schema lacks reads as null: 0, false or "" to the getters.
+        /// </summary>
+        private object ValueOf(string pName)
+        {
+            object lValue;
+            cData.TryGetValue(pName, out lValue);
+            return lValue;
+        }
+
         public double GetValueDouble(string pName)
         {
-            return Convert.ToDouble(cData[pName], CultureInfo.InvariantCulture);
+            return Convert.ToDouble(ValueOf(pName), CultureInfo.InvariantCulture);
         }
 
         public int GetValueInt(string pName)
         {
-            return Convert.ToInt32(cData[pName], CultureInfo.InvariantCulture);
+            return Convert.ToInt32(ValueOf(pName), CultureInfo.InvariantCulture);
         }
 
         public bool GetValueBoolean(string pName)
         {
-            return Convert.ToBoolean(cData[pName], CultureInfo.InvariantCulture);
+            return Convert.ToBoolean(ValueOf(pName), CultureInfo.InvariantCulture);
         }
 
         public string GetValueString(string pName)
         {
-            return Convert.ToString(cData[pName]);
+            return Convert.ToString(ValueOf(pName));
         }
 
         public string GetValueAndConvertToString(string pName)
         {
-            return Convert.ToString(cData[pName]);
+            return Convert.ToString(ValueOf(pName));
         }
 
         public bool TryGetValueBoolean(string pName, out bool pValue)
