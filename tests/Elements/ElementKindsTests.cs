@@ -178,5 +178,23 @@ namespace Tests.Elements
             Assert.Contains(typeof(PPLPoleInfoPoint), lTypes);
             Assert.Equal(new PPLSteelPole(NewSchema()).LegalChildren_Count, lPole.LegalChildren_Count);
         }
+        // New Pole closes the pole before it (the inventory clears its selection) and makes the
+        // next kind, one after another on the same main window.
+        [Fact]
+        public void EachPoleKindIsMadeInTurnOnTheMainWindow()
+        {
+            BehindTheCheck.OnSta(() =>
+            {
+                PPLMain lMain = BehindTheCheck.NewMain();
+                PPLMain.POLE_TYPE[] lKinds = { PPLMain.POLE_TYPE.WOOD, PPLMain.POLE_TYPE.STEEL, PPLMain.POLE_TYPE.CONCRETE, PPLMain.POLE_TYPE.COMPOSITE, PPLMain.POLE_TYPE.SEGMENTED, PPLMain.POLE_TYPE.MULTI_POLE, PPLMain.POLE_TYPE.LATTICE };
+                foreach (PPLMain.POLE_TYPE lKind in lKinds)
+                {
+                    lMain.CreateNewPole(lKind);
+                    PPLPole lPole = lMain.GetMainStructure();
+                    Assert.IsType(lMain.MakePole(lKind).GetType(), lPole);
+                    Assert.Same(lPole, Assert.Single(lMain.cCurrentGroundlineElement.Children));
+                }
+            });
+        }
     }
 }

@@ -24,9 +24,16 @@ namespace LanlaNex
             HideSelection = false;
         }
 
+        /// <summary>
+        /// The selected nodes still in this tree (a removed node, or none, is no selection).
+        /// </summary>
         public List<TreeNode> SelectedNodes
         {
-            get { return cSelectedNodes; }
+            get
+            {
+                cSelectedNodes.RemoveAll(n => n == null || n.TreeView != this);
+                return cSelectedNodes;
+            }
             set
             {
                 UnpaintSelection();
