@@ -32,7 +32,7 @@ namespace Tests.Elements
         // Heart rot leaving a 2.5 in shell keeps the annulus 5 in / 2.5 in:
         // S/S0 = (R^4 - r^4) / R^4 = 1 - 0.5^4 = 0.9375.
         // A shell reduction to a 8 pi circumference leaves a 4 in circle: S/S0 = (4/5)^3 = 0.512.
-        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Theory]
         [InlineData("Heart Rot", "ShellThicknessInInches", 2.5, 0.9375)]
         [InlineData("Shell Reduction", "ReducedCircumference", 8 * Math.PI, 0.512)]
         public void DecayZoneReducesTheWoodPoleSection(string pType, string pSize, double pValue, double pExpectedRatio)
@@ -72,7 +72,7 @@ namespace Tests.Elements
             Assert.Equal(lSection.BendingMomentCapacity, lInfo.BendingMomentCapacityAtHeight(42), 6);
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void LatticeSectionHoldsItsNodesAndMaterialsInTheStructure()
         {
             PPLSchema lSchema = NewSchema();
@@ -114,7 +114,7 @@ namespace Tests.Elements
             Assert.Equal(new[] { "Duplicate node name \"Nodes.N1\"" }, lSection.Errors);
         }
 
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void LinkedUriIsSavedAndLoadedWithItsPole()
         {
             PPLSchema lSchema = NewSchema();
@@ -150,6 +150,51 @@ namespace Tests.Elements
             Assert.Equal("Built in", lLoadedLink.GetValueString("Viewer"));
             Assert.Equal(40.5, lLoaded.cPoleLocation.Latitude);
             Assert.Equal(-75.25, lLoaded.cPoleLocation.Longitude);
+        }
+
+        // A junction has no "Type" attribute: the grid reads it as "" (not "Suspension"), so on a
+        // crossarm its height is N/A, and on a pole extension it shows in inches.
+        [Fact]
+        public void JunctionOnACrossarmShowsItsHeightByTheArmType()
+        {
+            PPLSchema lSchema = NewSchema();
+            PPLCrossArm lArm = new PPLCrossArm(lSchema);
+            PPLJunctionNode lJunction = new PPLJunctionNode(lSchema);
+            lArm.AddChild(lJunction);
+            PPLGridModel.Attribute lZ = lJunction.Object.GetAttrByName("CoordinateZ");
+
+            Assert.Equal("-N/A-", lJunction.DisplayedValue(lZ));
+            lArm.TypeString = "Pole Extension";
+            Assert.Equal(PPLGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_display_as_INCHES_or_CENTIMETERS, lJunction.ModifyAttributeDisplay(lZ).cDisplayedUnits);
+        }
+
+        // A concrete pole lists its own children after the steel pole's: the Add menu offers each once.
+        [Fact]
+        public void ConcretePoleOffersEachChildKindOnce()
+        {
+            PPLConcretePole lPole = new PPLConcretePole(NewSchema());
+            List<Type> lTypes = new List<Type>(lPole.LegalChildren_Iterator);
+            Assert.Equal(lTypes.Count, new HashSet<Type>(lTypes).Count);
+            Assert.Contains(typeof(PPLPoleInfoPoint), lTypes);
+            Assert.Equal(new PPLSteelPole(NewSchema()).LegalChildren_Count, lPole.LegalChildren_Count);
+        }
+        // New Pole closes the pole before it (the inventory clears its selection) and makes the
+        // next kind, one after another on the same main window.
+        [Fact]
+        public void EachPoleKindIsMadeInTurnOnTheMainWindow()
+        {
+            BehindTheCheck.OnSta(() =>
+            {
+                PPLMain lMain = BehindTheCheck.NewMain();
+                PPLMain.POLE_TYPE[] lKinds = { PPLMain.POLE_TYPE.WOOD, PPLMain.POLE_TYPE.STEEL, PPLMain.POLE_TYPE.CONCRETE, PPLMain.POLE_TYPE.COMPOSITE, PPLMain.POLE_TYPE.SEGMENTED, PPLMain.POLE_TYPE.MULTI_POLE, PPLMain.POLE_TYPE.LATTICE };
+                foreach (PPLMain.POLE_TYPE lKind in lKinds)
+                {
+                    lMain.CreateNewPole(lKind);
+                    PPLPole lPole = lMain.GetMainStructure();
+                    Assert.IsType(lMain.MakePole(lKind).GetType(), lPole);
+                    Assert.Same(lPole, Assert.Single(lMain.cCurrentGroundlineElement.Children));
+                }
+            });
         }
     }
 }
