@@ -1,0 +1,111 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using LanlaNex;
+using Tests.Elements;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+namespace Tests.Windows
+{
+    [Collection("WinForms")]
+    public class DockedWindowsTests
+    {
+        // A wood pole with a crossarm, an insulator and a span, added as the inventory adds them.
+        internal static PPLMain LoadedMain(string pSolver = "Legacy")
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            PPLPole lPole = lMain.GetPole();
+            PPLCrossArm lArm = new PPLCrossArm(lMain.cSchema);
+            lArm.SetValue("CoordinateZ", lPole.GetValueDouble("LengthInInches") - 12.0);
+            lPole.AddChild(lArm);
+            PPLInsulator lInsulator = new PPLInsulator(lMain.cSchema);
+            lArm.AddChild(lInsulator);
+            PPLSpan lSpan = new PPLSpan(lMain.cSchema);
+            lInsulator.AddChild(lSpan);
+            // No default load case file here: one is added as from the catalog.
+            PPLEnvironment lEnvironment = new PPLEnvironment(lMain.cSchema);
+            lEnvironment.SetValue("Method", "N/A");
+            lEnvironment.SetValue("Solver", pSolver);
+            lEnvironment.SetValue("Horiz Wind Pres", 4.0);
+            lEnvironment.SetValue("Radial Ice", 0.0);
+            lPole.AddChild(lEnvironment);
+            lMain.PoleCreatedOrVersioned();
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.NotNull(lMain.CurrentPoleLoadInfo);
+            return lMain;
+        }
+
+        internal static Form Host(PPLMain pMain)
+        {
+            Form lHost = new Form { ClientSize = new Size(1000, 700) };
+            pMain.Dock = DockStyle.Fill;
+            lHost.Controls.Add(pMain);
+            lHost.Show();
+            Application.DoEvents();
+            return lHost;
+        }
+
+        // The main window's docked windows show the loaded pole, and hand reports their pictures.
+        [Fact]
+        public void DockedWindowsShowTheLoadedPole() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedMain();
+            using (Form lHost = Host(lMain))
+            {
+                PPLPole lPole = lMain.GetPole();
+                foreach (DockContent lWindow in new DockContent[] { lMain.c3DView, lMain.cOverheadView, lMain.cPhotoMeasure, lMain.cCharts, lMain.cHeatMap, lMain.cInventory })
+                {
+                    lWindow.Show(lMain.DockPanel, DockState.Document);
+                    Application.DoEvents();
+                    Assert.True(lWindow.Visible, lWindow.Text);
+                }
+                // The inventory tree holds the pole with its crossarm.
+                TreeNode lPoleNode = lMain.cInventory.obravoTreeBase1.Nodes[0];
+                Assert.Contains(lPoleNode.Nodes.Count > 0 ? lPoleNode.Nodes[0].Tag : lPoleNode.Tag, new object[] { lPole });
+
+                string lFile = Path.Combine(Path.GetTempPath(), "h4_3d.png");
+                File.Delete(lFile);
+                Assert.True(lMain.c3DView.SaveToFileForPrinting(lPole, lFile, "P1", new Size(480, 480), false, false));
+                Assert.True(File.Exists(lFile));
+
+                // Reports 022 and 024 chart the loaded pole's analysis.
+                using (Image lChart = lMain.cCharts.GetChartAsImage(lMain.CurrentPoleLoadInfo.cLAC.cEnvironment, PPLChartsForm.CHART_TYPE.UNITY_CHECK))
+                    Assert.Equal(new Size(800, 600), lChart.Size);
+                using (PPLChartsForm lForm = new PPLChartsForm(lPole, lMain.CurrentPoleLoadInfo, 0, lMain, false))
+                using (Image lChart = lForm.GetChartAsImage(lMain.CurrentPoleLoadInfo.cLAC.cEnvironment, PPLChartsForm.CHART_TYPE.FACTOR_OF_SAFETY))
+                    Assert.NotNull(lChart);
+                lHost.Close();
+            }
+        });
+
+        // Reports 023 and 032 draw the heat map of an element model of the pole. The pole's own
+        // Advanced solver, and Solve, stop at the element library's key check (a placeholder key),
+        // so the model is built unkeyed, as the node-beam command builds it, and drawn unsolved.
+        [Fact]
+        public void HeatMapDrawsTheElementModel() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedMain();
+            PPLPole lPole = lMain.GetPole();
+            PPLEnvironment lEnvironment = lPole.GetEnvironments()[0];
+            LoadAnalysisConstants lLAC = new LoadAnalysisConstants(lEnvironment);
+            global::PriteNex.PPLFEM_GEN2 lFEM = new global::PriteNex.PPLFEM_GEN2("UNKEYED");
+            System.Collections.Specialized.StringCollection lErrors = new System.Collections.Specialized.StringCollection();
+            Assert.True(lPole.BuildFiniteElementModel(lFEM, ref lEnvironment, ref lLAC, lErrors, true, null), string.Join("; ", System.Linq.Enumerable.Cast<string>(lErrors)));
+            string lFile = Path.Combine(Path.GetTempPath(), "h4_heat.png");
+            using (HeatMapControl lControl = new HeatMapControl(lMain, lFEM, lPole.GetValueDouble("LineOfLead"), null))
+                lControl.DrawToFile(lFile, 300, 300, Color.White);
+            using (Bitmap lMap = new Bitmap(lFile))
+            {
+                // Some beam is drawn in a colour of the spectrum left of the legend strip.
+                bool lColoured = false;
+                for (int x = 10; x < 250 && !lColoured; x++)
+                    for (int y = 10; y < 290 && !lColoured; y++)
+                        lColoured = lMap.GetPixel(x, y).GetSaturation() > 0.5;
+                Assert.True(lColoured, "colour");
+            }
+        });
+    }
+}
