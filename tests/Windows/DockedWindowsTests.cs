@@ -16,6 +16,9 @@ namespace Tests.Windows
         internal static PPLMain LoadedMain(string pSolver = "Legacy")
         {
             PPLMain lMain = BehindTheCheck.NewMain();
+            // The failed key check's Application.Exit posted a quit to this thread: the first
+            // message loop takes it (else the next ShowDialog ends at once).
+            Application.DoEvents();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             PPLPole lPole = lMain.GetPole();
             PPLCrossArm lArm = new PPLCrossArm(lMain.cSchema);

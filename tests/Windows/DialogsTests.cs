@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using LanlaNex;
+using Tests.Elements;
+using Xunit;
+using Attribute = LanlaNex.PPLGridModel.Attribute;
+
+namespace Tests.Windows
+{
+    // The caller's ShowDialog runs as the program runs it; a timer drives the dialog as a user would.
+    internal static class Modal
+    {
+        static Exception sError;
+
+        // Drives the first visible form of type T; one still open after 10 s is closed, so no test hangs.
+        public static void Drive<T>(Action<T> pDrive) where T : Form
+        {
+            Timer lTimer = new Timer { Interval = 50 };
+            DateTime lEnd = DateTime.Now.AddSeconds(10);
+            lTimer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (!(f is T) || !f.Visible) continue;
+                    lTimer.Dispose();
+                    try { pDrive((T)f); }
+                    catch (Exception ex) { sError = ex; f.Close(); }
+                    return;
+                }
+                if (DateTime.Now < lEnd) return;
+                lTimer.Dispose();
+                sError = new TimeoutException(typeof(T).Name + " never showed or never closed");
+                foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (f.Modal) f.Close();
+            };
+            lTimer.Start();
+        }
+
+        public static void Check()
+        {
+            Exception lError = sError;
+            sError = null;
+            if (lError != null) throw new Exception("Driving the dialog", lError);
+        }
+
+        public static T Field<T>(object pOwner, string pName)
+        {
+            return (T)pOwner.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(pOwner);
+        }
+
+        public static void Call(object pOwner, string pMethod, params object[] pArgs)
+        {
+            pOwner.GetType().GetMethod(pMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(pOwner, pArgs);
+        }
+
+        public static void Click(object pOwner, string pButton)
+        {
+            Field<Button>(pOwner, pButton).PerformClick();
+        }
+    }
+
+    [Collection("WinForms")]
+    public class DialogsTests
+    {
+        // A load case without wind or ice asks for both; 90 mph gives 0.00256 * 90^2 = 20.736 psf.
+        [Fact]
+        public void WindAndIceAreAskedForALoadCaseWithoutThem() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            PPLEnvironment lEnvironment = lMain.GetPole().GetEnvironments()[0];
+            lEnvironment.SetValue("Wind Speed", -1.0);
+            lEnvironment.SetValue("Radial Ice", -1.0);
+            Modal.Drive<WindEnter>(f => { f.comboBox1.SelectedIndex = 0; f.textBox1.Text = "90"; Modal.Click(f, "buttonOK"); });
+            Modal.Drive<IceEnter>(f => { f.textBox1.Text = "0.5"; Modal.Click(f, "buttonOK"); });
+            lMain.PopulateWindIce(lEnvironment);
+            Modal.Check();
+            Assert.Equal(90.0, lEnvironment.GetValueDouble("Wind Speed"), 6);
+            Assert.Equal(20.736, lEnvironment.GetValueDouble("Horiz Wind Pres"), 6);
+            Assert.Equal(0.5, lEnvironment.GetValueDouble("Radial Ice"), 6);
+        });
+
+        // The inventory query selects the elements of a kind whose attribute passes the test.
+        [Fact]
+        public void InventoryQuerySelectsTheMatchingElements() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
+            Modal.Drive<InventoryQuery>(f =>
+            {
+                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
+                Modal.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "CoordinateZ";
+                Modal.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">";
+                Modal.Field<TextBox>(f, "textBoxValue").Text = "0";
+                Modal.Click(f, "buttonSelect");
+            });
+            Modal.Call(lMain.cInventory, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
+            Modal.Check();
+            Assert.Equal(new List<PPLElement> { lArm }, lMain.cInventory.GetSelectedElements());
+        });
+
+        // The detailed forces command previews its report while the working dialog waits behind it.
+        [Fact]
+        public void ReportPreviewShowsTheForcesSummary() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            string lPreview = null;
+            bool lWorkingHidden = false;
+            Modal.Drive<MigraDocReportForm>(f =>
+            {
+                MigraDocReportControl lControl = Modal.Field<MigraDocReportControl>(f, "migraDocReportControl1");
+                lPreview = Modal.Field<RichTextBox>(lControl, "richTextBoxPreview").Text;
+                foreach (Form o in Application.OpenForms) if (o is PPLWorkingDialog) lWorkingHidden = !o.Visible;
+                f.Close();
+            });
+            Modal.Call(lMain, "dumpForcesDetailReportToolStripMenuItem_Click", null, EventArgs.Empty);
+            Modal.Check();
+            Assert.Contains("Forces Summary", lPreview);
+            Assert.True(lWorkingHidden);
+        });
+
+        // The photos picked in the thumbnail browser join the pole.
+        [Fact]
+        public void PickedImagesJoinThePole() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            string lFolder = Path.Combine(Path.GetTempPath(), "h4_images");
+            Directory.CreateDirectory(lFolder);
+            using (System.Drawing.Bitmap lBitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                lBitmap.Save(Path.Combine(lFolder, "a.png"), System.Drawing.Imaging.ImageFormat.Png);
+                lBitmap.Save(Path.Combine(lFolder, "b.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Modal.Drive<SelectImagesForm>(f =>
+            {
+                Modal.Call(f, "LoadFolder", lFolder);
+                Assert.Equal(2, f.corvusThumbnailListView1.Items.Count);
+                f.corvusThumbnailListView1.Items[1].Selected = true;
+                Modal.Click(f, "buttonOK");
+            });
+            Modal.Call(lMain, "ChoosePoleImages", false);
+            Modal.Check();
+            PPLPole.PoleImageSet.PoleImage lImage = Assert.Single(lMain.GetPole().cImages.cImages);
+            Assert.Equal(Path.Combine(lFolder, "b.png"), lImage.cImagePath);
+        });
+    }
+}
