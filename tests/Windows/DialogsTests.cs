@@ -81,6 +81,7 @@ namespace Tests.Windows
             Assert.Equal(90.0, lEnvironment.GetValueDouble("Wind Speed"), 6);
             Assert.Equal(20.736, lEnvironment.GetValueDouble("Horiz Wind Pres"), 6);
             Assert.Equal(0.5, lEnvironment.GetValueDouble("Radial Ice"), 6);
+            lMain.ParentForm.Dispose();
         });
 
         // The inventory query selects the elements of a kind whose attribute passes the test.
@@ -100,6 +101,7 @@ namespace Tests.Windows
             Modal.Call(lMain.cInventory, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
             Modal.Check();
             Assert.Equal(new List<PPLElement> { lArm }, lMain.cInventory.GetSelectedElements());
+            lMain.ParentForm.Dispose();
         });
 
         // The detailed forces command previews its report while the working dialog waits behind it.
@@ -120,6 +122,7 @@ namespace Tests.Windows
             Modal.Check();
             Assert.Contains("Forces Summary", lPreview);
             Assert.True(lWorkingHidden);
+            lMain.ParentForm.Dispose();
         });
 
         // The photos picked in the thumbnail browser join the pole.
@@ -145,6 +148,7 @@ namespace Tests.Windows
             Modal.Check();
             PPLPole.PoleImageSet.PoleImage lImage = Assert.Single(lMain.GetPole().cImages.cImages);
             Assert.Equal(Path.Combine(lFolder, "b.png"), lImage.cImagePath);
+            lMain.ParentForm.Dispose();
         });
     }
 }

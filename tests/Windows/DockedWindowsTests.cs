@@ -12,12 +12,18 @@ namespace Tests.Windows
     [Collection("WinForms")]
     public class DockedWindowsTests
     {
-        // A wood pole with a crossarm, an insulator and a span, added as the inventory adds them.
+        // The main window shown (its form is lMain.ParentForm), then a wood pole with a crossarm, an
+        // insulator and a span, added as the inventory adds them.
         internal static PPLMain LoadedMain(string pSolver = "Legacy")
         {
             PPLMain lMain = BehindTheCheck.NewMain();
             // The failed key check's Application.Exit posted a quit to this thread: the first
             // message loop takes it (else the next ShowDialog ends at once).
+            Application.DoEvents();
+            Form lHost = new Form { ClientSize = new Size(1000, 700) };
+            lMain.Dock = DockStyle.Fill;
+            lHost.Controls.Add(lMain);
+            lHost.Show();
             Application.DoEvents();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             PPLPole lPole = lMain.GetPole();
@@ -41,25 +47,15 @@ namespace Tests.Windows
             return lMain;
         }
 
-        internal static Form Host(PPLMain pMain)
-        {
-            Form lHost = new Form { ClientSize = new Size(1000, 700) };
-            pMain.Dock = DockStyle.Fill;
-            lHost.Controls.Add(pMain);
-            lHost.Show();
-            Application.DoEvents();
-            return lHost;
-        }
-
         // The main window's docked windows show the loaded pole, and hand reports their pictures.
         [Fact]
         public void DockedWindowsShowTheLoadedPole() => BehindTheCheck.OnSta(() =>
         {
             PPLMain lMain = LoadedMain();
-            using (Form lHost = Host(lMain))
+            using (Form lHost = lMain.ParentForm)
             {
                 PPLPole lPole = lMain.GetPole();
-                foreach (DockContent lWindow in new DockContent[] { lMain.c3DView, lMain.cOverheadView, lMain.cPhotoMeasure, lMain.cCharts, lMain.cHeatMap, lMain.cInventory })
+                foreach (DockContent lWindow in new DockContent[] { lMain.c3DView, lMain.c2DView, lMain.cOverheadView, lMain.cPhotoMeasure, lMain.cCharts, lMain.cHeatMap, lMain.cInventory, lMain.cCapReport, lMain.cDEP })
                 {
                     lWindow.Show(lMain.DockPanel, DockState.Document);
                     Application.DoEvents();
@@ -109,6 +105,7 @@ namespace Tests.Windows
                         lColoured = lMap.GetPixel(x, y).GetSaturation() > 0.5;
                 Assert.True(lColoured, "colour");
             }
+            lMain.ParentForm.Dispose();
         });
     }
 }
