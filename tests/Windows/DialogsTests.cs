@@ -150,5 +150,99 @@ namespace Tests.Windows
             Assert.Equal(Path.Combine(lFolder, "b.png"), lImage.cImagePath);
             lMain.ParentForm.Dispose();
         });
+            // The strength calculator adds a damage through the reduction entry; on OK the pole takes it.
+        [Fact]
+        public void StrengthReductionEntryAddsADamageToThePole() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            Modal.Drive<PPLStrengthReductionForm>(f =>
+            {
+                Modal.Drive<OBRAVOStrengthReductionAttributeEntry>(a =>
+                {
+                    Modal.Field<ComboBox>(a, "comboBoxType").SelectedIndex = 0;
+                    Modal.Field<TextBox>(a, "textBoxLocation").Text = "90";
+                    Modal.Field<TextBox>(a, "textBoxSize").Text = "2";
+                    Modal.Field<TextBox>(a, "textBoxDepth").Text = "3";
+                    Modal.Click(a, "buttonOK");
+                });
+                Modal.Click(f, "buttonAddReduction");
+                Assert.Equal(1, Modal.Field<ListView>(f, "listViewReductions").Items.Count);
+                // Apply, answered Yes.
+                f.DialogResult = DialogResult.OK;
+            });
+            Modal.Call(lMain, "strengthReductionCalculatorToolStripMenuItem_Click", null, EventArgs.Empty);
+            Modal.Check();
+            PoleCalc.SlotReduction lSlot = Assert.Single(lMain.GetPole().StrengthData.m_Impact_Damages);
+            // 90 degrees is pi/2 radians, kept to 6 places (1.570796); width and depth in inches as entered.
+            Assert.Equal(1.570796, lSlot.SlotLocation, 10);
+            Assert.Equal(2.0, lSlot.cSlotWidth, 10);
+            Assert.Equal(3.0, lSlot.cSlotDepth, 10);
+            Assert.True(lMain.GetPole().GetValueBoolean("ApplyEffectiveRadiusGL"));
+            lMain.ParentForm.Dispose();
+        });
+
+        // A group of the side view is moved to the height entered in feet and inches: 30' 6" = 366 in.
+        [Fact]
+        public void GangedHeightEditMovesTheGroup() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            lMain.c2DView.Show(lMain.DockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Document);
+            Application.DoEvents();
+            PoleSideView lView = lMain.c2DView.poleSideView1;
+            PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
+            PoleSideView.GroupDisplay lGroup = lView.cGroupDisplays.Find(g => g.cElements.Contains(lArm));
+            Assert.NotNull(lGroup);
+            double lGroupHeight = lGroup.cActualHeightFromButt - lMain.GetPole().GetValueDouble("BuryDepthInInches");
+            double lArmZ = lArm.CoordinateZ;
+            Modal.Drive<GangedHeightEditForm>(f =>
+            {
+                Assert.Equal(lGroupHeight, f.cNewHeight, 6);
+                Modal.Field<TextBox>(f, "textBoxHeight").Text = "30' 6\"";
+                Modal.Click(f, "buttonOK");
+            });
+            lView.DoGangedHeightEdit(lGroup);
+            Modal.Check();
+            Assert.Equal(lArmZ + 366.0 - lGroupHeight, lArm.CoordinateZ, 6);
+            lMain.ParentForm.Dispose();
+        });
+
+        // The bulk editor writes an edited cell to its element.
+        [Fact]
+        public void BulkEditWritesTheEditedValue() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            lMain.SetUserLevel(100);
+            PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
+            Modal.Drive<BulkEditForm>(f =>
+            {
+                TabControl lTabs = Modal.Field<TabControl>(f, "tabControl1");
+                lTabs.SelectedTab = lTabs.TabPages[lArm.GetSchemaKey()];
+                DataGridView lGrid = ((BulkEditControl)lTabs.SelectedTab.Controls[0]).dataGridView1;
+                lGrid.CurrentCell = lGrid.Rows[0].Cells["CoordinateZ"];
+                lGrid.BeginEdit(true);
+                lGrid.EditingControl.Text = "300";
+                lGrid.EndEdit();
+                f.Close();
+            });
+            Modal.Call(lMain, "bulkDataEditorToolStripMenuItem_Click", null, EventArgs.Empty);
+            Modal.Check();
+            Assert.Equal(300.0, lArm.CoordinateZ, 6);
+            lMain.ParentForm.Dispose();
+        });
+
+        // The link editor hands back the address as typed, trimmed.
+        [Fact]
+        public void EditUriHandsBackTheTrimmedAddress() => BehindTheCheck.OnSta(() =>
+        {
+            using (EditURI lForm = new EditURI("http://old.example"))
+            {
+                Modal.Drive<EditURI>(f => { Modal.Field<TextBox>(f, "textBoxURI").Text = "  file:///tmp/a.pdf "; Modal.Click(f, "buttonOK"); });
+                Assert.Equal(DialogResult.OK, lForm.ShowDialog());
+                Modal.Check();
+                Assert.Equal("file:///tmp/a.pdf", lForm.cURI);
+            }
+        });
     }
 }
