@@ -244,5 +244,75 @@ namespace Tests.Windows
                 Assert.Equal("file:///tmp/a.pdf", lForm.cURI);
             }
         });
+            // Packing a bundle vertically stacks each cable under the one before, touching it, and
+        // writes the offsets back (inches, downward negative).
+        [Fact]
+        public void BundleMakerPacksTheCablesUnderTheMessenger() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            PPLElement lInsulator = lMain.GetPole().Children.Find(c => c is PPLCrossArm).Children[0];
+            PPLSpanBundle lBundle = new PPLSpanBundle(lMain.cSchema);
+            lBundle.SetValue("ConductorDiameter", 0.5);
+            lInsulator.AddChild(lBundle);
+            List<PPLSpan> lCables = new List<PPLSpan>();
+            for (int i = 0; i < 2; i++)
+            {
+                PPLSpan lCable = new PPLSpan(lMain.cSchema);
+                lCable.SetValue("ConductorDiameter", 1.0);
+                lBundle.AddChild(lCable);
+                lCables.Add(lCable);
+            }
+            // As the inventory's "Edit Bundle" opens it.
+            lMain.SnapForUndo("BundleGeometry", lBundle);
+            using (BundleMaker lDialog = new BundleMaker(lMain, lBundle))
+            {
+                Modal.Drive<BundleMaker>(f =>
+                {
+                    foreach (Control b in Modal.Field<FlowLayoutPanel>(f, "panelButtons").Controls)
+                        if (b.Text == "Vertical") ((Button)b).PerformClick();
+                    Modal.Click(f, "buttonOK");
+                });
+                Assert.Equal(DialogResult.OK, lDialog.ShowDialog());
+                Modal.Check();
+                Assert.False(lDialog.cInventoryHasChanged);
+            }
+            // Messenger radius 0.25, cable radius 0.5: centres 0.25 + 0.5 = 0.75 and 0.75 + 1 = 1.75 below.
+            Assert.Equal(0.0, lCables[0].GetValueDouble("HorizontalOffset"), 6);
+            Assert.Equal(-0.75, lCables[0].GetValueDouble("VerticalOffset"), 6);
+            Assert.Equal(-1.75, lCables[1].GetValueDouble("VerticalOffset"), 6);
+            lMain.ParentForm.Dispose();
+        });
+
+        // The pole reviewer loads the poles of its folder in turn; closed, it is no longer active.
+        [Fact]
+        public void PoleReviewerStepsThroughTheFolder() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            string lFolder = Path.Combine(Path.GetTempPath(), "h4_review");
+            if (Directory.Exists(lFolder)) Directory.Delete(lFolder, true);
+            Directory.CreateDirectory(lFolder);
+            double lLength = lMain.GetPole().GetValueDouble("LengthInInches");
+            lMain.SavePole(Path.Combine(lFolder, "a.pplx"));
+            lMain.GetPole().SetValue("LengthInInches", lLength + 120.0);
+            lMain.SavePole(Path.Combine(lFolder, "b.pplx"));
+            lMain.SetRegistryValue("PoleReviewer", "Folder", lFolder);
+
+            Modal.Call(lMain, "poleReviewerToolStripMenuItem_Click", null, EventArgs.Empty);
+            PoleReviewer lReviewer = null;
+            foreach (Form f in Application.OpenForms) if (f is PoleReviewer) lReviewer = (PoleReviewer)f;
+            Assert.NotNull(lReviewer);
+            Assert.True(PoleReviewer.gPoleReviewerActive);
+            ListBox lList = Modal.Field<ListBox>(lReviewer, "listBoxPoles");
+            Assert.Equal(new object[] { "a.pplx", "b.pplx" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>(lList.Items)));
+            lList.SelectedIndex = 0;
+            Assert.Equal(lLength, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
+            Modal.Click(lReviewer, "buttonNext");
+            Assert.Equal(lLength + 120.0, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
+            Assert.Equal(Path.Combine(lFolder, "b.pplx"), lMain.LoadedPolePath);
+            lReviewer.Close();
+            Assert.False(PoleReviewer.gPoleReviewerActive);
+            lMain.ParentForm.Dispose();
+        });
     }
 }
