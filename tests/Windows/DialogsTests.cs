@@ -16,7 +16,7 @@ namespace Tests.Windows
         static Exception sError;
 
         // Drives the first visible form of type T; one still open after 10 s is closed, so no test hangs.
-        public static void Drive<T>(Action<T> pDrive) where T : Form
+        public static void Drive<T>(Action<T> pDrive, Func<T, bool> pWhich = null) where T : Form
         {
             Timer lTimer = new Timer { Interval = 50 };
             DateTime lEnd = DateTime.Now.AddSeconds(10);
@@ -24,7 +24,7 @@ namespace Tests.Windows
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (!(f is T) || !f.Visible) continue;
+                    if (!(f is T) || !f.Visible || (pWhich != null && !pWhich((T)f))) continue;
                     lTimer.Dispose();
                     try { pDrive((T)f); }
                     catch (Exception ex) { sError = ex; f.Close(); }
@@ -54,6 +54,16 @@ namespace Tests.Windows
         public static void Call(object pOwner, string pMethod, params object[] pArgs)
         {
             pOwner.GetType().GetMethod(pMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(pOwner, pArgs);
+        }
+
+        // Mono's file dialog is a form titled as the dialog: the name goes in its name box.
+        public static void SaveAs(string pTitle, string pPath)
+        {
+            Drive<Form>(f =>
+            {
+                foreach (Control c in f.Controls) if (c is ComboBox && c.Visible && c.Enabled && c.Width > 200) c.Text = pPath;
+                foreach (Control c in f.Controls) if (c is Button && c.Text.Replace("&", "") == "Save") ((Button)c).PerformClick();
+            }, f => f.Text == pTitle);
         }
 
         public static void Click(object pOwner, string pButton)
@@ -312,6 +322,29 @@ namespace Tests.Windows
             Assert.Equal(Path.Combine(lFolder, "b.pplx"), lMain.LoadedPolePath);
             lReviewer.Close();
             Assert.False(PoleReviewer.gPoleReviewerActive);
+            lMain.ParentForm.Dispose();
+        });
+            // The custom report writes one row per element of the chosen kind with the ticked attributes.
+        [Fact]
+        public void CustomReportWritesTheTickedAttributes() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
+            lArm.SetValue("CoordinateZ", 400.0);
+            string lFile = Path.Combine(Path.GetTempPath(), "h4_custom.csv");
+            File.Delete(lFile);
+            Modal.Drive<PPLExcelReportsForm>(f =>
+            {
+                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
+                CheckedListBox lAttributes = Modal.Field<CheckedListBox>(f, "checkedListBoxAttributes");
+                for (int i = 0; i < lAttributes.Items.Count; i++) lAttributes.SetItemChecked(i, (string)lAttributes.Items[i] == "CoordinateZ");
+                Modal.SaveAs("Save Custom Report", lFile);
+                Modal.Click(f, "buttonExport");
+                f.Close();
+            });
+            lMain.DoCustomReports();
+            Modal.Check();
+            Assert.Equal(new[] { "Element,CoordinateZ", PPLExcelReportsForm.CsvField(lArm.DisplayedName()) + "," + lArm.GetValueAndConvertToString("CoordinateZ") }, File.ReadAllLines(lFile));
             lMain.ParentForm.Dispose();
         });
     }
