@@ -347,5 +347,40 @@ namespace Tests.Windows
             Assert.Equal(new[] { "Element,CoordinateZ", PPLExcelReportsForm.CsvField(lArm.DisplayedName()) + "," + lArm.GetValueAndConvertToString("CoordinateZ") }, File.ReadAllLines(lFile));
             lMain.ParentForm.Dispose();
         });
+            // Manage Available Reports: a cleared box filters every report of that name out of batch
+        // reporting (the flag is kept by name in the registry; put back after).
+        [Fact]
+        public void FilterReportsSetsTheFilteredFlag() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            // The reports load as from the program's Reports folder (the test host has no entry
+            // assembly to find it by).
+            string lReports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../044_SolroNix/bin/Debug/Reports");
+            lMain.cReports.cAvailableReports = new List<ReportTemplate>();
+            foreach (string lFile in Directory.GetFiles(lReports, "*.pplrpt"))
+                Modal.Call(lMain.cReports, "LoadReport", Path.GetFullPath(lFile));
+            string lName = null;
+            try
+            {
+                Modal.Drive<FilterReports>(f =>
+                {
+                    CheckedListBox lList = Modal.Field<CheckedListBox>(f, "checkedListBoxReports");
+                    Assert.True(lList.Items.Count > 1);
+                    lName = (string)lList.Items[0];
+                    for (int i = 0; i < lList.Items.Count; i++) lList.SetItemChecked(i, i != 0);
+                    Modal.Click(f, "buttonOK");
+                });
+                Modal.Call(lMain, "filterAvailableReportsToolStripMenuItem_Click", null, EventArgs.Empty);
+                Modal.Check();
+                foreach (ReportTemplate lReport in lMain.cReports.cAvailableReports)
+                    Assert.Equal(lReport.Name == lName, lReport.Filtered);
+            }
+            finally
+            {
+                foreach (ReportTemplate lReport in lMain.cReports.cAvailableReports)
+                    if (lReport.Filtered) lReport.Filtered = false;
+                lMain.ParentForm.Dispose();
+            }
+        });
     }
 }
