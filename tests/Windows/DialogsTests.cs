@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using LanlaNex;
 using Tests.Elements;
 using Xunit;
@@ -381,6 +382,84 @@ namespace Tests.Windows
                     if (lReport.Filtered) lReport.Filtered = false;
                 lMain.ParentForm.Dispose();
             }
+        });
+            // Each catalog is loaded from a file written as SaveCatalog writes it: the master catalog
+        // holds a folder of pEntries, the others are empty.
+        static void LoadCatalogs(PPLMain pMain, params PPLElement[] pEntries)
+        {
+            foreach (PPLCatalogManager.CatalogDefinition lDefinition in pMain.cCatalogManager.cCatalogs)
+            {
+                PPLCatalogFolder lRoot = new PPLCatalogFolder(pMain.cSchema);
+                if (lDefinition.cCatalog.cCatalogType == PPLCatalogForm.CATALOG_TYPE.MASTER)
+                {
+                    PPLCatalogFolder lFolder = new PPLCatalogFolder(pMain.cSchema);
+                    lRoot.AddChild(lFolder);
+                    foreach (PPLElement lEntry in pEntries) lFolder.AddChild(lEntry);
+                }
+                string lPath = Path.Combine(Path.GetTempPath(), "h4_" + lDefinition.cCatalog.cCatalogType + ".xml");
+                PPLSerializer lSerializer = new PPLSerializer("PPLCatalog");
+                lRoot.Serialize(lSerializer);
+                using (XmlTextWriter lWriter = new XmlTextWriter(lPath, System.Text.Encoding.UTF8))
+                {
+                    lWriter.WriteStartDocument();
+                    lWriter.WriteStartElement("PPL");
+                    lSerializer.SaveToXMLstream(lWriter);
+                    lWriter.WriteEndElement();
+                    lWriter.WriteEndDocument();
+                }
+                lDefinition.cCatalog.cCatalogPath = lPath;
+                lDefinition.cCatalog.cExpansionStatePath = lPath + ".expansion";
+                lDefinition.LoadCatalog(true);
+            }
+        }
+
+        static TreeNode FindNode(TreeNodeCollection pNodes, Predicate<object> pTag)
+        {
+            foreach (TreeNode lNode in pNodes)
+            {
+                if (pTag(lNode.Tag)) return lNode;
+                TreeNode lFound = FindNode(lNode.Nodes, pTag);
+                if (lFound != null) return lFound;
+            }
+            return null;
+        }
+
+        // A new pole from the catalog is a copy of the picked pole; a load case added from the
+        // catalog takes the picked one's values.
+        [Fact]
+        public void CatalogPicksGiveThePoleAndTheLoadCase() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLWoodPole lTemplate = new PPLWoodPole(lMain.cSchema);
+            lTemplate.SetValue("LengthInInches", 600.0);
+            PPLEnvironment lLoadCase = new PPLEnvironment(lMain.cSchema);
+            lLoadCase.SetValue("Horiz Wind Pres", 9.0);
+            LoadCatalogs(lMain, lTemplate, lLoadCase);
+            Assert.True(lMain.IsCatalogLoaded(false));
+
+            Modal.Drive<PoleTemplateSelect>(f =>
+            {
+                TreeView lTree = Modal.Field<TreeView>(f, "treeViewCatalog");
+                lTree.SelectedNode = FindNode(lTree.Nodes, t => t is PPLPole);
+                Modal.Click(f, "buttonOK");
+            });
+            Modal.Call(lMain, "selectFromCatalogToolStripMenuItem_Click", null, EventArgs.Empty);
+            Modal.Check();
+            Assert.Equal(600.0, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
+            Assert.Equal(string.Empty, lMain.LoadedPolePath);
+
+            PPLEnvironment lNew = new PPLEnvironment(lMain.cSchema);
+            Modal.Drive<PPLFilteredCatalogDialog>(f =>
+            {
+                TreeView lTree = Modal.Field<TreeView>(f, "treeView1");
+                Assert.Null(FindNode(lTree.Nodes, t => t is PPLPole));
+                lTree.SelectedNode = FindNode(lTree.Nodes, t => t is PPLEnvironment);
+                Modal.Click(f, "buttonOK");
+            });
+            Assert.Equal(DialogResult.OK, lNew.CreateNewElementFromScratchOrSubstitute(lMain, false));
+            Modal.Check();
+            Assert.Equal(9.0, lNew.GetValueDouble("Horiz Wind Pres"), 6);
+            lMain.ParentForm.Dispose();
         });
     }
 }

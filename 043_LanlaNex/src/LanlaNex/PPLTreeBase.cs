@@ -24,9 +24,16 @@ namespace LanlaNex
             HideSelection = false;
         }
 
+        /// <summary>
+        /// Nodes taken out of the tree leave the selection.
+        /// </summary>
         public List<TreeNode> SelectedNodes
         {
-            get { return cSelectedNodes; }
+            get
+            {
+                cSelectedNodes.RemoveAll(n => n != null && n.TreeView != this);
+                return cSelectedNodes;
+            }
             set
             {
                 UnpaintSelection();
