@@ -461,5 +461,33 @@ namespace Tests.Windows
             Assert.Equal(9.0, lNew.GetValueDouble("Horiz Wind Pres"), 6);
             lMain.ParentForm.Dispose();
         });
+            // Save As writes the pole where the user says (photos linked, the first file type) and the
+        // recent-files menu lists it first.
+        [Fact]
+        public void SaveAsWritesThePoleAndListsItInRecentFiles() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            // The recent-files list as BuildPPLMain makes it after the key check, on a key of its own.
+            string lMruKey = PPLMain.cRegistryBase + "MRU_WindowsTests";
+            MethodInfo lClicked = typeof(PPLMain).GetMethod("MruItemClicked", BindingFlags.Instance | BindingFlags.NonPublic);
+            MruStripMenuInline lMRU = new MruStripMenuInline(Modal.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1"), Modal.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem"),
+                (MruStripMenuInline.ClickedHandler)Delegate.CreateDelegate(typeof(MruStripMenuInline.ClickedHandler), lMain, lClicked), lMruKey, 4);
+            typeof(PPLMain).GetField("cMRU", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lMain, lMRU);
+
+            string lFile = Path.Combine(Path.GetTempPath(), "h4_saved.pplx");
+            File.Delete(lFile);
+            double lLength = lMain.GetPole().GetValueDouble("LengthInInches");
+            Modal.SaveAs("Save Pole As", lFile);
+            lMain.DoSave(true, false);
+            Modal.Check();
+            Assert.Equal(lFile, lMain.LoadedPolePath);
+            ToolStripItemCollection lFileMenu = Modal.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1").DropDownItems;
+            Assert.Equal("&1 " + lFile, lFileMenu[lFileMenu.IndexOf(Modal.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem")) + 1].Text);
+            lMain.GetPole().SetValue("LengthInInches", lLength + 60.0);
+            lMain.LoadPoleFromFile(lFile, false, false);
+            Assert.Equal(lLength, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(lMruKey, false);
+            lMain.ParentForm.Dispose();
+        });
     }
 }
