@@ -107,5 +107,39 @@ namespace Tests.Windows
             }
             lMain.ParentForm.Dispose();
         });
+            // The 3D view's picture commands: saved to a file, and offered to the printer
+        // (the print dialog is cancelled); bird's-eye view hides the compass.
+        [Fact]
+        public void ThreeDViewSavesAndPrintsItsPicture() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedMain();
+            lMain.c3DView.Show(lMain.DockPanel, DockState.Document);
+            lMain.c3DView.Activate();
+            Application.DoEvents();
+            lMain.c3DView.ToggleBirdsEye();
+            lMain.c3DView.ShowCompass(true);
+            Assert.False(lMain.c3DView.pole3Dview1.compass1.Visible);
+            lMain.c3DView.ToggleBirdsEye();
+            lMain.c3DView.ShowCompass(true);
+            Assert.True(lMain.c3DView.pole3Dview1.compass1.Visible);
+
+            string lFile = Path.Combine(Path.GetTempPath(), "h4_3dview.png");
+            File.Delete(lFile);
+            Modal.SaveAs("Save 3D View Image", lFile);
+            lMain.save3DViewToFileToolStripMenuItem_Click(null, EventArgs.Empty);
+            Modal.Check();
+            // A view laid out on screen is pictured at its own size (the set size is for one that is not).
+            object lViewport = Modal.Field<object>(lMain.c3DView.pole3Dview1, "cViewport3D");
+            Func<string, int> lActual = n => (int)(double)lViewport.GetType().GetProperty(n).GetValue(lViewport);
+            using (Image lImage = Image.FromFile(lFile))
+                Assert.Equal(new Size(lActual("ActualWidth"), lActual("ActualHeight")), lImage.Size);
+
+            bool lAsked = false;
+            Modal.Drive<Form>(f => { lAsked = true; f.DialogResult = DialogResult.Cancel; }, f => f.Modal);
+            lMain.print3DViewToolStripMenuItem_Click(null, EventArgs.Empty);
+            Modal.Check();
+            Assert.True(lAsked);
+            lMain.ParentForm.Dispose();
+        });
     }
 }
