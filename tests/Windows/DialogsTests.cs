@@ -489,5 +489,40 @@ namespace Tests.Windows
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(lMruKey, false);
             lMain.ParentForm.Dispose();
         });
+            // A grid entry "MOE=" picks the modulus from the species explorer; an expression that does
+        // not evaluate goes to the evaluator to be put right.
+        [Fact]
+        public void GridEntryOpensTheMoeExplorerAndTheEvaluator() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            PPLPole lPole = lMain.GetPole();
+            CellNumeric lCell = new CellNumeric(PPLGridTextEdit.MODE.FLOAT, false);
+            lCell.cElement = lPole;
+            lCell.cOBRAVOMain = lMain;
+            lCell.cAttributeDefintion = lPole.Object.cAttributes.Find(a => a.cAttrName == "Modulus of Elasticity");
+
+            Modal.Drive<MoeExplorer>(f =>
+            {
+                DataGridView lGrid = Modal.Field<DataGridView>(f, "dataGridView1");
+                lGrid.CurrentCell = lGrid.Rows[1].Cells[0];
+                Modal.Click(f, "buttonOK");
+            });
+            lCell.CellValue = "MOE=0";
+            Modal.Check();
+            // The second species row's elasticity, psi, rounded as listed.
+            Assert.Equal(Math.Round(Convert.ToDouble(new PPLSpeciesDataTable().Rows[1]["Elasticity"])), lPole.GetValueDouble("Modulus of Elasticity"), 6);
+
+            Modal.Drive<ExpressionEvaluationForm>(f =>
+            {
+                Assert.Equal("1500000+", f.cResult);
+                Modal.Field<TextBox>(f, "textBoxExpression").Text = "1500000+2*50000";
+                Modal.Click(f, "buttonOK");
+            });
+            lCell.CellValue = "=1500000+";
+            Modal.Check();
+            Assert.Equal(1600000.0, lPole.GetValueDouble("Modulus of Elasticity"), 6);
+            lMain.ParentForm.Dispose();
+        });
     }
 }
