@@ -524,5 +524,31 @@ namespace Tests.Windows
             Assert.Equal(1600000.0, lPole.GetValueDouble("Modulus of Elasticity"), 6);
             lMain.ParentForm.Dispose();
         });
+            // The span's sag and tension, as the inventory opens it: the explorer takes the span's
+        // length (1200 in = 100 ft); closed without Apply the caller gets Cancel and the span is
+        // as it was. (Apply asks the mode from a pop-up menu, which a test cannot answer.)
+        [Fact]
+        public void SagTensionOpensOnTheSpan() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            PPLSpan lSpan = (PPLSpan)lMain.GetPole().Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
+            lSpan.SetValue("SpanDistanceInInches", 1200.0);
+            double lTension = lSpan.GetValueDouble("Tension");
+            using (LanteRio.LanteRioForm lForm = new LanteRio.LanteRioForm(lSpan, lMain.CurrentPoleLoadInfo.cLAC, lMain, false))
+            {
+                Modal.Drive<LanteRio.LanteRioForm>(f =>
+                {
+                    LanteRio.PPLCatenaryExplorer lExplorer = Modal.Field<LanteRio.PPLCatenaryExplorer>(f, "obravoCatenaryExplorer1");
+                    Assert.Equal(100.0, lExplorer.cCatenarySpan.SpanLengthFt, 6);
+                    Assert.True(lExplorer.cCatenarySpan.MinTempTensionLbs > lExplorer.cCatenarySpan.NomTempTensionLbs);
+                    f.Close();
+                });
+                Assert.NotEqual(DialogResult.OK, lForm.ShowDialog());
+                Modal.Check();
+            }
+            Assert.Equal(lTension, lSpan.GetValueDouble("Tension"));
+            lMain.ParentForm.Dispose();
+        });
     }
 }
