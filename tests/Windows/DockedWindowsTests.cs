@@ -141,5 +141,38 @@ namespace Tests.Windows
             Assert.True(lAsked);
             lMain.ParentForm.Dispose();
         });
+            // Over an element's icon in the inventory the info tip pops up with that element's
+        // attributes (the info tips option on).
+        [Fact]
+        public void InventoryInfoTipShowsTheElementUnderTheIcon() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedMain();
+            lMain.cInventory.Show(lMain.DockPanel, DockState.DockLeft);
+            lMain.infoTipsEnabledToolStripMenuItem.Checked = true;
+            lMain.componentLoadInfoTipsEnabledToolStripMenuItem.Checked = false;
+            PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
+            TreeView lTree = lMain.cInventory.obravoTreeBase1;
+            lTree.ExpandAll();
+            Application.DoEvents();
+            TreeNode lNode = null;
+            foreach (TreeNode n in lTree.Nodes) lNode = lNode ?? Find(n, lArm);
+            Rectangle lBounds = lNode.Bounds;
+            Point lIcon = new Point(lBounds.X - lBounds.Height / 2, lBounds.Y + lBounds.Height / 2);
+            Modal.Call(lMain.cInventory, "obravoTreeBase1_MouseMove", lTree, new MouseEventArgs(MouseButtons.None, 0, lIcon.X, lIcon.Y, 0));
+            Application.DoEvents();
+            InfoTipControl lTip = Modal.Field<InfoTipControl>(lMain.cInventory, "cInfoTip");
+            Assert.Same(lArm, lTip.DisplayedElement);
+            Assert.True(Modal.Field<Popup>(lMain.cInventory, "cInfoTipPopup").Visible);
+            Modal.Call(lMain.cInventory, "obravoTreeBase1_MouseLeave", lTree, EventArgs.Empty);
+            Assert.Null(lTip.DisplayedElement);
+            lMain.ParentForm.Dispose();
+        });
+
+        static TreeNode Find(TreeNode pNode, object pTag)
+        {
+            if (pNode.Tag == pTag) return pNode;
+            foreach (TreeNode n in pNode.Nodes) { TreeNode f = Find(n, pTag); if (f != null) return f; }
+            return null;
+        }
     }
 }
