@@ -550,5 +550,42 @@ namespace Tests.Windows
             Assert.Equal(lTension, lSpan.GetValueDouble("Tension"));
             lMain.ParentForm.Dispose();
         });
+            // In the catalog: a folder renamed takes the trimmed name; the catalog query selects the
+        // catalog's entries that pass.
+        [Fact]
+        public void CatalogFolderRenameAndQuery() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLWoodPole lShort = new PPLWoodPole(lMain.cSchema), lTall = new PPLWoodPole(lMain.cSchema);
+            lShort.SetValue("LengthInInches", 420.0);
+            lTall.SetValue("LengthInInches", 600.0);
+            LoadCatalogs(lMain, lShort, lTall);
+            PPLCatalogForm lCatalog = lMain.cCatalogManager.cCatalogs.Find(c => c.cCatalog.cCatalogType == PPLCatalogForm.CATALOG_TYPE.MASTER).cCatalog;
+            lCatalog.Show(lMain.DockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Document);
+            Application.DoEvents();
+
+            TreeNode lFolderNode = FindNode(lCatalog.pplTreeBase1.Nodes, t => t is PPLCatalogFolder);
+            PPLCatalogFolder lFolder = (PPLCatalogFolder)lFolderNode.Tag;
+            Modal.Drive<PPLNewCatalogFolderForm>(f => { f.folderNameTextBox.Text = "  Wood Poles "; Modal.Click(f, "buttonOK"); });
+            Modal.Call(lCatalog, "RenameFolder", lFolder, lFolderNode);
+            Modal.Check();
+            Assert.Equal("Wood Poles", lFolder.Name);
+            Assert.True(lFolder.HasChanged);
+
+            Modal.Drive<InventoryQuery>(f =>
+            {
+                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lTall.GetSchemaKey();
+                Modal.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "LengthInInches";
+                Modal.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">=";
+                Modal.Field<TextBox>(f, "textBoxValue").Text = "500";
+                Modal.Click(f, "buttonSelect");
+            });
+            Modal.Call(lCatalog, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
+            Modal.Check();
+            // The catalog holds copies read back from its file: the one of 600 in is picked.
+            PPLElement lPicked = Assert.Single(lCatalog.GetSelectedElements());
+            Assert.Equal(600.0, lPicked.GetValueDouble("LengthInInches"));
+            lMain.ParentForm.Dispose();
+        });
     }
 }
