@@ -136,7 +136,7 @@ namespace Tests.Windows
             lMain.ParentForm.Dispose();
         });
 
-        // The photos picked in the thumbnail browser join the pole.
+        // The photos picked in the thumbnail browser join the pole and the measuring window.
         [Fact]
         public void PickedImagesJoinThePole() => BehindTheCheck.OnSta(() =>
         {
@@ -159,6 +159,8 @@ namespace Tests.Windows
             Modal.Check();
             PPLPole.PoleImageSet.PoleImage lImage = Assert.Single(lMain.GetPole().cImages.cImages);
             Assert.Equal(Path.Combine(lFolder, "b.png"), lImage.cImagePath);
+            // The measuring window shows it.
+            Assert.Equal(lImage.cImagePath, lMain.cPhotoMeasure.corvusImageControl1.GetCurrentImageData().cImagePath);
             lMain.ParentForm.Dispose();
         });
             // The strength calculator adds a damage through the reduction entry; on OK the pole takes it.
