@@ -61,9 +61,8 @@ namespace Tests.Windows
                     Application.DoEvents();
                     Assert.True(lWindow.Visible, lWindow.Text);
                 }
-                // The inventory tree holds the pole with its crossarm.
-                TreeNode lPoleNode = lMain.cInventory.obravoTreeBase1.Nodes[0];
-                Assert.Contains(lPoleNode.Nodes.Count > 0 ? lPoleNode.Nodes[0].Tag : lPoleNode.Tag, new object[] { lPole });
+                // The inventory tree holds the pole's crossarm.
+                Assert.NotNull(Find(lMain.cInventory.obravoTreeBase1.Nodes[0], lPole.Children.Find(c => c is PPLCrossArm)));
 
                 string lFile = Path.Combine(Path.GetTempPath(), "h4_3d.png");
                 File.Delete(lFile);
