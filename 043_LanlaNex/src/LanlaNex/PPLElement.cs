@@ -614,6 +614,12 @@ namespace LanlaNex
             return DescriptionString;
         }
 
+        // Lists that hold elements (the active load case combo) show and compare them by name.
+        public override string ToString()
+        {
+            return DisplayedName();
+        }
+
         public virtual int ImageIndex(PPLMain pPPLMain, DISPLAY_NAME_MODE pMode)
         {
             return 0;
