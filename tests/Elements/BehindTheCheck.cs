@@ -10,6 +10,8 @@ namespace Tests.Elements
     // BuildPPLMain sets up after the check, and call the program's own code from there.
     public static class BehindTheCheck
     {
+        // 044's placeholder: not 40 characters, so BuildPPLMain compares its hash with the one
+        // fixed value; a 40-character key must carry its own hash in the second half.
         public const string PlaceholderKey = "LICENSE_KEY_PLACEHOLDER";
 
         public static void OnSta(Action pAction)

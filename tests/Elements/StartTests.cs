@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Threading;
 using LanlaNex;
 using Xunit;
 
@@ -8,26 +6,12 @@ namespace Tests.Elements
 {
     public class StartTests
     {
-        // 044's placeholder: not 40 characters, so BuildPPLMain compares its hash with the one
-        // fixed value; a 40-character key must carry its own hash in the second half.
-        const string PlaceholderKey = "LICENSE_KEY_PLACEHOLDER";
-
-        static void OnSta(Action pAction)
-        {
-            Exception lError = null;
-            Thread lThread = new Thread(() => { try { pAction(); } catch (Exception e) { lError = e; } });
-            lThread.SetApartmentState(ApartmentState.STA);
-            lThread.Start();
-            lThread.Join();
-            if (lError != null) throw new Exception("On the UI thread", lError);
-        }
-
         // The program's start: PPL sets viewer mode and builds its PPLMain with the placeholder
         // key, which stops at "Not Licensed" and leaves the control unloaded.
-        [Fact(Skip = "Needs WPF at run time: Mono has none (README)")]
+        [Fact]
         public void ProgramStartWithPlaceholderKeyEndsNotLicensed()
         {
-            OnSta(() =>
+            BehindTheCheck.OnSta(() =>
             {
                 PPLMessageBox.cSuppressMessageBoxes = true;
                 PPLMessageBox.cMessages.Clear();
@@ -44,12 +28,12 @@ namespace Tests.Elements
 
         // The same check with no windows (headless), for both key rules: the fixed-hash rule
         // (the placeholder) and the self-check of a 40-character key whose halves do not match.
-        [Theory(Skip = "Needs WPF at run time: Mono has none (README)")]
-        [InlineData(PlaceholderKey)]
+        [Theory]
+        [InlineData(BehindTheCheck.PlaceholderKey)]
         [InlineData("AAAAAAAAAAAAAAAAAAAABBBBBBBBBBBBBBBBBBBB")]
         public void HeadlessBuildWithWrongKeyEndsUnloaded(string pKey)
         {
-            OnSta(() =>
+            BehindTheCheck.OnSta(() =>
             {
                 PPLMain lMain = new PPLMain(true);
                 lMain.SetMode(7414);
