@@ -38,7 +38,7 @@ namespace Tests.Elements
         }
 
         // With its windows: BuildPPLMain makes the docked windows before the check; after it, the
-        // schema and the 3D view's link to the main window.
+        // schema, the 3D view's link to the main window and the clearance rules.
         public static PPLMain NewMain()
         {
             PPLMain.gHeadless = false;
@@ -49,6 +49,9 @@ namespace Tests.Elements
             lMain.cSchema = new PPLSchema();
             lMain.cSchema.BuildSchema();
             lMain.c3DView.pole3Dview1.cOBRAVOMain = lMain;
+            PPLClearance.gClearance = new Clearance();
+            PPLClearance.gClearance.Load(lMain.GetFolderPath(PPLMain.PPLFolder.CommonApplicationData) + "\\GalrovikPPL\\ClearanceRules.xml");
+            PPLClearance.ReloadClearanceGroups(lMain.cSchema.Model);
             lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
             return lMain;
         }

@@ -107,9 +107,9 @@ namespace LanlaNex
             // Keep the current pole's values for the capacity comparison
             OBRAVOPole _thePole = pOBRAVOMain.GetPole();
 
-            // Without a current pole, MOR and circumference stay 0 and are passed to
+            // Without a current wood pole, MOR and circumference stay 0 and are passed to
             // RelativeCapacity as they are.
-            if (_thePole != null) {
+            if (_thePole is OBRAVOWoodPole) {
                 cCurrentMor = _thePole.GetValueDouble("Modulus of Rupture");
                 cCurrent6FtCircum = _thePole.GetValueDouble("Circum6ft");
             }

@@ -613,6 +613,8 @@ namespace LanlaNex
         /// </summary>
         public static void CreateBlankCatalog(String pPath)
         {
+            // On a first run the catalog folder is not there yet.
+            Directory.CreateDirectory(Path.GetDirectoryName(pPath.Replace('\\', Path.DirectorySeparatorChar)));
             using (StreamWriter lWriter = new StreamWriter(pPath))
             {
                 lWriter.Write("<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" +

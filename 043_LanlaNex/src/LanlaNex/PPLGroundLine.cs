@@ -289,6 +289,18 @@ namespace LanlaNex
             return false;
         }
 
+        // The soil, the pole's location and the targets are fields, not values: a copy (undo,
+        // redo) takes them too.
+        public override PPLElement ShallowCopyElement()
+        {
+            PPLGroundLine lCopy = (PPLGroundLine)base.ShallowCopyElement();
+            lCopy.cSoilDescription = cSoilDescription;
+            lCopy.cPoleLocation.Copy(cPoleLocation);
+            lCopy.cSpanTargets.AddRange(cSpanTargets);
+            lCopy.cSurfaceStructureVectors.AddRange(cSurfaceStructureVectors);
+            return lCopy;
+        }
+
         public static void BuildSchema(PPLGridModel pModel)
         {
             PPLGridModel.Object o = new PPLGridModel.Object();

@@ -452,9 +452,15 @@ namespace LanlaNex
             return lFirst;
         }
 
+        /// <summary>
+        /// The pole being edited: the main structure, or in a multi-pole structure its active leg
+        /// (else its first), null while it has no leg.
+        /// </summary>
         public PPLPole GetPole()
         {
-            return GetMainStructure();
+            PPLMultiPoleStructure lMulti = GetMainStructure() as PPLMultiPoleStructure;
+            if (lMulti == null) return GetMainStructure();
+            return lMulti.GetActiveLeg() ?? lMulti.Legs.Find(l => true);
         }
 
         /// <summary>

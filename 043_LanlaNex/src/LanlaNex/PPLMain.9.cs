@@ -609,7 +609,7 @@ namespace LanlaNex
             using (CalculatorPanel lForm = new CalculatorPanel())
             {
                 SetToolFormPosition(lForm);
-                if (lForm.ShowDialog() == DialogResult.OK) Clipboard.SetText(lForm.cResult);
+                if ((lForm.ShowDialog() == DialogResult.OK) && (lForm.cResult != String.Empty)) Clipboard.SetText(lForm.cResult);
             }
         }
 

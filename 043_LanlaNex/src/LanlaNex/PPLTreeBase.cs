@@ -26,7 +26,8 @@ namespace LanlaNex
 
         public List<TreeNode> SelectedNodes
         {
-            get { return cSelectedNodes; }
+            // A node removed from the tree (the inventory's throwaway "Dummy") is no longer selected.
+            get { cSelectedNodes.RemoveAll(n => (n == null) || (n.TreeView != this)); return cSelectedNodes; }
             set
             {
                 UnpaintSelection();
