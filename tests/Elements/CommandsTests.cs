@@ -359,6 +359,46 @@ namespace Tests.Elements
             Assert.Equal(lInvert, PPLMain.gInvertMouseWheel);
         });
 
+        // The active load case combo picks the case that is calculated: twice the wind pressure
+        // gives a higher utilization. LoadCase Comparison walks every case and leaves the active
+        // one as it was. (The calculation runs on the UI thread, as the program's single-threaded
+        // mode runs it, since the worker thread starts only behind the key check.)
+        [Fact]
+        public void ActiveLoadCaseIsTheOneCalculated() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = ShownMain();
+            typeof(PPLMain).GetField("cSingleThreadedMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lMain, true);
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            foreach (double lPressure in new[] { 4.0, 8.0 })
+            {
+                PPLEnvironment lCase = new PPLEnvironment(lMain.cSchema);
+                lCase.SetValue("Method", "N/A");
+                lCase.SetValue("Solver", "Legacy");
+                lCase.SetValue("Deflection", "Linear");
+                lCase.SetValue("Override Wind", false);
+                lCase.SetValue("Horiz Wind Pres", lPressure);
+                lCase.SetValue("Radial Ice", 0.0);
+                foreach (string lFactor in new[] { "Vertical LF", "TransWind LF", "TransTension LF", "Guy Vertical LF", "Guy TransTension LF", "Pole Strength Factor", "Guy Strength Factor", "Anchor Strength Factor" })
+                    lCase.SetValue(lFactor, 1.0);
+                lMain.GetPole().AddChild(lCase);
+            }
+            lMain.FillEnvironmentCombo();
+            ToolStripComboBox lCombo = Field<ToolStripComboBox>(lMain, "toolStripComboBoxActiveLoadCase");
+            Assert.Equal(2, lCombo.Items.Count);
+
+            double[] lPercent = new double[2];
+            for (int i = 0; i < 2; i++)
+            {
+                lCombo.SelectedIndex = i;
+                Click(lMain, "updateCapacitySummaryBut");
+                lPercent[i] = lMain.CurrentPoleLoadInfo.worstPercent_GCU_WithGuys;
+            }
+            Assert.True(lPercent[1] > lPercent[0]);
+
+            Assert.Equal(new[] { "LoadCase Comparison" }, Answering(f => f.DialogResult = DialogResult.Cancel, () => Click(lMain, "loadCaseComparisonToolStripMenuItem")));
+            Assert.Equal(1, lCombo.SelectedIndex);
+        });
+
         // Find lists the enabled commands whose path holds the text, as "Menu > Item".
         [Fact]
         public void FindListsCommandsByTheirPath() => BehindTheCheck.OnSta(() =>
