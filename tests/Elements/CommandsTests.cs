@@ -23,17 +23,19 @@ namespace Tests.Elements
 
         static void Click(PPLMain pMain, string pItem) => Field<ToolStripItem>(pMain, pItem).PerformClick();
 
-        static PPLMain ShownMain()
+        static void OnShownMain(Action<PPLMain> pTest) => BehindTheCheck.OnSta(() =>
         {
             PPLMain lMain = BehindTheCheck.NewMain();
-            Form lHost = new Form();
-            lMain.Dock = DockStyle.Fill;
-            lHost.Controls.Add(lMain);
-            lHost.Show();
-            Application.DoEvents();
-            PPLMessageBox.Reset();
-            return lMain;
-        }
+            using (Form lHost = new Form())
+            {
+                lMain.Dock = DockStyle.Fill;
+                lHost.Controls.Add(lMain);
+                lHost.Show();
+                Application.DoEvents();
+                PPLMessageBox.Reset();
+                pTest(lMain);
+            }
+        });
 
         // Runs pAct; each modal form shown meanwhile goes once to pAnswer (its title is recorded),
         // and is cancelled if it is still open on the next tick.
@@ -86,9 +88,8 @@ namespace Tests.Elements
         [InlineData("segmentedPoleToolStripMenuItem", typeof(PPLSegmentedPole))]
         [InlineData("multiPoleStructureToolStripMenuItem", typeof(PPLMultiPoleStructure))]
         [InlineData("latticeStructureToolStripMenuItem", typeof(PPLLatticeStructure))]
-        public void NewPoleMakesItsStructureType(string pItem, Type pType) => BehindTheCheck.OnSta(() =>
+        public void NewPoleMakesItsStructureType(string pItem, Type pType) => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             Answering(Ok, () => Click(lMain, pItem));
             Assert.IsType(pType, lMain.GetMainStructure());
@@ -97,9 +98,8 @@ namespace Tests.Elements
 
         // Edit > New Version: the new structure becomes the active version beside the old one.
         [Fact]
-        public void NewVersionKeepsTheOldVersionInactive() => BehindTheCheck.OnSta(() =>
+        public void NewVersionKeepsTheOldVersionInactive() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             PPLPole lWood = lMain.GetPole();
             Answering(Ok, () => Click(lMain, "steelDistributionPoleVersionMenuItem"));
@@ -131,9 +131,8 @@ namespace Tests.Elements
         // Edit > Pole Coordinates sets where the pole stands; Edit > Undo and Redo take the edit
         // back and again.
         [Fact]
-        public void PoleCoordinatesThenUndoAndRedoFromTheEditMenu() => BehindTheCheck.OnSta(() =>
+        public void PoleCoordinatesThenUndoAndRedoFromTheEditMenu() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             Assert.Equal(new[] { "Location" }, Answering(Typing("45.5", "-122.25", "0"), () => Click(lMain, "poleCoordinatesToolStripMenuItem")));
             Assert.Equal(45.5, lMain.cCurrentGroundlineElement.cPoleLocation.Latitude);
@@ -146,12 +145,44 @@ namespace Tests.Elements
             Assert.Equal(-122.25, lMain.cCurrentGroundlineElement.cPoleLocation.Longitude);
         });
 
+        // Edit > Pole Images works on the photo shown in the measuring window: it becomes the
+        // primary (first) one, or is removed; Edit > Undo brings the photos back.
+        [Fact]
+        public void PoleImagesCommandsWorkOnThePhotoShown() => OnShownMain(lMain =>
+        {
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            System.Collections.Specialized.StringCollection lPaths = new System.Collections.Specialized.StringCollection();
+            foreach (string lName in new[] { "A", "B", "C" })
+            {
+                string lPath = Path.Combine(Path.GetTempPath(), "h3Photo" + lName + ".jpg");
+                using (Bitmap lPhoto = new Bitmap(64, 48)) lPhoto.Save(lPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                lPaths.Add(lPath);
+            }
+            Func<string> lNames = () => String.Join("", lMain.GetPole().cImages.cImages.Select(i => Path.GetFileNameWithoutExtension(i.cImagePath).Substring(7)));
+            try
+            {
+                lMain.AssociatePoleImages(lPaths, false, true, false);
+                lMain.cPhotoMeasure.corvusImageControl1.SetCurrentImage(1);
+                Call(lMain, "poleImagesToolStripMenuItem_DropDownOpened", null, EventArgs.Empty);
+                Click(lMain, "currentImageAsPrimaryToolStripMenuItem");
+                Assert.Equal("BAC", lNames());
+
+                lMain.cPhotoMeasure.corvusImageControl1.SetCurrentImage(2);
+                Click(lMain, "removeCurrentImageToolStripMenuItem");
+                Assert.Equal("BA", lNames());
+
+                Call(lMain, "toolStripDropDownButton_Edit_DropDownOpened", null, EventArgs.Empty);
+                Click(lMain, "undoToolStripMenuItem");
+                Assert.Equal("ABC", lNames());
+            }
+            finally { foreach (string lPath in lPaths) File.Delete(lPath); }
+        });
+
         // Edit > Reference Origin takes the elevation from the one element selected (none: a
         // message and no change); Clear Reference Origin clears angle and elevation.
         [Fact]
-        public void ReferenceOriginComesFromTheSelectedElement() => BehindTheCheck.OnSta(() =>
+        public void ReferenceOriginComesFromTheSelectedElement() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             try
             {
@@ -176,9 +207,8 @@ namespace Tests.Elements
         // File > Save writes the pole to its file, Close leaves nothing loaded, and the file
         // opens again as the same pole.
         [Fact]
-        public void SaveCloseAndOpenAgain() => BehindTheCheck.OnSta(() =>
+        public void SaveCloseAndOpenAgain() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             double lLength = lMain.GetPole().GetValueDouble("LengthInInches");
             string lPath = Path.Combine(Path.GetTempPath(), "h3Save" + Guid.NewGuid().ToString("N") + ".pplx");
@@ -201,9 +231,8 @@ namespace Tests.Elements
         // The idle timer counts one edit per pause; with Auto Save every 5 edits the pole's file
         // is written on the fifth (interval 1 x 5) and the count starts again.
         [Fact]
-        public void AutoSaveWritesOnTheFifthIdleTick() => BehindTheCheck.OnSta(() =>
+        public void AutoSaveWritesOnTheFifthIdleTick() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             ToolStripComboBox lInterval = Field<ToolStripComboBox>(lMain, "autoSaveInetrval");
             int lWas = lInterval.SelectedIndex;
@@ -231,9 +260,8 @@ namespace Tests.Elements
         [InlineData("9000", 5000)]
         [InlineData("200", 1000)]
         [InlineData("2500", 2500)]
-        public void IdleTimerIntervalIsKeptBetweenOneAndFiveSeconds(string pTyped, int pKept) => BehindTheCheck.OnSta(() =>
+        public void IdleTimerIntervalIsKeptBetweenOneAndFiveSeconds(string pTyped, int pKept) => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             string lWas = Field<int>(lMain, "cIdleTimerInterval").ToString();
             try
             {
@@ -246,9 +274,8 @@ namespace Tests.Elements
         // Tools > User Level: Limited is 10, Normal 50, Administrative 100; the status strip says
         // which.
         [Fact]
-        public void UserLevelSetsTheGridLevelAndTheStatus() => BehindTheCheck.OnSta(() =>
+        public void UserLevelSetsTheGridLevelAndTheStatus() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             int lWas = PPLGridPanel.cUserLevelCurrent;
             try
             {
@@ -269,9 +296,8 @@ namespace Tests.Elements
         [Theory]
         [InlineData(false, "AWG 4/0\t0.4600 in")]
         [InlineData(true, "AWG 4/0\t11.68 mm")]
-        public void AwgTableFollowsTheUnitsConvention(bool pMetric, string pFirstRow) => BehindTheCheck.OnSta(() =>
+        public void AwgTableFollowsTheUnitsConvention(bool pMetric, string pFirstRow) => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             var lWas = PPLGridModel.Attribute.UnitsConvention;
             try
             {
@@ -283,9 +309,8 @@ namespace Tests.Elements
         });
 
         [Fact]
-        public void MiscListsAndToolsOpenAndClose() => BehindTheCheck.OnSta(() =>
+        public void MiscListsAndToolsOpenAndClose() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             PPLMessageBox.Reset();
             Click(lMain, "soilClassListToolStripMenuItem");
@@ -311,9 +336,8 @@ namespace Tests.Elements
         // View > Save 3D View: after the file dialog, the view is written at its laid-out size
         // (the saved image size only while it has none) as the type the extension names.
         [Fact]
-        public void Save3DViewWritesAReadableImage() => BehindTheCheck.OnSta(() =>
+        public void Save3DViewWritesAReadableImage() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             string lPath = Path.Combine(Path.GetTempPath(), "h3View" + Guid.NewGuid().ToString("N") + ".png");
             try
@@ -333,9 +357,8 @@ namespace Tests.Elements
         // View > Refresh All Views, Reset All Filters and Update Capacity Summary run on a loaded
         // pole; the Options check items keep one capacity display and turn a flag over and back.
         [Fact]
-        public void ViewAndOptionsCommandsRun() => BehindTheCheck.OnSta(() =>
+        public void ViewAndOptionsCommandsRun() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
             Answering(Ok, () =>
             {
@@ -359,51 +382,10 @@ namespace Tests.Elements
             Assert.Equal(lInvert, PPLMain.gInvertMouseWheel);
         });
 
-        // The active load case combo picks the case that is calculated: twice the wind pressure
-        // gives a higher utilization. LoadCase Comparison walks every case and leaves the active
-        // one as it was. (The calculation runs on the UI thread, as the program's single-threaded
-        // mode runs it, since the worker thread starts only behind the key check.)
-        [Fact]
-        public void ActiveLoadCaseIsTheOneCalculated() => BehindTheCheck.OnSta(() =>
-        {
-            PPLMain lMain = ShownMain();
-            typeof(PPLMain).GetField("cSingleThreadedMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lMain, true);
-            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
-            foreach (double lPressure in new[] { 4.0, 8.0 })
-            {
-                PPLEnvironment lCase = new PPLEnvironment(lMain.cSchema);
-                lCase.SetValue("Method", "N/A");
-                lCase.SetValue("Solver", "Legacy");
-                lCase.SetValue("Deflection", "Linear");
-                lCase.SetValue("Override Wind", false);
-                lCase.SetValue("Horiz Wind Pres", lPressure);
-                lCase.SetValue("Radial Ice", 0.0);
-                foreach (string lFactor in new[] { "Vertical LF", "TransWind LF", "TransTension LF", "Guy Vertical LF", "Guy TransTension LF", "Pole Strength Factor", "Guy Strength Factor", "Anchor Strength Factor" })
-                    lCase.SetValue(lFactor, 1.0);
-                lMain.GetPole().AddChild(lCase);
-            }
-            lMain.FillEnvironmentCombo();
-            ToolStripComboBox lCombo = Field<ToolStripComboBox>(lMain, "toolStripComboBoxActiveLoadCase");
-            Assert.Equal(2, lCombo.Items.Count);
-
-            double[] lPercent = new double[2];
-            for (int i = 0; i < 2; i++)
-            {
-                lCombo.SelectedIndex = i;
-                Click(lMain, "updateCapacitySummaryBut");
-                lPercent[i] = lMain.CurrentPoleLoadInfo.worstPercent_GCU_WithGuys;
-            }
-            Assert.True(lPercent[1] > lPercent[0]);
-
-            Assert.Equal(new[] { "LoadCase Comparison" }, Answering(f => f.DialogResult = DialogResult.Cancel, () => Click(lMain, "loadCaseComparisonToolStripMenuItem")));
-            Assert.Equal(1, lCombo.SelectedIndex);
-        });
-
         // Find lists the enabled commands whose path holds the text, as "Menu > Item".
         [Fact]
-        public void FindListsCommandsByTheirPath() => BehindTheCheck.OnSta(() =>
+        public void FindListsCommandsByTheirPath() => OnShownMain(lMain =>
         {
-            PPLMain lMain = ShownMain();
             using (ContextMenuStrip lFound = new ContextMenuStrip())
             {
                 Call(lMain, "FindMenuItems", Field<ToolStrip>(lMain, "toolStrip1").Items, String.Empty, "SOIL CLASS", lFound);

@@ -2109,6 +2109,14 @@ namespace LanlaNex
         }
         private PoleImageSet cImagesBacking = null;
         private PoleImageSet cSavedImagesBacking = null;
+
+        // The photos are a field, not a value: a copy (undo, redo) takes them too.
+        public override PPLElement ShallowCopyElement()
+        {
+            PPLPole lCopy = (PPLPole)base.ShallowCopyElement();
+            foreach (PoleImageSet.PoleImage lImage in cImages.cImages) lCopy.cImages.cImages.Add(lImage.Copy());
+            return lCopy;
+        }
         public PoleImageSet cImages
         {
             get
