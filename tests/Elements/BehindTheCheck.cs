@@ -10,6 +10,8 @@ namespace Tests.Elements
     // BuildPPLMain sets up after the check, and call the program's own code from there.
     public static class BehindTheCheck
     {
+        // 044's placeholder: not 40 characters, so BuildPPLMain compares its hash with the one
+        // fixed value; a 40-character key must carry its own hash in the second half.
         public const string PlaceholderKey = "LICENSE_KEY_PLACEHOLDER";
 
         public static void OnSta(Action pAction)
@@ -36,7 +38,7 @@ namespace Tests.Elements
         }
 
         // With its windows: BuildPPLMain makes the docked windows before the check; after it, the
-        // schema and the 3D view's link to the main window.
+        // schema, the 3D view's link to the main window and the clearance rules.
         public static PPLMain NewMain()
         {
             PPLMain.gHeadless = false;
@@ -47,6 +49,9 @@ namespace Tests.Elements
             lMain.cSchema = new PPLSchema();
             lMain.cSchema.BuildSchema();
             lMain.c3DView.pole3Dview1.cOBRAVOMain = lMain;
+            PPLClearance.gClearance = new Clearance();
+            PPLClearance.gClearance.Load(lMain.GetFolderPath(PPLMain.PPLFolder.CommonApplicationData) + "\\GalrovikPPL\\ClearanceRules.xml");
+            PPLClearance.ReloadClearanceGroups(lMain.cSchema.Model);
             lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
             return lMain;
         }
