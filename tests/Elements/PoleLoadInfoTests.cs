@@ -23,6 +23,9 @@ namespace Tests.Elements
         static PPLWoodPole BuildPole(PPLSchema pSchema, double pSpanAngle, out PPLEnvironment pEnv, out PPLSpan pSpan)
         {
             PPLMain.gDefaultPoleSegmentLength = 36;
+            // No worker thread runs behind the key check to take up a request an earlier test's
+            // window raised; left standing, it would cut the sweep short.
+            PPLMain.tRequestPoleInfoUpdate = false;
             PPLWoodPole lPole = new PPLWoodPole(pSchema);
             lPole.SetValue("LengthInInches", 480.0);
             lPole.SetValue("BuryDepthInInches", 72.0);
