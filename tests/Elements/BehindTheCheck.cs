@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using LanlaNex;
 using Xunit;
@@ -13,6 +14,20 @@ namespace Tests.Elements
         // 044's placeholder: not 40 characters, so BuildPPLMain compares its hash with the one
         // fixed value; a 40-character key must carry its own hash in the second half.
         public const string PlaceholderKey = "LICENSE_KEY_PLACEHOLDER";
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // The program's own fields and handlers, read and called as its designer code and menus do.
+        public static T Field<T>(object pOwner, string pName) => (T)pOwner.GetType().GetField(pName, Any).GetValue(pOwner);
+
+        public static object Call(object pOwner, string pName, params object[] pArgs) => pOwner.GetType().GetMethod(pName, Any).Invoke(pOwner, pArgs);
+
+        public static PPLSchema NewSchema()
+        {
+            PPLSchema lSchema = new PPLSchema();
+            lSchema.BuildSchema();
+            return lSchema;
+        }
 
         public static void OnSta(Action pAction)
         {
@@ -30,8 +45,7 @@ namespace Tests.Elements
             PPLMain.gHeadless = true;
             PPLMessageBox.cSuppressMessageBoxes = true;
             PPLMain lMain = new PPLMain(true);
-            lMain.cSchema = new PPLSchema();
-            lMain.cSchema.BuildSchema();
+            lMain.cSchema = NewSchema();
             lMain.cCapReport = new OBRAVOCapacityReport(lMain);
             lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
             return lMain;
@@ -46,8 +60,7 @@ namespace Tests.Elements
             PPLMain lMain = new PPLMain();
             lMain.BuildPPLMain(PlaceholderKey, null, "PPLV", false);
             Assert.False(lMain.Loaded);
-            lMain.cSchema = new PPLSchema();
-            lMain.cSchema.BuildSchema();
+            lMain.cSchema = NewSchema();
             lMain.c3DView.pole3Dview1.cOBRAVOMain = lMain;
             PPLClearance.gClearance = new Clearance();
             PPLClearance.gClearance.Load(lMain.GetFolderPath(PPLMain.PPLFolder.CommonApplicationData) + "\\GalrovikPPL\\ClearanceRules.xml");

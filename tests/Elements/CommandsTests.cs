@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using LanlaNex;
 using Xunit;
+using static Tests.Elements.BehindTheCheck;
 
 namespace Tests.Elements
 {
@@ -15,12 +15,6 @@ namespace Tests.Elements
     // dialog a command opens is handed to an answer that fills it in and closes it.
     public class CommandsTests
     {
-        static T Field<T>(PPLMain pMain, string pName) =>
-            (T)typeof(PPLMain).GetField(pName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(pMain);
-
-        static object Call(PPLMain pMain, string pName, params object[] pArgs) =>
-            typeof(PPLMain).GetMethod(pName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pMain, pArgs);
-
         static void Click(PPLMain pMain, string pItem) => Field<ToolStripItem>(pMain, pItem).PerformClick();
 
         static void OnShownMain(Action<PPLMain> pTest) => BehindTheCheck.OnSta(() =>
@@ -345,7 +339,7 @@ namespace Tests.Elements
                 Assert.True((bool)Call(lMain, "Save3DViewImage", lPath));
                 using (Image lImage = Image.FromFile(lPath))
                 {
-                    object lView = typeof(Pole3Dview).GetField("cViewport3D").GetValue(lMain.c3DView.pole3Dview1);
+                    object lView = Field<object>(lMain.c3DView.pole3Dview1, "cViewport3D");
                     int lWidth = (int)(double)lView.GetType().GetProperty("ActualWidth").GetValue(lView), lHeight = (int)(double)lView.GetType().GetProperty("ActualHeight").GetValue(lView);
                     Assert.Equal(lWidth < 10 || lHeight < 10 ? lMain.Get3DImageSize() : new Size(lWidth, lHeight), lImage.Size);
                     Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, lImage.RawFormat.Guid);

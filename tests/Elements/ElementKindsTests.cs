@@ -4,18 +4,12 @@ using System.IO;
 using System.Xml;
 using LanlaNex;
 using Xunit;
+using static Tests.Elements.BehindTheCheck;
 
 namespace Tests.Elements
 {
     public class ElementKindsTests
     {
-        private static PPLSchema NewSchema()
-        {
-            PPLSchema lSchema = new PPLSchema();
-            lSchema.BuildSchema();
-            return lSchema;
-        }
-
         // A 40 ft pole set 6 ft deep whose radius is 5 in from butt to tip (circumference 10 pi
         // at 6 ft and at the tip), so every section under a damage is a 10 in circle.
         private static PPLWoodPole NewCylindricalPole(PPLSchema pSchema)

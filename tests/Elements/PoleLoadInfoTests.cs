@@ -1,6 +1,7 @@
 using System;
 using LanlaNex;
 using Xunit;
+using static Tests.Elements.BehindTheCheck;
 
 namespace Tests.Elements
 {
@@ -75,13 +76,6 @@ namespace Tests.Elements
             lEquipment.SetValue("CoordinateA", pSpanAngle);
             Add(lPole, lEquipment);
             return lPole;
-        }
-
-        static PPLSchema NewSchema()
-        {
-            PPLSchema lSchema = new PPLSchema();
-            lSchema.BuildSchema();
-            return lSchema;
         }
 
         // Pole wind: 11 segments of 408/11 in, each 2r·h/144 sq ft × 4 psf at the segment top, so

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using LanlaNex;
 using Xunit;
+using static Tests.Elements.BehindTheCheck;
 
 namespace Tests.Main
 {
@@ -12,10 +13,7 @@ namespace Tests.Main
     [Collection("WinForms")]
     public class OptionHandlerTests
     {
-        static ToolStripMenuItem Item(PPLMain pMain, string pName)
-        {
-            return (ToolStripMenuItem)typeof(PPLMain).GetField(pName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(pMain);
-        }
+        static ToolStripMenuItem Item(PPLMain pMain, string pName) => Field<ToolStripMenuItem>(pMain, pName);
 
         static string Kept(string pPath, string pName)
         {
@@ -63,11 +61,11 @@ namespace Tests.Main
         public void AutoSaveChoiceKeepsItsIndexAndCountsFiveEditsPerStep(int pIndex, int pCountdown)
         {
             PPLMain lMain = new PPLMain();
-            ToolStripComboBox lCombo = (ToolStripComboBox)typeof(PPLMain).GetField("autoSaveInetrval", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lMain);
+            ToolStripComboBox lCombo = Field<ToolStripComboBox>(lMain, "autoSaveInetrval");
             lCombo.SelectedIndex = 5;
             lCombo.SelectedIndex = pIndex;
             Assert.Equal(pIndex.ToString(), Kept("AutoSave", "Interval"));
-            Assert.Equal(pCountdown, typeof(PPLMain).GetField("cAutoSaveCountdown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lMain));
+            Assert.Equal(pCountdown, Field<int>(lMain, "cAutoSaveCountdown"));
         }
     }
 }

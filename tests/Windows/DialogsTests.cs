@@ -47,16 +47,6 @@ namespace Tests.Windows
             if (lError != null) throw new Exception("Driving the dialog", lError);
         }
 
-        public static T Field<T>(object pOwner, string pName)
-        {
-            return (T)pOwner.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(pOwner);
-        }
-
-        public static void Call(object pOwner, string pMethod, params object[] pArgs)
-        {
-            pOwner.GetType().GetMethod(pMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(pOwner, pArgs);
-        }
-
         // Mono's file dialog is a form titled as the dialog: the name goes in its name box.
         public static void SaveAs(string pTitle, string pPath)
         {
@@ -69,7 +59,7 @@ namespace Tests.Windows
 
         public static void Click(object pOwner, string pButton)
         {
-            Field<Button>(pOwner, pButton).PerformClick();
+            BehindTheCheck.Field<Button>(pOwner, pButton).PerformClick();
         }
     }
 
@@ -103,13 +93,13 @@ namespace Tests.Windows
             PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
             Modal.Drive<InventoryQuery>(f =>
             {
-                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
-                Modal.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "CoordinateZ";
-                Modal.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">";
-                Modal.Field<TextBox>(f, "textBoxValue").Text = "0";
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "CoordinateZ";
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">";
+                BehindTheCheck.Field<TextBox>(f, "textBoxValue").Text = "0";
                 Modal.Click(f, "buttonSelect");
             });
-            Modal.Call(lMain.cInventory, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain.cInventory, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
             Modal.Check();
             Assert.Equal(new List<PPLElement> { lArm }, lMain.cInventory.GetSelectedElements());
             lMain.ParentForm.Dispose();
@@ -124,12 +114,12 @@ namespace Tests.Windows
             bool lWorkingHidden = false;
             Modal.Drive<MigraDocReportForm>(f =>
             {
-                MigraDocReportControl lControl = Modal.Field<MigraDocReportControl>(f, "migraDocReportControl1");
-                lPreview = Modal.Field<RichTextBox>(lControl, "richTextBoxPreview").Text;
+                MigraDocReportControl lControl = BehindTheCheck.Field<MigraDocReportControl>(f, "migraDocReportControl1");
+                lPreview = BehindTheCheck.Field<RichTextBox>(lControl, "richTextBoxPreview").Text;
                 foreach (Form o in Application.OpenForms) if (o is PPLWorkingDialog) lWorkingHidden = !o.Visible;
                 f.Close();
             });
-            Modal.Call(lMain, "dumpForcesDetailReportToolStripMenuItem_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain, "dumpForcesDetailReportToolStripMenuItem_Click", null, EventArgs.Empty);
             Modal.Check();
             Assert.Contains("Forces Summary", lPreview);
             Assert.True(lWorkingHidden);
@@ -150,12 +140,12 @@ namespace Tests.Windows
             }
             Modal.Drive<SelectImagesForm>(f =>
             {
-                Modal.Call(f, "LoadFolder", lFolder);
+                BehindTheCheck.Call(f, "LoadFolder", lFolder);
                 Assert.Equal(2, f.corvusThumbnailListView1.Items.Count);
                 f.corvusThumbnailListView1.Items[1].Selected = true;
                 Modal.Click(f, "buttonOK");
             });
-            Modal.Call(lMain, "ChoosePoleImages", false);
+            BehindTheCheck.Call(lMain, "ChoosePoleImages", false);
             Modal.Check();
             PPLPole.PoleImageSet.PoleImage lImage = Assert.Single(lMain.GetPole().cImages.cImages);
             Assert.Equal(Path.Combine(lFolder, "b.png"), lImage.cImagePath);
@@ -173,18 +163,18 @@ namespace Tests.Windows
             {
                 Modal.Drive<OBRAVOStrengthReductionAttributeEntry>(a =>
                 {
-                    Modal.Field<ComboBox>(a, "comboBoxType").SelectedIndex = 0;
-                    Modal.Field<TextBox>(a, "textBoxLocation").Text = "90";
-                    Modal.Field<TextBox>(a, "textBoxSize").Text = "2";
-                    Modal.Field<TextBox>(a, "textBoxDepth").Text = "3";
+                    BehindTheCheck.Field<ComboBox>(a, "comboBoxType").SelectedIndex = 0;
+                    BehindTheCheck.Field<TextBox>(a, "textBoxLocation").Text = "90";
+                    BehindTheCheck.Field<TextBox>(a, "textBoxSize").Text = "2";
+                    BehindTheCheck.Field<TextBox>(a, "textBoxDepth").Text = "3";
                     Modal.Click(a, "buttonOK");
                 });
                 Modal.Click(f, "buttonAddReduction");
-                Assert.Equal(1, Modal.Field<ListView>(f, "listViewReductions").Items.Count);
+                Assert.Equal(1, BehindTheCheck.Field<ListView>(f, "listViewReductions").Items.Count);
                 // Apply, answered Yes.
                 f.DialogResult = DialogResult.OK;
             });
-            Modal.Call(lMain, "strengthReductionCalculatorToolStripMenuItem_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain, "strengthReductionCalculatorToolStripMenuItem_Click", null, EventArgs.Empty);
             Modal.Check();
             PoleCalc.SlotReduction lSlot = Assert.Single(lMain.GetPole().StrengthData.m_Impact_Damages);
             // 90 degrees is pi/2 radians, kept to 6 places (1.570796); width and depth in inches as entered.
@@ -212,7 +202,7 @@ namespace Tests.Windows
             Modal.Drive<GangedHeightEditForm>(f =>
             {
                 Assert.Equal(lGroupHeight, f.cNewHeight, 6);
-                Modal.Field<TextBox>(f, "textBoxHeight").Text = "30' 6\"";
+                BehindTheCheck.Field<TextBox>(f, "textBoxHeight").Text = "30' 6\"";
                 Modal.Click(f, "buttonOK");
             });
             lView.DoGangedHeightEdit(lGroup);
@@ -230,7 +220,7 @@ namespace Tests.Windows
             PPLElement lArm = lMain.GetPole().Children.Find(c => c is PPLCrossArm);
             Modal.Drive<BulkEditForm>(f =>
             {
-                TabControl lTabs = Modal.Field<TabControl>(f, "tabControl1");
+                TabControl lTabs = BehindTheCheck.Field<TabControl>(f, "tabControl1");
                 lTabs.SelectedTab = lTabs.TabPages[lArm.GetSchemaKey()];
                 DataGridView lGrid = ((BulkEditControl)lTabs.SelectedTab.Controls[0]).dataGridView1;
                 lGrid.CurrentCell = lGrid.Rows[0].Cells["CoordinateZ"];
@@ -239,7 +229,7 @@ namespace Tests.Windows
                 lGrid.EndEdit();
                 f.Close();
             });
-            Modal.Call(lMain, "bulkDataEditorToolStripMenuItem_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain, "bulkDataEditorToolStripMenuItem_Click", null, EventArgs.Empty);
             Modal.Check();
             Assert.Equal(300.0, lArm.CoordinateZ, 6);
             lMain.ParentForm.Dispose();
@@ -251,7 +241,7 @@ namespace Tests.Windows
         {
             using (EditURI lForm = new EditURI("http://old.example"))
             {
-                Modal.Drive<EditURI>(f => { Modal.Field<TextBox>(f, "textBoxURI").Text = "  file:///tmp/a.pdf "; Modal.Click(f, "buttonOK"); });
+                Modal.Drive<EditURI>(f => { BehindTheCheck.Field<TextBox>(f, "textBoxURI").Text = "  file:///tmp/a.pdf "; Modal.Click(f, "buttonOK"); });
                 Assert.Equal(DialogResult.OK, lForm.ShowDialog());
                 Modal.Check();
                 Assert.Equal("file:///tmp/a.pdf", lForm.cURI);
@@ -282,7 +272,7 @@ namespace Tests.Windows
             {
                 Modal.Drive<BundleMaker>(f =>
                 {
-                    foreach (Control b in Modal.Field<FlowLayoutPanel>(f, "panelButtons").Controls)
+                    foreach (Control b in BehindTheCheck.Field<FlowLayoutPanel>(f, "panelButtons").Controls)
                         if (b.Text == "Vertical") ((Button)b).PerformClick();
                     Modal.Click(f, "buttonOK");
                 });
@@ -311,12 +301,12 @@ namespace Tests.Windows
             lMain.SavePole(Path.Combine(lFolder, "b.pplx"));
             lMain.SetRegistryValue("PoleReviewer", "Folder", lFolder);
 
-            Modal.Call(lMain, "poleReviewerToolStripMenuItem_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain, "poleReviewerToolStripMenuItem_Click", null, EventArgs.Empty);
             PoleReviewer lReviewer = null;
             foreach (Form f in Application.OpenForms) if (f is PoleReviewer) lReviewer = (PoleReviewer)f;
             Assert.NotNull(lReviewer);
             Assert.True(PoleReviewer.gPoleReviewerActive);
-            ListBox lList = Modal.Field<ListBox>(lReviewer, "listBoxPoles");
+            ListBox lList = BehindTheCheck.Field<ListBox>(lReviewer, "listBoxPoles");
             Assert.Equal(new object[] { "a.pplx", "b.pplx" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>(lList.Items)));
             lList.SelectedIndex = 0;
             Assert.Equal(lLength, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
@@ -338,8 +328,8 @@ namespace Tests.Windows
             File.Delete(lFile);
             Modal.Drive<PPLExcelReportsForm>(f =>
             {
-                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
-                CheckedListBox lAttributes = Modal.Field<CheckedListBox>(f, "checkedListBoxAttributes");
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lArm.GetSchemaKey();
+                CheckedListBox lAttributes = BehindTheCheck.Field<CheckedListBox>(f, "checkedListBoxAttributes");
                 for (int i = 0; i < lAttributes.Items.Count; i++) lAttributes.SetItemChecked(i, (string)lAttributes.Items[i] == "CoordinateZ");
                 Modal.SaveAs("Save Custom Report", lFile);
                 Modal.Click(f, "buttonExport");
@@ -361,19 +351,19 @@ namespace Tests.Windows
             string lReports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../044_SolroNix/bin/Debug/Reports");
             lMain.cReports.cAvailableReports = new List<ReportTemplate>();
             foreach (string lFile in Directory.GetFiles(lReports, "*.pplrpt"))
-                Modal.Call(lMain.cReports, "LoadReport", Path.GetFullPath(lFile));
+                BehindTheCheck.Call(lMain.cReports, "LoadReport", Path.GetFullPath(lFile));
             string lName = null;
             try
             {
                 Modal.Drive<FilterReports>(f =>
                 {
-                    CheckedListBox lList = Modal.Field<CheckedListBox>(f, "checkedListBoxReports");
+                    CheckedListBox lList = BehindTheCheck.Field<CheckedListBox>(f, "checkedListBoxReports");
                     Assert.True(lList.Items.Count > 1);
                     lName = (string)lList.Items[0];
                     for (int i = 0; i < lList.Items.Count; i++) lList.SetItemChecked(i, i != 0);
                     Modal.Click(f, "buttonOK");
                 });
-                Modal.Call(lMain, "filterAvailableReportsToolStripMenuItem_Click", null, EventArgs.Empty);
+                BehindTheCheck.Call(lMain, "filterAvailableReportsToolStripMenuItem_Click", null, EventArgs.Empty);
                 Modal.Check();
                 foreach (ReportTemplate lReport in lMain.cReports.cAvailableReports)
                     Assert.Equal(lReport.Name == lName, lReport.Filtered);
@@ -441,11 +431,11 @@ namespace Tests.Windows
 
             Modal.Drive<PoleTemplateSelect>(f =>
             {
-                TreeView lTree = Modal.Field<TreeView>(f, "treeViewCatalog");
+                TreeView lTree = BehindTheCheck.Field<TreeView>(f, "treeViewCatalog");
                 lTree.SelectedNode = FindNode(lTree.Nodes, t => t is PPLPole);
                 Modal.Click(f, "buttonOK");
             });
-            Modal.Call(lMain, "selectFromCatalogToolStripMenuItem_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lMain, "selectFromCatalogToolStripMenuItem_Click", null, EventArgs.Empty);
             Modal.Check();
             Assert.Equal(600.0, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
             Assert.Equal(string.Empty, lMain.LoadedPolePath);
@@ -453,7 +443,7 @@ namespace Tests.Windows
             PPLEnvironment lNew = new PPLEnvironment(lMain.cSchema);
             Modal.Drive<PPLFilteredCatalogDialog>(f =>
             {
-                TreeView lTree = Modal.Field<TreeView>(f, "treeView1");
+                TreeView lTree = BehindTheCheck.Field<TreeView>(f, "treeView1");
                 Assert.Null(FindNode(lTree.Nodes, t => t is PPLPole));
                 lTree.SelectedNode = FindNode(lTree.Nodes, t => t is PPLEnvironment);
                 Modal.Click(f, "buttonOK");
@@ -472,7 +462,7 @@ namespace Tests.Windows
             // The recent-files list as BuildPPLMain makes it after the key check, on a key of its own.
             string lMruKey = PPLMain.cRegistryBase + "MRU_WindowsTests";
             MethodInfo lClicked = typeof(PPLMain).GetMethod("MruItemClicked", BindingFlags.Instance | BindingFlags.NonPublic);
-            MruStripMenuInline lMRU = new MruStripMenuInline(Modal.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1"), Modal.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem"),
+            MruStripMenuInline lMRU = new MruStripMenuInline(BehindTheCheck.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1"), BehindTheCheck.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem"),
                 (MruStripMenuInline.ClickedHandler)Delegate.CreateDelegate(typeof(MruStripMenuInline.ClickedHandler), lMain, lClicked), lMruKey, 4);
             typeof(PPLMain).GetField("cMRU", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lMain, lMRU);
 
@@ -483,8 +473,8 @@ namespace Tests.Windows
             lMain.DoSave(true, false);
             Modal.Check();
             Assert.Equal(lFile, lMain.LoadedPolePath);
-            ToolStripItemCollection lFileMenu = Modal.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1").DropDownItems;
-            Assert.Equal("&1 " + lFile, lFileMenu[lFileMenu.IndexOf(Modal.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem")) + 1].Text);
+            ToolStripItemCollection lFileMenu = BehindTheCheck.Field<ToolStripDropDownButton>(lMain, "toolStripDropDownButton1").DropDownItems;
+            Assert.Equal("&1 " + lFile, lFileMenu[lFileMenu.IndexOf(BehindTheCheck.Field<ToolStripMenuItem>(lMain, "recentFileMenuItem")) + 1].Text);
             lMain.GetPole().SetValue("LengthInInches", lLength + 60.0);
             lMain.LoadPoleFromFile(lFile, false, false);
             Assert.Equal(lLength, lMain.GetPole().GetValueDouble("LengthInInches"), 6);
@@ -506,7 +496,7 @@ namespace Tests.Windows
 
             Modal.Drive<MoeExplorer>(f =>
             {
-                DataGridView lGrid = Modal.Field<DataGridView>(f, "dataGridView1");
+                DataGridView lGrid = BehindTheCheck.Field<DataGridView>(f, "dataGridView1");
                 lGrid.CurrentCell = lGrid.Rows[1].Cells[0];
                 Modal.Click(f, "buttonOK");
             });
@@ -518,7 +508,7 @@ namespace Tests.Windows
             Modal.Drive<ExpressionEvaluationForm>(f =>
             {
                 Assert.Equal("1500000+", f.cResult);
-                Modal.Field<TextBox>(f, "textBoxExpression").Text = "1500000+2*50000";
+                BehindTheCheck.Field<TextBox>(f, "textBoxExpression").Text = "1500000+2*50000";
                 Modal.Click(f, "buttonOK");
             });
             lCell.CellValue = "=1500000+";
@@ -541,7 +531,7 @@ namespace Tests.Windows
             {
                 Modal.Drive<LanteRio.LanteRioForm>(f =>
                 {
-                    LanteRio.PPLCatenaryExplorer lExplorer = Modal.Field<LanteRio.PPLCatenaryExplorer>(f, "obravoCatenaryExplorer1");
+                    LanteRio.PPLCatenaryExplorer lExplorer = BehindTheCheck.Field<LanteRio.PPLCatenaryExplorer>(f, "obravoCatenaryExplorer1");
                     Assert.Equal(100.0, lExplorer.cCatenarySpan.SpanLengthFt, 6);
                     Assert.True(lExplorer.cCatenarySpan.MinTempTensionLbs > lExplorer.cCatenarySpan.NomTempTensionLbs);
                     f.Close();
@@ -569,20 +559,20 @@ namespace Tests.Windows
             TreeNode lFolderNode = FindNode(lCatalog.pplTreeBase1.Nodes, t => t is PPLCatalogFolder);
             PPLCatalogFolder lFolder = (PPLCatalogFolder)lFolderNode.Tag;
             Modal.Drive<PPLNewCatalogFolderForm>(f => { f.folderNameTextBox.Text = "  Wood Poles "; Modal.Click(f, "buttonOK"); });
-            Modal.Call(lCatalog, "RenameFolder", lFolder, lFolderNode);
+            BehindTheCheck.Call(lCatalog, "RenameFolder", lFolder, lFolderNode);
             Modal.Check();
             Assert.Equal("Wood Poles", lFolder.Name);
             Assert.True(lFolder.HasChanged);
 
             Modal.Drive<InventoryQuery>(f =>
             {
-                Modal.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lTall.GetSchemaKey();
-                Modal.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "LengthInInches";
-                Modal.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">=";
-                Modal.Field<TextBox>(f, "textBoxValue").Text = "500";
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxKind").SelectedItem = lTall.GetSchemaKey();
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxAttribute").SelectedItem = "LengthInInches";
+                BehindTheCheck.Field<ComboBox>(f, "comboBoxOperator").SelectedItem = ">=";
+                BehindTheCheck.Field<TextBox>(f, "textBoxValue").Text = "500";
                 Modal.Click(f, "buttonSelect");
             });
-            Modal.Call(lCatalog, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
+            BehindTheCheck.Call(lCatalog, "toolStripButtonInventoryQuery_Click", null, EventArgs.Empty);
             Modal.Check();
             // The catalog holds copies read back from its file: the one of 600 in is picked.
             PPLElement lPicked = Assert.Single(lCatalog.GetSelectedElements());

@@ -128,7 +128,7 @@ namespace Tests.Windows
             lMain.save3DViewToFileToolStripMenuItem_Click(null, EventArgs.Empty);
             Modal.Check();
             // A view laid out on screen is pictured at its own size (the set size is for one that is not).
-            object lViewport = Modal.Field<object>(lMain.c3DView.pole3Dview1, "cViewport3D");
+            object lViewport = BehindTheCheck.Field<object>(lMain.c3DView.pole3Dview1, "cViewport3D");
             Func<string, int> lActual = n => (int)(double)lViewport.GetType().GetProperty(n).GetValue(lViewport);
             using (Image lImage = Image.FromFile(lFile))
                 Assert.Equal(new Size(lActual("ActualWidth"), lActual("ActualHeight")), lImage.Size);
@@ -157,12 +157,12 @@ namespace Tests.Windows
             foreach (TreeNode n in lTree.Nodes) lNode = lNode ?? Find(n, lArm);
             Rectangle lBounds = lNode.Bounds;
             Point lIcon = new Point(lBounds.X - lBounds.Height / 2, lBounds.Y + lBounds.Height / 2);
-            Modal.Call(lMain.cInventory, "obravoTreeBase1_MouseMove", lTree, new MouseEventArgs(MouseButtons.None, 0, lIcon.X, lIcon.Y, 0));
+            BehindTheCheck.Call(lMain.cInventory, "obravoTreeBase1_MouseMove", lTree, new MouseEventArgs(MouseButtons.None, 0, lIcon.X, lIcon.Y, 0));
             Application.DoEvents();
-            InfoTipControl lTip = Modal.Field<InfoTipControl>(lMain.cInventory, "cInfoTip");
+            InfoTipControl lTip = BehindTheCheck.Field<InfoTipControl>(lMain.cInventory, "cInfoTip");
             Assert.Same(lArm, lTip.DisplayedElement);
-            Assert.True(Modal.Field<Popup>(lMain.cInventory, "cInfoTipPopup").Visible);
-            Modal.Call(lMain.cInventory, "obravoTreeBase1_MouseLeave", lTree, EventArgs.Empty);
+            Assert.True(BehindTheCheck.Field<Popup>(lMain.cInventory, "cInfoTipPopup").Visible);
+            BehindTheCheck.Call(lMain.cInventory, "obravoTreeBase1_MouseLeave", lTree, EventArgs.Empty);
             Assert.Null(lTip.DisplayedElement);
             lMain.ParentForm.Dispose();
         });
