@@ -106,7 +106,7 @@ namespace Tests.Windows
             }
             lMain.ParentForm.Dispose();
         });
-            // The 3D view's picture commands: saved to a file, and offered to the printer
+        // The 3D view's picture commands: saved to a file, and offered to the printer
         // (the print dialog is cancelled); bird's-eye view hides the compass.
         [Fact]
         public void ThreeDViewSavesAndPrintsItsPicture() => BehindTheCheck.OnSta(() =>
@@ -140,7 +140,7 @@ namespace Tests.Windows
             Assert.True(lAsked);
             lMain.ParentForm.Dispose();
         });
-            // Over an element's icon in the inventory the info tip pops up with that element's
+        // Over an element's icon in the inventory the info tip pops up with that element's
         // attributes (the info tips option on).
         [Fact]
         public void InventoryInfoTipShowsTheElementUnderTheIcon() => BehindTheCheck.OnSta(() =>
