@@ -15,6 +15,9 @@ namespace Tests.Elements
             {
                 PPLMessageBox.cSuppressMessageBoxes = true;
                 PPLMessageBox.cMessages.Clear();
+                // The start registers .pplx for its entry assembly, which the test host lacks: the
+                // association is written as the start writes it for SolroNix.exe.
+                SolroNix.PPL.Associate(".pplx", "GalrovikOCalc", "pplx File", "OcalcIcon2.ico", typeof(SolroNix.PPL).Assembly.Location);
                 SolroNix.SplashScreen lSplash = null;
                 using (SolroNix.PPL lPPL = new SolroNix.PPL(ref lSplash))
                 {

@@ -122,8 +122,14 @@ namespace Tests.Windows
             lMain.c3DView.ShowCompass(true);
             Assert.True(lMain.c3DView.pole3Dview1.compass1.Visible);
 
-            string lFile = Path.Combine(Path.GetTempPath(), "h4_3dview.png");
-            File.Delete(lFile);
+            // The dialog opens in the folder the program remembers, here an empty one: Mono's file
+            // dialog makes thumbnails of the images it lists on a thread that holds its lock while
+            // it waits for the window's thread, so Save clicked meanwhile never returns.
+            string lFolder = Path.Combine(Path.GetTempPath(), "h4_3dview");
+            if (Directory.Exists(lFolder)) Directory.Delete(lFolder, true);
+            Directory.CreateDirectory(lFolder);
+            lMain.SetRegistryValue("Poles", "3DViewImage", lFolder);
+            string lFile = Path.Combine(lFolder, "h4_3dview.png");
             Modal.SaveAs("Save 3D View Image", lFile);
             lMain.save3DViewToFileToolStripMenuItem_Click(null, EventArgs.Empty);
             Modal.Check();
