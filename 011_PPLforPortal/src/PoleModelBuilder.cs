@@ -2446,7 +2446,7 @@ namespace PPLforPortal
                                         {
                                             // Only fields the pole schema defines are set. String
                                             // fields get the text, and numeric fields are parsed
-                                            // as doubles.
+                                            // as doubles; the length is one (a height tracker).
                                             PPLGridModel.Attribute attr = speciesObj.GetAttrByName(kvp.Key);
                                             //...................................
                                             if (attr != null)
@@ -2458,6 +2458,7 @@ namespace PPLforPortal
                                                         break;
                                                     case PPLGridModel.Attribute.ATTR_TYPE.INTEGER:
                                                     case PPLGridModel.Attribute.ATTR_TYPE.FLOAT:
+                                                    case PPLGridModel.Attribute.ATTR_TYPE.TRACKERZ:
                                                         pole.SetValue(kvp.Key, Convert.ToDouble(kvp.Value));
                                                         break;
                                                 }
