@@ -50,7 +50,7 @@ namespace Examples
             PPLMessageBox.cSuppressMessageBoxes = true;
             PPLMain lMain = new PPLMain();
             lMain.BuildPPLMain("LICENSE_KEY_PLACEHOLDER", null, "PPLV", false);
-            Console.WriteLine("Not Licensed: " + (!lMain.Loaded) + " (" + PPLMessageBox.cMessages[0] + ")");
+            Console.WriteLine("Main window loaded: " + lMain.Loaded + " (" + PPLMessageBox.cMessages[0] + ")");
             // The failed check's Application.Exit posted a quit to this thread: the first message
             // loop takes it.
             Application.DoEvents();
