@@ -924,7 +924,7 @@ namespace OCalcMeasure
 
         /// <summary>
         /// The first .pplx in the dropped list is opened and ends the handler, so no JPEGs from the
-        /// same drop are added. JPEG paths are stored upper-cased, and thumbnail files are skipped.
+        /// same drop are added. JPEG paths are stored as dropped, and thumbnail files are skipped.
         /// </summary>
         private void corvusImageWrapper1_DragDrop(object sender, DragEventArgs e)
         {
@@ -944,7 +944,7 @@ namespace OCalcMeasure
                     {
                         if (!ss.Contains("_THUMB."))
                         {
-                            sc.Add(ss);
+                            sc.Add(s);
                         }
                     }
                 }
