@@ -66,6 +66,9 @@ namespace Tests.Elements
             PPLClearance.gClearance.Load(lMain.GetFolderPath(PPLMain.PPLFolder.CommonApplicationData) + "\\GalrovikPPL\\ClearanceRules.xml");
             PPLClearance.ReloadClearanceGroups(lMain.cSchema.Model);
             lMain.cCurrentGroundlineElement = new PPLGroundLine(lMain.cSchema);
+            // The reports pane reads the Reports folder beside the entry assembly, which the test
+            // host has not: it starts with no report (a test that needs them loads them).
+            lMain.cReports.cAvailableReports = new System.Collections.Generic.List<ReportTemplate>();
             return lMain;
         }
     }

@@ -292,6 +292,50 @@ namespace Tests.Main
             Assert.Equal("This is the beta data", lSpan.ReadWorkingDataStore("Beta"));
         });
 
+        // The reports pane follows the pole's result, as UpdateCapacitySummaryView hands it over:
+        // a calculated pole lists the reports that apply and a chosen one shows its document;
+        // another load case's result lists them again (with two load cases the worst-case
+        // crossarm analysis applies too) and, with Auto on, builds that report again; closing
+        // the pole empties the list. The 50 ft span's 0.5 in wire puts 4 psf * 0.5/12 ft * 25 ft
+        // * 2.5 = 10.4 lbs on the pin, and with 0.5 in of ice at 9 psf, 9 * 1.5/12 * 25 * 2.5 = 70.3.
+        [Fact]
+        public void ReportsPaneListsAndBuildsTheReportsOfEachResult() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = Tests.Windows.DockedWindowsTests.LoadedMain();
+            PPLReportsForm lPane = lMain.cReports;
+            lPane.cAvailableReports.AddRange(Directory.GetFiles(Path.Combine(Host, "Reports"), "*.pplrpt").Select(f => Report(Path.GetFileName(f), 0)));
+            lPane.Show(lMain.DockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Document);
+            ToolStripComboBox lList = BehindTheCheck.Field<ToolStripComboBox>(lPane, "reportsComboBox");
+            ToolStripButton lAuto = BehindTheCheck.Field<ToolStripButton>(lPane, "autoLoadReport");
+            RichTextBox lView = BehindTheCheck.Field<RichTextBox>(BehindTheCheck.Field<MigraDocReportControl>(lPane, "migraDocReportControl1"), "richTextBoxPreview");
+            lAuto.Checked = false;
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.True(lList.Enabled);
+            Assert.Equal(new[] { "Analysis Summary", "Applied Loads Summary", "Capacity Summary", "Crossarm Summary", "QR Code", "Schematic View", "View 3D" },
+                lList.Items.Cast<object>().Select(r => r.ToString()));
+            lList.SelectedItem = lList.Items.Cast<object>().Single(r => r.ToString() == "Crossarm Summary");
+            Assert.Contains("Pin 8\"\t0.0\t10.4\t", lView.Text);
+
+            lAuto.Checked = true;
+            PPLEnvironment lHeavy = new PPLEnvironment(lMain.cSchema);
+            lHeavy.SetValue("Solver", "Legacy");
+            lHeavy.SetValue("Horiz Wind Pres", 9.0);
+            lHeavy.SetValue("Radial Ice", 0.5);
+            lMain.GetPole().AddChild(lHeavy);
+            lMain.FillEnvironmentCombo();
+            lMain.toolStripComboBoxActiveLoadCase.SelectedIndex = 1;
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.Contains("Crossarm Analysis (Worst LoadCase)", lList.Items.Cast<object>().Select(r => r.ToString()));
+            Assert.Equal("Crossarm Summary", lList.SelectedItem.ToString());
+            Assert.Contains("Pin 8\"\t0.0\t70.3\t", lView.Text);
+
+            lMain.DoClosePole();
+            Assert.Empty(lList.Items);
+            Assert.False(lList.Enabled);
+            Assert.Equal("", lView.Text);
+            lMain.ParentForm.Dispose();
+        });
+
         // 010's JSON import closes the pole first; the inventory's selection goes with it (the
         // selected node is removed from the tree, which Mono does without AfterSelect).
         [Fact]

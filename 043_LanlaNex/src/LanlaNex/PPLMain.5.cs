@@ -306,6 +306,7 @@ namespace LanlaNex
             cInventory.ClearSelection();
             CurrentPoleLoadInfo = null;
             cCapReport.SignalNoPole();
+            cReports.SetAvailableReports(null);
             RebuildAllDisplays();
             c3DView.pole3Dview1.ClearMeshes();
             c2DView.poleSideView1.Clear();

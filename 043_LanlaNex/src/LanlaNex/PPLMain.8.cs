@@ -569,7 +569,7 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// Shows CurrentPoleLoadInfo in the capacity panel and the views.
+        /// Shows CurrentPoleLoadInfo in the capacity panel, the views and the reports pane.
         /// </summary>
         public void UpdateCapacitySummaryView()
         {
@@ -585,6 +585,7 @@ namespace LanlaNex
             }
             Rebuild3DDisplay();
             DoRebuildDisplays();
+            if (cReports != null) cReports.SetAvailableReports(CurrentPoleLoadInfo);
         }
 
         private PoleLoadInfo ComputePoleLoadInfo()

@@ -348,6 +348,9 @@ namespace LanlaNex
 
 		public void SetAvailableReports(PoleLoadInfo pPoleLoadInfo)
 		{
+			// The list and its buttons can be used while there is a result.
+			Enable(pPoleLoadInfo != null);
+
 			// A null load info clears the list and the view but leaves cPole as it was.
 			if (pPoleLoadInfo == null)
 			{
