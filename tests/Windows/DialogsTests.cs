@@ -153,12 +153,15 @@ namespace Tests.Windows
             Assert.Equal(lImage.cImagePath, lMain.cPhotoMeasure.corvusImageControl1.GetCurrentImageData().cImagePath);
             lMain.ParentForm.Dispose();
         });
-            // The strength calculator adds a damage through the reduction entry; on OK the pole takes it.
+        // The strength calculator adds a damage through the reduction entry; on OK the pole takes it,
+        // and the next Update Capacity Summary sees its effective radius until it is cleared.
         [Fact]
         public void StrengthReductionEntryAddsADamageToThePole() => BehindTheCheck.OnSta(() =>
         {
             PPLMain lMain = DockedWindowsTests.LoadedMain();
             Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            lMain.SingleThreadedMode = true;
+            double lBefore = lMain.CurrentPoleLoadInfo.worstPercent_GCU_WithGuys;
             Modal.Drive<PPLStrengthReductionForm>(f =>
             {
                 Modal.Drive<OBRAVOStrengthReductionAttributeEntry>(a =>
@@ -182,6 +185,16 @@ namespace Tests.Windows
             Assert.Equal(2.0, lSlot.cSlotWidth, 10);
             Assert.Equal(3.0, lSlot.cSlotDepth, 10);
             Assert.True(lMain.GetPole().GetValueBoolean("ApplyEffectiveRadiusGL"));
+            // The groundline capacity goes as r³: 8.64 % at 5.332 in becomes 10.53 % at 4.990 in.
+            BehindTheCheck.Call(lMain, "updateCapacitySummaryBut_Click", null, EventArgs.Empty);
+            double lRatio = lMain.GetPole().RadiusGL / lMain.GetPole().GetValueDouble("EffectiveRadiusGL");
+            Assert.Equal(lBefore * Math.Pow(lRatio, 3), lMain.CurrentPoleLoadInfo.worstPercent_GCU_WithGuys, 10);
+            // Clear, answered Yes: the pole's own radius again.
+            Modal.Drive<PPLStrengthReductionForm>(f => f.DialogResult = DialogResult.Abort);
+            BehindTheCheck.Call(lMain, "strengthReductionCalculatorToolStripMenuItem_Click", null, EventArgs.Empty);
+            Modal.Check();
+            BehindTheCheck.Call(lMain, "updateCapacitySummaryBut_Click", null, EventArgs.Empty);
+            Assert.Equal(lBefore, lMain.CurrentPoleLoadInfo.worstPercent_GCU_WithGuys, 10);
             lMain.ParentForm.Dispose();
         });
 

@@ -3874,8 +3874,13 @@ namespace LanlaNex
 
         #endregion
 
+        /// <summary>
+        /// Starts each calculation from the elements' current values: the spans' applied tension
+        /// and every element's cached values (effective radius, tables, bundle sections) are reset.
+        /// </summary>
         protected void ResetAppliedTension(PPLElement pElem)
         {
+            pElem.ClearCachedValues();
             if (pElem is PPLSpan)
             {
                 (pElem as PPLSpan).ResetTension();
