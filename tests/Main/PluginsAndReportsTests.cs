@@ -148,34 +148,26 @@ namespace Tests.Main
             Assert.Equal(new[] { "View 3D", "View BirdsEye" }, lForm.cAvailableReports.Where(r => r.GetType().Assembly.GetName().Name == "046_MisaNia").Select(r => r.Name));
         });
 
-        // PPLMain_Load's plug-in loop over every *.pplugin, all enabled: each loads and joins its
-        // menu, except 012 (System.Device) and 014 (System.Speech), which Mono lacks: the loop shows
-        // its load error and disables them.
-        [Fact]
-        public void TheMainWindowLoadsEveryPluginMonoCanRun() => BehindTheCheck.OnSta(() =>
+        // PPLMain_Load's plug-in loop over the built *.pplugin files, those pEnabled names switched on
+        // in the registry and the others off, as the Plugins dialog leaves them; the registry is put
+        // back afterwards. Gives the loop's loaded plug-ins.
+        static Dictionary<string, PPLPluginInterface> LoadPlugins(PPLMain pMain, Func<string, bool> pEnabled)
         {
-            PPLMain lMain = BehindTheCheck.NewMain();
-            lMain.SetFolderPath(PPLMain.PPLFolder.PPLPlugins, Path.Combine(Host, "Plugins"));
-            Directory.CreateDirectory(Path.Combine(lMain.GetFolderPath(PPLMain.PPLFolder.PRIVATE), "GalrovikPPL"));
+            pMain.SetFolderPath(PPLMain.PPLFolder.PPLPlugins, Path.Combine(Host, "Plugins"));
+            Directory.CreateDirectory(Path.Combine(pMain.GetFolderPath(PPLMain.PPLFolder.PRIVATE), "GalrovikPPL"));
             Dictionary<string, object> lBefore = new Dictionary<string, object>();
             using (PPLMain.PPLRegistry.RegistryKey lKey = PPLMain.PPLRegistry.Registry.CurrentUser.CreateSubKey(PPLMain.cRegistryBase + "Plugins"))
             {
-                foreach (string lPath in lMain.GetPluginsAvailable())
+                foreach (string lFile in pMain.GetPluginsAvailable().Cast<string>().Select(Path.GetFileName))
                 {
-                    lBefore[Path.GetFileName(lPath)] = lKey.GetValue(Path.GetFileName(lPath));
-                    lKey.SetValue(Path.GetFileName(lPath), "Yes");
+                    lBefore[lFile] = lKey.GetValue(lFile);
+                    lKey.SetValue(lFile, pEnabled(lFile) ? "Yes" : "No");
                 }
                 try
                 {
                     PPLMessageBox.cMessages.Clear();
-                    typeof(PPLMain).GetMethod("PPLMain_Load", Any).Invoke(lMain, new object[] { lMain, EventArgs.Empty });
-                    System.Collections.IDictionary lLoaded = (System.Collections.IDictionary)typeof(PPLMain).GetField("cLoadedPlugins", Any).GetValue(lMain);
-                    Assert.Equal(new[] { "Export Analysis Data", "Export to STL", "External Tools", "FEM Model Export", "GPS_Plugin", "Json Import Export",
-                        "Open from QR code", "Photo Edit", "Whole Inventory Edit", "WorkingDataStore Demo" },
-                        lLoaded.Values.Cast<PPLPluginInterface>().Select(p => p.Name).OrderBy(n => n, StringComparer.Ordinal));
-                    Assert.Equal(new[] { "012_OCalcProPlugin.pplugin", "014_OCalcProPlugin.pplugin" },
-                        PPLMessageBox.cMessages.Cast<string>().Where(m => m.Contains("not able to load plugin")).Select(m => m.Split('"')[1].Trim()));
-                    Assert.False(lMain.IsPluginEnabled("012_OCalcProPlugin.pplugin"));
+                    BehindTheCheck.Call(pMain, "PPLMain_Load", pMain, EventArgs.Empty);
+                    return BehindTheCheck.Field<Dictionary<string, PPLPluginInterface>>(pMain, "cLoadedPlugins");
                 }
                 finally
                 {
@@ -186,6 +178,51 @@ namespace Tests.Main
                     }
                 }
             }
+        }
+
+        // All enabled: each loads and joins its menu, 012 and 014 on the run-time stand-ins of the
+        // location sensor and the speech engine (stubs/System.Device, stubs/System.Speech).
+        [Fact]
+        public void TheMainWindowLoadsEveryPlugin() => BehindTheCheck.OnSta(() =>
+        {
+            Dictionary<string, PPLPluginInterface> lLoaded = LoadPlugins(BehindTheCheck.NewMain(), f => true);
+            Assert.Equal(new[] { "Export Analysis Data", "Export to STL", "External Tools", "FEM Model Export", "GPS_Plugin", "Json Import Export",
+                "Location_Services_Plugin", "Open from QR code", "Photo Edit", "Speech Recognition", "Whole Inventory Edit", "WorkingDataStore Demo" },
+                lLoaded.Values.Select(p => p.Name).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.DoesNotContain(PPLMessageBox.cMessages.Cast<string>(), m => m.Contains("not able to load plugin"));
+        });
+
+        // 012 looks for a location sensor and finds none: asked for the position in the field, it
+        // tells the main window not to use one, and the coordinates asked for stay as they were.
+        [Fact]
+        public void LocationServicesGivesNoFieldPositionWithoutASensor() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            Assert.Equal("Location_Services_Plugin", LoadPlugins(lMain, f => f == "012_OCalcProPlugin.pplugin").Values.Single().Name);
+            Assert.NotNull(BehindTheCheck.Field<Delegate>(lMain, "GeoLocationProvider"));
+            LandbaseCoordinate lLocation = new LandbaseCoordinate { Latitude = 45.5, Longitude = -122.6 };
+            Assert.False((bool)BehindTheCheck.Call(lMain, "AskGeoLocationProvider", PPLMain.GEO_LOCATION_MODE.FIELD, lLocation));
+            Assert.Equal(45.5, lLocation.Latitude);
+            Assert.Equal(-122.6, lLocation.Longitude);
+        });
+
+        // 014 puts "Speech Enable" and a separator above the first menu's last item. A click builds
+        // the grammar (with the docked windows' names), starts the recognizer listening (no
+        // microphone here: it hears nothing) and checks the item; the next click unchecks it.
+        [Fact]
+        public void SpeechEnableStartsListeningAndSwitchesOnAndOff() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            PPLPluginInterface lPlugin = LoadPlugins(lMain, f => f == "014_OCalcProPlugin.pplugin").Values.Single();
+            ToolStripItemCollection lItems = ((ToolStripDropDownButton)MainToolStrip(lMain).Items[0]).DropDownItems;
+            ToolStripMenuItem lSpeech = (ToolStripMenuItem)lItems[lItems.Count - 3];
+            Assert.Equal("Speech Enable", lSpeech.Text);
+            Assert.IsType<ToolStripSeparator>(lItems[lItems.Count - 2]);
+            lSpeech.PerformClick();
+            Assert.NotNull(BehindTheCheck.Field<object>(lPlugin, "cSpeechRecognizer"));
+            Assert.True(lSpeech.Checked);
+            lSpeech.PerformClick();
+            Assert.False(lSpeech.Checked);
         });
 
         // A wood pole as the program makes it, with an arm 450 in from the butt, an insulator
