@@ -15,7 +15,7 @@ namespace Tests.Elements
     // dialog a command opens is handed to an answer that fills it in and closes it.
     public class CommandsTests
     {
-        static void Click(PPLMain pMain, string pItem) => Field<ToolStripItem>(pMain, pItem).PerformClick();
+        internal static void Click(PPLMain pMain, string pItem) => Field<ToolStripItem>(pMain, pItem).PerformClick();
 
         static void OnShownMain(Action<PPLMain> pTest) => BehindTheCheck.OnSta(() =>
         {
@@ -33,7 +33,7 @@ namespace Tests.Elements
 
         // Runs pAct; each modal form shown meanwhile goes once to pAnswer (its title is recorded),
         // and is cancelled if it is still open on the next tick.
-        static List<string> Answering(Action<Form> pAnswer, Action pAct)
+        internal static List<string> Answering(Action<Form> pAnswer, Action pAct)
         {
             List<string> lSeen = new List<string>();
             HashSet<Form> lAnswered = new HashSet<Form>();
@@ -59,7 +59,7 @@ namespace Tests.Elements
             return lSeen;
         }
 
-        static void Ok(Form f)
+        internal static void Ok(Form f)
         {
             if (f.AcceptButton is Button) ((Button)f.AcceptButton).PerformClick();
             else f.DialogResult = DialogResult.OK;

@@ -206,6 +206,26 @@ namespace Tests.Main
             Assert.Equal(-122.6, lLocation.Longitude);
         });
 
+        // 008 and 012 both answer the main window's question for the position (012, with no sensor,
+        // says no): a new pole keeps its coordinates until 008 has a fix, a GGA fed through 008's own
+        // NMEA handling, and then takes 008's position.
+        [Fact]
+        public void NewPoleTakesThePositionOfTheGpsWithAFix() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = BehindTheCheck.NewMain();
+            PPLPluginInterface lGps = LoadPlugins(lMain, f => f == "008_GPS.pplugin" || f == "012_OCalcProPlugin.pplugin").Values.Single(p => p.Name == "GPS_Plugin");
+            CommandsTests.Answering(CommandsTests.Ok, () => CommandsTests.Click(lMain, "woodDistributionPoleToolStripMenuItem"));
+            Assert.Equal(0, lMain.cCurrentGroundlineElement.cPoleLocation.Latitude);
+            foreach (char c in "$GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47\r\n")
+                BehindTheCheck.Field<System.Collections.Concurrent.ConcurrentQueue<char>>(lGps, "cBuffer").Enqueue(c);
+            BehindTheCheck.Call(lGps, "cTimer_Tick", null, EventArgs.Empty);
+            CommandsTests.Answering(CommandsTests.Ok, () => CommandsTests.Click(lMain, "woodDistributionPoleToolStripMenuItem"));
+            LandbaseCoordinate lLocation = lMain.cCurrentGroundlineElement.cPoleLocation;
+            Assert.Equal(48.1173, lLocation.Latitude, 4);
+            Assert.Equal(11.516667, lLocation.Longitude, 6);
+            Assert.Equal(545.4, lLocation.Elevation, 1);
+        });
+
         // 014 puts "Speech Enable" and a separator above the first menu's last item. A click builds
         // the grammar (with the docked windows' names), starts the recognizer listening (no
         // microphone here: it hears nothing) and checks the item; the next click unchecks it.

@@ -38,19 +38,24 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// Asks the plug-in that knows where the pole stands; pLocation takes its answer only when
-        /// it says to use it.
+        /// Asks the location plug-ins in turn; pLocation takes the answer of the first that says to
+        /// use it.
         /// </summary>
         private bool AskGeoLocationProvider(GEO_LOCATION_MODE pMode, LandbaseCoordinate pLocation)
         {
             if (GeoLocationProvider == null) return false;
-            LandbaseCoordinate lLocation = new LandbaseCoordinate();
-            bool lUse;
-            bool lEnabled = true;
-            string lButtonText = String.Empty;
-            GeoLocationProvider(pMode, lLocation, out lUse, ref lEnabled, ref lButtonText);
-            if (lUse) pLocation.Copy(lLocation);
-            return lUse;
+            foreach (GeoLocationEventHandler lProvider in GeoLocationProvider.GetInvocationList())
+            {
+                LandbaseCoordinate lLocation = new LandbaseCoordinate();
+                bool lUse;
+                bool lEnabled = true;
+                string lButtonText = String.Empty;
+                lProvider(pMode, lLocation, out lUse, ref lEnabled, ref lButtonText);
+                if (!lUse) continue;
+                pLocation.Copy(lLocation);
+                return true;
+            }
+            return false;
         }
 
         private void woodDistributionPoleToolStripMenuItem_Click(object sender, EventArgs e)
