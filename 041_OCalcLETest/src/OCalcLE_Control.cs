@@ -789,8 +789,8 @@ namespace OCalcLE_Test
 
         private void UpdateBaysData()
         {
-            // Assigning the DataSource and adding rows raise the grid events. Without this guard,
-            // Bays would be cleared and refilled from a half-bound grid.
+            // Clearing the columns and adding rows raise the grid events. Without this guard,
+            // Bays would be cleared and refilled from a half-filled grid.
             if (cLoadingBays) return;
             // Bays is rebuilt wholesale from the grid on every change. Rows with a blank target,
             // including the new-row placeholder, are skipped.
@@ -821,8 +821,12 @@ namespace OCalcLE_Test
                 // UpdateBaysData.
                 dtbl.Rows.Add(kvp.Value.BayKey, kvp.Value.DistanceFt, kvp.Value.BearingDeg);
             }
-            baysGrid.DataSource = dtbl;
-            // Edits are written back only after binding has finished.
+            // The grid holds copies of the rows: under Mono a grid bound to the table binds again
+            // when its window is made, and cannot take a row typed into its new row.
+            baysGrid.Columns.Clear();
+            foreach (DataColumn dc in dtbl.Columns) baysGrid.Columns.Add(dc.ColumnName, dc.ColumnName);
+            foreach (DataRow dr in dtbl.Rows) baysGrid.Rows.Add(dr.ItemArray);
+            // Edits are written back only after the rows are in.
             cLoadingBays = false;
         }
 
