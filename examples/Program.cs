@@ -7,9 +7,10 @@ namespace Examples
 {
     /// <summary>
     /// Short callers of the libraries that no part of the program calls. The argument picks one:
-    /// 011 (a pole from a flat description, with 013's top view and screening form), 039 (a pole
-    /// from a LoadCalc schema and analysis) or 042 (the typed view of a wood pole). Results are
-    /// printed, and pictures saved in the current folder.
+    /// 011 (a pole from a flat description, with 013's top view and screening form), 031 (the
+    /// ET-Truss selector on an overloaded wood pole), 039 (a pole from a LoadCalc schema and
+    /// analysis) or 042 (the typed view of a wood pole). Results are printed, and pictures saved
+    /// in the current folder.
     /// </summary>
     public static class Program
     {
@@ -17,9 +18,9 @@ namespace Examples
         public static int Main(string[] pArgs)
         {
             string lExample = pArgs.Length > 0 ? pArgs[0] : string.Empty;
-            if (lExample != "011" && lExample != "039" && lExample != "042")
+            if (lExample != "011" && lExample != "031" && lExample != "039" && lExample != "042")
             {
-                Console.WriteLine("Usage: Examples.exe 011|039|042");
+                Console.WriteLine("Usage: Examples.exe 011|031|039|042");
                 return 1;
             }
             PPLMain lMain = MainBehindTheCheck();
@@ -27,6 +28,9 @@ namespace Examples
             {
                 case "011":
                     PoleFromDescription.Run(lMain);
+                    break;
+                case "031":
+                    TrussSelector.Run(lMain);
                     break;
                 case "039":
                     PoleFromSchema.Run(lMain);

@@ -740,10 +740,16 @@ namespace ET_Truss_Selector
             }
         }
 
+        /// <summary>
+        /// Load adds the two columns; Mono's auto-scale in InitializeComponent resizes the list
+        /// before that, when it has none.
+        /// </summary>
         private void listView1_SizeChanged(object sender, EventArgs e)
         {
-            this.listView1.Columns[0].Width = this.listView1.ClientRectangle.Width / 2 - 2;
-            this.listView1.Columns[1].Width = this.listView1.ClientRectangle.Width / 2 - 2;
+            foreach (ColumnHeader lColumn in this.listView1.Columns)
+            {
+                lColumn.Width = this.listView1.ClientRectangle.Width / 2 - 2;
+            }
         }
 
         /// <summary>
