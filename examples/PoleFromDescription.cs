@@ -123,14 +123,7 @@ namespace Examples
             {
                 lForm.Show();
                 Application.DoEvents();
-                using (Bitmap lShot = new Bitmap(lForm.Width, lForm.Height))
-                {
-                    using (Graphics lGraphics = Graphics.FromImage(lShot))
-                    {
-                        lGraphics.CopyFromScreen(lForm.Location, Point.Empty, lForm.Size);
-                    }
-                    lShot.Save("PoleScreeningForm.png", ImageFormat.Png);
-                }
+                Program.SaveScreenPicture(lForm, "PoleScreeningForm.png");
                 Console.WriteLine("Screening form \"" + lForm.Text + "\" on " + lConfigPath + ": framing " + lForm.cMappingSet.cCurrentFramingMapping.cName
                     + ", " + lForm.cMappingSet.cCurrentFramingMapping.cObjectMap.Count + " keys; its \"Post Insulator\" is a " + lForm.GetElement("Post Insulator").GetValueString("Type") + "; saved to PoleScreeningForm.png");
                 lForm.Close();

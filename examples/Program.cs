@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using LanlaNex;
 
@@ -41,6 +42,21 @@ namespace Examples
             }
             lMain.ParentForm.Close();
             return 0;
+        }
+
+        /// <summary>
+        /// Saves what the screen shows of a form (Mono draws nothing into DrawToBitmap).
+        /// </summary>
+        internal static void SaveScreenPicture(Form pForm, string pFileName)
+        {
+            using (Bitmap lShot = new Bitmap(pForm.Width, pForm.Height))
+            {
+                using (Graphics lGraphics = Graphics.FromImage(lShot))
+                {
+                    lGraphics.CopyFromScreen(pForm.Location, Point.Empty, pForm.Size);
+                }
+                lShot.Save(pFileName, ImageFormat.Png);
+            }
         }
 
         /// <summary>

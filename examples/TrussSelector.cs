@@ -1,6 +1,4 @@
 using System;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.Windows.Forms;
 using LanlaNex;
 
@@ -51,14 +49,7 @@ namespace Examples
                 {
                     Console.WriteLine("Auto Select: " + PPLMessageBox.cMessages[i]);
                 }
-                using (Bitmap lShot = new Bitmap(lForm.Width, lForm.Height))
-                {
-                    using (Graphics lGraphics = Graphics.FromImage(lShot))
-                    {
-                        lGraphics.CopyFromScreen(lForm.Location, Point.Empty, lForm.Size);
-                    }
-                    lShot.Save("TrussSelector.png", ImageFormat.Png);
-                }
+                Program.SaveScreenPicture(lForm, "TrussSelector.png");
                 Console.WriteLine("Saved to TrussSelector.png");
                 lForm.Close();
             }
