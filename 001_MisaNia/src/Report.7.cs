@@ -398,9 +398,9 @@ namespace MisaNia
                     }
                 }
 
-                // The summary variant stops here after a final capacity refresh, leaving the
+                // The summary variants stop here after a final capacity refresh, leaving the
                 // refresh for the leg that was current last.
-                if (SubtypeIndex == 0)
+                if (SubtypeIndex == 0 || SubtypeIndex == 2)
                 {
                     cPPLMain.cCapReport.ShowPoleCapacityUtilization(tempLoadInfo);
                     return;
@@ -415,6 +415,23 @@ namespace MisaNia
                     tempItems = new ReportItems(tempLoadInfo, cPPLMain, temp);
 
                     tempReportParameters = tempItems.cReportParameters;
+
+                    AddGroundLineLoadSummary(tempItems.cDataSet.Tables["Element"], tempReportParameters);
+
+                    AddLoadSummaryByOwner(tempItems.cDataSet.Tables["Element"], tempReportParameters);
+
+                    AddDetailedLoadTables(tempItems.cDataSet.Tables["Element"], tempReportParameters);
+
+                    AddGuyDetailTable(tempItems.cDataSet.Tables["Guy"], tempReportParameters);
+
+                    AddGuyLoadAndReactions(tempItems.cDataSet.Tables["Guy"], tempReportParameters);
+
+                    AddGuyAnchorRodLoadSummary(tempItems.cDataSet.Tables["Anchor"], tempReportParameters);
+
+                    if (tempLeg3 is PPLWoodPole)
+                    {
+                        AddPoleBuckling(tempReportParameters);
+                    }
                 }
 
                 // The capacity display is refreshed once more after the loop so it reflects the
