@@ -138,13 +138,12 @@ namespace MisaNia
                                                     cFormatted = cValue.ToString(ColDetails.StringFormat);
                                                     break;
                                             }
+                                            cDetailRow[i] = Cell(cFormatted, ColDetails.ColumnSizeMultiplier, White, ColDetails.ColumnAlignment, SmallFont);
                                             if (ColDetails.BlankIfZero && cValue == 0)
                                             {
                                                 cFormatted = "";
-                                                cDetailRow[6].cText = "";
+                                                cDetailRow[i].cText = "";
                                             }
-
-                                            cDetailRow[i] = Cell(cFormatted, ColDetails.ColumnSizeMultiplier, White, ColDetails.ColumnAlignment, SmallFont);
                                         }
                                         i = i + 1;
                                     }
