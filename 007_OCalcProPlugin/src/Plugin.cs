@@ -133,7 +133,7 @@ namespace OCalcProPlugin
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         void WriteSTL(PPLElement pElem, StreamWriter pSw)
