@@ -97,10 +97,10 @@ namespace GPS
 
             GPRMC.DataValid = Convert.ToChar(words[1]);
 
-            GPRMC.Latitude = Convert.ToDouble(words[2]) / 100d;
+            GPRMC.Latitude = Convert.ToDouble(words[2].Substring(0, 2)) + (Convert.ToDouble(words[2].Substring(2)) / 60d);
             if (words[3] == "S") GPRMC.LatitudeHemisphere = Cardinal.South;
             else GPRMC.LatitudeHemisphere = Cardinal.North;
-            GPRMC.Longitude = Convert.ToDouble(words[4]) / 100d;
+            GPRMC.Longitude = Convert.ToDouble(words[4].Substring(0, 3)) + (Convert.ToDouble(words[4].Substring(3)) / 60d);
             if (words[5] == "E") GPRMC.LongitudeHemisphere = Cardinal.East;
             else GPRMC.LongitudeHemisphere = Cardinal.West;
 
@@ -132,7 +132,9 @@ namespace GPS
                 sat.Id = Convert.ToInt32(words[3 + i * 4]);
                 sat.Elevation = Convert.ToInt32(words[4 + i * 4]);
                 sat.Azimuth = Convert.ToInt32(words[5 + i * 4]);
-                sat.SignalQuality = Convert.ToInt32(words[6 + i * 4]);
+                int signal;
+                Int32.TryParse(words[6 + i * 4].Split('*')[0], out signal);
+                sat.SignalQuality = signal;
                 // Taken from the latest GSA, so it is false until a GSA has been parsed.
                 sat.Used = this.IsSatelliteUsed(sat.Id);
                 GPGSV.Satellites.Add(sat);
@@ -183,7 +185,7 @@ namespace GPS
 
                 GPGSA.PDOP = Convert.ToDouble(words[14]);
                 GPGSA.HDOP = Convert.ToDouble(words[15]);
-                GPGSA.VDOP = Convert.ToDouble(words[16]);
+                GPGSA.VDOP = Convert.ToDouble(words[16].Split('*')[0]);
                 GPGSA.Count++;
             }
             catch
