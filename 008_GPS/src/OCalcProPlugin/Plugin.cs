@@ -91,12 +91,12 @@ namespace OCalcProPlugin
         double cLongitude;
         double cElevation;
         /// <summary>
-        /// Any GGA that parses marks the position valid, whatever its quality.
+        /// A GGA marks the position valid only when its fix quality is non-zero.
         /// </summary>
         void cParser_GPGGAreceived(double pLatitude, double pLongitude, double pElevation, int pHours, int pMinutes, int Seconds, GPS.NMEAparser.ERROR_MODE pErrorMode, double pDOP, double pError, int pQuality)
         {
 			
-			cValid = true;
+			cValid = pQuality != 0;
 			cLatitude = pLatitude;
             cLongitude = pLongitude;
             cElevation = pElevation;
@@ -143,7 +143,17 @@ namespace OCalcProPlugin
 			cSerialPort.BaudRate = baud;
 			cSerialPort.StopBits = StopBits.One;
 			cSerialPort.DataBits = 8;
-			cSerialPort.Open();
+			try
+			{
+				cSerialPort.Open();
+			}
+			catch (Exception ex)
+			{
+				cSerialPort.Dispose();
+				cSerialPort = null;
+				PPLMessageBox.Show("Unable to open " + port + ": " + ex.Message);
+				return;
+			}
 
 			// The GPS is not valid until we get info back from it
 			cValid = false;
@@ -277,7 +287,7 @@ namespace OCalcProPlugin
 
 		/// <summary>
 		/// Position is supplied only for GEO_LOCATION_START. The host is told to use it only after
-		/// a GGA has parsed since the last start.
+		/// a GGA with a fix has parsed since the last start.
 		/// </summary>
 		void cPPLMain_GeoLocationProvider(PPLMain.GEO_LOCATION_MODE pMode, LandbaseCoordinate pGeoLocation, out bool pUseGeoLocation, ref bool pEnabled, ref string pButtonText)
 		{
