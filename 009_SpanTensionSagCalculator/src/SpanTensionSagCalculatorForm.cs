@@ -485,10 +485,10 @@ namespace SpanTensionSagCalculator
                             }
 
                             double lValue = 0;
-                            // TryParse uses the current culture. Numeric text is written bare so
-                            // spreadsheets read it as a number, and any other text is wrapped in
-                            // double quotes.
-                            if (double.TryParse(lData, out lValue))
+                            // TryParse uses the current culture. Numeric text without a comma is
+                            // written bare so spreadsheets read it as a number, and any other text
+                            // is wrapped in double quotes.
+                            if (double.TryParse(lData, out lValue) && !lData.Contains(","))
                             {
                                 lStringBuilder.Append(lData);
                             }
