@@ -1407,11 +1407,13 @@ namespace PPLforPortal
                 double bAngRad = pPoleAttachment.cBackSpanAngle;
                 double fSpanLen = pPoleAttachment.cForeSpanLength;
                 double bSpanLen = pPoleAttachment.cBackSpanLength;
+                PoleAttachment.TENSION_TYPE fTension = pPoleAttachment.cForeSpanTension;
                 //...........................................................
                 if (Double.IsNaN(fAngRad) && !Double.IsNaN(bAngRad))            // Back only
                 {
                     fAngRad = bAngRad;
                     fSpanLen = bSpanLen;
+                    fTension = pPoleAttachment.cBackSpanTension;
                     bAngRad = double.NaN;
                     bSpanLen = double.NaN;
                 }
@@ -1643,7 +1645,7 @@ namespace PPLforPortal
                                         span.SetValue("Tension Type", tensionType);
                                         span.SetValue("MidspanDeflection", newMid);
                                     }
-                                    else if (pPoleAttachment.cForeSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
+                                    else if (fTension == PoleAttachment.TENSION_TYPE.SLACK)
                                     {
                                         span.SetValue("Tension Type", "Slack");
                                     }
@@ -1694,7 +1696,7 @@ namespace PPLforPortal
                                         span.SetValue("Tension Type", tensionType);
                                         span.SetValue("MidspanDeflection", newMid);
                                     }
-                                    else if (pPoleAttachment.cForeSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
+                                    else if (pPoleAttachment.cBackSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
                                     {
                                         span.SetValue("Tension Type", "Slack");
                                     }
@@ -1863,7 +1865,7 @@ namespace PPLforPortal
                                     span.SetValue("Tension Type", tensionType);
                                     span.SetValue("MidspanDeflection", newMid);
                                 }
-                                else if (pPoleAttachment.cForeSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
+                                else if (fTension == PoleAttachment.TENSION_TYPE.SLACK)
                                 {
                                     span.SetValue("Tension Type", "Slack");
                                 }
@@ -1909,7 +1911,7 @@ namespace PPLforPortal
                                     span.SetValue("Tension Type", tensionType);
                                     span.SetValue("MidspanDeflection", newMid);
                                 }
-                                else if (pPoleAttachment.cForeSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
+                                else if (pPoleAttachment.cBackSpanTension == PoleAttachment.TENSION_TYPE.SLACK)
                                 {
                                     span.SetValue("Tension Type", "Slack");
                                 }
@@ -2522,7 +2524,7 @@ namespace PPLforPortal
                 cCandidatePoles = GetMasterCatalogPoles();
             }
             //...................................................................
-            foreach (PPLWoodPole pole in cCandidatePoles)
+            foreach (PPLWoodPole pole in cCandidatePoles ?? new List<PPLWoodPole>())
             {
                 string theCode = pole.GetValueString("Species Code").ToUpper();
                 //...............................................................
