@@ -213,9 +213,6 @@ namespace PoleScreeningToolBase
                 return;
             }
 
-            // The flag is cleared before the file is written.
-            this.cConfigHasChanged = false;
-
             // XmlTextWriter creates or overwrites the file at configPath.
             using (XmlTextWriter tWriter = new XmlTextWriter(this.configPath.Text, Encoding.UTF8))
             {
@@ -232,6 +229,9 @@ namespace PoleScreeningToolBase
                 tWriter.WriteEndDocument();
                 tWriter.Close();
             }
+
+            // The flag is cleared only after the file is written.
+            this.cConfigHasChanged = false;
         }
 
         private void LoadConfigXML()
@@ -1256,12 +1256,12 @@ namespace PoleScreeningToolBase
                                     MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
                     this.cConfigHasChanged = true;
+                    string tDelKey = this.cMappingSet.cCurrentlyDisplayedMapping.cObjectMap[tIndex].cMobileKey;
                     foreach (MappingSet.Mapping tMapping in this.cMappingSet.cMappings)
                     {
-                        // Removal is by position, so this assumes every framing lists its keys in
-                        // the same order as the displayed one. GetElement keeps that order by
-                        // appending a new key to all framings at once.
-                        tMapping.cObjectMap.RemoveAt(tIndex);
+                        // Removal is by key, since framings may list their keys in different
+                        // orders.
+                        tMapping.cObjectMap.RemoveAll(o => o.cMobileKey == tDelKey);
                     }
                 }
             }
