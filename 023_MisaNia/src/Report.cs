@@ -94,8 +94,8 @@ namespace MisaNia
                     // correctly if it does not.
                     if (!lBaseFile.EndsWith(@"\")) lBaseFile += @"\";
                     string l_prefix = String.Empty;
-                    // A missing or malformed batch path only loses the prefix; the image then goes
-                    // to the bare name "HeatMap.png".
+                    // A missing or malformed batch path only loses the prefix; the image name then
+                    // starts with "HeatMap_".
                     try
                     {
                         l_prefix = Path.GetFileNameWithoutExtension(cPPLMain.LoadedPolePathBatch);
@@ -103,10 +103,10 @@ namespace MisaNia
                     catch { }
                     lBaseFile += l_prefix;
                     // The underscore is added only when a prefix exists, e.g. batch "Route7.pplx"
-                    // gives "Route7_HeatMap.png".
+                    // gives "Route7_HeatMap_<id>.png", with a distinct id for each pole.
                     if (l_prefix != String.Empty) lBaseFile += @"_";
-                    lBaseFile += @"HeatMap.png";
-                    // Clears any image left by an earlier pole or run, so a failed render cannot
+                    lBaseFile += @"HeatMap_" + Guid.NewGuid().ToString("N") + @".png";
+                    // Clears any file already at this path, so a failed render cannot
                     // attach a stale picture; a delete failure is ignored here.
                     try { PPLMain.FileDelete(lBaseFile); }
                     catch { }
