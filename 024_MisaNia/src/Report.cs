@@ -20,6 +20,8 @@ namespace MisaNia
 
         private PPLMain cPPLMain;
 
+        private int cPageIndex;
+
         public override int SubtypesCount
         {
             get
@@ -78,15 +80,16 @@ namespace MisaNia
         {
             cPPLMain = pPPLMain;
             cDocument = new Document();
+            cPageIndex = 0;
         }
 
         public override void AddPole(PPLPole pPole, string pPoleName)
         {
             PPLChartsForm.CHART_TYPE sChartType = (PPLChartsForm.CHART_TYPE)SubtypeIndex;
             pPole.GetValueString("Pole Number");
-            // The picture path is the temp folder plus the batch file name, an underscore and the
-            // chart type name, for example "Batch1_Type.png"; without a batch it is just the chart
-            // type name.
+            // The picture path is the temp folder plus the batch file name, an underscore, the
+            // chart type name, an underscore and the page number, for example "Batch1_Type_0.png";
+            // without a batch it starts with the chart type name.
             string imagePath = Path.GetTempPath();
             if (!imagePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
@@ -108,11 +111,12 @@ namespace MisaNia
                 imagePath += "_";
             }
             imagePath += Enum.GetNames(typeof(PPLChartsForm.CHART_TYPE))[SubtypeIndex];
+            imagePath += "_" + cPageIndex++;
             imagePath += ".png";
             try
             {
-                // Each pole reuses the same file name, so the previous picture is deleted first; a
-                // failed delete is ignored.
+                // A picture left under this name by an earlier report is deleted first; a failed
+                // delete is ignored.
                 PPLMain.FileDelete(imagePath);
             }
             catch
