@@ -142,7 +142,7 @@ namespace PriteNex
                             // A 10 pixel sideways drag changes cCameraAngle by 5 * PI / 180, about
                             // 0.087 radians, while each vertical pixel changes the elevation by
                             // one unit.
-                            double cXDif = (cLeftAnchor.X - cXCur) / 2;
+                            double cXDif = (cLeftAnchor.X - cXCur) / 2.0;
                             double cYDif = cLeftAnchor.Y - cYCur;
                             cLeftAnchor.X = cXCur;
                             cLeftAnchor.Y = cYCur;
