@@ -101,6 +101,10 @@ namespace PriteNex
                                 BeamTrapezoidalLoad myBeamTrapezoidalLoad = AddBeamTrapezoidalLoad();
                                 myBeamTrapezoidalLoad.Serialize(pReader, pBeams);
                                 break;
+                            case BeamTriangularLoad.XmlKey:
+                                BeamTriangularLoad myBeamTriangularLoad = AddBeamTriangularLoad();
+                                myBeamTriangularLoad.Serialize(pReader, pBeams);
+                                break;
                             case NodeSettling.XmlKey:
                                 NodeSettling myNodeSettling1 = AddNodeSettling();
                                 myNodeSettling1.Serialize(pReader, pNodes);
@@ -434,6 +438,7 @@ namespace PriteNex
                     pWriter.WriteAttributeString("Name", cBeamUniformLoadName);
                 }
                 pWriter.WriteAttributeString("Beam", cBeam.cBeamId.ToString());
+                pWriter.WriteAttributeString("Coords", cCoordinateSpace.ToString());
                 pWriter.WriteAttributeString("Lx", cBeamUniformLoadX.ToString());
                 pWriter.WriteAttributeString("Ly", cBeamUniformLoadY.ToString());
                 pWriter.WriteAttributeString("Lz", cBeamUniformLoadZ.ToString());
@@ -447,6 +452,14 @@ namespace PriteNex
                 // Beam ids are 1-based and pBeams must be ordered by id. A missing Beam attribute
                 // gives index -1 and throws.
                 cBeam = pBeams[myBeamId - 1];
+                if ((pReader.GetAttribute("Coords") ?? "").ToUpper().Contains("GLOB"))
+                {
+                    cCoordinateSpace = COORDINATE_SPACE.GLOBAL;
+                }
+                else
+                {
+                    cCoordinateSpace = COORDINATE_SPACE.BEAM_LOCAL;
+                }
                 cBeamUniformLoadX = Convert.ToDouble(pReader.GetAttribute("Lx"));
                 cBeamUniformLoadY = Convert.ToDouble(pReader.GetAttribute("Ly"));
                 cBeamUniformLoadZ = Convert.ToDouble(pReader.GetAttribute("Lz"));
