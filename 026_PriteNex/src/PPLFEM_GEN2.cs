@@ -234,9 +234,9 @@ namespace PriteNex
             {
               OBRAVOFiniteElementSolver.Beam1D lBeam=lMembMap[lLoad.cBeam];
 
-              double lLoadX = LbsToForceUnits(lLoad.cBeamUniformLoad_GlobalX);
-              double lLoadY = LbsToForceUnits(lLoad.cBeamUniformLoad_GlobalY);
-              double lLoadZ = LbsToForceUnits(lLoad.cBeamUniformLoad_GlobalZ);
+              double lLoadX = LbsPerInToForcePerUnitLen(lLoad.cBeamUniformLoad_GlobalX);
+              double lLoadY = LbsPerInToForcePerUnitLen(lLoad.cBeamUniformLoad_GlobalY);
+              double lLoadZ = LbsPerInToForcePerUnitLen(lLoad.cBeamUniformLoad_GlobalZ);
 
               OBRAVOFiniteElementSolver.UniformLoad1D lUnifLoadX=new UniformLoad1D(lLoadX,Axis.X,COORD_SYSTEM.GLOBAL);
                     lBeam.Loads.Add(lUnifLoadX);
@@ -262,10 +262,11 @@ namespace PriteNex
             {
               OBRAVOFiniteElementSolver.Node lNode = lNodeMap[lSettle.cNode];
               OBRAVOFiniteElementSolver.Displacement lDisplacement=new OBRAVOFiniteElementSolver.Displacement();
-              // Settlement and racking values are passed through without unit conversion.
-              lDisplacement.DX = lSettle.cNodeSettlingX;
-              lDisplacement.DY = lSettle.cNodeSettlingY;
-              lDisplacement.DZ= lSettle.cNodeSettlingZ;
+              // Settlement values are converted to solver length units; racking values are passed
+              // through without unit conversion.
+              lDisplacement.DX = InchesToLengthUnits(lSettle.cNodeSettlingX);
+              lDisplacement.DY = InchesToLengthUnits(lSettle.cNodeSettlingY);
+              lDisplacement.DZ= InchesToLengthUnits(lSettle.cNodeSettlingZ);
               lDisplacement.RX= lSettle.cNodeRackingX;
               lDisplacement.RY= lSettle.cNodeRackingY;
               lDisplacement.RZ= lSettle.cNodeRackingZ;
@@ -324,12 +325,12 @@ namespace PriteNex
 
               if (lTemp > 1.0e-9)
               {
-                // Displacements are stored in solver units, with no conversion back to inches.
+                // Translations are converted back to inches; rotations are stored as solved.
                 lNode.cDisplacement = new Node.Displacement();
 
-                lNode.cDisplacement.cDeltaX = lTempD.DX;
-                lNode.cDisplacement.cDeltaY = lTempD.DY;
-                lNode.cDisplacement.cDeltaZ = lTempD.DZ;
+                lNode.cDisplacement.cDeltaX = UnitsToInches(lTempD.DX);
+                lNode.cDisplacement.cDeltaY = UnitsToInches(lTempD.DY);
+                lNode.cDisplacement.cDeltaZ = UnitsToInches(lTempD.DZ);
                 lNode.cDisplacement.cXX = lTempD.RX;
                 lNode.cDisplacement.cYY = lTempD.RY;
                 lNode.cDisplacement.cZZ = lTempD.RZ;
@@ -398,10 +399,9 @@ namespace PriteNex
                   Beam.EndForces lEndForces = new Beam.EndForces();
 
                   lEndForces.cNx = ForceToLbs(lAppliedLoad.Fx);
-                  // Only the axial force and the two bending moments are converted back to pounds.
-                  // Shears and torsion stay in solver units.
-                  lEndForces.cVy = (lAppliedLoad.Fy);
-                  lEndForces.cVz = (lAppliedLoad.Fz);
+                  // All forces and moments are converted back to pounds and inch-pounds.
+                  lEndForces.cVy = ForceToLbs(lAppliedLoad.Fy);
+                  lEndForces.cVz = ForceToLbs(lAppliedLoad.Fz);
 
                   // The sign of the axial force picks the mode: negative means compression,
                   // positive means tension, and exactly zero means neutral.
@@ -412,7 +412,7 @@ namespace PriteNex
                   else
                     lEndForces.cMode = Beam.EndForces.MODE.TENSION;
 
-                  lEndForces.cTxx = (lAppliedLoad.Mx);
+                  lEndForces.cTxx = MomentToInLbs(lAppliedLoad.Mx);
                   lEndForces.cMyy = MomentToInLbs(lAppliedLoad.My);
                   lEndForces.cMzz = MomentToInLbs(lAppliedLoad.Mz);
 
@@ -565,14 +565,14 @@ namespace PriteNex
         {
           if (cUnitsConvention == UNITS_CONVENTION.ENGLISH) return pInput / 1000.0;
 
-          return pInput * (4.448221609);
+          return pInput * (4.448221609 * 25.4);
         }
 
         double MomentToInLbs(double pInput)
         {
           if (cUnitsConvention == UNITS_CONVENTION.ENGLISH) return pInput * 1000.0;
 
-          return pInput / (4.448221609);
+          return pInput / (4.448221609 * 25.4);
         }
 
         double LbsPerInToForcePerUnitLen(double pInput)
