@@ -93,9 +93,8 @@ namespace PriteNex
                     }
 
                     // Re-adds the removed transparent models at the end of the group, walking
-                    // backwards from the second-to-last. Only indices Count-2 down to 3 come back,
-                    // so with 6 items just tkeep[4] and tkeep[3] return.
-                    for (int i1 = tkeep.Count - 2; i1 > 2; i1--)
+                    // backwards from the last. Every removed model comes back.
+                    for (int i1 = tkeep.Count - 1; i1 >= 0; i1--)
                     {
                         Model3D itemk1 = tkeep[i1] as Model3D;
                         group.Children.Add(itemk1);
