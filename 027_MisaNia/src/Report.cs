@@ -176,9 +176,9 @@ namespace MisaNia
             using (LegacyReportsViewerForm vForm = new LegacyReportsViewerForm(cPPLMain, true))
             {
                 cPPLMain.SetToolFormPosition(vForm);
-                // Counting here starts at 1, so SubtypeIndex n selects the nth entry. If no entry
-                // matches, cSelectedReport is left unset.
-                Int32 vIndex = 1;
+                // Counting here starts at 0, as in Name, so SubtypeIndex n selects the entry Name
+                // shows. If no entry matches, cSelectedReport is left unset.
+                Int32 vIndex = 0;
                 foreach (KeyValuePair<String, String> vKVP in cAvailableRDLCfiles)
                 {
                     if (SubtypeIndex == vIndex)
@@ -200,7 +200,7 @@ namespace MisaNia
                 cPPLMain = pPPLMain;
                 using (LegacyReportsViewerForm vForm = new LegacyReportsViewerForm(cPPLMain, false))
                 {
-                    Int32 vIndex = 1;
+                    Int32 vIndex = 0;
                     foreach (KeyValuePair<String, String> vKVP in cAvailableRDLCfiles)
                     {
                         // The form is shown minimized before the matching entry is rendered, and
@@ -236,7 +236,7 @@ namespace MisaNia
                 cPPLMain = pPPLMain;
                 using (LegacyReportsViewerForm vForm = new LegacyReportsViewerForm(cPPLMain, false))
                 {
-                    Int32 vIndex = 1;
+                    Int32 vIndex = 0;
                     foreach (KeyValuePair<String, String> vKVP in cAvailableRDLCfiles)
                     {
                         vForm.WindowState = FormWindowState.Minimized;
