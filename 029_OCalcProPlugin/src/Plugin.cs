@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -411,11 +412,11 @@ namespace OCalcProPlugin
             {
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    return pInches.ToString();
+                    return pInches.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInches * 25.4).ToString();
+                    return (pInches * 25.4).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -437,7 +438,7 @@ namespace OCalcProPlugin
             /// </summary>
             private String RadiansToRotationUnits(Double pRadians)
             {
-                return Math.Round((pRadians * 180) / Math.PI, 2).ToString();
+                return Math.Round((pRadians * 180) / Math.PI, 2).ToString(CultureInfo.InvariantCulture);
             }
 
             /// <summary>
@@ -448,11 +449,11 @@ namespace OCalcProPlugin
             {
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    return pInput.ToString("G8");
+                    return pInput.ToString("G8", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 645.16).ToString("G8");
+                    return (pInput * 645.16).ToString("G8", CultureInfo.InvariantCulture);
                 }
             }
 
@@ -463,11 +464,11 @@ namespace OCalcProPlugin
             {
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    return pInput.ToString("G8");
+                    return pInput.ToString("G8", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 416231.426).ToString("G8");
+                    return (pInput * 416231.426).ToString("G8", CultureInfo.InvariantCulture);
                 }
             }
 
@@ -480,11 +481,11 @@ namespace OCalcProPlugin
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
                     Double F = pInput / 1000;
-                    return F.ToString();
+                    return F.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 0.006894759086775369).ToString();
+                    return (pInput * 0.006894759086775369).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -497,11 +498,11 @@ namespace OCalcProPlugin
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
                     Double F = pInput / 1000;
-                    return F.ToString();
+                    return F.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 2.76799047E-8).ToString();
+                    return (pInput * 2.76799047E-8).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -514,11 +515,11 @@ namespace OCalcProPlugin
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
                     Double F = pInput / 1000;
-                    return F.ToString("0.00###E+0");
+                    return F.ToString("0.00###E+0", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 4.448_221_628_25).ToString("0.00###E+0");
+                    return (pInput * 4.448_221_628_25).ToString("0.00###E+0", CultureInfo.InvariantCulture);
                 }
             }
 
@@ -539,7 +540,7 @@ namespace OCalcProPlugin
             }
 
             /// <summary>
-            /// ENGLISH gives kip-in by dividing by 1000. METRIC multiplies by about 4.448 and is
+            /// ENGLISH gives kip-in by dividing by 1000. METRIC multiplies by about 4.448 times 25.4 and is
             /// labelled N_mm in the header.
             /// </summary>
             private String InLbsToMomentUnits(Double pInput)
@@ -547,11 +548,11 @@ namespace OCalcProPlugin
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
                     Double F = pInput / 1000;
-                    return F.ToString();
+                    return F.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 4.448_221_609).ToString();
+                    return (pInput * 4.448_221_609 * 25.4).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -575,11 +576,11 @@ namespace OCalcProPlugin
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
                     Double F = pInput / 1000;
-                    return F.ToString();
+                    return F.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput * 0.175126835).ToString();
+                    return (pInput * 0.175126835).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -591,27 +592,27 @@ namespace OCalcProPlugin
             {
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    return pInput.ToString();
+                    return pInput.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return (pInput / 1.8).ToString();
+                    return (pInput / 1.8).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
             /// <summary>
-            /// Converts an absolute temperature: 212 F becomes 100 C. This is applied to the DeltaT
-            /// fields as well.
+            /// Converts a temperature difference: 180 F becomes 100 C. This is applied to the DeltaT
+            /// fields.
             /// </summary>
             private String DegFarenToTempUnits(Double pFahrenheit)
             {
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    return pFahrenheit.ToString();
+                    return pFahrenheit.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return ((pFahrenheit - 32) / 1.8).ToString();
+                    return (pFahrenheit / 1.8).ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -643,11 +644,11 @@ namespace OCalcProPlugin
                 // use, or the labels won't match the numbers.
                 if (cUnitsConvention == UNITS_CONVENTION.ENGLISH)
                 {
-                    Format("#", "in", "in", "in", "deg");
+                    Format("#", "in", "in", "in", "in");
                 }
                 else
                 {
-                    Format("#", "mm", "mm", "mm", "deg");
+                    Format("#", "mm", "mm", "mm", "mm");
                 }
 
                 foreach (Node lNode in cNodes)
@@ -656,7 +657,7 @@ namespace OCalcProPlugin
                         InchesToLengthUnits(lNode.cCoordinateX),
                         InchesToLengthUnits(lNode.cCoordinateY),
                         InchesToLengthUnits(lNode.cCoordinateZ),
-                        RadiansToRotationUnits(lNode.cNodeRadius),
+                        InchesToLengthUnits(lNode.cNodeRadius),
                         Comment(lNode.cNodeName));
                 }
 
@@ -731,7 +732,7 @@ namespace OCalcProPlugin
 
                 Format(SBool(cSheerDeformation), "# include shear deformation");
                 Format(SBool(cGeometricStiffness), "# include geometric stiffness");
-                Format(cExagStatic.ToString(), "# exaggerate static mesh deformations");
+                Format(Convert.ToString(cExagStatic, CultureInfo.InvariantCulture), "# exaggerate static mesh deformations");
 
                 // When internal forces are off, -1 is written as the increment.
                 if (cInternalForce == false)
@@ -740,7 +741,7 @@ namespace OCalcProPlugin
                 }
                 else
                 {
-                    Format(cInternalForceIncr.ToString(), "# x-axis increment for internal forces");
+                    Format(Convert.ToString(cInternalForceIncr, CultureInfo.InvariantCulture), "# x-axis increment for internal forces");
                 }
 
                 Skip();
@@ -972,9 +973,9 @@ namespace OCalcProPlugin
                             InchesToLengthUnits(lNodeSettling.cNodeSettlingX),
                             InchesToLengthUnits(lNodeSettling.cNodeSettlingY),
                             InchesToLengthUnits(lNodeSettling.cNodeSettlingZ),
-                            lNodeSettling.cNodeRackingX.ToString(),
-                            lNodeSettling.cNodeRackingY.ToString(),
-                            lNodeSettling.cNodeRackingZ.ToString(),
+                            Convert.ToString(lNodeSettling.cNodeRackingX, CultureInfo.InvariantCulture),
+                            Convert.ToString(lNodeSettling.cNodeRackingY, CultureInfo.InvariantCulture),
+                            Convert.ToString(lNodeSettling.cNodeRackingZ, CultureInfo.InvariantCulture),
                             Comment(lNodeSettling.cNodeSettlingName));
                     }
                 }
