@@ -288,7 +288,7 @@ namespace ET_Truss_Selector
             // Height 0 is the groundline. GCU is groundline bending over structure capacity: 45000
             // / 60000 gives 75%.
             BendingComponent lBendingComponent = cPPLMain.CurrentPoleLoadInfo.PoleBendingMomentAtHeight(0);
-            double lBending = DisplayBending(lBendingComponent.BendingMagnitude);
+            double lBending = lBendingComponent.BendingMagnitude;
             ShowInfo("Restored GCU", Math.Round((lBending / cTrussCalcs.cStructureMaxRatedCapacity_C84) * 100, 1).ToString() + "%");
 
             this.selectedTruss.SelectedIndex = 0;
@@ -387,7 +387,7 @@ namespace ET_Truss_Selector
             for (int lHeight = 1; lHeight <= cPole.PoleLengthAboveGroundline; lHeight++)
             {
                 BendingComponent lBendingMomentAtHeight = lPoleLoadInfo.PoleBendingMomentAtHeight(lHeight);
-                double lBendingMomentAtHeightMagnitude = DisplayBending(lBendingMomentAtHeight.BendingMagnitude);
+                double lBendingMomentAtHeightMagnitude = lBendingMomentAtHeight.BendingMagnitude;
                 double lCapacityMomentAtHeightMagnitude = lPoleLoadInfo.BendingMomentCapacityAtHeight(lHeight);
                 if (lBendingMomentAtHeightMagnitude > lCapacityMomentAtHeightMagnitude)
                 {
@@ -501,7 +501,7 @@ namespace ET_Truss_Selector
                 this.UpdateInfo("Original MCU", Math.Round(lReportParameters.Sum_MCU, 1).ToString() + "% @" + lReportParameters.Sum_MCU_Height.ToString(), false);
 
                 BendingComponent lBendingComponent = cPPLMain.CurrentPoleLoadInfo.PoleBendingMomentAtHeight(0);
-                double lBending = DisplayBending(lBendingComponent.BendingMagnitude);
+                double lBending = lBendingComponent.BendingMagnitude;
                 UpdateInfo("Restored GCU", Math.Round((lBending / cTrussCalcs.cStructureMaxRatedCapacity_C84) * 100, 1).ToString() + "%", false);
             }
             else
@@ -849,6 +849,15 @@ namespace ET_Truss_Selector
             if (!this.cProcChanges)
             {
                 return;
+            }
+
+            if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
+            {
+                this.cTrussCalcs.cLengthFt = (int)Math.Round(PPLGridModel.Attribute.MetersToInches((double)this.trussLength.Value) / 12.0);
+            }
+            else
+            {
+                this.cTrussCalcs.cLengthFt = (int)Math.Round((double)this.trussLength.Value);
             }
 
             if (this.selectedTruss.SelectedIndex > 0)
@@ -1497,7 +1506,7 @@ namespace ET_Truss_Selector
             this.AddRow(lTable1);
 
             BendingComponent lBendingComponent = cPPLMain.CurrentPoleLoadInfo.PoleBendingMomentAtHeight(0);
-            double lBending = DisplayBending(lBendingComponent.BendingMagnitude);
+            double lBending = lBendingComponent.BendingMagnitude;
 
             lTable1 = new CellDefinition[]
             {
