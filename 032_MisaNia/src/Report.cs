@@ -13,6 +13,7 @@ namespace MisaNia {
         private Document cDocument;
         private Section section;
         private PPLMain cPPLMain;
+        private int heatmapCntr = 1;
 
         // count of the sub-types of this report sdk
         public override int SubtypesCount {
@@ -79,6 +80,7 @@ namespace MisaNia {
 
             // Create a document and set up some styles
             cDocument = new Document();
+            heatmapCntr = 1;
 
             // Each MigraDoc document needs at least one section and some default styles.
             // Add the default styles to the document.
@@ -123,7 +125,6 @@ namespace MisaNia {
                 LOL = pole.GetValueDouble("LineOfLead");
             }
 
-            int heatmapCntr = 1;
             // The solver check comes before the cast, so a structure that was never solved
             // produces no element sections at all.
             if (cPPLMain.CurrentPoleLoadInfo != null && cPPLMain.CurrentPoleLoadInfo.cLAC.SolverType != LoadAnalysisConstants.SOLVER.NO_SOLVER
