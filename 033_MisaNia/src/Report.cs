@@ -244,7 +244,7 @@ namespace MisaNia
                         double h_scale = max_height / i_width;
                         double v_scale = max_width / i_height;
                         if (h_scale < v_scale)
-                            ii.Width = new Unit(max_scale, UnitType.Inch);
+                            ii.Width = new Unit(max_height, UnitType.Inch);
                         else
                             ii.Height = new Unit(max_width, UnitType.Inch);
                     }
@@ -260,9 +260,9 @@ namespace MisaNia
                         // The smaller ratio marks the limiting side; a 700x800 image gives
                         // 6.76/700 = 0.0097 against 9.75/800 = 0.0122, so width limits.
                         if (h_scale < v_scale)
-                            ii.Width = new Unit(7.5, UnitType.Inch);
+                            ii.Width = new Unit(max_width, UnitType.Inch);
                         else
-                            ii.Height = new Unit(max_scale, UnitType.Inch);
+                            ii.Height = new Unit(max_height, UnitType.Inch);
                     }
                 }
             }

@@ -121,7 +121,7 @@ namespace MisaNia
 
                     // Only one dimension is set, so the image keeps its aspect ratio.
                     if (vImageRatio < vRatio2)
-                        vImage.Width = new Unit(10.0, UnitType.Inch);
+                        vImage.Width = new Unit(vWidth_Landscape, UnitType.Inch);
                     else
                         vImage.Height = new Unit(vHeight_Landscape, UnitType.Inch);
                 }
@@ -138,9 +138,9 @@ namespace MisaNia
                     double vRatio2 = (double)vWidth_Landscape / (double)vActualHeight;
 
                     if (vImageRatio < vRatio2)
-                        vImage.Width = new Unit(7.5, UnitType.Inch);
+                        vImage.Width = new Unit(vHeight_Landscape, UnitType.Inch);
                     else
-                        vImage.Height = new Unit(10.0, UnitType.Inch);
+                        vImage.Height = new Unit(vWidth_Landscape, UnitType.Inch);
                 }
             }
             catch { }
