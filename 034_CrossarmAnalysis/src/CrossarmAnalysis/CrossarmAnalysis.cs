@@ -408,7 +408,7 @@ namespace CrossarmAnalysis
       wLabel = "Allowable Capacity:";
       // Allowable stress equals the modulus of rupture times the strength factor. For example,
       // 8000 × 0.5 gives 4000.
-      AddRowThreeVals(wTable, 0, wLabel, Colors.LightBlue, ReportingUnitsConversion.PsiOrKpa(pCali.StressCapacityUnfactored).ToString("0.0") + wPsiString, Colors.SkyBlue, " X " + ReportingUnitsConversion.PsiOrKpa(pCali.CrossarmSF).ToString("0.00"), Colors.SkyBlue, " = " + ReportingUnitsConversion.PsiOrKpa(pCali.StressCapacityUnfactored * pCali.CrossarmSF).ToString("0.0") + wPsiString, Colors.SkyBlue, true);
+      AddRowThreeVals(wTable, 0, wLabel, Colors.LightBlue, ReportingUnitsConversion.PsiOrKpa(pCali.StressCapacityUnfactored).ToString("0.0") + wPsiString, Colors.SkyBlue, " X " + pCali.CrossarmSF.ToString("0.00"), Colors.SkyBlue, " = " + ReportingUnitsConversion.PsiOrKpa(pCali.StressCapacityUnfactored * pCali.CrossarmSF).ToString("0.0") + wPsiString, Colors.SkyBlue, true);
 
       // Arm analysis
       try
@@ -628,7 +628,7 @@ namespace CrossarmAnalysis
           // Stop processing spans with parents of spans and add them to the total list
           if (sChild is PPLSpan && !(sChild.Parent is PPLSpanBundle))
           {
-           ((PPLSpan)sChild).PrepareForBuildForceSummary(cLAC, PPLElement.FORCE_SUMMARY_MODE.Isolated);
+           ((PPLSpan)sChild).PrepareForBuildForceSummary(wl, PPLElement.FORCE_SUMMARY_MODE.Isolated);
           }
         }
 
@@ -641,7 +641,7 @@ namespace CrossarmAnalysis
           // Stop processing spans with parents of spans and add them to the total list
           if (sChild is PPLSpan && !(sChild.Parent is PPLSpanBundle))
           {
-            ForceSummary wrFS = sChild.BuildForceSummary(cLAC, PPLElement.FORCE_SUMMARY_MODE.Isolated);
+            ForceSummary wrFS = sChild.BuildForceSummary(wl, PPLElement.FORCE_SUMMARY_MODE.Isolated);
             wTotalInsulatorLoad.Plus(wrFS);
           }
         }
