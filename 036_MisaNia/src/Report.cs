@@ -85,8 +85,8 @@ namespace MisaNia
             tR[1].AddParagraph("Structure\nType");
             tR[2].AddParagraph("Guying\nStatus");
 
-            // The header units follow the global units convention, while column 4 always reads the
-            // foot-pound field of the groundline moment.
+            // The header units follow the global units convention, and columns 3 and 4 convert the
+            // foot-pound capacity and groundline moment to match.
             if (LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
             {
                 tR[3].AddParagraph("Bending\nMoment\nCapacity\n(N-M)");
@@ -122,8 +122,12 @@ namespace MisaNia
             // column.
             tR[1].AddParagraph(pPole.StructureType.ToString().Replace("_", "\n"));
             tR[2].AddParagraph(cPPLMain.cCapReport.poleCapacitySummary1.GuyWireStatus.Text.Replace(" / ", "\n"));
-            tR[3].AddParagraph(cPPLMain.CurrentPoleLoadInfo.BendingMomentCapacityAtHeight(0).ToString("0.0"));
-            tR[4].AddParagraph(cPPLMain.CurrentPoleLoadInfo.GLMoment(true).cFootLbs.ToString("0.0"));
+            tR[3].AddParagraph((LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC
+                ? cPPLMain.CurrentPoleLoadInfo.BendingMomentCapacityAtHeight(0) * 1.3558179483314004
+                : cPPLMain.CurrentPoleLoadInfo.BendingMomentCapacityAtHeight(0)).ToString("0.0"));
+            tR[4].AddParagraph((LanlaNex.PPLGridModel.Attribute.UnitsConvention == LanlaNex.PPLGridModel.Attribute.UNITS_CONVENTION.METRIC
+                ? cPPLMain.CurrentPoleLoadInfo.GLMoment(true).cFootLbs * 1.3558179483314004
+                : cPPLMain.CurrentPoleLoadInfo.GLMoment(true).cFootLbs).ToString("0.0"));
             // The percentages are copied as the summary view shows them, with a percent sign
             // appended.
             tR[5].AddParagraph(cPPLMain.cCapReport.poleCapacitySummary1.PercentAtGL.Text + "%");
