@@ -44,7 +44,7 @@ namespace LoadCalc
         }
 
         /// <summary>
-        /// StrutHeightSpecification is not copied; the copy keeps the default strut height.
+        /// StrutHeightSpecification is copied along with the main height.
         /// </summary>
         public CollectedGuy( CollectedGuy pOriginal )
         {
@@ -54,6 +54,9 @@ namespace LoadCalc
 
             this.HeightSpecification.DistanceInInches = pOriginal.HeightSpecification.DistanceInInches;
             this.HeightSpecification.Type             = pOriginal.HeightSpecification.Type;
+
+            this.StrutHeightSpecification.DistanceInInches = pOriginal.StrutHeightSpecification.DistanceInInches;
+            this.StrutHeightSpecification.Type             = pOriginal.StrutHeightSpecification.Type;
 
             this.DistanceAndBearing = new DistanceBearingPair( pOriginal.DistanceAndBearing.DistanceFt , pOriginal.DistanceAndBearing.BearingDeg );
             this.Owner              = pOriginal.Owner;
