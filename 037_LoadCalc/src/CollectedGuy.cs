@@ -83,7 +83,7 @@ namespace LoadCalc
         {
             pWriter.StartBlock( this.SerializationKey );
             pWriter.SetAttr( "Type" , this.Type.ToString() );
-            pWriter.SetAttr( "Diam" , this.WireDiameterIn.ToString() );
+            pWriter.SetAttr( "Diam" , this.WireDiameterIn.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
             pWriter.SetAttr( "Owner" , this.Owner );
             pWriter.SetAttr( "Aux"  , this.Aux );
 

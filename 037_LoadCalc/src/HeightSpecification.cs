@@ -47,7 +47,7 @@ namespace LoadCalc
         public void Save( SerializationWriter pWriter , string pSeriaizationKey )
         {
             pWriter.StartBlock( pSeriaizationKey );
-            pWriter.SetAttr( "Dist" , this.DistanceInInches.ToString() );
+            pWriter.SetAttr( "Dist" , this.DistanceInInches.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
             pWriter.SetAttr( "Type" , this.Type.ToString() );
             pWriter.EndBlock();
         }

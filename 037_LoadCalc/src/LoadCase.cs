@@ -964,10 +964,10 @@ namespace LoadCalc
         foreach (KeyValuePair<double, double> k in TensionTable)
         {
           pWriter.StartBlock("Tension");
-          // Dist and Tens are written with the culture-dependent ToString. They need to be parsed
-          // back by GetAttrDouble in a compatible format for the round-trip to hold.
-          pWriter.SetAttr("Dist", k.Key.ToString());
-          pWriter.SetAttr("Tens", k.Value.ToString());
+          // Dist and Tens are written in the invariant culture, the format GetAttrDouble parses
+          // back, so the round-trip holds under any culture.
+          pWriter.SetAttr("Dist", k.Key.ToString(System.Globalization.CultureInfo.InvariantCulture));
+          pWriter.SetAttr("Tens", k.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
           pWriter.EndBlock();
         }
 

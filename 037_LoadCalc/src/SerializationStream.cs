@@ -54,9 +54,8 @@ namespace LoadCalc
             }
             else 
             {
-                // Parses with the current culture, so a decimal separator written under another
-                // culture may fail and return 0.0.
-                if (Double.TryParse(lString, out lVal))
+                // Parses with the invariant culture that the writers use.
+                if (Double.TryParse(lString, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out lVal))
                 {
                     return lVal;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Globalization;
 
 namespace LoadCalc
 {
@@ -30,7 +31,8 @@ namespace LoadCalc
                 // Null properties are skipped, so on restore they read back as whatever GetAttr
                 // returns for a missing attribute.
                 if( aData == null ) continue;
-                pWriter.SetAttr( aProp.Name , aData.ToString() );
+                var aFormattable = aData as IFormattable;
+                pWriter.SetAttr( aProp.Name , aFormattable != null ? aFormattable.ToString( null , CultureInfo.InvariantCulture ) : aData.ToString() );
             }
 
             this.SaveChildren( pWriter );
@@ -67,13 +69,13 @@ namespace LoadCalc
 
                     if( aType == typeof( double ) )
                     {
-                        aProp.SetValue( this , Convert.ToDouble( aKey ) );
+                        aProp.SetValue( this , Convert.ToDouble( aKey , CultureInfo.InvariantCulture ) );
                         continue;
                     }
 
                     if( aType == typeof( int ) )
                     {
-                        aProp.SetValue( this , Convert.ToInt32( aKey ) );
+                        aProp.SetValue( this , Convert.ToInt32( aKey , CultureInfo.InvariantCulture ) );
                         continue;
                     }
 
@@ -91,7 +93,7 @@ namespace LoadCalc
 
                     if( aType == typeof( DateTime ) )
                     {
-                        aProp.SetValue( this , DateTime.Parse( aKey ) );
+                        aProp.SetValue( this , DateTime.Parse( aKey , CultureInfo.InvariantCulture ) );
                         continue;
                     }
                 }
