@@ -95,8 +95,12 @@ namespace OCalcLE_Engine
 
         public double GetRawGravityLoad()
         {
-            // Unlike the horizontal raw accessors, NaN is not guarded here: if no vertical factor
-            // was set the result is NaN, and a factor of 0 gives infinity or NaN.
+            // As with the horizontal raw accessors, 0 is returned while no vertical factor is set;
+            // a factor of 0 gives infinity or NaN.
+            if (double.IsNaN(cFactorAppliedVertical))
+            {
+                return 0;
+            }
             return cForceVertical / cFactorAppliedVertical;
         }
 
