@@ -449,7 +449,15 @@ namespace OCalcLE_Test
 
         private void AutoGuy(double pGuyAngleDegrees, HeightSpecification pHeight)
         {
-            LoadCase lse = cSchema.LoadCases.Get(loadCaseCombo.Text);
+            LoadCase lse;
+            try
+            {
+                lse = cSchema.LoadCases.Get(loadCaseCombo.Text);
+            }
+            catch
+            {
+                return;
+            }
             // With guy templates, each template gets a submenu of the three guy types. Otherwise a
             // flat menu creates a guy with no template key.
             if (lse.AvailableGuys.Count > 0)
@@ -800,8 +808,15 @@ namespace OCalcLE_Test
                 string baykey = ParseString(dr.Cells[0].Value).Trim();
                 if (baykey != string.Empty)
                 {
-                    cAnalysis.Bays.Add(baykey, new DistanceBearingPair(baykey,
-                        ParseDval(dr.Cells[1].Value), ParseDval(dr.Cells[2].Value)));
+                    try
+                    {
+                        // A repeated target keeps the first row's values.
+                        cAnalysis.Bays.Add(baykey, new DistanceBearingPair(baykey,
+                            ParseDval(dr.Cells[1].Value), ParseDval(dr.Cells[2].Value)));
+                    }
+                    catch (ArgumentException)
+                    {
+                    }
                 }
             }
         }
@@ -867,7 +882,15 @@ namespace OCalcLE_Test
                 selectedSpecialWoodPole.Text = string.Empty;
                 selectedManufacturedPole.Text = string.Empty;
             }
-            TestSetup(false);
+            try
+            {
+                TestSetup(false);
+            }
+            catch (Exception exe)
+            {
+                if (speciesCombo.SelectedIndex >= 0)
+                    MessageBox.Show(exe.Message);
+            }
         }
 
         /// <summary>
