@@ -299,6 +299,7 @@ namespace OCalcLE_Test
                     }
                     // len is passed as the strut height, so every guy gets a 120 inch strut.
                     GroupGuyDisplay gd = new GroupGuyDisplay(tp, len, c, ht, guy.ToString());
+                    gd.cDisplayGuyRight = rightSide;
                     gd.cElements.Add(pElement);
                     this.cGroupDisplays.Add(gd);
                 }
@@ -666,6 +667,7 @@ namespace OCalcLE_Test
                     // now draw spans and lines
                     foreach (GroupDisplay gd in cGroupDisplays)
                     {
+                        gd.cButtonRects.Clear();
                         // draft break
                         if (gd as GroupDraftingBreakDisplay != null)
                         {
@@ -819,7 +821,7 @@ namespace OCalcLE_Test
                                     Rectangle rect = new Rectangle(testSpanButtonLeft, (int)(lp2.Y - (ggeSize / 2)), ggeSize, ggeSize);
                                     Corvus3DButton.Draw3DButton(rect, "", pGraphics, false, Color.White, p.Color, p.Color, 3, true, false, false, false);
                                     // These rects are hit targets for MouseUp. They are cleared
-                                    // only when RebuildScene recreates the groups.
+                                    // at the start of each paint.
                                     gspan.cButtonRects.Add(rect);
                                 }
                             }
@@ -1294,8 +1296,8 @@ namespace OCalcLE_Test
         public event GGE_EventHandler GGE_Performed;
 
         /// <summary>
-        /// Opens the height dialog preset to the group's displayed height in feet, rounded to one
-        /// decimal; this differs from the actual height while the drafting break stretches groups.
+        /// Opens the height dialog preset to the group's actual height in feet, rounded to one
+        /// decimal.
         /// On OK every element in the group gets the same absolute height, the scene is rebuilt so
         /// groups re-merge, and GGE_Performed fires afterwards. Cancel changes nothing and raises
         /// no event.
@@ -1305,7 +1307,7 @@ namespace OCalcLE_Test
             using (GGE g = new GGE())
             {
                 g.HeightMode();
-                OCalcLE_Control.MakeLegalNumericUpDownValue(g.leadLengthFt, Math.Round(selectedGroup.cDisplayedHeightFromButt / 12, 1));
+                OCalcLE_Control.MakeLegalNumericUpDownValue(g.leadLengthFt, Math.Round(selectedGroup.cActualHeightFromButt / 12, 1));
                 if (g.ShowDialog(this) == DialogResult.OK)
                 {
                     foreach (object o in selectedGroup.cElements)
