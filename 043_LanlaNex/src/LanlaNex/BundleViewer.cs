@@ -723,6 +723,14 @@ namespace LanlaNex
 			{
 				float len = (float)Math.Sqrt(LengthSquared(p));
 
+				if (len == 0)
+				{
+					// Coincident centers have no direction, so a downward unit vector is used.
+					p.X = 0f;
+					p.Y = 1f;
+					return;
+				}
+
 				p.X /= len;
 				p.Y /= len;
 			}
