@@ -111,8 +111,8 @@ namespace LanlaNex
             // Launch datepicker dialog
             using (DatePicker v_picker = new DatePicker() )
             {
-                v_picker.monthCalendar1.SelectionRange.Start = v_timeVal;
-                v_picker.monthCalendar1.SelectionRange.End = v_timeVal;
+                v_picker.monthCalendar1.SelectionStart = v_timeVal;
+                v_picker.monthCalendar1.SelectionEnd = v_timeVal;
                 Rectangle vRect = pGrid.RectangleToScreen(pRect);
                 v_picker.Location = new Point(vRect.X - 5, vRect.Y - 5);
                 DialogResult vR = v_picker.ShowDialog();
