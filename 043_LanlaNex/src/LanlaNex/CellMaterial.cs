@@ -145,12 +145,12 @@ namespace LanlaNex
 
                // Edit it along with the substitute
                DialogResult vResult = vNewMaterial.CreateNewElementFromScratchOrSubstitute(cOBRAVOMain, true);
-               // On cancel the new child is removed again, but CellValue is still set from its
-               // name below and true is returned.
+               // On cancel the new child is removed again and the edit ends without a change.
                if (vResult != DialogResult.OK)
                {
                    // Remove it
                    cElement.Children.Remove(vNewMaterial);
+                   return false;
                }
                // Set our string...
                CellValue = vNewMaterial.Name;
