@@ -42,7 +42,7 @@ namespace LanlaNex
                     }
                     else
                     {
-                        return Math.Round(OBRAVOGridModel.Attribute.InchesToMeters(val)).ToString();
+                        return Math.Round(OBRAVOGridModel.Attribute.InchesToMeters(val), 2).ToString();
                     }
                 }
                 else
