@@ -55,7 +55,7 @@ namespace LanlaNex.FemUtilities
                     if (node.cNodeName != null)
                         n.DescriptionString = node.cNodeName;
                     n.X = node.cCoordinateX;
-                    // The Y axis is mirrored. Y coordinates, Y forces and Y moments are all
+                    // The Y axis is mirrored. Y coordinates, Y forces and X and Z moments are all
                     // negated together, so a load keeps its direction relative to the geometry.
                     n.Y = -node.cCoordinateY;
                     n.Z = node.cCoordinateZ;
@@ -80,9 +80,9 @@ namespace LanlaNex.FemUtilities
                             nl.SetValue("LoadX", load.cForceX);
                             nl.SetValue("LoadY", -load.cForceY);
                             nl.SetValue("LoadZ", load.cForceZ);
-                            nl.SetValue("MomentX", load.cMomentX);
-                            nl.SetValue("MomentY", -load.cMomentY);
-                            nl.SetValue("MomentZ", load.cMomentZ);
+                            nl.SetValue("MomentX", -load.cMomentX);
+                            nl.SetValue("MomentY", load.cMomentY);
+                            nl.SetValue("MomentZ", -load.cMomentZ);
                             n.AddChild(nl);
                         }
                     }
