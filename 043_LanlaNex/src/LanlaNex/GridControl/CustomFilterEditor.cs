@@ -598,7 +598,7 @@ namespace LanlaNex.GridControl
             try
             {
                 string lPath = gFiltersPath + cElementSchemaKey + ".txt";
-                // Errors in this block are not logged or reported, and the dialog still closes
+                // Errors in this block are logged but not reported, and the dialog still closes
                 // with OK.
                 PPLMain.FileDelete(lPath);
                 using (System.IO.StreamWriter lWriter = new System.IO.StreamWriter(lPath))
@@ -615,8 +615,9 @@ namespace LanlaNex.GridControl
                     }
                 }
             }
-            catch
+            catch (Exception lException)
             {
+                PPLMain.LogException(lException);
             }
         }
     }
