@@ -47,8 +47,8 @@ namespace LanlaNex
             {
                 pParentWindow.SetToolFormPosition(pF, false);
                 pF.Tag = this;
-                // Reports OK only when the form leaves a node load in its Tag.
-                if ((pF.ShowDialog() == DialogResult.OK) && (pF.Tag is OBRAVONodeLoad))
+                // Reports OK only when the form leaves a beam load in its Tag.
+                if ((pF.ShowDialog() == DialogResult.OK) && (pF.Tag is OBRAVOBeamLoad))
                 {
                     return DialogResult.OK;
                 }
