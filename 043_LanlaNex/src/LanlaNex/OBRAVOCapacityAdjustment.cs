@@ -66,10 +66,10 @@ namespace LanlaNex
 
                 if (newElementForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    // The dialog may replace Tag with a different element; only a wood pole damage
-                    // or decay element counts as a successful creation, so any other OK result is
+                    // The dialog may replace Tag with a different element; only a capacity
+                    // adjustment element counts as a successful creation, so any other OK result is
                     // reported as Cancel.
-                    if (newElementForm.Tag is OBRAVOWoodPoleDamageOrDecay)
+                    if (newElementForm.Tag is OBRAVOCapacityAdjustment)
                     {
                         return DialogResult.OK;
                     }
