@@ -93,9 +93,12 @@ namespace LanlaNex
         {
             foreach (var row in cRows)
             {
-                // Only the first cell of each row is checked.
-                if (row.cCells.Count > 0 && row.cCells[0].cElement == pElem)
-                    return true;
+                // Every cell of each row is checked, since each column holds its own element.
+                foreach (var cell in row.cCells)
+                {
+                    if (cell != null && cell.cElement == pElem)
+                        return true;
+                }
             }
             return false;
         }
