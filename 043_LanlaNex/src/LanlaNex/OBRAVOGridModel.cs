@@ -43,14 +43,14 @@ namespace LanlaNex
                 foreach (KeyValuePair<string, Object> lPair in cObjects)
                 {
                     pHtml.WriteLine("<BR><HR>");
-                    lPair.Value.Dump(pSection, pHtml);
+                    lPair.Value.Dump(null, pHtml);
                 }
             }
             if (pSection != null)
             {
                 foreach (KeyValuePair<string, Object> lPair in cObjects)
                 {
-                    lPair.Value.Dump(pSection, pHtml);
+                    lPair.Value.Dump(pSection, null);
                 }
             }
         }
@@ -204,7 +204,7 @@ namespace LanlaNex
                     foreach (Attribute lAttr in cAttributes)
                     {
                         lPara.AddText("  \n");
-                        lAttr.Dump(lPara, pHtml);
+                        lAttr.Dump(lPara, null);
                     }
                 }
             }
