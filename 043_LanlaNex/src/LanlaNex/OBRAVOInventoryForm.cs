@@ -909,7 +909,7 @@ namespace LanlaNex
         /// </summary>
         public DragDropEffects GetDropEffect(OBRAVOElement pCandidateDropTargetElement, bool pSourceIs3Dview = false)
         {
-          if (pCandidateDropTargetElement == null)
+          if (pCandidateDropTargetElement == null || OBRAVOMain.gDraggingElement == null)
             return DragDropEffects.None;
 
           // Note: The drop pocess is two part.  To drop you first must have a candidate drop target
@@ -1092,7 +1092,7 @@ namespace LanlaNex
             }
             return;
           }
-          if (!(overNode.Tag is OBRAVOElement))
+          if (!(overNode.Tag is OBRAVOElement) || OBRAVOMain.gDraggingElement == null)
             return;
 
           // The substitution branches below are all tested before the segment redirect. A span
@@ -2308,7 +2308,7 @@ namespace LanlaNex
                 {
                   // add descriptions for segments
                   lMenu.AppendSeparator();
-                  foreach (OBRAVOElement.LegalChildrenIterator.LegalChild lLegalChild in elemOver.LegalChildren_Iterator.cLegalList)
+                  foreach (OBRAVOElement.LegalChildrenIterator.LegalChild lLegalChild in elemOver.Parent.LegalChildren_Iterator.cLegalList)
                   {
                     Type lT = lLegalChild.cType;
                     if (lT != typeof(OBRAVOSegment))
@@ -2372,7 +2372,7 @@ namespace LanlaNex
                   && elemOver.Parent is OBRAVOSegmentedPole)
                 {
                   // add descriptions for segments
-                  foreach (OBRAVOElement.LegalChildrenIterator.LegalChild lLegalChild in elemOver.LegalChildren_Iterator.cLegalList)
+                  foreach (OBRAVOElement.LegalChildrenIterator.LegalChild lLegalChild in elemOver.Parent.LegalChildren_Iterator.cLegalList)
                   {
                     Type lT = lLegalChild.cType;
                     if (lT != typeof(OBRAVOSegment))
