@@ -708,7 +708,7 @@ namespace LanlaNex
 
             OBRAVOGridModel.Attribute attrLineDavit = thisSchema.AddAttrDef("DavitAngle", "Davit angle in radians.", OBRAVOGridModel.Attribute.ATTR_TYPE.TRACKERA, 10);
             // The default davit angle is 68 degrees, written in radians.
-            attrLineDavit.cDefaultValue = (1.1868238913561442).ToString(); // 68 Degrees
+            attrLineDavit.cDefaultValue = (1.1868238913561442).ToString(System.Globalization.CultureInfo.InvariantCulture); // 68 Degrees
             attrLineDavit.cDisplayUnits = OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_RADIANS_display_as_DEGREES_SIGNED;
             attrLineDavit.DisplayedName = "Davit Angle (°)";
             attrLineDavit.cFormat = "0.0";

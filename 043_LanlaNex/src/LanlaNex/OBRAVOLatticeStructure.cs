@@ -816,7 +816,7 @@ namespace LanlaNex
                 z.cDisplayUnits = OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_PERSEC_PERSEC_display_as_FEET_PERSEC_PERSEC_or_METERS_PERSEC_PERSEC;
                 z.DisplayedName = "Grav Accel Z (ft/s/s)";
                 z.cFormat = "0.000";
-                z.cDefaultValue = 2.6811666666666665.ToString();
+                z.cDefaultValue = 2.6811666666666665.ToString(CultureInfo.InvariantCulture);
                 z.cGroup = GravGroup;
             }
         }

@@ -269,7 +269,7 @@ namespace LanlaNex
             lAttribute.DisplayedName = "Density (lb/ft^3)";
             lAttribute.cDisplayUnits = OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_POUNDS_PER_CUBIC_INCH_display_as_POUNDS_PER_CUBIC_FOOT_or_KILOGRAMS_PER_CUBIC_METER; 
             // The default is held in the storage unit, lb/in^3, while the grid shows lb/ft^3.
-            lAttribute.cDefaultValue = 0.034722222222222224.ToString(); 
+            lAttribute.cDefaultValue = 0.034722222222222224.ToString(System.Globalization.CultureInfo.InvariantCulture); 
             lAttribute.cFormat = "0.00###E+0";
             lAttribute.cGroup = lGroup;
             lAttribute.cUserLevelRequiredForEdit = 100;

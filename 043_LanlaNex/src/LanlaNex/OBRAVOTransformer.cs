@@ -292,7 +292,7 @@ namespace LanlaNex {
 
 			OBRAVOGridModel.Attribute anArgCanSpacing = aObject.AddAttrDef("Array Angle"
 																	   , "Angle between cans", Attribute.ATTR_TYPE.TRACKERA, 10);
-			anArgCanSpacing.cDefaultValue = (System.Math.PI / 2).ToString();
+			anArgCanSpacing.cDefaultValue = (System.Math.PI / 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			anArgCanSpacing.cDisplayUnits = Attribute.DISPLAY_UNITS.store_as_RADIANS_display_as_DEGREES;
 			anArgCanSpacing.cFormat = "0.00";
 			// Spacing is limited to 5°–180°, stored in radians.
