@@ -1159,18 +1159,18 @@ namespace LanlaNex
             {
                 mesh.TriangleIndices.Add(2 * cntr);
                 mesh.TriangleIndices.Add((2 * cntr) + 1);
-                mesh.TriangleIndices.Add((2 * cntr + 2) % (2 * pSmoothness));
+                mesh.TriangleIndices.Add(2 * cntr + 2);
 
-                mesh.TriangleIndices.Add((2 * cntr + 2) % (2 * pSmoothness));
+                mesh.TriangleIndices.Add(2 * cntr + 2);
                 mesh.TriangleIndices.Add((2 * cntr) + 1);
-                mesh.TriangleIndices.Add((2 * cntr + 3) % (2 * pSmoothness));
+                mesh.TriangleIndices.Add(2 * cntr + 3);
 
-                mesh.TriangleIndices.Add((2 * pSmoothness));
+                mesh.TriangleIndices.Add((2 * pSmoothness) + 2);
                 mesh.TriangleIndices.Add(2 * cntr);
-                mesh.TriangleIndices.Add((2 * cntr + 2) % (2 * pSmoothness));
+                mesh.TriangleIndices.Add(2 * cntr + 2);
 
-                mesh.TriangleIndices.Add((2 * pSmoothness) + 1);
-                mesh.TriangleIndices.Add((2 * cntr + 3) % (2 * pSmoothness));
+                mesh.TriangleIndices.Add((2 * pSmoothness) + 3);
+                mesh.TriangleIndices.Add(2 * cntr + 3);
                 mesh.TriangleIndices.Add((2 * cntr) + 1);
             }
 
@@ -1235,7 +1235,7 @@ namespace LanlaNex
 
                 if (i < pPoints.Count - 1)
                 {
-                    int baseIdx = (((i - 1) * pSmoothness) + 1);
+                    int baseIdx = (((pPoints.Count - 2 - i) * pSmoothness) + 1);
                     for (int pt = 0; pt < pSmoothness; pt++)
                     {
                         mesh.TriangleIndices.Add(baseIdx + pt);
