@@ -93,6 +93,7 @@ namespace LanlaNex
 			this.corvusGridPanel1.SetScrollBars();
 			this.corvusGridPanel1.ResumeLayout();
 
+			this.ResumeLayout(false);
 			this.ResumeLayout();
 			this.PerformLayout();
 			// Cancel is the default, so closing the dialog any way other than OK reports Cancel.
@@ -223,7 +224,7 @@ namespace LanlaNex
 			{
 				OBRAVOElement lParentElement = pParentNode.Tag as OBRAVOElement;
 
-				if (lParentElement.GetType() == pElement.GetType())
+				if (lParentElement != null  &&  lParentElement.GetType() == pElement.GetType())
 				{
 					if (OBRAVOMain.gAssembliesShownInNewAndSubstToolStrip)
 					{
