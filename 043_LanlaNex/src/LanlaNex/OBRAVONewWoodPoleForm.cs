@@ -250,7 +250,7 @@ namespace LanlaNex
                                         } else { // Default to english
                                             displayValue = OBRAVOGridModel.Attribute.FeetToInches(value);
                                         }
-                                        _control.Text = string.Format("{0:g1}", displayValue);
+                                        _control.Text = string.Format("{0:g}", displayValue);
                                     }
                                     break;
                                 }
@@ -273,12 +273,15 @@ namespace LanlaNex
             if (cUsePoleClassSolver) {
                 try {
                     OBRAVOElement cOBRAVOElement = this.Tag as OBRAVOElement;
+                    double _circum6ft;
+                    double _mor;
                     if (this.CreateMode == CreateModes.FromAttrValues) {
-                        cOBRAVOElement.SetValue("Circum6ft", Convert.ToDouble(comboBoxCircum6ft.Text));
-                        cOBRAVOElement.SetValue("Modulus of Elasticity", Convert.ToDouble(comboBoxElasticity.Text));
+                        _circum6ft = Convert.ToDouble(comboBoxCircum6ft.Text);
+                        _mor = Convert.ToDouble(comboBoxModulus.Text);
+                    } else {
+                        _circum6ft = cOBRAVOElement.GetValueDouble("Circum6ft");
+                        _mor = cOBRAVOElement.GetValueDouble("Modulus of Rupture");
                     }
-                    double _circum6ft = cOBRAVOElement.GetValueDouble("Circum6ft");
-                    double _mor = cOBRAVOElement.GetValueDouble("Modulus of Rupture");
                     double _scale = cPoleClassSolver.RelativeCapacity(cCurrent6FtCircum, cCurrentMor, _circum6ft, _mor);
                     // For example, a current stress of 4000 and a scale of 5000 give 80.0%. With
                     // no load info, cCurrentStress stays 0 and the ratio shows 0.0%.
