@@ -293,6 +293,7 @@ namespace LanlaNex
           catch (Exception except)
           {
             OBRAVOMain.LogException(except);
+            horizontalforce = GetValueDouble("Tension");
           }
           summary.cTensionLoadComponent.SetHorizontalForce(coordinateA, horizontalforce * tensionairforcemultiplier * tensionscalefactor, tensionairforcemultiplier);
           break;
@@ -998,7 +999,7 @@ namespace LanlaNex
       double coordinateA = GetRealWorldCoordinateA();
 
       pElementInfo.LeadAngle = coordinateA * 180 / Math.PI;
-      pElementInfo.OtherEndHeight = ReportingUnitsConversion.InchesAsFeetOrMeters(pElementInfo.AttachHeight + GetValueDouble(OBRAVOSpan.kSpanEndHeightDelta) / 12);
+      pElementInfo.OtherEndHeight = pElementInfo.AttachHeight + ReportingUnitsConversion.InchesAsFeetOrMeters(GetValueDouble(OBRAVOSpan.kSpanEndHeightDelta));
 
       LanteRioEngine tension = GetSagsForClearanceAnalysis(pPoleLoadInfo.cLAC);
       if (tension != null)
