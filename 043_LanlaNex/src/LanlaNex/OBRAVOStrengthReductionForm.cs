@@ -103,7 +103,7 @@ namespace LanlaNex
 
             // Compared at 6 decimals so tiny floating-point differences from unit conversion do
             // not count as a user-set thickness.
-            if (Math.Round(cStrengthCalc.m_Heart_Rot_Shell_Thickness, 6) != Math.Round(cStrengthCalc.DefaultHeartRotShellThickness, 6))
+            if (Math.Round(ReadUnits(shell_thickness), 6) != Math.Round(cStrengthCalc.DefaultHeartRotShellThickness, 6))
             {
                 // Checking fires CheckedChanged, which writes the spinner's current value into the
                 // calculator. The captured thickness is put into the spinner afterwards so it
