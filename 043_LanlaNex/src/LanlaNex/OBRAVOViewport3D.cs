@@ -3,6 +3,9 @@ using System.Windows.Media.Media3D;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Windows;
+using System.IO;
+using System.Xml;
+using System.Windows.Markup;
 
 namespace LanlaNex
 {
@@ -25,12 +28,12 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// MemberwiseClone gives a shallow copy: the clone shares the Children collection, the
-        /// camera and every other reference with this viewport.
+        /// Round-trips through XamlWriter and XamlReader, as OBRAVOViewport3DtoBitmap.Clone does, so
+        /// the copy has its own camera and child visuals.
         /// </summary>
         public OBRAVOViewport3D Clone ()
         {
-            return this.MemberwiseClone() as OBRAVOViewport3D;
+            return (OBRAVOViewport3D)(XamlReader.Load(XmlReader.Create(new StringReader(XamlWriter.Save(this)))));
         }
 
 
