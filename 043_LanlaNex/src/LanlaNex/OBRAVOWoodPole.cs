@@ -372,11 +372,14 @@ namespace LanlaNex {
         }
 
         /// <summary>
-        /// Shares the NaN-driven cache with ApplyEffectiveRadiusGL, but does not recompute the top
+        /// Shares the NaN-driven cache with ApplyEffectiveRadiusGL, which also recomputes the top
         /// of the application zone.
         /// </summary>
         public override double EffectiveRadiusGL {
             get {
+                if (double.IsNaN(cEffectiveRadiusGL)) {
+                    ApplyEffectiveRadiusGL(0.0);
+                }
                 if (double.IsNaN(cEffectiveRadiusGL)) {
                     cApplyEffectiveRadiusGL = GetValueBoolean("ApplyEffectiveRadiusGL");
                     if (cApplyEffectiveRadiusGL) {
