@@ -105,12 +105,12 @@ namespace LanlaNex
             double lLeadAngle = GetRealWorldCoordinateA();
             double lOffsetAngle = 0;
 
-            // The offset angle only turns the anchor point when a span child is present. For other
-            // anchors the offset is left out of the model geometry.
+            // The offset angle only turns the anchor point when a span or sidewalk child is present.
+            // For other anchors the offset is left out of the model geometry.
             foreach (PPLElement lElement in Children)
             {
                 if (lElement is PPLGuyBrace)
-                    if (lElement.TypeString.Contains("Span"))
+                    if (lElement.TypeString.Contains("Span") || lElement.TypeString == "Sidewalk")
                         lOffsetAngle = GetValueDouble("OffsetAngle");
             }
 
