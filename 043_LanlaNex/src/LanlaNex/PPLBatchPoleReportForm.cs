@@ -733,6 +733,12 @@ namespace LanlaNex
         private void cCheckedListBoxBulkReports_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             LayoutChanged();
+            if (!cRestoring)
+            {
+                // ItemCheck is raised before the check state changes, so the new state is counted here.
+                int lChecked = cCheckedListBoxBulkReports.CheckedItems.Count + (e.NewValue == CheckState.Checked ? 1 : 0) - (e.CurrentValue == CheckState.Checked ? 1 : 0);
+                toolStripButtonPrintBatch.Enabled = (cListBoxBatch.Items.Count > 0 && (cCheckedListBoxReports.CheckedItems.Count > 0 || lChecked > 0));
+            }
         }
         private void cCheckedListBoxBulkReports_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -741,6 +747,12 @@ namespace LanlaNex
         private void cCheckedListBoxReports_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             LayoutChanged();
+            if (!cRestoring)
+            {
+                // ItemCheck is raised before the check state changes, so the new state is counted here.
+                int lChecked = cCheckedListBoxReports.CheckedItems.Count + (e.NewValue == CheckState.Checked ? 1 : 0) - (e.CurrentValue == CheckState.Checked ? 1 : 0);
+                toolStripButtonPrintBatch.Enabled = (cListBoxBatch.Items.Count > 0 && (lChecked > 0 || cCheckedListBoxBulkReports.CheckedItems.Count > 0));
+            }
         }
         private void cCheckedListBoxReports_SelectedIndexChanged(object sender, EventArgs e)
         {
