@@ -59,8 +59,8 @@ namespace LanlaNex
 
                 // The span end is placed in the horizontal plane using the real-world angle: sine
                 // along X, minus cosine along Z, so an angle of zero points toward negative Z. The
-                // height comes from this clearance's own SpanEndHeightDelta, not from the span.
-                Point3D lSpanEnd = new Point3D( lOrigin.X + Math.Sin( lHorizontalAngleInRadians ) * lSpanDistance, lOrigin.Y + GetValueDouble( "SpanEndHeightDelta" ), lOrigin.Z - Math.Cos( lHorizontalAngleInRadians ) * lSpanDistance );
+                // height comes from the span's SpanEndHeightDelta.
+                Point3D lSpanEnd = new Point3D( lOrigin.X + Math.Sin( lHorizontalAngleInRadians ) * lSpanDistance, lOrigin.Y + span.GetValueDouble( "SpanEndHeightDelta" ), lOrigin.Z - Math.Cos( lHorizontalAngleInRadians ) * lSpanDistance );
 
                 PPLMeshHelper lMeshHelper = new PPLMeshHelper( pPoleTiltDirection, pPoleTiltAmountInRadians, pPoleOffsetDirection, pPoleOffset, pPoleSettingDepth );
 
