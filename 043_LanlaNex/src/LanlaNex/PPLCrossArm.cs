@@ -137,12 +137,9 @@ namespace LanlaNex
             bool snapMiddleToLseg = true;
             if(poleExtension)
                 snapMiddleToLseg = false;
-            // Example: ends at X = -48 and X = 48 with equal Y and Z give a middle at X = 0,
-            // before the offset is applied.
+            // Example: ends at X = -48 and X = 48 with equal Y and Z give a middle at X = 0;
+            // the ends already carry the offset, so the middle does too.
             Point3D middle = new Point3D((start.X+end.X)/2.0, (start.Y+end.Y)/2.0, (start.Z+end.Z)/2.0);
-            rh.InvRotateXY(ref middle);
-            middle.X += poleXOffsetInInches;
-            rh.RotateXY(ref middle);
             FindOrCreateNode(pArmNodes1, pFEM, middle, this, snapMiddleToLseg, start, end);
 
             // process pole extension - This is a hack, but it gets the job done
@@ -778,14 +775,14 @@ namespace LanlaNex
             // 12.
             ret.cOffsetBendingLoadComponent.AddBending(a, gravity*x/12, appliedGravity);
             if(halfGull)
-                ret.cOffsetBendingLoadComponent.AddBending(a*Math.PI/2.0, length/2.0/12.0*gravity, appliedGravity);
+                ret.cOffsetBendingLoadComponent.AddBending(a+Math.PI/2.0, length/2.0/12.0*gravity, appliedGravity);
             if(crossArmCount>1)
             {
                 // The second arm sits opposite, at a + pi, so its offset moment is added in the
                 // opposite direction.
                 ret.cOffsetBendingLoadComponent.AddBending(Math.PI+a, gravity*x/12, appliedGravity);
                 if(halfGull)
-                    ret.cOffsetBendingLoadComponent.AddBending(a*Math.PI/2.0, length/2.0/12.0*gravity, appliedGravity);
+                    ret.cOffsetBendingLoadComponent.AddBending(a+Math.PI/2.0, length/2.0/12.0*gravity, appliedGravity);
             }
 
             PPLMain.DebugAssert(!double.IsNaN(ret.cHeightOfActualForceAboveGLinInches),"Assert Fails","BuildForceSummary",742);
