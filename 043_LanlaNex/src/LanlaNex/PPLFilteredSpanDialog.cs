@@ -199,7 +199,7 @@ namespace LanlaNex
             foreach (TreeNode cNode in pNodes)
             {
 
-                if ((PPLElement)cNode.Tag == pElem)
+                if ((cNode.Tag as PPLElement) == pElem)
                 {
                     return cNode;
                 }
@@ -562,6 +562,11 @@ namespace LanlaNex
 			
             textBoxMin.Text = string.Format("{0:F4} {1}", cMin, element_unit);
 			textBoxMax.Text = string.Format("{0:F4} {1}", cMax, element_unit);
+			if (PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC)
+			{
+				textBoxMin.Text = string.Format("{0:F2} {1}", PPLGridModel.Attribute.InchesToMillimeters(cMin), element_unit);
+				textBoxMax.Text = string.Format("{0:F2} {1}", PPLGridModel.Attribute.InchesToMillimeters(cMax), element_unit);
+			}
 
 		}
 
