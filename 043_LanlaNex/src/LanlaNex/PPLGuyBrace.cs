@@ -545,9 +545,9 @@ namespace LanlaNex
                 {
                     if (cIsSidewalkGuy)
                     {
-                        // Adds the anchor rod length back in, since it was subtracted from the
-                        // resting length in the constructor.
-                        return cLengthUpper + cLengthLower + StretchAtCurrentTension + cNominalAnchorLength;
+                        // The segment lengths already span the anchor rod, so the rod length is
+                        // not added again.
+                        return cLengthUpper + cLengthLower + StretchAtCurrentTension;
                     }
                     else
                     {
