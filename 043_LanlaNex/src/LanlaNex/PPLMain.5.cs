@@ -342,9 +342,12 @@ namespace LanlaNex
             catch
             {
                 DebugFail("Failed to load pole, making an empty pole instead");
-                // On any read failure an empty pole is loaded in place of the file, keeping the
-                // path and flags.
-                LoadPoleFromXml(null, pFilePath, pUpdateMRU, pUpdateCapacity, pSilent, true);
+                // On any read failure an empty pole is loaded in place of the file, without
+                // binding it to the file's path.
+                LoadPoleFromXml(null, String.Empty, false, pUpdateCapacity, pSilent, true);
+                LoadedPolePath = String.Empty;
+                if (!pSilent && !cBatchReportInProgress)
+                    PPLMessageBox.Show("Error loading pole." + Environment.NewLine + pFilePath, "Error Loading Pole");
             }
         }
         public void LoadPoleFromXml(XmlTextReader pReader, string pFilePath, bool pUpdateMRU, bool pUpdateCapacity, bool pSilent, bool pLoadImages)
@@ -708,19 +711,19 @@ namespace LanlaNex
 
                 
 
+                // This check runs before DoSavePole writes the file.
+                if ((SaveAsVersion != cVersionNumberOfThisInstallation) && (cVersionNumberOfThisInstallation >= 500) && (SaveAsVersion < 500) && (!CanSaveAsNonFEM(cCurrentGroundlineElement)))
+                {
+                    PPLMessageBox.Show("This structure may not be saved as an O-Calc® Pro 4.xx pole.\r\n\r\nIt contains feature or structures that are only applicable in newer versions of O-Calc® Pro.\r\n\r\nOperation Aborted.");
+                    return;
+                }
+
                 bool success = DoSavePole(dlg.FileName, SaveAsVersion, embedImages, false);
                 if ((displayPoleSavedConfirmationToolStripMenuItem.Checked) && success && !pSilent)
                 {
                     string msg = "Pole saved as " + LoadedPolePath + ".";
                     if (SaveAsVersion != cVersionNumberOfThisInstallation)
                     {
-                        // This check runs only after DoSavePole has already written the file, and
-                        // only when the confirmation is shown.
-                        if ((cVersionNumberOfThisInstallation >= 500) && (SaveAsVersion < 500) && (!CanSaveAsNonFEM(cCurrentGroundlineElement)))
-                        {
-                            PPLMessageBox.Show("This structure may not be saved as an O-Calc® Pro 4.xx pole.\r\n\r\nIt contains feature or structures that are only applicable in newer versions of O-Calc® Pro.\r\n\r\nOperation Aborted.");
-                            return;
-                        }
                          
                         msg += Environment.NewLine;
                         msg += "Using the " + saveAsVersion.Items[SaveAsVersionIndex].ToString() + " file format.";
@@ -831,10 +834,10 @@ namespace LanlaNex
                         {
 
                             res = PPLMessageBox.Show("About to un-embed previously embedded images!  Do you wish to continue?", "Un-Embed?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                            // Cancel returns true (saved) without writing anything. No keeps the
+                            // Cancel returns false (not saved) without writing anything. No keeps the
                             // images embedded and goes on with the save.
                             if (res == DialogResult.Cancel)
-                                return (true);
+                                return (false);
                             if (res == DialogResult.No)
                                 pEmbedImages = true;
                         }
@@ -850,7 +853,7 @@ namespace LanlaNex
 
                             res = PPLMessageBox.Show("About to not-embed temp images!  Do you wish to continue?", "Not-Embed Temp?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                             if (res == DialogResult.Cancel)
-                                return (true);
+                                return (false);
                             if (res == DialogResult.No)
                                 pEmbedImages = true;
                         }
