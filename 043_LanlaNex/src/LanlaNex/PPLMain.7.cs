@@ -677,7 +677,14 @@ namespace LanlaNex
             startInfo.Verb = "runas";
             Process myProcess = new Process();
             myProcess.StartInfo = startInfo;
-            myProcess.Start();
+            try
+            {
+                myProcess.Start();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                return;
+            }
             myProcess.WaitForExit();
             RestartApplyChanges();
 
