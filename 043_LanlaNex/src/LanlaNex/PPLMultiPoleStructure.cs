@@ -128,7 +128,7 @@ namespace LanlaNex
                     // Each leg is split at every crossarm height gathered in step 1, so the leg
                     // has FEM nodes at the heights where the crossarm groups will be bridged to it
                     // in step 3.
-                    lPole.BuildFiniteElementModel(pFEM, ref pEnvironment, ref pLAC, cErrors, true, lCrossarmHeightsGL);
+                    lPole.BuildFiniteElementModel(pFEM, ref pEnvironment, ref pLAC, cErrors, pIncludeLoads, lCrossarmHeightsGL);
 
                     double lOffset = lPole.GetValueDouble("Offset");
 
@@ -190,8 +190,10 @@ namespace LanlaNex
                     //under the whole structure push nodal coordinates
                     foreach (PPLNode lNode in lAllNodes)
                     {
-                        Point3D lPt = new Point3D(lNode.X, lNode.Y, lCrossArmHeightGL);
+                        Point3D lPt = new Point3D(lNode.X, lNode.Y, 0);
                         pRotator.RotateXY(ref lPt);
+                        lPt.Z = lPt.Y;
+                        lPt.Y = lCrossArmHeightGL;
                         lPoints.Add(lPt);
                     }
 
