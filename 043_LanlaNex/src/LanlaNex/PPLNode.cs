@@ -61,14 +61,14 @@ namespace LanlaNex
     {
         // we have no wind area: things that we connect to do,however, but nothing we can calculate yet...
         double lArea = 0.0;
-        // This sums the children's ProjectedWindArea, not their weights, and returns 0 when
+        // This sums the children's weights, and returns 0 when
         // pIncludeChildren is false.
         if (pIncludeChildren)
         {
-            // but maybe some children do have wind area...
+            // but maybe some children do have weight...
             foreach (PPLElement lChild in this.Children)
             {
-                lArea += lChild.ProjectedWindArea(pLAC, pIncludeChildren);
+                lArea += lChild.ElementWeightInLbs(pLAC, pIncludeChildren);
             }
         }
         return lArea;
