@@ -2948,7 +2948,7 @@ namespace LanlaNex
                                                 double lTempMinLbs = 0.0f;
                                                 foreach (PriteNex.Beam lBeam in lFEM.cBeams)
                                                 {
-                                                    if (lBeam.Tag is PPLPole)
+                                                    if (lBeam.Tag == lEachLeg)
                                                     {
                                                         // Resultant moment from the two bending components
                                                         // at end 1, divided by 12 to turn inch-lbs into
@@ -4297,9 +4297,8 @@ namespace LanlaNex
             double lHeightAGL = SettingDepth;
             double lHeightAboveGL = LengthInInches - lHeightAGL;
             double lCbott = RadiusAtDistanceFromButt(lHeightAGL) * 2;
-            double lCtop = RadiusAtDistanceFromButt(lHeightAboveGL) * 2;
-            // The top term passes the above-ground length as a distance from the butt, not the
-            // full length.
+            double lCtop = RadiusAtDistanceFromButt(LengthInInches) * 2;
+            // The top term is the diameter at the tip, taken at the full length from the butt.
             return ((lHeightAboveGL * (lCbott + 2 * lCtop)) / (3 * (lCbott + lCtop)));
         }
 
