@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 namespace LanlaNex
 {
@@ -30,11 +31,10 @@ namespace LanlaNex
 
 		/// <summary>
 		/// Overload for the rows whose circumference is written as text, which is every CSA block.
-		/// The text is not parsed here. By the time this runs, Pole6FtCirc is already typed as
-		/// double, so DataTable converts the string when it stores the value, using the culture the
-		/// table converts with. Text that does not read as a number under that culture throws, and
-		/// the catch below turns it into a logged, missing row. The length argument goes through
-		/// the same conversion, so "20" is stored as 20.0.
+		/// The circumference text is parsed here with the invariant culture, so a point is always
+		/// read as the decimal separator. Text that does not read as a number throws, and
+		/// the catch below turns it into a logged, missing row. The length argument is converted
+		/// by DataTable when it stores the value, so "20" is stored as 20.0.
 		/// </summary>
 		private void AddRow(string p1, string p2, string p3, string p4)
 		{
@@ -48,7 +48,7 @@ namespace LanlaNex
 				// because the first three parameters are all strings. A length put in the Class
 				// slot would be stored as plain text without complaint. A class name such as "H1"
 				// in the Class_Length slot would fail conversion to double and end up in the log.
-				this.Rows.Add(new object[] { p1, p2, p3, p4 });
+				this.Rows.Add(new object[] { p1, p2, p3, double.Parse(p4, NumberStyles.Float, CultureInfo.InvariantCulture) });
 			}
 			catch (Exception ex)
 			{
@@ -1734,7 +1734,7 @@ namespace LanlaNex
 			AddRow("CSA13", "45", "H2", "48.5");
 			AddRow("CSA13", "45", "H3", "51");
 			AddRow("CSA13", "45", "H4", "53.5");
-			AddRow("CSA13", "45", "H5", "58");
+			AddRow("CSA13", "45", "H5", "56.0");
 			AddRow("CSA13", "45", "H6", "58.5");
 			AddRow("CSA13", "50", "1", "45.0");
 			AddRow("CSA13", "50", "2", "42.0");
@@ -2352,7 +2352,7 @@ namespace LanlaNex
 			AddRow("CSA7", "95", "H6", "86.0");
 			AddRow("CSA7", "100", "1", "65.0");
 			AddRow("CSA7", "100", "2", "61.0");
-			AddRow("CSA7", "100", "H1", "68.0");
+			AddRow("CSA7", "100", "H1", "69.0");
 			AddRow("CSA7", "100", "H2", "72.5");
 			AddRow("CSA7", "100", "H3", "76.5");
 			AddRow("CSA7", "100", "H4", "80.5");
