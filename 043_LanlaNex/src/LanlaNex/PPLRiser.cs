@@ -330,6 +330,10 @@ namespace LanlaNex
 			double zCoordinateA = GetRealWorldCoordinateA();
 			PPLMeshHelper zMeshHelper = new PPLMeshHelper(pPoleTiltDirection, pPoleTiltAmountInRadians, pPoleOffsetDirection, pPoleOffset, pPoleSettingDepth);
 			PPLPole zPole = Parent as PPLPole;
+			if (zPole == null)
+			{
+				return;
+			}
 			double zLengthAGLinInches = GetValueDouble("LengthAboveGLInInches");
 			double zSettingDepth = zPole.SettingDepth;
 			double zPoleTop = zSettingDepth + zLengthAGLinInches;
