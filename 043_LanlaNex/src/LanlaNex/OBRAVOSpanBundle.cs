@@ -339,10 +339,10 @@ namespace LanlaNex
       {
         cMaxAppliedTension = horizontalforce;
       }
-      // The wind angle is scaled by PI/18 and truncated to an int to form the dictionary key.
-      // Angles that truncate to the same integer share one slot, and the last call for that slot
-      // wins. For example, 0.5 gives 0.087, which truncates to 0.
-      int angleIndex = (int)(pLAC.cWindAngle * Math.PI / 18.0);
+      // The wind angle is converted to degrees and truncated to an int to form the dictionary
+      // key, as in PPLSpan. Angles that truncate to the same integer share one slot, and the last
+      // call for that slot wins. For example, 0.5 gives 28.6, which truncates to 28.
+      int angleIndex = (int)(pLAC.cWindAngle * 180.0 / Math.PI);
       if (cTensionAppliedAtWindAngle.ContainsKey(angleIndex))
       {
         cTensionAppliedAtWindAngle[angleIndex] = horizontalforce;

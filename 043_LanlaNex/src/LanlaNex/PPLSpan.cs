@@ -282,9 +282,9 @@ namespace LanlaNex
                 {
                     cMaxAppliedTension = Ht;
                 }
-                // The wind-angle key is the integer part of cWindAngle·π/18, so angles that give
-                // the same integer share one slot and the last run wins.
-                int wa = (int)(pLAC.cWindAngle * Math.PI / 18.0);
+                // The wind-angle key is the integer part of cWindAngle in degrees, so angles that
+                // give the same integer share one slot and the last run wins.
+                int wa = (int)(pLAC.cWindAngle * 180.0 / Math.PI);
                 if (cTensionAppliedAtWindAngle.ContainsKey(wa))
                 {
                     cTensionAppliedAtWindAngle[wa] = Ht;
@@ -543,7 +543,7 @@ namespace LanlaNex
         {
             // Must build the key exactly as DoBuildForceSummary does. When no run wrote to that
             // slot, it returns the overall maximum tension.
-            int wa = (int)(pWindAngleRadians * Math.PI / 18.0);
+            int wa = (int)(pWindAngleRadians * 180.0 / Math.PI);
             if (cTensionAppliedAtWindAngle.ContainsKey(wa))
             {
                 return cTensionAppliedAtWindAngle[wa];
@@ -1119,13 +1119,13 @@ namespace LanlaNex
 
                 if (tensionType == "Sag Table")
                 {
-                    // In Sag Table mode, the table sag at the new length is written first. The
-                    // catenary then reads that sag together with the old length.
+                    // In Sag Table mode, the table sag at the new length is written and kept as
+                    // it is.
                     SetSagFromTable();
                 }
 
                 // Changes of 1 inch or less keep the current sag.
-                if (Math.Abs(origLenIn - newLenIn) > 1.0)
+                else if (Math.Abs(origLenIn - newLenIn) > 1.0)
                 {
                     try
                     {
@@ -2319,7 +2319,7 @@ namespace LanlaNex
                 if (Parent is PPLSpanBundle)
                 {
                     axis = Parent.GetRealWorldCoordinateA();
-                    dirFromPole = Math.Sign(axis = 0.39451384538750667);
+                    dirFromPole = Math.Sign(axis - 0.39451384538750667);
                     if (dirFromPole == 0) dirFromPole = 1;
                     PPLMain.DebugAssert(Math.Abs(dirFromPole) == 1);
                     axis += Math.PI / 4.0;
@@ -2850,9 +2850,9 @@ namespace LanlaNex
             }
             double nextAngle = GetRealWorldCoordinateA();
             pElementInfo.LeadAngle = nextAngle * 180.0 / Math.PI;
-            // AttachHeight is already in report units. The end delta is converted to feet and
-            // added, then the sum is converted again.
-            pElementInfo.OtherEndHeight = ReportItems.ReportingUnitsConversion.InchesAsFeetOrMeters(pElementInfo.AttachHeight + GetValueDouble("SpanEndHeightDelta") / 12.0);
+            // The attachment height above groundline plus the end delta, in inches, is converted
+            // once to report units.
+            pElementInfo.OtherEndHeight = ReportItems.ReportingUnitsConversion.InchesAsFeetOrMeters(GetRealWorldHeightFromButt() - pPoleLoadInfo.cBuryDepthInInches + GetValueDouble("SpanEndHeightDelta"));
 
             LanteRioEngine cat = GetSagsForClearanceAnalysis(pPoleLoadInfo.cLAC);
             if (cat != null)
