@@ -600,7 +600,8 @@ namespace LanlaNex
             if (this.RectangleToScreen(this.Bounds).Contains(cOBRAVOMain.PointToScreen(args.Location)))
             {
                 bool leftPressed = (args.Button == System.Windows.Forms.MouseButtons.Left);
-                System.Windows.Point mousePosition = new System.Windows.Point(args.Location.X, args.Location.Y);
+                System.Drawing.Point hostPoint = elementHost1.PointToClient(cOBRAVOMain.PointToScreen(args.Location));
+                System.Windows.Point mousePosition = new System.Windows.Point(hostPoint.X, hostPoint.Y);
                 DoMouseMove(leftPressed, mousePosition);
             }
         }
@@ -1258,7 +1259,7 @@ namespace LanlaNex
             string guyArrowText = string.Empty;
             string angleGuyArrowText = string.Empty;
             // The wind arrow appears only when enabled and the pressure exceeds 0.01.
-            if (cOBRAVOMain != null && cOBRAVOMain.CurrentPoleLoadInfo != null && cOBRAVOMain.displayWindDirectionArrowToolStripMenuItem.Checked && cOBRAVOMain.CurrentPoleLoadInfo.cLAC.cWindPressure > 0.01)
+            if (cOBRAVOMain != null && cOBRAVOMain.CurrentPoleLoadInfo != null && cOBRAVOMain.CurrentPoleLoadInfo.cLAC != null && cOBRAVOMain.displayWindDirectionArrowToolStripMenuItem.Checked && cOBRAVOMain.CurrentPoleLoadInfo.cLAC.cWindPressure > 0.01)
             {
                 addWindArrow = true;
                 rad = cOBRAVOMain.CurrentPoleLoadInfo.cLAC.cWindAngle;
