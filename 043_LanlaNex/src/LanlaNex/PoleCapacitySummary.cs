@@ -247,7 +247,7 @@ namespace LanlaNex
 
                     lGX.DrawRectangle(Pens.DarkGray, lRectSource.X, lRectSource.Y, lRectSource.Width, lRectSource.Height);
                     Font lFont = new Font(c.Font.Name, c.Font.Size * lXscale, c.Font.Style, c.Font.Unit, c.Font.GdiCharSet, c.Font.GdiVerticalFont);
-                    lGX.DrawString(c.Text, c.Font, new SolidBrush(c.ForeColor), lRectSource, format);
+                    lGX.DrawString(c.Text, lFont, new SolidBrush(c.ForeColor), lRectSource, format);
                 }
             }
             return oBmp;
