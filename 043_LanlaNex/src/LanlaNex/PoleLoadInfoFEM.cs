@@ -177,14 +177,17 @@ namespace LanlaNex
             Node _last_pole_node_ = null;
 
             // This scan relies on the pole nodes coming first in cNodes. It stops at the first
-            // node that is not a pole, so the last pole node is taken as the tip.
+            // node that is not a pole, so the last node of this pole is taken as the tip.
             foreach (PriteNex.Node node in cCurrentEngine.cNodes)
             {
                 if (!(node.Tag is PPLPole))
                 {
                     break;
                 }
-                _last_pole_node_ = node;
+                if ((node.Tag as PPLPole) == cPole)
+                {
+                    _last_pole_node_ = node;
+                }
             }
 
             PPLMain.DebugAssert(_last_pole_node_ != null);
@@ -221,6 +224,11 @@ namespace LanlaNex
                 if (!(beam.Tag is PPLPole))
                 {
                     break;
+                }
+
+                if ((beam.Tag as PPLPole) != cPole)
+                {
+                    continue;
                 }
 
                 aLastPoleBeam = beam;
