@@ -1411,6 +1411,7 @@ namespace LanlaNex
                                                             // free-space search sees all the geometry.
                                                             foreach (GroupDisplay group in cGroupDisplays)
                                                             {
+                                                                group.cButtonRects.Clear();
                                                                 if (group is GroupDraftingBreakDisplay)
                                                                 {
                                                                     // Groups are positioned by displayed height, which
