@@ -97,8 +97,11 @@ namespace LanlaNex
                     {
                         int selectedIndex = SelectedIndex;
                         Object o = Items[selectedIndex];
+                        FileInfo fi = cSelectedFiles[selectedIndex];
                         Items.RemoveAt(selectedIndex);
+                        cSelectedFiles.RemoveAt(selectedIndex);
                         Items.Insert(0, o);
+                        cSelectedFiles.Insert(0, fi);
                     }
                 }
                 return;
