@@ -1181,9 +1181,8 @@ namespace LanlaNex
 			{
 				get
 				{
-					// Unlike the properties above, the Aux Data getters do not check for a missing
-					// pole and throw when GetPole() returns null.
-					return GetPole().GetValueString("Aux Data 1");
+					// The Aux Data getters give an empty string when there is no pole.
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 1");
 				}
 			}
 
@@ -1192,7 +1191,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 1");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 1");
 				}
 			}
 
@@ -1201,7 +1200,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 2");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 2");
 				}
 			}
 
@@ -1210,7 +1209,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 2");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 2");
 				}
 			}
 
@@ -1219,7 +1218,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 3");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 3");
 				}
 			}
 
@@ -1228,7 +1227,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 3");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 3");
 				}
 			}
 
@@ -1237,7 +1236,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 4");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 4");
 				}
 			}
 
@@ -1246,7 +1245,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 4");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 4");
 				}
 			}
 
@@ -1255,7 +1254,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 5");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 5");
 				}
 			}
 
@@ -1264,7 +1263,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 5");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 5");
 				}
 			}
 
@@ -1273,7 +1272,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 6");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 6");
 				}
 			}
 
@@ -1282,7 +1281,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 6");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 6");
 				}
 			}
 
@@ -1291,7 +1290,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 7");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 7");
 				}
 			}
 
@@ -1300,7 +1299,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 7");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 7");
 				}
 			}
 
@@ -1309,7 +1308,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetValueString("Aux Data 8");
+					return GetPole() == null ? String.Empty : GetPole().GetValueString("Aux Data 8");
 				}
 			}
 
@@ -1318,7 +1317,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return GetPole().GetDisplayedLabel("Aux Data 8");
+					return GetPole() == null ? String.Empty : GetPole().GetDisplayedLabel("Aux Data 8");
 				}
 			}
 
@@ -1328,8 +1327,8 @@ namespace LanlaNex
 			{
 				get
 				{
-					// Throws when there is no pole, since GetPole() is used without a check.
-					return InchesAsFeetOrMeters(GetPole().GetValueDoubleIfApplicable("PoleMfgLength"));
+					// Gives 0 when there is no pole.
+					return GetPole() == null ? 0 : InchesAsFeetOrMeters(GetPole().GetValueDoubleIfApplicable("PoleMfgLength"));
 				}
 			}
 
@@ -1338,7 +1337,7 @@ namespace LanlaNex
 			{
 				get
 				{
-					return InchesAsFeetOrMeters(GetPole().TotalLength);
+					return GetPole() == null ? 0 : InchesAsFeetOrMeters(GetPole().TotalLength);
 				}
 			}
 
@@ -1602,7 +1601,7 @@ namespace LanlaNex
 				{
 					PPLPole pole = GetPole();
 					if (cPoleLoadInfo != null && pole != null)
-						return FootLbsOrNewtonMeters(cPoleLoadInfo.BendingMomentCapacityAtHeight(Sum_MCU_Height * 12));
+						return FootLbsOrNewtonMeters(cPoleLoadInfo.BendingMomentCapacityAtHeight(PPLGridModel.Attribute.UnitsConvention == PPLGridModel.Attribute.UNITS_CONVENTION.METRIC ? Sum_MCU_Height / PPLGridModel.Attribute.InchesToMeters(1) : Sum_MCU_Height * 12));
 					else
 						return 0;
 				}
@@ -1713,7 +1712,7 @@ namespace LanlaNex
                     // Estimates the wind speed at which the pole reaches its allowable stress at
                     // the MCU height. The stress left after tension, offset and vertical terms is
                     // compared with the stress per unit of wind at the current pressure.
-                    double mcuHeight = cPoleLoadInfo.ReportMaxCapacityUtilization().cHeightInFeet;
+                    double mcuHeight = cPoleLoadInfo.ReportMaxCapacityUtilization().cHeightInFeet * 12;
                     double bendingFiberStress = cPoleLoadInfo.AllowableBendingStressPsiAtHeight(mcuHeight);
                     double windPressurePsf = cPoleLoadInfo.cLAC.cWindPressure;
 
@@ -3382,8 +3381,9 @@ namespace LanlaNex
 				get
 				{
 					if (cGuy == null) return 0;
-					// The ElementInfo is never filled here, so the default 0 is returned.
+					// The ElementInfo is filled from the guy and its tension moment is returned.
 					ElementInfo ei = new ElementInfo();
+					cGuy.FillElementInfo(ei, cPoleLoadInfo);
 					if (ei == null)
 						return 0;
 					if (cGuy.cDescriptionOverride != String.Empty)
