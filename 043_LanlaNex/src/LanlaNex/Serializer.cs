@@ -446,7 +446,7 @@ namespace LanlaNex
         }
 
         /// <summary>
-        /// Storing a null string throws a NullReferenceException at GetType. When loading, a null
+        /// Storing a null string stores an empty value. When loading, a null
         /// value becomes empty even if the key is missing.
         /// </summary>
         public virtual void Exchange(string pName, ref string pValue)
@@ -454,8 +454,8 @@ namespace LanlaNex
             if (cMode == SERIALIZE_MODE.STORING)
             {
                 SerializedItem item = new SerializedItem();
-                item.cType = (pValue).GetType();
-                item.cValue = pValue.ToString();
+                item.cType = typeof(System.String);
+                item.cValue = pValue ?? string.Empty;
                 OBRAVOMain.DebugAssert(!(cItems.ContainsKey(pName)));
                 cItems.Add(pName, item);
             }
