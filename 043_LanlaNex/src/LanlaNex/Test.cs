@@ -238,13 +238,13 @@ namespace LanlaNex
                                             HighestLoadCAseNo = 3;
                                             break;
                                         case 1:
-                                            if (sP_Limit_Guy > sP_Limit)
+                                            if (sP_Limit_Guy < sP_Limit)
                                             {
                                                 HighestLoadCAseNo = 3;
                                             }
                                             break;
                                         case 2:
-                                            if (sP_Limit_Guy > sP_Limit_Vertical)
+                                            if (sP_Limit_Guy < sP_Limit_Vertical)
                                             {
                                                 HighestLoadCAseNo = 3;
                                             }
@@ -253,10 +253,10 @@ namespace LanlaNex
                                 }
                             }
 
-                            sP2 = Choose(HighestLoadCAseNo, sP_Limit, sP_Limit_Vertical, sP_Limit_Guy);
-                            sH_Load_Calc = Choose(HighestLoadCAseNo, s0Load, sV0_Load, sG0_Load);
+                            sP2 = Choose(System.Math.Max(HighestLoadCAseNo - 1, 0), sP_Limit, sP_Limit_Vertical, sP_Limit_Guy);
+                            sH_Load_Calc = Choose(System.Math.Max(HighestLoadCAseNo - 1, 0), s0Load, sV0_Load, sG0_Load);
 
-                            Choose(HighestLoadCAseNo, s1Load, sV1_Load, sG1_Load);
+                            Choose(System.Math.Max(HighestLoadCAseNo - 1, 0), s1Load, sV1_Load, sG1_Load);
 
                             sP1Wind = sP0Wind;
                             sP0Wind = sWindAtP0;
@@ -449,7 +449,7 @@ namespace LanlaNex
                                                 HighestLoadCAseNo = 3;
                                                 break;
                                             case 1:
-                                                if (sP_Limit_Guy > sP_Limit)
+                                                if (sP_Limit_Guy < sP_Limit)
                                                 {
                                                     HighestLoadCAseNo = 3;
                                                 }
@@ -469,11 +469,11 @@ namespace LanlaNex
                                 {
                                     break;
                                 }
-                                Choose(HighestLoadCAseNo, s0Load, sV0_Load, sG0_Load);
-                                sH_Load_Calc = Choose(HighestLoadCAseNo, s1Load, sV1_Load, sG1_Load);
-                                sH3_Load = Choose(HighestLoadCAseNo, s2Load, sV2_Load, sG2_Load);
+                                Choose(HighestLoadCAseNo - 1, s0Load, sV0_Load, sG0_Load);
+                                sH_Load_Calc = Choose(HighestLoadCAseNo - 1, s1Load, sV1_Load, sG1_Load);
+                                sH3_Load = Choose(HighestLoadCAseNo - 1, s2Load, sV2_Load, sG2_Load);
 
-                                sP_Next = Choose(HighestLoadCAseNo, sP_Limit, sP_Limit_Vertical, sP_Limit_Guy);
+                                sP_Next = Choose(HighestLoadCAseNo - 1, sP_Limit, sP_Limit_Vertical, sP_Limit_Guy);
 
                                 // Converged when the governing load is within 0.005 percent of its
                                 // target, which is 100 for guys and Threshold otherwise. The
