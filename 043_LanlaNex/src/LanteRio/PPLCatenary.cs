@@ -185,9 +185,9 @@ namespace LanteRio
 			// If the computed hash happens to equal -1, it is recomputed on every call.
 			if (cHashCode != -1) { return cHashCode; }
 			int mHash = 17;
-			mHash = mHash * 23 + S.GetHashCode();
-			mHash = mHash * 23 + h.GetHashCode();
-			mHash = mHash * 23 + w.GetHashCode();
+			mHash = mHash * 23 + (Math.Round(S, 2) + 0.0).GetHashCode();
+			mHash = mHash * 23 + (Math.Round(h, 2) + 0.0).GetHashCode();
+			mHash = mHash * 23 + (Math.Round(w, 4) + 0.0).GetHashCode();
 			// This also fills cCacheMOE and cCacheTHERM, which Equals compares against. Equals is
 			// therefore only meaningful after GetHashCode has run on this instance.
 			cCacheMOE = (int)cReferenceToPPLSpan.ModulusOfElasticity;
@@ -204,8 +204,8 @@ namespace LanteRio
 			PPLCatenary mOtherCatenary = obj as PPLCatenary;
 			//assume they all have the same class as this
 			if (Math.Round(w, 4) != Math.Round(mOtherCatenary.w, 4)) { return (false); }
-			// Equality uses rounded values (w to 4 places, S and h to 2), while the hash uses
-			// exact doubles. Two values that are equal here can still produce different hashes.
+			// Equality uses rounded values (w to 4 places, S and h to 2), and the hash uses the
+			// same rounding.
 			if (Math.Round(S, 2) != Math.Round(mOtherCatenary.S, 2)) { return (false); }
 			if (Math.Round(h, 2) != Math.Round(mOtherCatenary.h, 2)) { return (false); }
 			PPLMain.DebugAssert(mOtherCatenary.cReferenceToPPLSpan != null, "Assert Fails", "Equals", 149);
