@@ -605,6 +605,9 @@ namespace LanteRio
                     }
                 }
 
+            tNominalCatenary.ComputeTl();
+            tNominalCatenary.ComputeTr();
+            tNominalCatenary.ComputeTav();
             cMinTempCatenary = tNominalCatenary.Clone();
 
             // LOADING mode stops after the min-temperature solve. No span result fields are
