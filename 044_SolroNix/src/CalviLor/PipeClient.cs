@@ -29,6 +29,7 @@ namespace CalviLor
                 // delivery even though the write was started asynchronously.
                 PipeClient.WaitForPipeDrain();
                 PipeClient.Flush();
+                PipeClient.Dispose();
             }
             catch (TimeoutException)
             {
@@ -37,8 +38,8 @@ namespace CalviLor
         }
 
         /// <summary>
-        /// Completes the write and owns disposal of the stream passed as the async state; failures
-        /// here are swallowed.
+        /// Completes the write on the stream passed as the async state; Send owns its disposal.
+        /// Failures here are swallowed.
         /// </summary>
         void AsyncSend(IAsyncResult iar)
         {
@@ -49,8 +50,6 @@ namespace CalviLor
                 // End the write
                 pipeStream.EndWrite(iar);
                 pipeStream.Flush();
-                pipeStream.Close();
-                pipeStream.Dispose();
             }
             catch (Exception)
             {
