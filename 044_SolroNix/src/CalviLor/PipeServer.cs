@@ -57,13 +57,13 @@ namespace CalviLor
 
                 
                 // Read the incoming message
-                pipeServer.Read(buffer, 0, 255);
+                int bytesRead = pipeServer.Read(buffer, 0, 255);
 
                 // Convert byte buffer to string
-                string reply = Encoding.UTF8.GetString(buffer, 0, buffer.Length) ;
+                string reply = Encoding.UTF8.GetString(buffer, 0, bytesRead) ;
               
                 // Pass message back to calling form
-                PipeMessage(reply);
+                if (PipeMessage != null) PipeMessage(reply);
                 
 
 
@@ -83,6 +83,9 @@ namespace CalviLor
             }
             catch (Exception)
             {
+                // Release this pipe and wait for the next connection again
+                ((NamedPipeServerStream)iar.AsyncState).Close();
+                Listen(cPipeName);
             }
 
 
