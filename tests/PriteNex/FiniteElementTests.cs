@@ -79,6 +79,52 @@ namespace Tests.PriteNex
             Assert.Equal(0, lBeam.cEndForces2.cMyy, 3);             // the span load leaves the top end free
         }
 
+        [Fact]
+        public void CantileverEndShearIsInPounds()
+        {
+            PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
+            fem.cLoadCase.FindOrAddNodeLoad(lTop).cForceX = 300;
+
+            fem.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+
+            Assert.Equal(300, System.Math.Abs(lBeam.cEndForces1.cVy) + System.Math.Abs(lBeam.cEndForces1.cVz), 6);
+        }
+
+        [Fact]
+        public void MetricSolveGivesTheSameInchAndPoundResults()
+        {
+            PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
+            fem.cUnitsConvention = PPLFEM_GEN2.UNITS_CONVENTION.METRIC;
+            LoadCase.BeamUniformLoad w = fem.cLoadCase.AddBeamUniformLoad();
+            w.cBeam = lBeam;
+            w.cCoordinateSpace = LoadCase.BeamUniformLoad.COORDINATE_SPACE.GLOBAL;
+            w.cBeamUniformLoadX = 2;   // lb/in
+
+            fem.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+
+            Assert.Equal(16.5888, lTop.cDisplacement.cDeltaX, 3);
+            Assert.Equal(-960, lBase.cReaction.cFx, 2);
+            Assert.Equal(-230400, lBase.cReaction.cMyy, 0);
+        }
+
+        [Fact]
+        public void GlobalUniformLoadKeepsItsDirectionThroughXml()
+        {
+            PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
+            LoadCase.BeamUniformLoad w = fem.cLoadCase.AddBeamUniformLoad();
+            w.cBeam = lBeam;
+            w.cCoordinateSpace = LoadCase.BeamUniformLoad.COORDINATE_SPACE.GLOBAL;
+            w.cBeamUniformLoadX = 2;   // lb/in
+
+            StringWriter xml = new StringWriter();
+            using (XmlWriter xw = XmlWriter.Create(xml)) fem.Serialize(xw);
+            PPLFEM_GEN2 back = new PPLFEM_GEN2("UNKEYED");
+            using (XmlReader r = XmlReader.Create(new StringReader(xml.ToString()))) back.Serialize(r);
+            back.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+
+            Assert.Equal(16.5888, back.cNodes[1].cDisplacement.cDeltaX, 6);
+        }
+
         // Horizontal beam along X, both ends fully fixed, end 2 moved. Per inch: 12EI/L^3 =
         // 12*1.6e6*500/480^3 = 86.806 lb, 6EI/L^2 = 20833.3 lb-in. Per radian: 6EI/L^2 = 20833.3 lb,
         // 4EI/L = 6.667e6 and 2EI/L = 3.333e6 lb-in.
