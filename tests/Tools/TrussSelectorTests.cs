@@ -44,5 +44,36 @@ namespace Tests.Tools
             }
             lMain.ParentForm.Dispose();
         });
+
+        // In metric the bending is shown in newton-metres, but the overload height still compares
+        // the moment with the capacity in the same (ft-lb) units, so it is the height found in feet.
+        [Fact]
+        public void MetricOverloadHeightComparesLikeUnits() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLPole lPole = lMain.GetPole();
+            PPLElement lSpan = lPole.Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
+            lSpan.SetValue("Tension Type", "Static");
+            lSpan.SetValue("Tension", 2000.0);
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            PoleLoadInfo lInfo = lMain.CurrentPoleLoadInfo;
+            int lHeight = Enumerable.Range(1, (int)lPole.PoleLengthAboveGroundline).Last(i => lInfo.PoleBendingMomentAtHeight(i).BendingMagnitude > lInfo.BendingMomentCapacityAtHeight(i));
+            PPLGridModel.Attribute.UnitsConvention = PPLGridModel.Attribute.UNITS_CONVENTION.METRIC;
+            try
+            {
+                using (ET_Truss_Selector.ET_Truss_Selector lForm = new ET_Truss_Selector.ET_Truss_Selector(lMain))
+                {
+                    lForm.Show();
+                    Application.DoEvents();
+                    ListViewItem lRow = BehindTheCheck.Field<ListView>(lForm, "listView1").Items.Cast<ListViewItem>().Single(r => r.Text.StartsWith("Height of Overload"));
+                    Assert.Equal(Math.Round(lHeight * 0.0254, 2), double.Parse(lRow.SubItems[1].Text));
+                }
+            }
+            finally
+            {
+                PPLGridModel.Attribute.UnitsConvention = PPLGridModel.Attribute.UNITS_CONVENTION.ENGLISH;
+            }
+            lMain.ParentForm.Dispose();
+        });
     }
 }
