@@ -245,6 +245,38 @@ namespace Tests.Main
             Assert.False(lSpeech.Checked);
         });
 
+        // 029's Frame3DD control file in metric units, on one beam whose top node (radius 2 in) takes a
+        // 1000 lb-in moment and whose section is 180 F warmer on one side: the moment is written as
+        // 1000 * 4.448 N * 25.4 mm = 112984.8 N_mm, the difference as 180 / 1.8 = 100 C, the radius as 50.8 mm.
+        [Fact]
+        public void FemExportWritesMetricMomentTemperatureDifferenceAndNodeRadius()
+        {
+            global::PriteNex.FiniteElementBase lFem = (global::PriteNex.FiniteElementBase)Activator.CreateInstanceFrom(Path.Combine(Host, "Plugins", "029_OCalcProPlugin.pplugin"), "OCalcProPlugin.Plugin+Frame3DD").Unwrap();
+            FieldInfo lUnits = lFem.GetType().GetField("cUnitsConvention");
+            lUnits.SetValue(lFem, Enum.Parse(lUnits.FieldType, "METRIC"));
+            global::PriteNex.Node lBase = lFem.AddNode();
+            lBase.cCoordinateX = lBase.cCoordinateY = lBase.cCoordinateZ = 0;
+            global::PriteNex.Node lTop = lFem.AddNode();
+            lTop.cCoordinateX = lTop.cCoordinateY = 0; lTop.cCoordinateZ = 480;
+            lTop.cNodeRadius = 2; lTop.cNodeName = "top";
+            global::PriteNex.Beam lBeam = lFem.AddBeam(lBase, lTop, lFem.AddMaterial());
+            global::PriteNex.LoadCase.NodeLoad lLoad = lFem.cLoadCase.FindOrAddNodeLoad(lTop);
+            lLoad.cMomentX = 1000; lLoad.cNodeLoadName = "tip";
+            global::PriteNex.LoadCase.BeamThermalLoad lHeat = lFem.cLoadCase.AddBeamThermalLoad();
+            lHeat.cBeam = lBeam; lHeat.cTPy = 180; lHeat.cBeamThermalLoadName = "heat";
+            string lPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".f3dd");
+            try
+            {
+                using (StreamWriter lSw = new StreamWriter(lPath)) lFem.GetType().GetMethod("WriteControlFile").Invoke(lFem, new object[] { lSw });
+                string[] lLines = File.ReadAllLines(lPath);
+                Func<string, double> lFifth = c => double.Parse(lLines.Single(l => l.TrimEnd().EndsWith("# " + c)).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[4], System.Globalization.CultureInfo.InvariantCulture);
+                Assert.Equal(50.8, lFifth("top"), 6);
+                Assert.Equal(112984.8, lFifth("tip"), 1);
+                Assert.Equal(100, lFifth("heat"), 6);
+            }
+            finally { File.Delete(lPath); }
+        }
+
         // A wood pole as the program makes it, with an arm 450 in from the butt, an insulator
         // 40 in out on it and a 150 ft span, and a load case, calculated as before a report. The
         // classic solver: the finite-element one needs its licence key (PPLPole's is a placeholder).
