@@ -160,5 +160,29 @@ namespace Tests.LoadCalc
             Assert.Equal("New", lNew.Name);
             Assert.Equal(15400, lNew.AvailableGuys.Get("3/8 EHS").Capacity);
         }
+
+        // An analysis saved where the decimal separator is a comma (de-DE) reads back elsewhere
+        // (here the invariant culture) with the same numbers: the pole's latitude, a guy's
+        // diameter and its height.
+        [Fact]
+        public void AnalysisSavedUnderACommaCultureReadsBackElsewhere()
+        {
+            Analysis a = new Analysis { Latitude = 40.5 };
+            CollectedGuy g = new CollectedGuy { WireDiameterIn = 0.375 };
+            g.HeightSpecification.DistanceInInches = 348.5;
+            a.Guys.Add(g);
+            System.Globalization.CultureInfo lBefore = System.Threading.Thread.CurrentThread.CurrentCulture;
+            StringBuilder lXml = new StringBuilder();
+            Analysis b = new Analysis();
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                using (XmlWriter w = XmlWriter.Create(lXml)) a.Save(new SerializationWriterXml(w));
+                System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                b.Restore(new SerializationReaderXml(XmlReader.Create(new StringReader(lXml.ToString()))));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = lBefore; }
+            Assert.Equal(new[] { 40.5, 0.375, 348.5 }, new[] { b.Latitude, b.Guys[0].WireDiameterIn, b.Guys[0].HeightSpecification.DistanceInInches });
+        }
     }
 }
