@@ -425,6 +425,35 @@ namespace Tests.Main
             lMain.ParentForm.Dispose();
         });
 
+        // 034's worst-load-case crossarm analysis takes the heavier of two load cases whichever one
+        // is selected, so its loads at the insulator base, the span's included, come out the same
+        // with the lighter case selected (80.2 lbs down with the iced span, not 36.5).
+        [Fact]
+        public void CrossarmAnalysisOfTheWorstLoadCaseDoesNotFollowTheSelectedCase() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            PPLEnvironment lHeavy = new PPLEnvironment(lMain.cSchema);
+            lHeavy.SetValue("Solver", "Legacy");
+            lHeavy.SetValue("Horiz Wind Pres", 9.0);
+            lHeavy.SetValue("Radial Ice", 0.5);
+            lMain.GetPole().AddChild(lHeavy);
+            lMain.FillEnvironmentCombo();
+            Func<int, string> lInsulatorBase = i =>
+            {
+                lMain.toolStripComboBoxActiveLoadCase.SelectedIndex = i;
+                Assert.True(lMain.RecalculateImmediateBlocking());
+                ReportTemplate lReport = Report("034_CrossarmAnalysis.pplrpt", 0);
+                Assert.True(lReport.IsApplicable(lMain, lMain.GetPole()));
+                lReport.CreateReport(lMain, null);
+                lReport.AddPole(lMain.GetPole(), "P-1");
+                List<string> lTexts = lReport.GetReport().Sections.Cast<Section>().SelectMany(s => Texts(s.Elements)).ToList();
+                return string.Join(" ", lTexts.Skip(lTexts.IndexOf("Load at Insulator Base:")).Take(4));
+            };
+            string lSelectedHeavy = lInsulatorBase(1);
+            Assert.StartsWith("Load at Insulator Base: ", lSelectedHeavy);
+            Assert.Equal(lSelectedHeavy, lInsulatorBase(0));
+        });
+
         // 010's JSON import closes the pole first; the inventory's selection goes with it (the
         // selected node is removed from the tree, which Mono does without AfterSelect).
         [Fact]
