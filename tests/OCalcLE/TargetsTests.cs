@@ -38,5 +38,20 @@ namespace Tests.OCalcLE
             lReopened.LoadAnalysis(lSaved);
             Assert.Equal(new[] { "East 120 90", "West 80 270" }, lReopened.cAnalysis.Bays.Values.Select(b => b.BayKey + " " + b.DistanceFt + " " + b.BearingDeg));
         }
+
+        // A second row for a target already listed is taken without an error; the first row's
+        // distance and angle stand.
+        [Fact]
+        public void TargetsTabKeepsTheFirstRowOfARepeatedTarget()
+        {
+            Analysis lAnalysis = new Analysis { EnvironmentKey = "Wind", PoleKey = "ANSI,40,4,DOUGLAS FIR", ProjectID = "P1", PoniID = Guid.NewGuid() };
+            lAnalysis.Bays.Add("North", new DistanceBearingPair("North", 100, 0));
+            StandardPoleTests.StartEditor(new Schema(), lAnalysis, c =>
+            {
+                BehindTheCheck.Field<TabControl>(c, "tabControl").SelectedTab = BehindTheCheck.Field<TabPage>(c, "baysTab");
+                BehindTheCheck.Field<DataGridView>(c, "baysGrid").Rows.Add("North", 80.0, 270.0);
+                Assert.Equal(new[] { "North 100 0" }, c.cAnalysis.Bays.Values.Select(b => b.BayKey + " " + b.DistanceFt + " " + b.BearingDeg));
+            });
+        }
     }
 }
