@@ -90,5 +90,24 @@ namespace Tests.Elements
             Assert.Equal(-42.0, lArmBack.Children[0].CoordinateX);
             Assert.Equal(42.0, lArmBack.Children[1].CoordinateX);
         }
+
+        // A file that does not read as a pole leaves an empty pole bound to no file, so a later
+        // Save asks where to write instead of overwriting the file with the empty pole.
+        [Fact]
+        public void UnreadableFileLeavesAnEmptyPoleWithoutItsPath()
+        {
+            PPLMain lMain = BehindTheCheck.NewHeadlessMain();
+            string lPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".pplx");
+            File.WriteAllText(lPath, "not a pole");
+            try
+            {
+                lMain.LoadPoleFromFile(lPath, true, false, true);
+            }
+            finally
+            {
+                File.Delete(lPath);
+            }
+            Assert.Equal(string.Empty, lMain.LoadedPolePath);
+        }
     }
 }

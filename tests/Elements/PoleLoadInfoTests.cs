@@ -254,6 +254,28 @@ namespace Tests.Elements
             Assert.InRange(lInfo.GLMoment(true).cFootLbs - (1000 * L / 12 + Weight * lD0 * lSum / 12), -2.0, 2.0);
         }
 
+        // A half gull arm (50 lbs, 96 in) hangs its half length to one side, across the arm: with the
+        // arm at 0° that moment, 50 × 48/12 = 200 ft-lbs, lies wholly on axis A (0° + 90°).
+        [Fact]
+        public void HalfGullArmHangsItsHalfLengthAcrossTheArm()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLSchema lSchema = NewSchema();
+            PPLWoodPole lPole = BuildPole(lSchema, 0.0, out lEnv, out lSpan);
+            PPLCrossArm lArm = new PPLCrossArm(lSchema);
+            lArm.SetValue("Type", "Half Gull");
+            lArm.SetValue("CoordinateZ", 440.0);
+            lArm.SetValue("CoordinateA", 0.0);
+            lArm.SetValue("LengthInInches", 96.0);
+            lArm.SetValue("Weight", 50.0);
+            lArm.SetValue("Count", 1);
+            Add(lPole, lArm);
+
+            var lSummary = lArm.BuildForceSummary(new LoadAnalysisConstants(lEnv), PPLElement.FORCE_SUMMARY_MODE.NORMAL);
+            Assert.Equal(200.0, lSummary.cOffsetBendingLoadComponent.cBendingLoadAxisA, 6);
+        }
+
         // A sweep that stops before its first angle (a newer request, PPLMain.tRequestPoleInfoUpdate)
         // hands the views a result whose forces have no beam, as GetPoleLoadInfo(.., true) leaves
         // it: the deflection the views ask for is none.
