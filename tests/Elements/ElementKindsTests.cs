@@ -172,6 +172,23 @@ namespace Tests.Elements
             Assert.Contains(typeof(PPLPoleInfoPoint), lTypes);
             Assert.Equal(new PPLSteelPole(NewSchema()).LegalChildren_Count, lPole.LegalChildren_Count);
         }
+        // The pole class table reads its circumferences with a point for the decimals whatever the
+        // user's regional settings: CSA13, 45 ft, H1 needs 45.5 in under a comma-decimal culture too.
+        [Fact]
+        public void PoleClassTableReadsItsCircumferencesInAnyCulture()
+        {
+            System.Globalization.CultureInfo lCulture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                System.Data.DataRow[] lRows = new PPLPoleClassDataTable().Select("Table_No = 'CSA13' AND Class_Length = 45 AND Class = 'H1'");
+                Assert.Equal(45.5, (double)Assert.Single(lRows)["Pole6FtCirc"]);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = lCulture;
+            }
+        }
         // New Pole closes the pole before it (the inventory clears its selection) and makes the
         // next kind, one after another on the same main window.
         [Fact]
