@@ -290,5 +290,48 @@ namespace Tests.Elements
             Assert.Equal(0.0, lInfo.BeamTip().MagnitudeOfDeflection);
             Assert.Equal(0.0, lInfo.DeflectionAtHeight(100).ForceHorizontalMagnitude);
         }
+        // The span's row in the report's element table: attached at 468 in on the pole set 72 in,
+        // 33 ft above the groundline, with its far end 120 in higher: 43 ft.
+        [Fact]
+        public void SpanReportsItsOtherEndHeightInFeet()
+        {
+            PPLGridModel.Attribute.UnitsConvention = PPLGridModel.Attribute.UNITS_CONVENTION.ENGLISH;
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            lSpan.SetValue("SpanEndHeightDelta", 120.0);
+            PoleLoadInfo lInfo = lPole.GetPoleLoadInfo(new LoadAnalysisConstants(lEnv));
+
+            ReportItems.ElementInfo lRow = new ReportItems.ElementInfo();
+            Assert.True(lSpan.FillElementInfo(lRow, lInfo));
+            Assert.Equal(33.0, lRow.AttachHeight, 6);
+            Assert.Equal(43.0, lRow.OtherEndHeight, 6);
+        }
+
+        // Sag to tension with creep (1e-6 per lb): at the maximum temperature the cable's
+        // unstressed length is the zero-tension length L0 stretched by heat, L0·α·ΔT, plus creep
+        // L0·C·Tav, with Tav the average tension of the minimum-temperature state,
+        // (Tl + Tr)/2 - D·w/2; the solved cable is that length plus its elastic stretch L·H/(A·E).
+        [Fact]
+        public void MaxTemperatureSagCreepsByTheMinTemperatureAverageTension()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            lSpan.SetValue("Tension Type", "Sag to Tension");
+            lSpan.SetValue("PoundsPerInch", 0.1);
+            lSpan.SetValue("ConductorDiameter", 1.0);
+            lSpan.SetValue("MidspanDeflection", 24.0);
+            lSpan.SetValue("CreepCoefficient", 1e-6);
+            LanteRio.LanteRioEngine lEngine = lSpan.GetSagsForClearanceAnalysis(new LoadAnalysisConstants(lEnv));
+
+            LanteRio.SpanWrapper lWire = lEngine.cCatenarySpan;
+            LanteRio.PPLCatenary lMin = lEngine.cMinTempCatenary, lMax = lEngine.cMaxTempCatenary;
+            double lL0 = lEngine.cNominalCatenary.Clone().ZeroTensionLength();
+            double lTav = ((lMin.H + lMin.Dl * lMin.w) + (lMin.H + lMin.Dr * lMin.w)) / 2 - lMin.D * lMin.w / 2;
+            double lUnstressed = lL0 + lL0 * lWire.ThermalCoefficient * (lWire.MaximumTemperatureF - lWire.NominalTemperatureF) + lL0 * lWire.CreepCoefficient * lTav;
+            double lArea = Math.PI * Math.Pow(lWire.ConductorRadiusIn * lWire.PercentSolid / 100, 2);
+            Assert.Equal(lUnstressed + lUnstressed * lMax.H / (lArea * lWire.ModulusOfElasticity), lMax.L, 2);
+        }
     }
 }
