@@ -1634,21 +1634,21 @@ namespace LanlaNex
                 // HeightInInches is used both as the vertical offset and, on gull arms, as the
                 // drop to the tip.
                 double storedRad = xarm.HeightInInches;
-                double godFobidden = (storedRad / 2.0);
+                double lVerticalOffset = (storedRad / 2.0);
                 string strType = TypeString;
                 // Underhung units hang below the arm's centre line; Suspension, Deadend and
                 // Extension attach at the centre line.
                 if (strType == "Underhung")
                 {
-                    godFobidden = -godFobidden;
+                    lVerticalOffset = -lVerticalOffset;
                 }
                 else if (strType == "Suspension" || strType == "Deadend" || strType == "Extension")
                 {
-                    godFobidden = 0.0;
+                    lVerticalOffset = 0.0;
                 }
                 if (xarm.TypeString.EndsWith("Gull"))
                 {
-                    godFobidden = storedRad - xarm.DepthInInches / 2.0;
+                    lVerticalOffset = storedRad - xarm.DepthInInches / 2.0;
                 }
                 string strSide = GetValueString("Side");
                 int crossArmCnt = xarm.GetValueInt("Count");
@@ -1712,7 +1712,7 @@ namespace LanlaNex
                 }
                 // The arm's horizontal offset shifts the unit across the arm.
                 x1r -= xarm.GetValueDouble("HorizontalOffset");
-                double y1r = godFobidden;
+                double y1r = lVerticalOffset;
                 Point3D point = new Point3D(z1r, y1r, x1r);
                 // The arm's tilt is applied about the arm's own axis before it is lifted to its
                 // height and turned to its yaw.
