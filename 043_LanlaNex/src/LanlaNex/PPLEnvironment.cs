@@ -1426,21 +1426,19 @@ namespace LanlaNex
                             return false;
                         }
                         string tMethod = GetValueString("Method");
-                        bool tWarmIslandGrade = (pValue == "Light") || (pValue == "Heavy") || (pValue == "Other");
-                        bool tGo95Grade = (pValue == "Heavy") || (pValue == "Medium A") || (pValue == "Medium B") || (pValue == "Other");
+                        bool tGo95Grade = (pValue == "Light") || (pValue == "Heavy") || (pValue == "Other");
+                        bool tCsaGrade = (pValue == "Heavy") || (pValue == "Medium A") || (pValue == "Medium B") || (pValue == "Other");
                         bool tNescGrade = (pValue == "Light") || (pValue == "Medium") || (pValue == "Heavy") || (pValue == "Severe") || (pValue == "Unset")|| (pValue == "Special");
                         // Values that are in none of the code lists, such as Medium, Manual or
                         // N/A, are always kept.
-                        if (!tWarmIslandGrade && !tGo95Grade && !tNescGrade)
+                        if (!tGo95Grade && !tCsaGrade && !tNescGrade)
                         {
                             // keep all values that belong to no code specific list
                             return false;
                         }
-                        // CSA uses the list named tGo95Grade, and GO 95 uses the list named
-                        // tWarmIslandGrade. The names do not match the codes they serve here.
                         if (tMethod == "CSA")
                         {
-                            return !tGo95Grade;
+                            return !tCsaGrade;
                         }
                         else if (tMethod.StartsWith("NESC"))
                         {
@@ -1448,7 +1446,7 @@ namespace LanlaNex
                         }
                         else if (tMethod == "GO 95")
                         {
-                            return !tWarmIslandGrade;
+                            return !tGo95Grade;
                         }
                         else
                         {
