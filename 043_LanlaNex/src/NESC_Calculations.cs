@@ -17,27 +17,27 @@ public class NESC_Calculations
     {
 
 
-        double pflow = 0.0;
+        double lResult = 0.0;
 
         
             if (inHeight <= 33.0)
             {
-                pflow = 1.00;
+                lResult = 1.00;
             }
             else if (inHeight > 900.0)
             {
-                pflow = 2.01;
+                lResult = 2.01;
             }
             else
             {
-                pflow = 2.01 * System.Math.Pow((double)(inHeight) / 900.0, 0.21052631578947367);
-                if (pflow < 0.85)
+                lResult = 2.01 * System.Math.Pow((double)(inHeight) / 900.0, 0.21052631578947367);
+                if (lResult < 0.85)
                 {
-                    pflow = 0.85;
+                    lResult = 0.85;
                 }
             }
        
-        return pflow;
+        return lResult;
     }
 
     /// <summary>
@@ -48,28 +48,28 @@ public class NESC_Calculations
     {
 
 
-        double pflow = 0.0;
+        double lResult = 0.0;
 
         
             if (inHeight <= 33.0)
             {
-                pflow = 0.9;
+                lResult = 0.9;
             }
             else if (inHeight > 900.0)
             {
-                pflow = 1.85;
+                lResult = 1.85;
             }
             else
             {
-                pflow = 2.01 * System.Math.Pow(0.67 * inHeight / 900.0, 0.21052631578947367);
-                if (pflow < 0.85)
+                lResult = 2.01 * System.Math.Pow(0.67 * inHeight / 900.0, 0.21052631578947367);
+                if (lResult < 0.85)
                 {
-                    pflow = 0.85;
+                    lResult = 0.85;
                 }
             }
         
 
-        return pflow;
+        return lResult;
     }
 
     /// <summary>
@@ -78,31 +78,31 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Wire_Grf(double inSpan, double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
 
-        double pnew = 0.0, ply_sp = 0.0; // wire span factor, term for calculating Grf
-        double pwida = 0.0; // air density
+        double lSpanFactor = 0.0, lIntensity = 0.0; // wire span factor, term for calculating Grf
+        double lKv = 0.0; // kv: ratio of the 3-second gust to the 10-minute mean wind speed
 
-        pwida = 1.43;
+        lKv = 1.43;
 
         if (inHeight <= 0.0)
         {
-            pflow = 1.00;
+            lResult = 1.00;
         }
         else
         {
             // Span factor. A span of 250 gives 1 / (1 + 0.8*250/220), about 0.524. Callers pass
             // Abs(span), so a negative length never shrinks the denominator.
-            pnew = 1.0 / (1.0 + 0.8 * inSpan / 220.0);
+            lSpanFactor = 1.0 / (1.0 + 0.8 * inSpan / 220.0);
 
-            ply_sp = 0.346 * System.Math.Pow(33.0 / inHeight, 0.14285714285714285);
+            lIntensity = 0.346 * System.Math.Pow(33.0 / inHeight, 0.14285714285714285);
 
             // Dividing by 1.43^2 = 2.0449 normalizes the gust term. For example, span 250 and
             // height 40 give 1.658 / 2.0449, about 0.81.
-            pflow = (1.0 + 2.7 * ply_sp * System.Math.Sqrt(pnew)) / (pwida * pwida);
+            lResult = (1.0 + 2.7 * lIntensity * System.Math.Sqrt(lSpanFactor)) / (lKv * lKv);
         }
-        return pflow;
+        return lResult;
 
     }
 
@@ -112,30 +112,30 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Structure_Grf(double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
-        double pnew = 0.0, ply_sp = 0.0; // wire span factor, term for calculating Grf
-        double pwida = 0.0; // air density
+        double lSpanFactor = 0.0, lIntensity = 0.0; // wire span factor, term for calculating Grf
+        double lKv = 0.0; // kv: ratio of the 3-second gust to the 10-minute mean wind speed
 
-        pwida = 1.43;
+        lKv = 1.43;
         
 
             if (inHeight <= 33.0)
             {
-                pflow = 1.02;
+                lResult = 1.02;
             }
             else
             {
-                pnew = 1.0 / (1.0 + 0.375 * inHeight / 220.0); // Use max height with AML of <= 33'
+                lSpanFactor = 1.0 / (1.0 + 0.375 * inHeight / 220.0); // Use max height with AML of <= 33'
 
                
-                ply_sp = 0.346 * System.Math.Pow(33.0 / (0.67 * inHeight), 0.14285714285714285);
+                lIntensity = 0.346 * System.Math.Pow(33.0 / (0.67 * inHeight), 0.14285714285714285);
                
-                pflow = (1.0 + 2.7 * ply_sp * System.Math.Sqrt(pnew)) / (pwida * pwida);
+                lResult = (1.0 + 2.7 * lIntensity * System.Math.Sqrt(lSpanFactor)) / (lKv * lKv);
             }
         
 
-        return pflow;
+        return lResult;
     }
 
     /// <summary>
@@ -144,30 +144,30 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Structure_Grf_2007(double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
-        double pnew = 0.0, ply_sp = 0.0; // wire span factor, term for calculating Grf
-        double pwida = 0.0; // air density
+        double lSpanFactor = 0.0, lIntensity = 0.0; // wire span factor, term for calculating Grf
+        double lKv = 0.0; // kv: ratio of the 3-second gust to the 10-minute mean wind speed
 
-        pwida = 1.43;
+        lKv = 1.43;
         
 
             if (inHeight <= 33.0)
             {
-                pflow = 1.02;
+                lResult = 1.02;
             }
             else
             {
-                pnew = 1.0 / (1.0 + 0.56 * (0.67d * inHeight) / 220.0);
+                lSpanFactor = 1.0 / (1.0 + 0.56 * (0.67d * inHeight) / 220.0);
 
                
-                ply_sp = 0.346 * System.Math.Pow(33.0 / (0.67d * inHeight), 1.0 / 7.0);
+                lIntensity = 0.346 * System.Math.Pow(33.0 / (0.67d * inHeight), 1.0 / 7.0);
                
-                pflow = (1.0 + 2.7 * ply_sp * System.Math.Sqrt(pnew)) / (pwida * pwida);
+                lResult = (1.0 + 2.7 * lIntensity * System.Math.Sqrt(lSpanFactor)) / (lKv * lKv);
             }
         
 
-        return pflow;
+        return lResult;
     }
 
 
@@ -300,29 +300,29 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Component_Kz(double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
 
         {
             if (inHeight <= 33.0)
             {
-                pflow = 1.00;
+                lResult = 1.00;
             }
             else if (inHeight > 900.0)
             {
-                pflow = 2.01;
+                lResult = 2.01;
             }
             else
             {
-                pflow = 2.01 * System.Math.Pow((double)(inHeight) / 900.0, 0.21052631578947367);
-                if (pflow < 0.85)
+                lResult = 2.01 * System.Math.Pow((double)(inHeight) / 900.0, 0.21052631578947367);
+                if (lResult < 0.85)
                 {
-                    pflow = 0.85;
+                    lResult = 0.85;
                 }
             }
         }
 
-        return pflow;
+        return lResult;
     }
 
     /// <summary>
@@ -330,30 +330,30 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Component_Grf(double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
-        double pnew = 0.0, ply_sp = 0.0; // wire span factor, term for calculating Grf
-        double pwida = 0.0; // air density
+        double lSpanFactor = 0.0, lIntensity = 0.0; // wire span factor, term for calculating Grf
+        double lKv = 0.0; // kv: ratio of the 3-second gust to the 10-minute mean wind speed
 
-        pwida = 1.43;
+        lKv = 1.43;
 
         {
             if (inHeight <= 33.0)
             {
-                pflow = 1.02;
+                lResult = 1.02;
             }
             else
             {
-                pnew = 1.0 / (1.0 + 0.375 * inHeight / 220.0); // Use max height with AML of <= 33'
+                lSpanFactor = 1.0 / (1.0 + 0.375 * inHeight / 220.0); // Use max height with AML of <= 33'
 
 
-                ply_sp = 0.346 * System.Math.Pow(33.0 / (0.67 * inHeight), 0.14285714285714285);
+                lIntensity = 0.346 * System.Math.Pow(33.0 / (0.67 * inHeight), 0.14285714285714285);
 
-                pflow = (1.0 + 2.7 * ply_sp * System.Math.Sqrt(pnew)) / (pwida * pwida);
+                lResult = (1.0 + 2.7 * lIntensity * System.Math.Sqrt(lSpanFactor)) / (lKv * lKv);
             }
         }
 
-        return pflow;
+        return lResult;
     }
 
     /// <summary>
@@ -361,31 +361,31 @@ public class NESC_Calculations
     /// </summary>
     public double Calculate_Component_Grf_2007(double inHeight)
     {
-        double pflow = 0.0;
+        double lResult = 0.0;
 
-        double pnew = 0.0, ply_sp = 0.0; // wire span factor, term for calculating Grf
-        double pwida = 0.0; // air density
+        double lSpanFactor = 0.0, lIntensity = 0.0; // wire span factor, term for calculating Grf
+        double lKv = 0.0; // kv: ratio of the 3-second gust to the 10-minute mean wind speed
 
-        pwida = 1.43;
+        lKv = 1.43;
 
         {
             if (inHeight <= 33.0)
             {
-                pflow = 1.02;
+                lResult = 1.02;
             }
             else
             {
-                pnew = 1.0 / (1.0 + 0.56 * (0.67d * inHeight) / 220.0);
+                lSpanFactor = 1.0 / (1.0 + 0.56 * (0.67d * inHeight) / 220.0);
 
 
-                ply_sp = 0.346 * System.Math.Pow(33.0 / (0.67d * inHeight), 1.0 / 7.0);
+                lIntensity = 0.346 * System.Math.Pow(33.0 / (0.67d * inHeight), 1.0 / 7.0);
 
 
-                pflow = (1.0 + 2.7 * ply_sp * System.Math.Sqrt(pnew)) / (pwida * pwida);
+                lResult = (1.0 + 2.7 * lIntensity * System.Math.Sqrt(lSpanFactor)) / (lKv * lKv);
             }
         }
 
-        return pflow;
+        return lResult;
     }
 
 }
