@@ -354,54 +354,54 @@ namespace LanlaNex
         public new static string SchemaKey = "Beam";
         public static new void BuildSchema(OBRAVOGridModel pModel)
         {
-            OBRAVOGridModel.Object bjem = new OBRAVOGridModel.Object();
-            bjem.cObjectName = SchemaKey;
-            bjem.cLabelColor = System.Drawing.Color.Silver;
+            OBRAVOGridModel.Object lObject = new OBRAVOGridModel.Object();
+            lObject.cObjectName = SchemaKey;
+            lObject.cLabelColor = System.Drawing.Color.Silver;
 
-            OBRAVOGridModel.Attribute attrDescription = bjem.AddAttrDef("Description", "Description of the beam", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
+            OBRAVOGridModel.Attribute attrDescription = lObject.AddAttrDef("Description", "Description of the beam", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
             attrDescription.DisplayedName = "Description";
             attrDescription.cDefaultValue = "Beam Element";
 
-            OBRAVOGridModel.Attribute attrName = bjem.AddAttrDef("Name", "Name of the beam", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
+            OBRAVOGridModel.Attribute attrName = lObject.AddAttrDef("Name", "Name of the beam", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
             attrName.DisplayedName = "Name";
             attrName.cDefaultValue = "<tbd>";
 
-            OBRAVOGridModel.Attribute attrNode1 = bjem.AddAttrDef("Node1", "Node 1", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
+            OBRAVOGridModel.Attribute attrNode1 = lObject.AddAttrDef("Node1", "Node 1", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
             attrNode1.DisplayedName = "Node 1";
             attrNode1.cDefaultValue = "<node 1>";
 
-            OBRAVOGridModel.Attribute attrNode2 = bjem.AddAttrDef("Node2", "Node 2", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
+            OBRAVOGridModel.Attribute attrNode2 = lObject.AddAttrDef("Node2", "Node 2", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
             attrNode2.DisplayedName = "Node 2";
             // Node2 defaults to the same text as Node1, so a freshly created beam has identical
             // node names and NodesLegal returns false until one is changed.
             attrNode2.cDefaultValue = "<node 1>";
 
-            OBRAVOGridModel.Attribute attrMaterial = bjem.AddAttrDef("Material", "Material", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
+            OBRAVOGridModel.Attribute attrMaterial = lObject.AddAttrDef("Material", "Material", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 50);
             attrMaterial.DisplayedName = "Material";
             attrMaterial.cDefaultValue = "<material>";
 
-            OBRAVOGridModel.Attribute attrMode = bjem.AddAttrDef("Mode", "Capacity Mode", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
+            OBRAVOGridModel.Attribute attrMode = lObject.AddAttrDef("Mode", "Capacity Mode", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
             attrMode.DisplayedName = "Mode";
             attrMode.AddEnumValue("Standard");
             attrMode.AddEnumValue("Compression Only");
             attrMode.AddEnumValue("Tension Only"); 
             attrMode.cDefaultValue = "Standard";
 
-            OBRAVOGridModel.Attribute attrBeamType = bjem.AddAttrDef("BeamType", "Beam Type", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
+            OBRAVOGridModel.Attribute attrBeamType = lObject.AddAttrDef("BeamType", "Beam Type", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
             attrBeamType.DisplayedName = "Type";
             attrBeamType.AddEnumValue("Frame");
             attrBeamType.AddEnumValue("Truss");
             attrBeamType.cDefaultValue = "Frame";
 
-            string chronograph = "Rendering";
-            OBRAVOGridModel.Attribute attrOverrideRendering = bjem.AddAttrDef("OverrideRendering", "Indicates if the rendering is controlled by this section", OBRAVOGridModel.Attribute.ATTR_TYPE.BOOLEAN, 10);
+            string lRenderingGroup = "Rendering";
+            OBRAVOGridModel.Attribute attrOverrideRendering = lObject.AddAttrDef("OverrideRendering", "Indicates if the rendering is controlled by this section", OBRAVOGridModel.Attribute.ATTR_TYPE.BOOLEAN, 10);
             attrOverrideRendering.cDefaultValue = "No";
             attrOverrideRendering.DisplayedName = "Override Rendering";
-            attrOverrideRendering.cGroup = chronograph;
+            attrOverrideRendering.cGroup = lRenderingGroup;
 
             // Stored in inches and clamped by the tracker to 1..30; RenderDiam also floors the
             // read value at 1.0 so a zero or missing entry still draws a visible cylinder.
-            OBRAVOGridModel.Attribute attrBeamRenderDiam = bjem.AddAttrDef("BeamRenderDiam", "Node render diameter", OBRAVOGridModel.Attribute.ATTR_TYPE.TRACKERZ, 50);
+            OBRAVOGridModel.Attribute attrBeamRenderDiam = lObject.AddAttrDef("BeamRenderDiam", "Node render diameter", OBRAVOGridModel.Attribute.ATTR_TYPE.TRACKERZ, 50);
             attrBeamRenderDiam.DisplayedName = "Beam Render (in)";
             attrBeamRenderDiam.cDisplayUnits = OBRAVOGridModel.Attribute.DISPLAY_UNITS.store_as_INCHES_display_as_INCHES_or_CENTIMETERS;
             attrBeamRenderDiam.cTrackerRangeMin = 1.0;
@@ -410,18 +410,18 @@ namespace LanlaNex
             attrBeamRenderDiam.cTrackingRate = 0.25;
             attrBeamRenderDiam.cDefaultValue = "12";
             attrBeamRenderDiam.cFormat = "0.00";
-            attrBeamRenderDiam.cGroup = chronograph;
+            attrBeamRenderDiam.cGroup = lRenderingGroup;
 
             // Runs after all AddAttrDef calls so that every beam attribute, including ones added
             // above later, is marked non-core.
-            foreach (OBRAVOGridModel.Attribute pAttr in bjem.cAttributes)
+            foreach (OBRAVOGridModel.Attribute pAttr in lObject.cAttributes)
             {
                 pAttr.IsCoreAttribute = false;
             }
 
             // SchemaKey is the dictionary key, so building the schema twice into the same model
             // would add a duplicate key.
-            pModel.cObjects.Add(SchemaKey, bjem);
+            pModel.cObjects.Add(SchemaKey, lObject);
         }
 
         // Path()

@@ -24,7 +24,7 @@ namespace LanlaNex
             forceSummary.cGravityLoadComponent.SetForceVertical(weight, vertS);
 
             double windDragCoefficient = WindDragCoefficient_or_NESCShapeFactor();
-            double transwindware = pLAC.GetAppliedTransverseWindOLF();
+            double lTransverseWindOLF = pLAC.GetAppliedTransverseWindOLF();
 
             double realWorldHeightFromButt = GetRealWorldHeightFromButt();
             double buryDepth = this.BuryDepth;
@@ -62,7 +62,7 @@ namespace LanlaNex
                 // Exposed face area in square feet for wind on the width face, blending the front
                 // face and top face by pitch. With a 12x12x12 box at pitch 0 this is 144/144 = 1
                 // sq ft; at pitch 90° it is the depth by width face instead.
-                double ewsi = (height * width * Math.Abs(cosRPitch) + depth * width * Math.Abs(sinRPitch)) / 144; //EqWindSurfaceInchesNesc
+                double lWindAreaSqFt = (height * width * Math.Abs(cosRPitch) + depth * width * Math.Abs(sinRPitch)) / 144; //EqWindSurfaceSqFtNesc
 
                 // sin(2·pitch) is zero at 0° and at ±90° and peaks at 45°, so a level or vertical
                 // box produces no uplift. Negative pitch gives a negative, downward value.
@@ -75,7 +75,7 @@ namespace LanlaNex
                 upliftForce = upliftForce / 2;
 
                 upliftForce *= windAoA;
-                upliftForce *= transwindware;
+                upliftForce *= lTransverseWindOLF;
 
                 double forceHeight = forceSummary.cHeightOfForceApplicationAboveGLinInches;
                 double poleHeight = GetPole().PoleLengthAboveGroundline;
@@ -92,25 +92,25 @@ namespace LanlaNex
                     // 0.00256·V²·Kz·Grf. For example, V=90, Kz=1, Grf=1 and a 1 sq ft face with a
                     // coefficient of 1.6 give about 33.2 lb, before the overload factor and the
                     // angle factor.
-                    qz = 0.00256 * ewsi * Math.Pow(pLAC.cBasicWind, 2) * kz * grfS * windDragCoefficient * transwindware * windAoA;
+                    qz = 0.00256 * lWindAreaSqFt * Math.Pow(pLAC.cBasicWind, 2) * kz * grfS * windDragCoefficient * lTransverseWindOLF * windAoA;
 
                     forceSummary.cWindLoadComponent.cKz = kz;
                     forceSummary.cWindLoadComponent.cGrf = grfS;
                 }
                 else
                 {
-                    qz = ewsi * pLAC.cWindPressure * windDragCoefficient * transwindware * windAoA;
+                    qz = lWindAreaSqFt * pLAC.cWindPressure * windDragCoefficient * lTransverseWindOLF * windAoA;
                 }
                 // This first face sets the horizontal wind force. The perpendicular face below
                 // must add to it, so this call has to come before the AddHorizontalForce call.
-                forceSummary.cWindLoadComponent.SetHorizontalForce(eqAngle, qz, transwindware);
+                forceSummary.cWindLoadComponent.SetHorizontalForce(eqAngle, qz, lTransverseWindOLF);
 
                 // Rounding to three decimals drops uplift that is only floating-point noise. This
                 // keeps a level or vertical box from adding a zero vertical force and a zero
                 // bending entry.
                 if (Math.Abs(Math.Round(upliftForce,3)) > 0)
                 {
-                    forceSummary.cWindLoadComponent.AddVerticalForce(upliftForce, transwindware);
+                    forceSummary.cWindLoadComponent.AddVerticalForce(upliftForce, lTransverseWindOLF);
                     // Uplift will have bending effects
                     forceSummary.cOffsetBendingLoadComponent.AddBending(tiltAngle, upliftForce * distanceToWind, vertS);
                 }
@@ -126,18 +126,18 @@ namespace LanlaNex
                 windAoA = Math.Cos(windAngle - eqAngle);
                 double sinRoll = Math.Sin(roll);
                 double cosRoll = Math.Cos(roll);
-                ewsi = (height * depth * Math.Abs(cosRoll) + depth * width * Math.Abs(sinRoll)) / 144; //EqWindSurfaceInchesNesc
+                lWindAreaSqFt = (height * depth * Math.Abs(cosRoll) + depth * width * Math.Abs(sinRoll)) / 144; //EqWindSurfaceSqFtNesc
 
                 if (pLAC.cApply250C)
                 {
-                    qz = 0.00256 * ewsi * Math.Pow(pLAC.cBasicWind, 2) * Kz(forceHeight) * Grf(heightS) * windDragCoefficient * transwindware * windAoA;
+                    qz = 0.00256 * lWindAreaSqFt * Math.Pow(pLAC.cBasicWind, 2) * Kz(forceHeight) * Grf(heightS) * windDragCoefficient * lTransverseWindOLF * windAoA;
                 }
                 else
                 {
-                    qz = ewsi * pLAC.cWindPressure * windDragCoefficient * transwindware * windAoA;
+                    qz = lWindAreaSqFt * pLAC.cWindPressure * windDragCoefficient * lTransverseWindOLF * windAoA;
                 }
                 // Added to, not replacing, the force set for the first face.
-                forceSummary.cWindLoadComponent.AddHorizontalForce(eqAngle, qz, transwindware);
+                forceSummary.cWindLoadComponent.AddHorizontalForce(eqAngle, qz, lTransverseWindOLF);
             }
             else
             {
@@ -159,16 +159,16 @@ namespace LanlaNex
                     double heightS = Math.Max(forceHeight, poleHeight); //height for gust response factor 
                     double kz = Kz(forceHeight);
                     double grfS = Grf(heightS);
-                    qz = 0.00256 * esi * Math.Pow(pLAC.cBasicWind, 2) * kz * grfS * windDragCoefficient * transwindware;
+                    qz = 0.00256 * esi * Math.Pow(pLAC.cBasicWind, 2) * kz * grfS * windDragCoefficient * lTransverseWindOLF;
 
                     forceSummary.cWindLoadComponent.cKz = kz;
                     forceSummary.cWindLoadComponent.cGrf = grfS;
                 }
                 else
                 {
-                    qz = esi * pLAC.cWindPressure * windDragCoefficient * transwindware;
+                    qz = esi * pLAC.cWindPressure * windDragCoefficient * lTransverseWindOLF;
                 }
-                forceSummary.cWindLoadComponent.SetHorizontalForce(pLAC.cWindAngle, qz, transwindware);
+                forceSummary.cWindLoadComponent.SetHorizontalForce(pLAC.cWindAngle, qz, lTransverseWindOLF);
             }
 
             OBRAVOMain.DebugAssert(!double.IsNaN(forceSummary.cHeightOfActualForceAboveGLinInches), "Assert Fails", "BuildForceSummary", 155);

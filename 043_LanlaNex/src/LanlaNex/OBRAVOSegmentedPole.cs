@@ -518,7 +518,7 @@ namespace LanlaNex
                     lBeam.cNode2 = lFEMNode;
                     lBeam.Tag = this;
                     lBeam.cBeamName = "Pole seg @ " + (pPreviousNode.cCoordinateZ).ToString("0.0");
-                    Transform3DGroup pTreeDumb = null;
+                    Transform3DGroup lLeanRotation = null;
 
                     // LeanAmount is treated as radians here and converted to degrees for the WPF
                     // rotation.
@@ -528,13 +528,13 @@ namespace LanlaNex
                     if (Math.Abs(lWindLoadFromLean) > 1.0/100.0)
                     {
                         // Rotate the load vectors by the lean angle about a horizontal axis given by the lean direction.
-                        pTreeDumb = new Transform3DGroup();
+                        lLeanRotation = new Transform3DGroup();
                         double lAngleDegrees = lWindLoadFromLean * 180 / Math.PI;
                         AxisAngleRotation3D lForce2D = new AxisAngleRotation3D(new Vector3D(
                             Math.Cos(GetValueDouble("LeanDirection")),
                             Math.Sin(GetValueDouble("LeanDirection")),
                             0), lAngleDegrees);
-                        pTreeDumb.Children.Add(new RotateTransform3D(lForce2D, new Point3D(0, 0, 0)));
+                        lLeanRotation.Children.Add(new RotateTransform3D(lForce2D, new Point3D(0, 0, 0)));
                     }
 
                     // Wind pressure divided by 144 turns a per-square-foot pressure into a
@@ -562,9 +562,9 @@ namespace LanlaNex
 
                             double lProjectedWindLoadZ = 0;
                             // Apply effects of any lean
-                            if (pTreeDumb != null)
+                            if (lLeanRotation != null)
                             {
-                                Point3D p = pTreeDumb.Transform(new Point3D(lProjectedWindLoadX, lProjectedWindLoadY, lProjectedWindLoadZ));
+                                Point3D p = lLeanRotation.Transform(new Point3D(lProjectedWindLoadX, lProjectedWindLoadY, lProjectedWindLoadZ));
                                 lProjectedWindLoadX = p.X;
                                 lProjectedWindLoadY = p.Y;
                                 lProjectedWindLoadZ = p.Z;

@@ -109,13 +109,13 @@ namespace LanlaNex
         }
         public override System.Windows.Forms.DialogResult CreateNewElementFromScratchOrSubstitute(OBRAVOMain pParentWindow, bool pCreate)
         {
-            using (OBRAVONewElementForm pnef = new OBRAVONewElementForm(pParentWindow, this, pCreate))
+            using (OBRAVONewElementForm lForm = new OBRAVONewElementForm(pParentWindow, this, pCreate))
             {
-                pParentWindow.SetToolFormPosition(pnef, false);
-                pnef.Tag = this;
+                pParentWindow.SetToolFormPosition(lForm, false);
+                lForm.Tag = this;
                 // The result is OK only when the dialog returns OK and still leaves a streetlight
                 // in Tag.
-                if (pnef.ShowDialog() == System.Windows.Forms.DialogResult.OK && pnef.Tag is OBRAVOStreetlight)
+                if (lForm.ShowDialog() == System.Windows.Forms.DialogResult.OK && lForm.Tag is OBRAVOStreetlight)
                 {
                     return System.Windows.Forms.DialogResult.OK;
                 }
@@ -226,21 +226,21 @@ namespace LanlaNex
             uax.cVisible = false;
 
             // Description
-            OBRAVOGridModel.Attribute ueax = pObj.AddAttrDef("Description", "Description of streetlight", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 10);
-            ueax.cDefaultValue = "Streetlight";
+            OBRAVOGridModel.Attribute lDescriptionAttr = pObj.AddAttrDef("Description", "Description of streetlight", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 10);
+            lDescriptionAttr.cDefaultValue = "Streetlight";
 
             // Owner
             OBRAVOGridModel.Attribute pattx2 = pObj.AddAttrDef("Owner", "Owner", OBRAVOGridModel.Attribute.ATTR_TYPE.STRING, 10);
             pattx2.cExtensibleEnumSet = "Owners";
             pattx2.cDefaultValue = "<Undefined>";
 
-            OBRAVOGridModel.Attribute pytl = pObj.AddAttrDef("Type", "General type of light to model.", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
-            pytl.cDefaultValue = "General";
-            pytl.AddEnumValue("General");
-            pytl.AddEnumValue("Decorative");
-            pytl.AddEnumValue("Spot Light");
-            pytl.AddEnumValue("Flood Light");
-            pytl.AddEnumValue("Traffic Signal");
+            OBRAVOGridModel.Attribute lTypeAttr = pObj.AddAttrDef("Type", "General type of light to model.", OBRAVOGridModel.Attribute.ATTR_TYPE.ENUMERATED, 10);
+            lTypeAttr.cDefaultValue = "General";
+            lTypeAttr.AddEnumValue("General");
+            lTypeAttr.AddEnumValue("Decorative");
+            lTypeAttr.AddEnumValue("Spot Light");
+            lTypeAttr.AddEnumValue("Flood Light");
+            lTypeAttr.AddEnumValue("Traffic Signal");
 
             // Z is the hidden z coordinate, but display is height above ground line.
             OBRAVOGridModel.Attribute heightAttr = pObj.AddAttrDef("CoordinateZ", "The distance from the center of the base plate to the butt of the pole in inches", OBRAVOGridModel.Attribute.ATTR_TYPE.TRACKERZ, 10);

@@ -139,13 +139,13 @@ namespace LanlaNex {
 		}
 
 		public override DialogResult CreateNewElementFromScratchOrSubstitute(OBRAVOMain pParentWindow, bool pCreate) {
-			using (OBRAVONewElementForm npef = new OBRAVONewElementForm(pParentWindow, this, pCreate)) {
-				pParentWindow.SetToolFormPosition(npef, false);
-				npef.Tag = this;
+			using (OBRAVONewElementForm lForm = new OBRAVONewElementForm(pParentWindow, this, pCreate)) {
+				pParentWindow.SetToolFormPosition(lForm, false);
+				lForm.Tag = this;
 
 				// The dialog may replace Tag, so OK only counts when a transformer is still
 				// attached.
-				if (npef.ShowDialog() == DialogResult.OK && npef.Tag is OBRAVOTransformer) {
+				if (lForm.ShowDialog() == DialogResult.OK && lForm.Tag is OBRAVOTransformer) {
 					return DialogResult.OK;
 				}
 
