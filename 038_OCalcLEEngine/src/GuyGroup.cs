@@ -67,8 +67,8 @@ namespace OCalcLE_Engine
                 lCount += 1;
             }
             // Convert average back to degrees
-            double done = Math.Atan2(lY / lCount, lX / lCount) * 180.0 / Math.PI;
-            return done;
+            double lMeanDegrees = Math.Atan2(lY / lCount, lX / lCount) * 180.0 / Math.PI;
+            return lMeanDegrees;
         }
     }
 }
