@@ -61,12 +61,12 @@ namespace PoleAttachment_Report
                 // partial span is stored, and the recursion below still runs.
                 try
                 {
-                    DisplayedSpan segionnn = new DisplayedSpan();
-                    segionnn.cRealWorldAngle = pElement.GetRealWorldCoordinateA();
+                    DisplayedSpan lSpan = new DisplayedSpan();
+                    lSpan.cRealWorldAngle = pElement.GetRealWorldCoordinateA();
                     // Converts inches to feet, rounded to 0.1 ft. For example, 1500 in becomes
                     // 125.0 ft. Draw scales this by cZoom.
-                    segionnn.cSpanLength = System.Math.Round(pElement.GetValueDouble("SpanDistanceInInches") / 12, 1);
-                    cSpans.Add(segionnn);
+                    lSpan.cSpanLength = System.Math.Round(pElement.GetValueDouble("SpanDistanceInInches") / 12, 1);
+                    cSpans.Add(lSpan);
                 }
                 catch
                 {
