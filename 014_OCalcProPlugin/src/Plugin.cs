@@ -54,8 +54,8 @@ namespace OCalcProPlugin
         GrammarBuilder FreeTextGrammar()
         {
             GrammarBuilder mSimple = new GrammarBuilder();
-            string[] yoursims = new string[] { "free text", "text", "string" };
-            Choices choice = new Choices(yoursims);
+            string[] lPhrases = new string[] { "free text", "text", "string" };
+            Choices choice = new Choices(lPhrases);
 
             GrammarBuilder gb1 = new GrammarBuilder(choice, 0, 1);
             mSimple.Append(new SemanticResultKey("free_text", gb1));
@@ -69,8 +69,8 @@ namespace OCalcProPlugin
         GrammarBuilder AngleGrammar()
         {
             GrammarBuilder mSimple = new GrammarBuilder();
-            string[] yoursims = new string[] { "angle", "bearing", "rotation" };
-            Choices choice = new Choices(yoursims);
+            string[] lPhrases = new string[] { "angle", "bearing", "rotation" };
+            Choices choice = new Choices(lPhrases);
 
             GrammarBuilder gb1 = new GrammarBuilder(choice, 0, 1);
             mSimple.Append(new SemanticResultKey("measure_rotation", gb1));
@@ -104,8 +104,8 @@ namespace OCalcProPlugin
         GrammarBuilder DimensionGrammar()
         {
             GrammarBuilder mSimple = new GrammarBuilder();
-            string[] yoursims = new string[] { "height", "length", "width", "depth", "number" };
-            Choices choice = new Choices(yoursims);
+            string[] lPhrases = new string[] { "height", "length", "width", "depth", "number" };
+            Choices choice = new Choices(lPhrases);
 
             GrammarBuilder gb1 = new GrammarBuilder(choice, 0, 1);
             mSimple.Append(new SemanticResultKey("measure_dimension", gb1));
