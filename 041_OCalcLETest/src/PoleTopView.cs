@@ -351,12 +351,12 @@ namespace OCalcLE_Test
 									// Streetlights sit at a quarter of the control's smaller side
 									// whatever the zoom is, and they are drawn before the spans.
 									double magnitude = Math.Min(Width, Height) / 4;
-									PointF EnemyPoint = new PointF((float)(magnitude * Math.Sin(equip.cRealWorldAngle)), (float)(magnitude * -Math.Cos(equip.cRealWorldAngle)));
-									EnemyPoint.X += center.X;
-									EnemyPoint.Y += center.Y;
+									PointF lStreetlightPoint = new PointF((float)(magnitude * Math.Sin(equip.cRealWorldAngle)), (float)(magnitude * -Math.Cos(equip.cRealWorldAngle)));
+									lStreetlightPoint.X += center.X;
+									lStreetlightPoint.Y += center.Y;
 									magnitude = 32;
-									pGraphics.FillEllipse(Brushes.Gray, new RectangleF(EnemyPoint.X - (float)(magnitude / 2), EnemyPoint.Y - (float)(magnitude / 2), (float)magnitude, (float)magnitude));
-									pGraphics.DrawLine(streetlightPen, center, EnemyPoint);
+									pGraphics.FillEllipse(Brushes.Gray, new RectangleF(lStreetlightPoint.X - (float)(magnitude / 2), lStreetlightPoint.Y - (float)(magnitude / 2), (float)magnitude, (float)magnitude));
+									pGraphics.DrawLine(streetlightPen, center, lStreetlightPoint);
 								}
 							}
 						}
@@ -385,10 +385,10 @@ namespace OCalcLE_Test
 											bearingadjustRadians = 0;
 									}
 									double drawdiameter = 30;
-									PointF EnemyPoint = new PointF((float)(drawdiameter / 2.0 * Math.Sin(equip.cRealWorldAngle + bearingadjustRadians)), (float)(drawdiameter / 2.0 * -Math.Cos(equip.cRealWorldAngle + bearingadjustRadians)));
-									EnemyPoint.X += center.X;
-									EnemyPoint.Y += center.Y;
-									pGraphics.FillEllipse(Brushes.DarkKhaki, new RectangleF(EnemyPoint.X - (float)(drawdiameter / 2.0), EnemyPoint.Y - (float)(drawdiameter / 2.0), (float)drawdiameter, (float)drawdiameter));
+									PointF lEquipmentPoint = new PointF((float)(drawdiameter / 2.0 * Math.Sin(equip.cRealWorldAngle + bearingadjustRadians)), (float)(drawdiameter / 2.0 * -Math.Cos(equip.cRealWorldAngle + bearingadjustRadians)));
+									lEquipmentPoint.X += center.X;
+									lEquipmentPoint.Y += center.Y;
+									pGraphics.FillEllipse(Brushes.DarkKhaki, new RectangleF(lEquipmentPoint.X - (float)(drawdiameter / 2.0), lEquipmentPoint.Y - (float)(drawdiameter / 2.0), (float)drawdiameter, (float)drawdiameter));
 								}
 							}
 						}
