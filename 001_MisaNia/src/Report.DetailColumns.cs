@@ -17,7 +17,7 @@ namespace MisaNia
         {
             // List order is column order in the rendered table, so inserting or moving an entry
             // shifts every column after it.
-            List<DetailLoadColumn> foo = new List<DetailLoadColumn>();
+            List<DetailLoadColumn> lColumns = new List<DetailLoadColumn>();
             // One template object is mutated and cloned for each column; any property not reset
             // before a Clone carries over from the previous column.
             DetailLoadColumn DLC = new DetailLoadColumn();
@@ -41,70 +41,70 @@ namespace MisaNia
                     DLC.ColumnAlignment = JustifyLeft;
                     // A clone is added rather than DLC itself, so the next assignments do not
                     // overwrite columns already in the list.
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Owner";
                     DLC.ColumnTableName = "Owner";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Height (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "AttachHeight";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Horiz. Offset (" + RP.Units_Len_Small_Abrev + ")";
                     DLC.ColumnTableName = "Offset";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Cable Diameter (" + RP.Units_Len_Tiny_Abrev + ")";
                     DLC.ColumnTableName = "CableDiameter";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0000";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Sag at Max Temp (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "SagMaximum";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Cable Weight (" + RP.Units_Weight_Abrev + "/" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "CableWeightPerUnitLength";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.000";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Lead/Span Length (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "CableLengthLead";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Span Angle (deg)";
                     DLC.ColumnTableName = "LeadAngle";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Wire Length (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "CableLengthTotal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Tension (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "Tension";
@@ -116,7 +116,7 @@ namespace MisaNia
                     DLC.ColumnAlignment = JustifyRight;
                     // Tension and tension moment are cloned with true while the other columns use
                     // the no-argument overload; that flag changes only these two column entries.
-                    foo.Add(DLC.Clone(true));
+                    lColumns.Add(DLC.Clone(true));
 
                     // The asterisk in the moment headings marks a footnote the report prints
                     // elsewhere; keep it in the heading text if the note stays.
@@ -125,7 +125,7 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone(true));
+                    lColumns.Add(DLC.Clone(true));
 
                     DLC.ColumnHeaderName = "Offset Moment* (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentFromOffset";
@@ -134,21 +134,21 @@ namespace MisaNia
                     DLC.ColumnAlignment = JustifyRight;
                     // Offset, wind and ground-line moment columns use the plain Clone, unlike the
                     // two tension columns above.
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Wind Moment* (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentFromWind";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Moment at GL* (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentSumAtGL";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     break;
                 case "RISER":
                 case "SPANADDITION":
@@ -165,14 +165,14 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = wideColMul;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Owner";
                     DLC.ColumnTableName = "Owner";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Height (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "AttachHeight";
@@ -181,35 +181,35 @@ namespace MisaNia
                     DLC.StringFormat = "N2";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Horiz. Offset (" + RP.Units_Len_Small_Abrev + ")";
                     DLC.ColumnTableName = "Offset";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Offset Angle (deg)";
                     DLC.ColumnTableName = "OffsetAngle";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Rotate Angle (deg)";
                     DLC.ColumnTableName = "RotateAngle";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Unit Weight (" + RP.Units_Weight_Abrev + ")";
                     DLC.ColumnTableName = "UnitWeight";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     // Insulators skip unit height and depth, so their table has two fewer columns
                     // than the other equipment types.
@@ -220,14 +220,14 @@ namespace MisaNia
                         DLC.ColumnSizeMultiplier = n;
                         DLC.StringFormat = "0.00";
                         DLC.ColumnAlignment = JustifyRight;
-                        foo.Add(DLC.Clone());
+                        lColumns.Add(DLC.Clone());
 
                         DLC.ColumnHeaderName = "Unit Depth (" + RP.Units_Len_Small_Abrev + ")";
                         DLC.ColumnTableName = "UnitWidth";
                         DLC.ColumnSizeMultiplier = n;
                         DLC.StringFormat = "0.00";
                         DLC.ColumnAlignment = JustifyRight;
-                        foo.Add(DLC.Clone());
+                        lColumns.Add(DLC.Clone());
                     }
 
                     // Crossarms skip unit diameter; an insulator therefore gets diameter but not
@@ -239,14 +239,14 @@ namespace MisaNia
                         DLC.ColumnSizeMultiplier = n;
                         DLC.StringFormat = "0.00";
                         DLC.ColumnAlignment = JustifyRight;
-                        foo.Add(DLC.Clone());
+                        lColumns.Add(DLC.Clone());
                     }
                     DLC.ColumnHeaderName = "Unit Length (" + RP.Units_Len_Small_Abrev + ")";
                     DLC.ColumnTableName = "UnitLength";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     // The equipment table has no tension moment column, so its moment columns
                     // start with the offset moment.
@@ -255,21 +255,21 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Wind Moment* (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentFromWind";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Moment at GL* (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentSumAtGL";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     break;
                 // Guys and braces list geometry and wire properties only; they get no moment
                 // columns in this table, and their loads are listed under GUYLOADANDREACTIONS.
@@ -279,28 +279,28 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = wideColMul;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Owner";
                     DLC.ColumnTableName = "Owner";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Attach Height (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "AttachHeight";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "End Height (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "OtherEndHeight";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Lead/Span Length (" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "CableLengthLead";
@@ -309,35 +309,35 @@ namespace MisaNia
                     // CableLengthLead field with one.
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Wire Diameter (" + RP.Units_Len_Tiny_Abrev + ")";
                     DLC.ColumnTableName = "CableDiameter";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.000";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Percent Solid (%)";
                     DLC.ColumnTableName = "ShapeFactor";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Lead Angle (deg)";
                     DLC.ColumnTableName = "LeadAngle";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Incline Angle (deg)";
                     DLC.ColumnTableName = "InclineAngle";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Wire Weight (" + RP.Units_Weight_Abrev + "/" + RP.Units_Len_Large_Abrev + ")";
                     DLC.ColumnTableName = "CableWeightPerUnitLength";
@@ -346,7 +346,7 @@ namespace MisaNia
                     DLC.StringFormat = "0.0##";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     break;
                 // Total rows for every group share one layout: four moment sums that line up with
                 // the moment columns of the detail tables.
@@ -371,25 +371,25 @@ namespace MisaNia
                     // carry only three, so these four totals line up with the cable moment columns
                     // and not with the equipment ones.
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "SUMMARYTABLE";
                     DLC.ColumnTableName = "MomentFromOffsetTotal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "SUMMARYTABLE";
                     DLC.ColumnTableName = "MomentFromWindTotal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     
                     DLC.ColumnHeaderName = "SUMMARYTABLE";
                     DLC.ColumnTableName = "MomentSumAtGLTotal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     break;
                 case "GUYLOADANDREACTIONS":
                     DLC.ColumnHeaderName = "Guy Wire and Brace";
@@ -397,7 +397,7 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = wideColMul;
                     DLC.StringFormat = "STRING";
                     DLC.ColumnAlignment = JustifyLeft;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     // This heading uses Units_Press_Small directly, not an _Abrev property as
                     // every other heading does.
                     DLC.ColumnHeaderName = "Elastic Modulus (" + RP.Units_Press_Small + ")";
@@ -405,13 +405,13 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     DLC.ColumnHeaderName = "Rated Tensile Strength (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "RTSstrength";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     DLC.ColumnHeaderName = "Guy Strength Factor";
                     // The field name is kept exactly as written; it must match the data column
                     // name the table is filled from.
@@ -419,19 +419,19 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "0.00";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     DLC.ColumnHeaderName = "Allowable Tension (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "TensionAllowable";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N2";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     DLC.ColumnHeaderName = "Initial Tension (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "PreTension";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N2";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     // The superscript marks on the headings point to footnotes printed elsewhere;
                     // the column with mark ² reads Capacity_Consumed_Max and the one with mark ³
@@ -442,35 +442,35 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Required Tension³ (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "Capacity_Consumed";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Applied Tension³ (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "TensionAppliedTotal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Vertical Load³ (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "TensionAppliedVertical";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     DLC.ColumnHeaderName = "Shear Load in Guy Dir³ (" + RP.Units_Load_Abrev + ")";
                     DLC.ColumnTableName = "TensionAppliedHorizontal";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
 
                     // This column differs from the guy-direction shear in the previous column only
                     // in the direction it is resolved along, which is the report angle.
@@ -479,13 +479,13 @@ namespace MisaNia
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     DLC.ColumnHeaderName = "Moment at GL³ (" + RP.Units_Moment_Abrev + ")";
                     DLC.ColumnTableName = "MomentSumAtGL";
                     DLC.ColumnSizeMultiplier = n;
                     DLC.StringFormat = "N0";
                     DLC.ColumnAlignment = JustifyRight;
-                    foo.Add(DLC.Clone());
+                    lColumns.Add(DLC.Clone());
                     break;
 
                 // Anchor rod loads get no columns and fall through to the empty list, the same
@@ -493,7 +493,7 @@ namespace MisaNia
                 case "ANCHORRODLOAD":
                     break;
             }
-            return foo;
+            return lColumns;
         }
     }
 }
