@@ -6,7 +6,7 @@ using static Tests.Elements.BehindTheCheck;
 
 namespace Tests.Main
 {
-    // The Options menu items of the main window (issue 14): each click turns the item over and
+    // The Options menu items of the main window: each click turns the item over and
     // keeps it in the registry under Checked\<item name> as "Yes"/"No", which the next start
     // restores; options with a program-wide switch set it too.
     // WinForms and GDI+ (libgdiplus) under Mono are not thread-safe: one collection, run in turn.
