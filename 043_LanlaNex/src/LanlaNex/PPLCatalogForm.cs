@@ -6,7 +6,7 @@ using System.Data;
 using LanteRio;
 using System.Data.SqlClient;
 using PPLRegistry = Microsoft.Win32;
-using PPLIO = System.IO;
+using System.IO;
 using System.Text;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -1765,7 +1765,7 @@ namespace LanlaNex
         /// DumpCatalog, and table attributes are written as the word Table. Every child node must
         /// have a Tag.
         /// </summary>
-        private void DumpElements(string fname, PPLIO.StreamWriter sw, TreeNode node, PPLElement pElement)
+        private void DumpElements(string fname, StreamWriter sw, TreeNode node, PPLElement pElement)
         {
             if (node.Tag is PPLElement)
             {
@@ -1887,11 +1887,11 @@ namespace LanlaNex
         {
             // Only this form's first root node is exported, and StreamWriter replaces any existing
             // file of that name.
-            string fname = PPLIO.Path.GetTempPath() + pFname;
+            string fname = Path.GetTempPath() + pFname;
             TreeNode xNode = pplTreeBase1.Nodes[0];
             string xText = xNode.Text;           
 
-            using (PPLIO.StreamWriter sw = new PPLIO.StreamWriter(fname))
+            using (StreamWriter sw = new StreamWriter(fname))
             {
                 string xHeader = Quote("Folder Path");
                 foreach (PPLGridModel.Attribute xAttr in pElement.Object.cAttributes)
