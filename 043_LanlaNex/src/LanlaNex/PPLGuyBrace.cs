@@ -682,14 +682,14 @@ namespace LanlaNex
             double lRadiusInInches = 1.5 / 2;
             double lAreaOfCrossSectionInSquareInches = Math.PI * Math.Pow(lRadiusInInches, 2);
 
-            double lUneSaladaRadiusInInches = 1.0 / 2;
-            double lAreaOfUneSaladaInSquareInches = Math.PI * Math.Pow(lUneSaladaRadiusInInches, 2);
+            double lInnerRadiusInInches = 1.0 / 2;
+            double lAreaOfHollowInSquareInches = Math.PI * Math.Pow(lInnerRadiusInInches, 2);
 
             double lModulusOfElasticity = 2000000;
 
             lMaterial.cMomentOfInertiaY = lMaterial.cMomentOfInertiaZ = 
                 Math.PI * Math.Pow(lRadiusInInches, 4) / 4 - 
-                Math.PI * Math.Pow(lUneSaladaRadiusInInches, 4) / 4;
+                Math.PI * Math.Pow(lInnerRadiusInInches, 4) / 4;
 
             lMaterial.cMomentOfInertiaAxial = lMaterial.cMomentOfInertiaY / 2;
 
@@ -700,7 +700,7 @@ namespace LanlaNex
 
             lMaterial.cModulusOfElasticity = lModulusOfElasticity;
 
-            lMaterial.cCrossSectionArea = lAreaOfCrossSectionInSquareInches - lAreaOfUneSaladaInSquareInches;
+            lMaterial.cCrossSectionArea = lAreaOfCrossSectionInSquareInches - lAreaOfHollowInSquareInches;
 
             // The shear area uses the solid outer area, not the tube area, so it is 0.9 × 1.767 ≈
             // 1.59 in².
@@ -1220,11 +1220,11 @@ namespace LanlaNex
                     if (lPPLE != this && lPPLE is PPLGuyBrace)
                     {
                         // if another guy brace is too close, move this one.
-                        double lGuyForMe = lPPLE.GetRealWorldHeightFromButt();
+                        double lOtherGuyHeight = lPPLE.GetRealWorldHeightFromButt();
 
-                        double lGuyFority = this.GetRealWorldHeightFromButt();
+                        double lThisGuyHeight = this.GetRealWorldHeightFromButt();
 
-                        if (Math.Abs(lGuyForMe - lGuyFority) < 12)
+                        if (Math.Abs(lOtherGuyHeight - lThisGuyHeight) < 12)
                         {
                             lOffsetUpApplied = true;
                             CoordinateZ += lOffsetUp;
