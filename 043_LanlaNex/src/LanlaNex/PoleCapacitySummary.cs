@@ -625,17 +625,17 @@ namespace LanlaNex
             double lPercentGuyed_GL = pPoleLoadInfo.worstPercent_GCU_WithGuys;
             double lPercentGuyed_MG = Math.Max(lCapacityUtilizationGL, lPercentGuyed_GL);
 
-            double ltDumb1 = pPoleLoadInfo.MaximumCapacityUtilization().cLoadHeight;
+            double lHeightMCU = pPoleLoadInfo.MaximumCapacityUtilization().cLoadHeight;
 
-            double lMomentMCU = pPoleLoadInfo.PoleBendingMomentAtHeight(ltDumb1, true).BendingMagnitude;
+            double lMomentMCU = pPoleLoadInfo.PoleBendingMomentAtHeight(lHeightMCU, true).BendingMagnitude;
             double lPercentGuyed_MCU = pPoleLoadInfo.CapacitySummaryMCU();
-            PoleLoadInfo.LoadSummary lbtman = pPoleLoadInfo.GroundlineTotalCapacityUtilization();
+            PoleLoadInfo.LoadSummary lLoadSummary = pPoleLoadInfo.GroundlineTotalCapacityUtilization();
             // When the total groundline utilisation exceeds the MCU value, the groundline summary
             // replaces the MCU summary. From then on the MCU height and load angle describe the
             // groundline point.
-            if (lbtman.cLoadPercent > lPercentGuyed_MCU)
+            if (lLoadSummary.cLoadPercent > lPercentGuyed_MCU)
             {
-                lMCU_Summary = lbtman;
+                lMCU_Summary = lLoadSummary;
                 lPercentGuyed_MCU = lMCU_Summary.cLoadPercent;
             }
 
@@ -687,11 +687,11 @@ namespace LanlaNex
                 // solver types keep the existing cForces and change only cWindAngle.
                 if (pPoleLoadInfo.cLAC.SolverType == LoadAnalysisConstants.SOLVERTYPE.EXHAUSTIVE)
                 {
-                    ForcesAtWindAngles.BasicForces llTemper = pPoleLoadInfo.cForcesAtWindAngles.ForceListAtWindAngleAndPressure(pPoleLoadInfo.cPole, pPoleLoadInfo.cLAC, pPoleLoadInfo.cLAC.cWindAngle, pPoleLoadInfo.cLAC.cWindPressure, false);
-                    pPoleLoadInfo.cForces = llTemper;
+                    ForcesAtWindAngles.BasicForces lForces = pPoleLoadInfo.cForcesAtWindAngles.ForceListAtWindAngleAndPressure(pPoleLoadInfo.cPole, pPoleLoadInfo.cLAC, pPoleLoadInfo.cLAC.cWindAngle, pPoleLoadInfo.cLAC.cWindPressure, false);
+                    pPoleLoadInfo.cForces = lForces;
                 }
-                ltDumb1 = pPoleLoadInfo.MaximumCapacityUtilization().cLoadHeight;
-                lMomentMCU = pPoleLoadInfo.PoleBendingMomentAtHeight(ltDumb1, true).BendingMagnitude;
+                lHeightMCU = pPoleLoadInfo.MaximumCapacityUtilization().cLoadHeight;
+                lMomentMCU = pPoleLoadInfo.PoleBendingMomentAtHeight(lHeightMCU, true).BendingMagnitude;
                 pPoleLoadInfo.cLAC.cWindAngle = ltWind;
                 pPoleLoadInfo.cForces = ltForces;
             }
@@ -702,7 +702,7 @@ namespace LanlaNex
             else
                 MomentAtMCU.Text = lMomentMCU.ToString("#,0") + " ft-lb";
 
-            lbtman = pPoleLoadInfo.GroundlineTotalCapacityUtilization();
+            lLoadSummary = pPoleLoadInfo.GroundlineTotalCapacityUtilization();
 
             if (pPoleLoadInfo.cLAC.cWindPressure == 0)
                 WindAngleOfMaxLoadAtGL.Text = "N/A";
@@ -714,28 +714,28 @@ namespace LanlaNex
             // The groundline row shows the moment-based groundline percent (the larger of plain
             // moment/capacity and the guyed GCU value). The load angle still comes from
             // GroundlineTotalCapacityUtilization.
-            lbtman.cLoadPercent = lPercentGuyed_MG;
-            PercentAtGL.Text = (Math.Round(lbtman.cLoadPercent, 3)*100).ToString("0.0");
+            lLoadSummary.cLoadPercent = lPercentGuyed_MG;
+            PercentAtGL.Text = (Math.Round(lLoadSummary.cLoadPercent, 3)*100).ToString("0.0");
             if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.METRIC)
                 HeightOfMaxLoadAtGL.Text = "0.0 m";
             else
                 HeightOfMaxLoadAtGL.Text = "0.0 ft";
-            LoadAngleAtGL.Text = FormatAngle(lbtman.cLoadAngle);
+            LoadAngleAtGL.Text = FormatAngle(lLoadSummary.cLoadAngle);
             // An overturned pole forces the groundline row to red whatever its percent is. The
             // non-short-circuit '|' evaluates both operands, which has no side effect here.
-            if (((lbtman.cLoadPercent) * 100) > pPoleLoadInfo.cLAC.cPoleCapacityThreshhold+0.05 | lOverturned)
+            if (((lLoadSummary.cLoadPercent) * 100) > pPoleLoadInfo.cLAC.cPoleCapacityThreshhold+0.05 | lOverturned)
             {
                 PercentAtGL.BackColor = Color.Red;
                 PercentAtGL.ForeColor = Color.White;
                 lLevel = 2;
             }
-            else if (((lbtman.cLoadPercent) * 100) >= pPoleLoadInfo.cLAC.cPoleCapacityThreshhold - 0.05)
+            else if (((lLoadSummary.cLoadPercent) * 100) >= pPoleLoadInfo.cLAC.cPoleCapacityThreshhold - 0.05)
             {
                 PercentAtGL.BackColor = Color.Magenta;
                 PercentAtGL.ForeColor = Color.Black;
                 if (lLevel != 2) lLevel = 3;
             }
-            else if ((lbtman.cLoadPercent) * 100 >= 0.8 * pPoleLoadInfo.cLAC.cPoleCapacityThreshhold)
+            else if ((lLoadSummary.cLoadPercent) * 100 >= 0.8 * pPoleLoadInfo.cLAC.cPoleCapacityThreshhold)
             {
                 PercentAtGL.BackColor = Color.Yellow;
                 PercentAtGL.ForeColor = Color.Black;
@@ -756,7 +756,7 @@ namespace LanlaNex
 
 
             // Vertical Load
-            lbtman = pPoleLoadInfo.VerticalCapacityUtilization();
+            lLoadSummary = pPoleLoadInfo.VerticalCapacityUtilization();
 
             if (pPoleLoadInfo.cLAC.cWindPressure == 0)
                 WindAngleOfMaxVerticalLoad.Text = "N/A";
@@ -765,7 +765,7 @@ namespace LanlaNex
             // A negative vertical utilisation is shown as uplift: the caption changes and the
             // percent reads "N/A". The buckling height and load angle are not rewritten in this
             // branch.
-            if (lbtman.cLoadPercent < 0)
+            if (lLoadSummary.cLoadPercent < 0)
             {
                 PercentVerticalLoad.BackColor = Color.LightGreen;
                 PercentVerticalLoad.ForeColor = Color.Black;
@@ -780,30 +780,30 @@ namespace LanlaNex
                     lblVertical.Text = "Axial";
                 else
                     lblVertical.Text = "Buckling";
-                PercentVerticalLoad.Text = (lbtman.cLoadPercent * 100).ToString("0.0");
+                PercentVerticalLoad.Text = (lLoadSummary.cLoadPercent * 100).ToString("0.0");
                 if (OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.METRIC)
-                    BucklingColumnHeight.Text = (lbtman.cLoadHeight*0.0254).ToString("0.0") + " m";
+                    BucklingColumnHeight.Text = (lLoadSummary.cLoadHeight*0.0254).ToString("0.0") + " m";
                 else
                 {
                     OBRAVOMain.DebugAssert(OBRAVOGridModel.Attribute.UnitsConvention == OBRAVOGridModel.Attribute.UNITS_CONVENTION.ENGLISH, "Assert Fails", "ShowPoleCapacityUtilization", 1116);
-                    BucklingColumnHeight.Text = (lbtman.cLoadHeight/12).ToString("0.0") + " ft";
+                    BucklingColumnHeight.Text = (lLoadSummary.cLoadHeight/12).ToString("0.0") + " ft";
                 }
                 // Clearing this box makes ClipboardText leave out the buckling "Load Angle" line,
                 // because of its empty-text check.
                 LoadAngleOfMaxVerticalLoad.ResetText();
-                if (((lbtman.cLoadPercent)*100) > pPoleLoadInfo.cLAC.cPoleCapacityThreshhold + 0.05)
+                if (((lLoadSummary.cLoadPercent)*100) > pPoleLoadInfo.cLAC.cPoleCapacityThreshhold + 0.05)
                 {
                     PercentVerticalLoad.BackColor = Color.Red;
                     PercentVerticalLoad.ForeColor = Color.White;
                     lLevel = 2;
                 }
-                else if (((lbtman.cLoadPercent)*100) >= pPoleLoadInfo.cLAC.cPoleCapacityThreshhold - 0.05)
+                else if (((lLoadSummary.cLoadPercent)*100) >= pPoleLoadInfo.cLAC.cPoleCapacityThreshhold - 0.05)
                 {
                     PercentVerticalLoad.BackColor = Color.Magenta;
                     PercentVerticalLoad.ForeColor = Color.Black;
                     if (lLevel != 2) lLevel = 3;
                 }
-                else if (((lbtman.cLoadPercent) * 100) >= 0.8 * pPoleLoadInfo.cLAC.cPoleCapacityThreshhold)
+                else if (((lLoadSummary.cLoadPercent) * 100) >= 0.8 * pPoleLoadInfo.cLAC.cPoleCapacityThreshhold)
                 {
                     PercentVerticalLoad.BackColor = Color.Yellow;
                     PercentVerticalLoad.ForeColor = Color.Black;
