@@ -1580,12 +1580,12 @@ namespace LanlaNex
                                                                 else if (group is GroupStreetlightDisplay)
                                                                 {
                                                                     #region Streetlight
-                                                                    GroupStreetlightDisplay carripeTimes = group as GroupStreetlightDisplay;
-                                                                    double attachHt = (carripeTimes.cDisplayedHeightFromButt - cPoleDepthInches) * cScaleVertical;
-                                                                    double armCanCt = carripeTimes.cCanHeight * cScaleVertical;
-                                                                    double armLen = carripeTimes.cLength * cScaleHorizontal;
-                                                                    double canWid = carripeTimes.cCanWidth * cScaleHorizontal;
-                                                                    double armRis = carripeTimes.cRise * cScaleVertical;
+                                                                    GroupStreetlightDisplay lStreetlightGroup = group as GroupStreetlightDisplay;
+                                                                    double attachHt = (lStreetlightGroup.cDisplayedHeightFromButt - cPoleDepthInches) * cScaleVertical;
+                                                                    double armCanCt = lStreetlightGroup.cCanHeight * cScaleVertical;
+                                                                    double armLen = lStreetlightGroup.cLength * cScaleHorizontal;
+                                                                    double canWid = lStreetlightGroup.cCanWidth * cScaleHorizontal;
+                                                                    double armRis = lStreetlightGroup.cRise * cScaleVertical;
 
                                                                     // Streetlights are always drawn to the right,
                                                                     // starting at the pole surface. The arm rises by
@@ -1603,15 +1603,15 @@ namespace LanlaNex
                                                                     else
                                                                     {
                                                                         pGraphics.DrawLine(pedestalPen, armOrigin, carripeTimesDest);
-                                                                        pGraphics.FillRectangle(new SolidBrush(carripeTimes.cColor), lightRect);
+                                                                        pGraphics.FillRectangle(new SolidBrush(lStreetlightGroup.cColor), lightRect);
                                                                         pGraphics.DrawLine(topPen, new PointF(lightRect.Left, lightRect.Bottom), new PointF(lightRect.Right, lightRect.Bottom));
                                                                         usedLinesOnDraw.Add(new Geo.LineSeg(armOrigin, carripeTimesDest));
                                                                     }
                                                                     // Streetlight labels anchor at the arm's pole end.
                                                                     PointF labelLoc = armOrigin;
-                                                                    string hgtString = InchesToDisplayUnits(carripeTimes.cActualHeightFromButt - cPoleDepthInches);
-                                                                    GroupLabel label = new GroupLabel(carripeTimes, hgtString, "Streetlight", labelLoc, carripeTimes.cColor, pDetails);
-                                                                    carripeTimes.cGroupLabel = label;
+                                                                    string hgtString = InchesToDisplayUnits(lStreetlightGroup.cActualHeightFromButt - cPoleDepthInches);
+                                                                    GroupLabel label = new GroupLabel(lStreetlightGroup, hgtString, "Streetlight", labelLoc, lStreetlightGroup.cColor, pDetails);
+                                                                    lStreetlightGroup.cGroupLabel = label;
                                                                     #endregion
                                                                 }
                                                                 else if (group is GroupEquipDisplay)
