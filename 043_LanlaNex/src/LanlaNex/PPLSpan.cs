@@ -859,7 +859,7 @@ namespace LanlaNex
                 }
             }
             double length = dlen;
-            double enduranceWeight = pbi * length;
+            double lWeightInLbs = pbi * length;
 
             double rad = pLAC.cIceThickness;
             // No ice is added when the ice thickness is zero or negative.
@@ -883,7 +883,7 @@ namespace LanlaNex
                     // density. Example: diam 0.5, rad 0.5 gives π(0.75²−0.25²) ≈ 1.571 sq in per
                     // inch of length.
                     double iVolume = (Math.PI * Math.Pow(diam / 2.0 + rad, 2.0) - cSA) * length * pLAC.cIceDensity;
-                    enduranceWeight += iVolume;
+                    lWeightInLbs += iVolume;
                 }
                 else
                 {
@@ -913,17 +913,17 @@ namespace LanlaNex
                     // Bundle ice is figured around the whole bundle outline, then shared evenly
                     // among its spans.
                     iVolume /= bundle.TotalSpansInBundle;
-                    enduranceWeight += iVolume;
+                    lWeightInLbs += iVolume;
                 }
             }
             // The SplitPercent share is taken at this point. The box weight below changes
-            // enduranceWeight only after ret has been set from it.
-            double ret = enduranceWeight * SplitPercent;
+            // lWeightInLbs only after ret has been set from it.
+            double ret = lWeightInLbs * SplitPercent;
 
             if (GetValueBoolean("HasInlineBox"))
             {
                 double boxWeight = GetValueDouble("BoxWeight");
-                enduranceWeight += boxWeight;
+                lWeightInLbs += boxWeight;
             }
 
             if (pIncludeChildren)
