@@ -238,11 +238,11 @@ namespace LanlaNex
       //if the parent is a tap and the grandparent is a span, scale the bundle tension by distance
       if (Parent is OBRAVOTap)
       {
-        OBRAVOTap tapvb = (OBRAVOTap)Parent;
-        if (tapvb.Parent is OBRAVOSpan)
+        OBRAVOTap lTap = (OBRAVOTap)Parent;
+        if (lTap.Parent is OBRAVOSpan)
         {
-          OBRAVOSpan parentspan = (OBRAVOSpan)tapvb.Parent;
-          double offsetinches = tapvb.GetValueDouble(OBRAVOElement.kOffsetInches);
+          OBRAVOSpan parentspan = (OBRAVOSpan)lTap.Parent;
+          double offsetinches = lTap.GetValueDouble(OBRAVOElement.kOffsetInches);
           double distanceFromFirst = parentspan.GetValueDouble(OBRAVOSpan.kSpanDistanceInInches);
           tensionscalefactor = (distanceFromFirst - offsetinches) / distanceFromFirst;
         }
