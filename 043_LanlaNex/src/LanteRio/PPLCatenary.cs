@@ -360,8 +360,8 @@ namespace LanteRio
 			// point through despite rounding in the floating-point step.
 			for (Double mCalcMant = -cSpanLength / 2.0f; mCalcMant <= cSpanLength / 2.0f + 0.001; mCalcMant += cSpanLength / mStepCount)
 			{
-				Double mWhatsTheCosh = Math.Cosh(mCalcMant * Math.PI / (cSpanLength / 2.0f));
-				Double mThisDeflect = -((1.0f - (mWhatsTheCosh - cCoshZero) / mCoshMidSpan) * pMidspanDeflection);
+				Double mCosh = Math.Cosh(mCalcMant * Math.PI / (cSpanLength / 2.0f));
+				Double mThisDeflect = -((1.0f - (mCosh - cCoshZero) / mCoshMidSpan) * pMidspanDeflection);
 				if (mSpanPointy > 0)
 				{
 					mReturnLength += Math.Sqrt(Math.Pow(mPrevSpanPoint - mCalcMant, 2.0f) + Math.Pow(mPrevDeflect - mThisDeflect, 2.0f));
