@@ -242,38 +242,38 @@ namespace PPLforPortal
             {
                 // "POL" is checked first, so any text naming the pole maps to ON_POLE regardless
                 // of other words. "2" or "DOUB" selects the double-arm variants.
-                string mayus = pString.ToUpper();
+                string lUpper = pString.ToUpper();
 
-                if (mayus.Contains("POL"))
+                if (lUpper.Contains("POL"))
                 {
                     return CONSTRUCTION.ON_POLE;
                 }
-                else if (mayus.Contains("2") || mayus.Contains("DOUB"))
+                else if (lUpper.Contains("2") || lUpper.Contains("DOUB"))
                 {
-                    if (mayus.Contains("CRO"))
+                    if (lUpper.Contains("CRO"))
                     {
                         return CONSTRUCTION.CROSSARM_2X;
                     }
-                    else if (mayus.Contains("ALL"))
+                    else if (lUpper.Contains("ALL"))
                     {
                         return CONSTRUCTION.ALLEY_ARM_2X;
                     }
-                    else if (mayus.Contains("COM"))
+                    else if (lUpper.Contains("COM"))
                     {
                         return CONSTRUCTION.COMM_ARM_2X;
                     }
                 }
                 else
                 {
-                    if (mayus.Contains("CRO"))
+                    if (lUpper.Contains("CRO"))
                     {
                         return CONSTRUCTION.CROSSARM_1X;
                     }
-                    else if (mayus.Contains("ALL"))
+                    else if (lUpper.Contains("ALL"))
                     {
                         return CONSTRUCTION.ALLEY_ARM_1X;
                     }
-                    else if (mayus.Contains("COM"))
+                    else if (lUpper.Contains("COM"))
                     {
                         return CONSTRUCTION.COMM_ARM_1X;
                     }
@@ -288,41 +288,41 @@ namespace PPLforPortal
             {
                 // Neutral counts as primary, and service counts as secondary. Telco, CATV, fiber,
                 // comm and other all fall into the comms zone.
-                string mayus = pString.ToUpper();
+                string lUpper = pString.ToUpper();
 
-                if (mayus.Contains("PRI"))
+                if (lUpper.Contains("PRI"))
                 {
                     return GUY_ZONE.PRIMARY;
                 }
-                else if (mayus.Contains("NEU"))
+                else if (lUpper.Contains("NEU"))
                 {
                     return GUY_ZONE.PRIMARY;
                 }
-                else if (mayus.Contains("SEC"))
+                else if (lUpper.Contains("SEC"))
                 {
                     return GUY_ZONE.SECONDARY;
                 }
-                else if (mayus.Contains("SER"))
+                else if (lUpper.Contains("SER"))
                 {
                     return GUY_ZONE.SECONDARY;
                 }
-                else if (mayus.Contains("TEL"))
+                else if (lUpper.Contains("TEL"))
                 {
                     return GUY_ZONE.COMMS;
                 }
-                else if (mayus.Contains("CAT"))
+                else if (lUpper.Contains("CAT"))
                 {
                     return GUY_ZONE.COMMS;
                 }
-                else if (mayus.Contains("FIB"))
+                else if (lUpper.Contains("FIB"))
                 {
                     return GUY_ZONE.COMMS;
                 }
-                else if (mayus.Contains("COM"))
+                else if (lUpper.Contains("COM"))
                 {
                     return GUY_ZONE.COMMS;
                 }
-                else if (mayus.Contains("OTH"))
+                else if (lUpper.Contains("OTH"))
                 {
                     return GUY_ZONE.COMMS;
                 }
@@ -337,37 +337,37 @@ namespace PPLforPortal
                 // Order matters because the tests are substring checks: "J" is tried last so that
                 // names matched earlier never reach it. AUTOMATIC cannot be produced from text;
                 // unknown text throws.
-                string mayus = pString.ToUpper();
+                string lUpper = pString.ToUpper();
 
-                if (mayus.Contains("PIN"))
+                if (lUpper.Contains("PIN"))
                 {
                     return INSULATOR.PIN_INSULATOR;
                 }
-                if (mayus.Contains("POS"))
+                if (lUpper.Contains("POS"))
                 {
                     return INSULATOR.POST_INSULATOR;
                 }
-                if (mayus.Contains("DEA"))
+                if (lUpper.Contains("DEA"))
                 {
                     return INSULATOR.DEADEND_INSULATOR;
                 }
-                if (mayus.Contains("UND"))
+                if (lUpper.Contains("UND"))
                 {
                     return INSULATOR.UNDERHUNG_INSULATOR;
                 }
-                if (mayus.Contains("DAV"))
+                if (lUpper.Contains("DAV"))
                 {
                     return INSULATOR.DAVIT_INSULATOR;
                 }
-                if (mayus.Contains("SPO"))
+                if (lUpper.Contains("SPO"))
                 {
                     return INSULATOR.SPOOL_INSULATOR;
                 }
-                if (mayus.Contains("BOL"))
+                if (lUpper.Contains("BOL"))
                 {
                     return INSULATOR.BOLT;
                 }
-                if (mayus.Contains("J"))
+                if (lUpper.Contains("J"))
                 {
                     return INSULATOR.J_HOOK;
                 }
@@ -377,14 +377,14 @@ namespace PPLforPortal
             //...................................................................
             public static TENSION_TYPE StringToTension(string pString)
             {
-                string mayus = pString.ToUpper();
+                string lUpper = pString.ToUpper();
                 
                 // Only "NOR…" and "SL…" are accepted. Anything else throws.
-                if (mayus.Contains("NOR"))
+                if (lUpper.Contains("NOR"))
                 {
                     return TENSION_TYPE.NORMAL;
                 }
-                if (mayus.Contains("SL"))
+                if (lUpper.Contains("SL"))
                 {
                     return TENSION_TYPE.SLACK;
                 }
