@@ -529,25 +529,25 @@ namespace CrossarmAnalysis
             default:
               double wVertSquared = Math.Pow(pCrossArmLoad.cVerticalForceAtConnection, 2);
               double wTransSquared = Math.Pow(pCrossArmLoad.cTransverseForceAtConnection, 2);
-              double wLongies = pCrossArmLoad.cLongitudinalForceAtConnection;
+              double wLongitudinalForce = pCrossArmLoad.cLongitudinalForceAtConnection;
 
               // Vertical and transverse combine as a vector against the transverse allowable. With
               // T = 300 and V = 400, the vector is 500; against 1000 that gives 0.50.
-              double wCombatVert = (Math.Sqrt(wTransSquared + wVertSquared)) / pCali.AllowableLoadTransverse;
+              double wCombinedRatio = (Math.Sqrt(wTransSquared + wVertSquared)) / pCali.AllowableLoadTransverse;
               // Longitudinal adds to the interaction only when it is positive and the arm is
               // single.
-              if ((wLongies > 0) && ((pCarmOrig.GetValueInt("Count")) < 2))
+              if ((wLongitudinalForce > 0) && ((pCarmOrig.GetValueInt("Count")) < 2))
               {
-                wCombatVert += Math.Abs(wLongies) / pCali.AllowableLoadLongitudinal;
+                wCombinedRatio += Math.Abs(wLongitudinalForce) / pCali.AllowableLoadLongitudinal;
               }
 
-              Color wCbVrtC = Colors.LightGreen;
-              if (wCombatVert >= 1d)
+              Color wCombinedColor = Colors.LightGreen;
+              if (wCombinedRatio >= 1d)
               {
-                wCbVrtC = Colors.Pink;
+                wCombinedColor = Colors.Pink;
               }
 
-              AddRowOneVal(wTable, 0, "Connection Interaction:", Colors.Silver, wCombatVert.ToString("0.00"), wCbVrtC, true);
+              AddRowOneVal(wTable, 0, "Connection Interaction:", Colors.Silver, wCombinedRatio.ToString("0.00"), wCombinedColor, true);
 
               break;
 
@@ -1270,7 +1270,7 @@ namespace CrossarmAnalysis
       bool wIsOffsetCarm = (pCarm.TypeString == "Offset") ? true : false;
       int wArmCount = (pCarm.GetValueInt("Count") > 1) ? 2 : 1;
 
-      float wInflator = 19;
+      float wArmHalfLengthUnits = 19;
       double wPolePoint;
       double wArmSeparation = 4;
       float wArmLength = (float)pCarm.LengthInInches;
@@ -1287,7 +1287,7 @@ namespace CrossarmAnalysis
 
             // Maps the insulator position onto the compass arm, which is ±19 units long. An
             // insulator at X = 48 on a 96-inch arm lands at 48 / 48 × 19 = 19, the arm end.
-            wPolePoint = (wCoord * wInflator / (wArmLength / 2d));
+            wPolePoint = (wCoord * wArmHalfLengthUnits / (wArmLength / 2d));
 
             foreach (PPLElement sSp in sChild.Children)
             {
@@ -1315,14 +1315,14 @@ namespace CrossarmAnalysis
           {
             // When Count > 1, two parallel lines 8 units apart are drawn to show a double arm. A
             // single arm is drawn on the line at -4.
-            pA = new PointF((float)(-wInflator), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
-            pB = new PointF((float)(wInflator), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
+            pA = new PointF((float)(-wArmHalfLengthUnits), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
+            pB = new PointF((float)(wArmHalfLengthUnits), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
           }
           else
           {
             // An offset arm starts at the pole centre and extends one way only, 38 units long.
             pA = new PointF((0), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
-            pB = new PointF((float)(wInflator * 2), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
+            pB = new PointF((float)(wArmHalfLengthUnits * 2), (float)(-wArmSeparation + (wArmSeparation * 2 * wC)));
           }
 
           pGraphics.DrawLine(wPen, RotatePoint(pA, wArmCoord + (Math.PI/2d), wCenter), RotatePoint(pB, wArmCoord + (Math.PI/2d), wCenter));
