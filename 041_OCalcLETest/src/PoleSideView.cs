@@ -641,9 +641,9 @@ namespace OCalcLE_Test
                     pGraphics.DrawLine(darkOrangePen, groundStrutLeft, groundStrutRight);
                     drawnLines.Add(new Geo.LineSeg(groundStrutLeft, groundStrutRight));
                     // and a note for the ground level
-                    string gogllabel = "GL";
+                    string glLabel = "GL";
                     PointF gogllabelPoint = new PointF(pTargetRect.X + 7, (float)(groundLevel + gogl / 2 - 6));
-                    RectangleF gogllabelRect = new RectangleF(gogllabelPoint, pGraphics.MeasureString(gogllabel, f));
+                    RectangleF gogllabelRect = new RectangleF(gogllabelPoint, pGraphics.MeasureString(glLabel, f));
 
                     groundStrutLeft = new PointF(pTargetRect.X + 15, (float)(groundLevel + gogl));
                     groundStrutRight = new PointF(pTargetRect.X + 15, gogllabelRect.Bottom + 5);
@@ -658,7 +658,7 @@ namespace OCalcLE_Test
                     heightTextRect.Inflate(2, 2);
                     gogllabelRect.Inflate(2, 2);
                     DrawPoleLabel(drawnLines, pGraphics, Color.Orange, Rectangle.Round(heightTextRect), heightTextPt, heightText);
-                    DrawPoleLabel(drawnLines, pGraphics, Color.Orange, Rectangle.Round(gogllabelRect), gogllabelPoint, gogllabel);
+                    DrawPoleLabel(drawnLines, pGraphics, Color.Orange, Rectangle.Round(gogllabelRect), gogllabelPoint, glLabel);
 
                     // add the labels to the no fly zone
                     usedSpaceList.Add(heightTextRect);
