@@ -254,7 +254,7 @@ namespace MisaNia
         {
             // The document is created here, and AddPole appends one section per pole to it.
             // AddPole needs CreateReport to run first.
-            cPPLMain = pPPLMain as PPLMain;
+            cPPLMain = pPPLMain;
             cDocument = new Document();
 
             Style style = cDocument.Styles["Normal"];
