@@ -452,11 +452,11 @@ namespace LanlaNex
                         DebugAssert(summary != null);
                         if (summary != null)
                         {
-                            double tension = (double)summary.cMaxTensionApplied;
+                            double tension = summary.cMaxTensionApplied;
                             copy.SetValue("Tension Mode", "Manual");
                             // The tension is rounded up to a whole value, so the copy never
                             // carries less than the parent applied.
-                            copy.SetValue("Tension", (double)Math.Ceiling(tension));
+                            copy.SetValue("Tension", Math.Ceiling(tension));
 
                         }
                     }
