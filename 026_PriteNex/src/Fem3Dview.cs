@@ -636,7 +636,7 @@ namespace PriteNex
                 // the axis. For a camera at (0, y, d) with d > 0, cA is 0 and the look vector is
                 // (0, -sin(tilt) * 2d, -2d); a positive tilt looks down.
                 double cA = GetVectorAngle(0, 0, pos.X, pos.Z);
-                double cDistance = (double)(Math.Sqrt(Math.Pow(pos.X, 2) + Math.Pow(pos.Z, 2)) * 2);
+                double cDistance = Math.Sqrt(Math.Pow(pos.X, 2) + Math.Pow(pos.Z, 2)) * 2;
                 var pLookLoc = new Point3D(System.Math.Sin(cCameraPanAngle + cA) * cDistance, -Math.Sin(cCameraTiltAngle) * cDistance, (-Math.Cos(cCameraPanAngle + cA) * cDistance));
                 var look = new Vector3D(pLookLoc.X, pLookLoc.Y, pLookLoc.Z);
                 TempCam.LookDirection = look;
