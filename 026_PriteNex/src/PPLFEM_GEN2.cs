@@ -103,7 +103,6 @@ namespace PriteNex
           
           {
             double lObject = (double)pObject;
-            double lLocalObject=(double)lObject;
             int lDigits = 10;
             int lLength = cFormatColumnWidth;
             int lAttempt = 0;
@@ -113,7 +112,7 @@ namespace PriteNex
             {
               --lDigits;
               string lFormat = "G"+lDigits;
-              lStr = lLocalObject.ToString(lFormat);
+              lStr = lObject.ToString(lFormat);
               lLength = lStr.Length;
             }
             pStreamWriter.Write(lStr);
