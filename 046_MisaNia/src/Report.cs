@@ -116,8 +116,8 @@ namespace MisaNia
                     // Each ratio is inches per pixel along one axis, and the smaller one marks the
                     // axis that limits the fit. For a 1950x1000 picture: 9.75/1950 = 0.005 and
                     // 6.76/1000 = 0.00676, so width is the limit and only the width is set.
-                    double vImageRatio = (double)vWidth_Landscape / (double)vActualWidth;
-                    double vRatio2 = (double)vHeight_Landscape / (double)vActualHeight;
+                    double vImageRatio = vWidth_Landscape / (double)vActualWidth;
+                    double vRatio2 = vHeight_Landscape / (double)vActualHeight;
 
                     // Only one dimension is set, so the image keeps its aspect ratio.
                     if (vImageRatio < vRatio2)
@@ -134,8 +134,8 @@ namespace MisaNia
 
                     // On a portrait page the landscape limits swap axes: 6.76 inches across and
                     // 9.75 inches down.
-                    double vImageRatio = (double)vHeight_Landscape / (double)vActualWidth;
-                    double vRatio2 = (double)vWidth_Landscape / (double)vActualHeight;
+                    double vImageRatio = vHeight_Landscape / (double)vActualWidth;
+                    double vRatio2 = vWidth_Landscape / (double)vActualHeight;
 
                     if (vImageRatio < vRatio2)
                         vImage.Width = new Unit(vHeight_Landscape, UnitType.Inch);
