@@ -92,7 +92,6 @@ namespace MisaNia
                 {
                     vActualWidth = vBitmap.Width;
                     vActualHeight = vBitmap.Height;
-                    vBitmap.Dispose();
                 }
 
 
