@@ -2686,7 +2686,7 @@ namespace PPLforPortal
             {
                 for (j = 1; j <= t.Length; j++)
                 {
-                    if (t[(int)j - 1] == s[(int)i - 1])
+                    if (t[j - 1] == s[i - 1])
                         cost = 0;
                     else
                         cost = 1;
