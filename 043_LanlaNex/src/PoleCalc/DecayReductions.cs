@@ -49,7 +49,7 @@ namespace PoleCalc
         {
             // Going through the property stores a value that is already rounded. Equals then
             // compares that rounded field.
-            SlotLocation = pSlotLocation; // Intentionally using the property here to avoid bug 5677 and evil rounding problems
+            SlotLocation = pSlotLocation; // Intentionally using the property here to avoid rounding problems
             cSlotWidth = pSlotWidth;
             cSlotDepth = pSlotDepth;
         }
@@ -112,7 +112,7 @@ namespace PoleCalc
 
         public PieReduction(double pPieLocation, double pPieWidth, double pPieDepth)
         {
-            PieLocation = pPieLocation; // Intentionally using the property here to avoid bug 5677 and evil rounding problems
+            PieLocation = pPieLocation; // Intentionally using the property here to avoid rounding problems
             cPieWidth = pPieWidth;
             cPieDepth = pPieDepth;
         }
@@ -169,7 +169,7 @@ namespace PoleCalc
 
         public ArcReduction(double pArcLocation, double pArcLength, double pArcDepth)
         {
-            ArcLocation = pArcLocation; // Intentionally using the property here to avoid bug 5677 and evil rounding problems
+            ArcLocation = pArcLocation; // Intentionally using the property here to avoid rounding problems
             cArcLength = pArcLength;
             cArcDepth = pArcDepth;
         }
@@ -223,7 +223,7 @@ namespace PoleCalc
 
         public PocketReduction(double pPocketLocation, double pPocketShellThickness, double pPocketTotalDepth)
         {
-            PocketLocation = pPocketLocation; // Intentionally using the property here to avoid bug 5677 and evil rounding problems
+            PocketLocation = pPocketLocation; // Intentionally using the property here to avoid rounding problems
             cPocketShellThickness = pPocketShellThickness;
             cPocketTotalDepth = pPocketTotalDepth;
         }
