@@ -43,7 +43,7 @@ namespace PoleCalc
         {
             get { return Math.Round(this.cSlotLocation, 6); }
             set { this.cSlotLocation = Math.Round(value, 6); }
-        } // This is a property that handles rounding in one place which should fix the 5677 problem
+        } // This is a property that handles rounding in one place which should fix the rounding problems
 
         public SlotReduction(double pSlotLocation, double pSlotWidth, double pSlotDepth)
         {
@@ -108,7 +108,7 @@ namespace PoleCalc
         {
             get { return Math.Round(this.cPieLocation, 6); }
             set { this.cPieLocation = Math.Round(value, 6); }
-        } // This is a property that handles rounding in one place which should fix the 5677 problem
+        } // This is a property that handles rounding in one place which should fix the rounding problems
 
         public PieReduction(double pPieLocation, double pPieWidth, double pPieDepth)
         {
@@ -165,7 +165,7 @@ namespace PoleCalc
         {
             get { return Math.Round(this.cArcLocation, 6); }
             set { this.cArcLocation = Math.Round(value, 6); }
-        } // This is a property that handles rounding in one place which should fix the 5677 problem
+        } // This is a property that handles rounding in one place which should fix the rounding problems
 
         public ArcReduction(double pArcLocation, double pArcLength, double pArcDepth)
         {
@@ -219,7 +219,7 @@ namespace PoleCalc
         {
             get { return Math.Round(this.cPocketLocation, 6); }
             set { this.cPocketLocation = Math.Round(value, 6); }
-        } // This is a property that handles rounding in one place which should fix the 5677 problem
+        } // This is a property that handles rounding in one place which should fix the rounding problems
 
         public PocketReduction(double pPocketLocation, double pPocketShellThickness, double pPocketTotalDepth)
         {
