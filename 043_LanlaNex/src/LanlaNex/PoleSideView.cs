@@ -1592,20 +1592,20 @@ namespace LanlaNex
                                                                     // cRise, and the can hangs below the arm end with
                                                                     // its right edge at that end.
                                                                     PointF armOrigin = new PointF((float)(pTargetRect.Width / 2 + buttWidth), (float)(GLOffset - attachHt));
-                                                                    PointF carripeTimesDest = new PointF((float)(armOrigin.X + armLen), (float)(armOrigin.Y - armRis));
-                                                                    RectangleF lightRect = new RectangleF((float)(carripeTimesDest.X - canWid), (float)(carripeTimesDest.Y), (float)(canWid), (float)(armCanCt));
+                                                                    PointF armEnd = new PointF((float)(armOrigin.X + armLen), (float)(armOrigin.Y - armRis));
+                                                                    RectangleF lightRect = new RectangleF((float)(armEnd.X - canWid), (float)(armEnd.Y), (float)(canWid), (float)(armCanCt));
                                                                     if (group.cSelected)
                                                                     {
-                                                                        pGraphics.DrawLine(hightLightPen, armOrigin, carripeTimesDest);
+                                                                        pGraphics.DrawLine(hightLightPen, armOrigin, armEnd);
                                                                         pGraphics.FillRectangle(Brushes.Cyan, lightRect);
-                                                                        usedLinesOnDraw.Add(new Geo.LineSeg(armOrigin, carripeTimesDest));
+                                                                        usedLinesOnDraw.Add(new Geo.LineSeg(armOrigin, armEnd));
                                                                     }
                                                                     else
                                                                     {
-                                                                        pGraphics.DrawLine(pedestalPen, armOrigin, carripeTimesDest);
+                                                                        pGraphics.DrawLine(pedestalPen, armOrigin, armEnd);
                                                                         pGraphics.FillRectangle(new SolidBrush(lStreetlightGroup.cColor), lightRect);
                                                                         pGraphics.DrawLine(topPen, new PointF(lightRect.Left, lightRect.Bottom), new PointF(lightRect.Right, lightRect.Bottom));
-                                                                        usedLinesOnDraw.Add(new Geo.LineSeg(armOrigin, carripeTimesDest));
+                                                                        usedLinesOnDraw.Add(new Geo.LineSeg(armOrigin, armEnd));
                                                                     }
                                                                     // Streetlight labels anchor at the arm's pole end.
                                                                     PointF labelLoc = armOrigin;
