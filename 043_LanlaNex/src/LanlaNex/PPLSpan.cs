@@ -2850,9 +2850,8 @@ namespace LanlaNex
             }
             double nextAngle = GetRealWorldCoordinateA();
             pElementInfo.LeadAngle = nextAngle * 180.0 / Math.PI;
-            // The attachment height above groundline plus the end delta, in inches, is converted
-            // once to report units.
-            pElementInfo.OtherEndHeight = ReportItems.ReportingUnitsConversion.InchesAsFeetOrMeters(GetRealWorldHeightFromButt() - pPoleLoadInfo.cBuryDepthInInches + GetValueDouble("SpanEndHeightDelta"));
+            // AttachHeight is already in report units; the end delta is converted and added.
+            pElementInfo.OtherEndHeight = pElementInfo.AttachHeight + ReportItems.ReportingUnitsConversion.InchesAsFeetOrMeters(GetValueDouble("SpanEndHeightDelta"));
 
             LanteRioEngine cat = GetSagsForClearanceAnalysis(pPoleLoadInfo.cLAC);
             if (cat != null)
