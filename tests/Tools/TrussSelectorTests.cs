@@ -11,18 +11,25 @@ namespace Tests.Tools
     [Collection("WinForms")]
     public class TrussSelectorTests
     {
+        // The loaded pole with its span at 2000 lbs static, calculated: overloaded.
+        static PPLMain OverloadedMain()
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLElement lSpan = lMain.GetPole().Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
+            lSpan.SetValue("Tension Type", "Static");
+            lSpan.SetValue("Tension", 2000.0);
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            return lMain;
+        }
+
         // The selector opened on an overloaded pole: its Load finds the highest inch where the
         // moment exceeds the capacity, preselects the first truss length from 9 ft in steps of 3 at
         // or above that height rounded up plus 1 ft, and Auto Select finds no truss (no table).
         [Fact]
         public void OverloadedPoleGetsItsHeightOfOverloadAndTrussLength() => BehindTheCheck.OnSta(() =>
         {
-            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLMain lMain = OverloadedMain();
             PPLPole lPole = lMain.GetPole();
-            PPLElement lSpan = lPole.Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
-            lSpan.SetValue("Tension Type", "Static");
-            lSpan.SetValue("Tension", 2000.0);
-            Assert.True(lMain.RecalculateImmediateBlocking());
             int lMessages = PPLMessageBox.cMessages.Count;
             using (ET_Truss_Selector.ET_Truss_Selector lForm = new ET_Truss_Selector.ET_Truss_Selector(lMain))
             {
@@ -50,12 +57,8 @@ namespace Tests.Tools
         [Fact]
         public void MetricOverloadHeightComparesLikeUnits() => BehindTheCheck.OnSta(() =>
         {
-            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            PPLMain lMain = OverloadedMain();
             PPLPole lPole = lMain.GetPole();
-            PPLElement lSpan = lPole.Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
-            lSpan.SetValue("Tension Type", "Static");
-            lSpan.SetValue("Tension", 2000.0);
-            Assert.True(lMain.RecalculateImmediateBlocking());
             PoleLoadInfo lInfo = lMain.CurrentPoleLoadInfo;
             int lHeight = Enumerable.Range(1, (int)lPole.PoleLengthAboveGroundline).Last(i => lInfo.PoleBendingMomentAtHeight(i).BendingMagnitude > lInfo.BendingMomentCapacityAtHeight(i));
             PPLGridModel.Attribute.UnitsConvention = PPLGridModel.Attribute.UNITS_CONVENTION.METRIC;
