@@ -330,13 +330,11 @@ namespace MisaNia
 
         private void ProcessChildren(PPLElement pElem1, PPLElement pElem2)
         {
-            // Holds the GUIDs of old children and claimed new children, so a new child pairs with
-            // at most one old one. Adding the old child's own GUID first stops it from matching
-            // its unchanged counterpart on the new side if the two share a GUID.
+            // Holds the GUIDs of claimed new children, so a new child pairs with at most one old
+            // one; a new child may share its old counterpart's GUID.
             HashSet<Guid> lAlreadyMatched = new HashSet<Guid>();
             foreach (PPLElement lChild1 in pElem1.Children)
             {
-                lAlreadyMatched.Add(lChild1.Guid);
                 PPLElement lChild2 = FindMatch(pElem2, lChild1, lAlreadyMatched);
                 ShowDifferences(lChild1, lChild2);
                 if (lChild2 != null)

@@ -366,6 +366,30 @@ namespace Tests.Main
             Assert.Equal("40.0", lTexts[lTexts.FindIndex(t => t.StartsWith("Pin")) + 1]);
         });
 
+        // 025 compares the pole's two versions. A file's second version can keep the Guids of the
+        // first's elements: with its insulator moved from 40 to 30 in, the arm and insulator pair with
+        // their counterparts and the insulator shows as changed, nothing as removed or added.
+        [Fact]
+        public void MakeReadyReportPairsElementsThatKeepTheirGuidInTheNewVersion() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = LoadedPole();
+            PPLPole lOld = lMain.GetPole();
+            lMain.NewVersionFromTemplate(lOld);
+            PPLPole lNew = lMain.cCurrentGroundlineElement.Children.OfType<PPLPole>().Last();
+            Action<PPLElement, PPLElement> lKeepGuids = null;
+            lKeepGuids = (o, n) => { n.Guid = o.Guid; for (int i = 0; i < o.Children.Count; i++) lKeepGuids(o.Children[i], n.Children[i]); };
+            lKeepGuids(lOld, lNew);
+            lNew.Children.OfType<PPLCrossArm>().Single().Children[0].CoordinateX = 30.0;
+            ReportTemplate lReport = Report("025_MisaNia.pplrpt", 0);
+            Assert.True(lReport.IsApplicable(lMain, lNew));
+            lReport.CreateReport(lMain, null);
+            lReport.AddPole(lNew, "P-1");
+            string lText = string.Join("\n", lReport.GetReport().Sections.Cast<Section>().SelectMany(s => Texts(s.Elements)));
+            Assert.Contains("Change Element : " + lNew.Children.OfType<PPLCrossArm>().Single().Children[0].DisplayedName(PPLElement.DISPLAY_NAME_MODE.DISPLAY), lText);
+            Assert.DoesNotContain("Remove Element", lText);
+            Assert.DoesNotContain("Add Element", lText);
+        });
+
         // 003 writes its two strings into every element of the current structure and reads them back.
         [Fact]
         public void WorkingDataStoreDemoWritesEveryElementOfThePole() => BehindTheCheck.OnSta(() =>
