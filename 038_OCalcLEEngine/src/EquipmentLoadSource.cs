@@ -75,7 +75,7 @@ namespace OCalcLE_Engine
             // is zero when the wind lines up with the equipment angle.
             lForceSummary.cOffsetBendingLoadComponent.SetBendingLoadVerticalTorsion(lBendingLoadMagnitude * Math.Sin(lEquipmentAngleInRadians - lPoleAngleInRadians) * -1, 1);
 
-            double lFactor = (double)pLoadCase.PoleWindLoadFactor;
+            double lFactor = (double)pLoadCase.VerticalLoadFactor;
             // Weight moment is added once per unit, so Quantity 0 gives no weight bending and 3
             // gives three times one unit.
             for (int i = 0; i < Quantity; i++)

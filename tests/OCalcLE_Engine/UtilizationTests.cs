@@ -36,6 +36,17 @@ namespace Tests.OCalcLE_Engine
         }
 
         [Fact]
+        public void EquipmentWeightBendingTakesTheVerticalLoadFactor()
+        {
+            // No wind: span 30000 plus the transformer's 500 lb · 3 ft = 1500 times the vertical factor 2.5, not the wind factor 1.5.
+            UtilizationCalculator c = Calc(0);
+            c.cLoadCase.VerticalLoadFactor = 2.5;
+            c.cLoadCase.PoleWindLoadFactor = 1.5;
+            c.cLoadSources.Add(new EquipmentLoadSource(c.cPole) { HeightFromGroundlineInInches = 300, AngleInDegrees = 90, WeightPerUnitInLbs = 500 });
+            Assert.Equal(33750 / Capacity, c.GetMaxGroundlineCapacityUtilization(), 6);
+        }
+
+        [Fact]
         public void EqualMomentsKeepTheFirstWindAngle()
         {
             // No wind: every angle of the sweep gives the span's 30000 ft-lbs; the strict > keeps 0, not 350.
