@@ -62,9 +62,9 @@ namespace OCalcLE_Engine
                 double l33Hdiff = lSpanEndHeightDeltaInInches;
                 double l34Slope = LoadComponent.GetVectorAngle(Math.Abs(l31Span), -l33Hdiff, 0, 0);
                 double l35Cos = Math.Cos(l34Slope);
-                // With a sloped span only the cosine of the slope is horizontal; the vertical part
-                // is set from that value and the horizontal axes are then scaled by the sine of
-                // the slope.
+                // l34Slope is measured from the vertical (pi/2 plus or minus the slope), so its
+                // cosine gives the vertical part, negative when the far end is higher, and its sine
+                // scales the horizontal axes by the cosine of the slope.
                 lHorizontalTension = lTensionInLbs * l35Cos;
                 lForceSummary.cTensionLoadComponent.SetForceVertical(lHorizontalTension, lWireTensionLoadFactor);
                 double l39 = Math.Abs(Math.Sin(l34Slope));
