@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using OBRAVOFiniteElementSolver;
 
@@ -98,48 +99,48 @@ namespace PriteNex
             {
                 pWriter.WriteAttributeString("Name", this.cMaterialName);
             }
-            pWriter.WriteAttributeString("Ax", this.cCrossSectionArea.ToString());
-            pWriter.WriteAttributeString("Asy", this.cShearAreaY.ToString());
-            pWriter.WriteAttributeString("Asz", this.cShearAreaZ.ToString());
-            pWriter.WriteAttributeString("Jxx", this.cMomentOfInertiaAxial.ToString());
-            pWriter.WriteAttributeString("Iyy", this.cMomentOfInertiaY.ToString());
-            pWriter.WriteAttributeString("Izz", this.cMomentOfInertiaZ.ToString());
-            pWriter.WriteAttributeString("E", this.cModulusOfElasticity.ToString());
-            pWriter.WriteAttributeString("G", this.cShearModulus.ToString());
-            pWriter.WriteAttributeString("D", this.cDensity.ToString());
-            pWriter.WriteAttributeString("Nu", this.cPoissonsRatio.ToString());
-            pWriter.WriteAttributeString("ThermCoef", this.cThermCoef.ToString());
-            pWriter.WriteAttributeString("CapShearY", this.cCapShearY.ToString());
-            pWriter.WriteAttributeString("CapShearZ", this.cCapShearZ.ToString());
-            pWriter.WriteAttributeString("CapCompression", this.cCapCompression.ToString());
-            pWriter.WriteAttributeString("CapTension", this.cCapTension.ToString());
-            pWriter.WriteAttributeString("CapMomentY", this.cCapMomentY.ToString());
-            pWriter.WriteAttributeString("CapMomentZ", this.cCapMomentZ.ToString());
-            pWriter.WriteAttributeString("CapMomentX", this.cCapMomentX.ToString());
+            pWriter.WriteAttributeString("Ax", this.cCrossSectionArea.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Asy", this.cShearAreaY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Asz", this.cShearAreaZ.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Jxx", this.cMomentOfInertiaAxial.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Iyy", this.cMomentOfInertiaY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Izz", this.cMomentOfInertiaZ.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("E", this.cModulusOfElasticity.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("G", this.cShearModulus.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("D", this.cDensity.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Nu", this.cPoissonsRatio.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("ThermCoef", this.cThermCoef.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapShearY", this.cCapShearY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapShearZ", this.cCapShearZ.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapCompression", this.cCapCompression.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapTension", this.cCapTension.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapMomentY", this.cCapMomentY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapMomentZ", this.cCapMomentZ.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("CapMomentX", this.cCapMomentX.ToString(CultureInfo.InvariantCulture));
             pWriter.WriteEndElement();
         }
         public void Serialize(XmlReader pReader)
         {
             cMaterialId = Convert.ToInt32(pReader.GetAttribute("Id"));
             cMaterialName = pReader.GetAttribute("Name");
-            cCrossSectionArea = Convert.ToDouble(pReader.GetAttribute("Ax"));
-            cShearAreaY = Convert.ToDouble(pReader.GetAttribute("Asy"));
-            cShearAreaZ = Convert.ToDouble(pReader.GetAttribute("Asz"));
-            cMomentOfInertiaAxial = Convert.ToDouble(pReader.GetAttribute("Jxx"));
-            cMomentOfInertiaY = Convert.ToDouble(pReader.GetAttribute("Iyy"));
-            cMomentOfInertiaZ = Convert.ToDouble(pReader.GetAttribute("Izz"));
-            cModulusOfElasticity = Convert.ToDouble(pReader.GetAttribute("E"));
-            cShearModulus = Convert.ToDouble(pReader.GetAttribute("G"));
-            cDensity = Convert.ToDouble(pReader.GetAttribute("D"));
-            cPoissonsRatio = Convert.ToDouble(pReader.GetAttribute("Nu"));
-            this.cThermCoef = Convert.ToDouble(pReader.GetAttribute("ThermCoef"));
-            this.cCapShearY = Convert.ToDouble(pReader.GetAttribute("CapShearY"));
-            this.cCapShearZ = Convert.ToDouble(pReader.GetAttribute("CapShearZ"));
-            this.cCapCompression = Convert.ToDouble(pReader.GetAttribute("CapCompression"));
-            this.cCapTension = Convert.ToDouble(pReader.GetAttribute("CapTension"));
-            this.cCapMomentY = Convert.ToDouble(pReader.GetAttribute("CapMomentY"));
-            this.cCapMomentZ = Convert.ToDouble(pReader.GetAttribute("CapMomentZ"));
-            this.cCapMomentX = Convert.ToDouble(pReader.GetAttribute("CapMomentX"));
+            cCrossSectionArea = Convert.ToDouble(pReader.GetAttribute("Ax"), CultureInfo.InvariantCulture);
+            cShearAreaY = Convert.ToDouble(pReader.GetAttribute("Asy"), CultureInfo.InvariantCulture);
+            cShearAreaZ = Convert.ToDouble(pReader.GetAttribute("Asz"), CultureInfo.InvariantCulture);
+            cMomentOfInertiaAxial = Convert.ToDouble(pReader.GetAttribute("Jxx"), CultureInfo.InvariantCulture);
+            cMomentOfInertiaY = Convert.ToDouble(pReader.GetAttribute("Iyy"), CultureInfo.InvariantCulture);
+            cMomentOfInertiaZ = Convert.ToDouble(pReader.GetAttribute("Izz"), CultureInfo.InvariantCulture);
+            cModulusOfElasticity = Convert.ToDouble(pReader.GetAttribute("E"), CultureInfo.InvariantCulture);
+            cShearModulus = Convert.ToDouble(pReader.GetAttribute("G"), CultureInfo.InvariantCulture);
+            cDensity = Convert.ToDouble(pReader.GetAttribute("D"), CultureInfo.InvariantCulture);
+            cPoissonsRatio = Convert.ToDouble(pReader.GetAttribute("Nu"), CultureInfo.InvariantCulture);
+            this.cThermCoef = Convert.ToDouble(pReader.GetAttribute("ThermCoef"), CultureInfo.InvariantCulture);
+            this.cCapShearY = Convert.ToDouble(pReader.GetAttribute("CapShearY"), CultureInfo.InvariantCulture);
+            this.cCapShearZ = Convert.ToDouble(pReader.GetAttribute("CapShearZ"), CultureInfo.InvariantCulture);
+            this.cCapCompression = Convert.ToDouble(pReader.GetAttribute("CapCompression"), CultureInfo.InvariantCulture);
+            this.cCapTension = Convert.ToDouble(pReader.GetAttribute("CapTension"), CultureInfo.InvariantCulture);
+            this.cCapMomentY = Convert.ToDouble(pReader.GetAttribute("CapMomentY"), CultureInfo.InvariantCulture);
+            this.cCapMomentZ = Convert.ToDouble(pReader.GetAttribute("CapMomentZ"), CultureInfo.InvariantCulture);
+            this.cCapMomentX = Convert.ToDouble(pReader.GetAttribute("CapMomentX"), CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Xml;
 using PriteNex;
 using Xunit;
@@ -210,6 +212,38 @@ namespace Tests.PriteNex
             string report = System.Text.Encoding.UTF8.GetString(ms.ToArray());
             Assert.Contains("Number of Nodes: 2", report);
             Assert.Contains("-144000", report);   // the base moment in the reaction table
+        }
+
+        // A .FEXML model saved where the decimal mark is a comma reads back the same where it is a point.
+        [Theory]
+        [InlineData(312.5, 480, 300, 0)]      // a material value
+        public void ModelSavedUnderACommaCultureReadsBackTheSameElsewhere(double pI, double pTopZ, double pForce, double pRoll)
+        {
+            PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
+            lBeam.cMaterial.cMomentOfInertiaY = lBeam.cMaterial.cMomentOfInertiaZ = pI;
+            lTop.cCoordinateZ = pTopZ;
+            lBeam.cRollInRadians = pRoll;
+            fem.cLoadCase.FindOrAddNodeLoad(lTop).cForceX = pForce;
+            LoadCase.BeamUniformLoad w = fem.cLoadCase.AddBeamUniformLoad();
+            w.cBeam = lBeam;
+            w.cBeamUniformLoadY = 2;   // lb/in across the beam in its own axes, which its roll turns
+
+            StringWriter xml = new StringWriter();
+            PPLFEM_GEN2 back = new PPLFEM_GEN2("UNKEYED");
+            CultureInfo lBefore = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                using (XmlWriter xw = XmlWriter.Create(xml)) fem.Serialize(xw);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                using (XmlReader r = XmlReader.Create(new StringReader(xml.ToString()))) back.Serialize(r);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = lBefore; }
+            fem.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+            back.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+
+            Assert.Equal(lTop.cDisplacement.cDeltaX, back.cNodes[1].cDisplacement.cDeltaX, 9);
+            Assert.Equal(lTop.cDisplacement.cDeltaY, back.cNodes[1].cDisplacement.cDeltaY, 9);
         }
     }
 }
