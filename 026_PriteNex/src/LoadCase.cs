@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -37,9 +38,9 @@ namespace PriteNex
             {
                 pWriter.WriteAttributeString("Name", cLoadCaseName);
             }
-            pWriter.WriteAttributeString("Gx", cGravitationalAccellerationX.ToString());
-            pWriter.WriteAttributeString("Gy", cGravitationalAccellerationY.ToString());
-            pWriter.WriteAttributeString("Gz", cGravitationalAccellerationZ.ToString());
+            pWriter.WriteAttributeString("Gx", cGravitationalAccellerationX.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Gy", cGravitationalAccellerationY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Gz", cGravitationalAccellerationZ.ToString(CultureInfo.InvariantCulture));
             foreach (NodeLoad myNodeLoad in cNodeLoads)
             {
                 myNodeLoad.Serialize(pWriter);
@@ -59,9 +60,9 @@ namespace PriteNex
         public void Serialize(XmlReader pReader, List<Node> pNodes, List<Beam> pBeams)
         {
             cLoadCaseName = pReader.GetAttribute("Name");
-            cGravitationalAccellerationX = Convert.ToDouble(pReader.GetAttribute("Gx"));
-            cGravitationalAccellerationY = Convert.ToDouble(pReader.GetAttribute("Gy"));
-            cGravitationalAccellerationZ = Convert.ToDouble(pReader.GetAttribute("Gz"));
+            cGravitationalAccellerationX = Convert.ToDouble(pReader.GetAttribute("Gx"), CultureInfo.InvariantCulture);
+            cGravitationalAccellerationY = Convert.ToDouble(pReader.GetAttribute("Gy"), CultureInfo.InvariantCulture);
+            cGravitationalAccellerationZ = Convert.ToDouble(pReader.GetAttribute("Gz"), CultureInfo.InvariantCulture);
             // A self-closing element has no end element, so the loop would run past it into the
             // rest of the document. An empty case keeps only its name and gravity.
             if (pReader.IsEmptyElement != true)
@@ -267,12 +268,12 @@ namespace PriteNex
                 // cNode must be set before writing. The node is stored by its id, not by
                 // reference.
                 pWriter.WriteAttributeString("Node", cNode.cNodeId.ToString());
-                pWriter.WriteAttributeString("Fx", cForceX.ToString());
-                pWriter.WriteAttributeString("Fy", cForceY.ToString());
-                pWriter.WriteAttributeString("Fz", cForceZ.ToString());
-                pWriter.WriteAttributeString("Mx", cMomentX.ToString());
-                pWriter.WriteAttributeString("My", cMomentY.ToString());
-                pWriter.WriteAttributeString("Mz", cMomentZ.ToString());
+                pWriter.WriteAttributeString("Fx", cForceX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Fy", cForceY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Fz", cForceZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Mx", cMomentX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("My", cMomentY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Mz", cMomentZ.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Node> pNodes)
@@ -283,12 +284,12 @@ namespace PriteNex
                 // Node ids are 1-based and pNodes must be ordered by id. A missing or zero Node
                 // attribute gives index -1 and throws ArgumentOutOfRangeException.
                 cNode = pNodes[myNodeId - 1];
-                cForceX = Convert.ToDouble(pReader.GetAttribute("Fx"));
-                cForceY = Convert.ToDouble(pReader.GetAttribute("Fy"));
-                cForceZ = Convert.ToDouble(pReader.GetAttribute("Fz"));
-                cMomentX = Convert.ToDouble(pReader.GetAttribute("Mx"));
-                cMomentY = Convert.ToDouble(pReader.GetAttribute("My"));
-                cMomentZ = Convert.ToDouble(pReader.GetAttribute("Mz"));
+                cForceX = Convert.ToDouble(pReader.GetAttribute("Fx"), CultureInfo.InvariantCulture);
+                cForceY = Convert.ToDouble(pReader.GetAttribute("Fy"), CultureInfo.InvariantCulture);
+                cForceZ = Convert.ToDouble(pReader.GetAttribute("Fz"), CultureInfo.InvariantCulture);
+                cMomentX = Convert.ToDouble(pReader.GetAttribute("Mx"), CultureInfo.InvariantCulture);
+                cMomentY = Convert.ToDouble(pReader.GetAttribute("My"), CultureInfo.InvariantCulture);
+                cMomentZ = Convert.ToDouble(pReader.GetAttribute("Mz"), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -439,9 +440,9 @@ namespace PriteNex
                 }
                 pWriter.WriteAttributeString("Beam", cBeam.cBeamId.ToString());
                 pWriter.WriteAttributeString("Coords", cCoordinateSpace.ToString());
-                pWriter.WriteAttributeString("Lx", cBeamUniformLoadX.ToString());
-                pWriter.WriteAttributeString("Ly", cBeamUniformLoadY.ToString());
-                pWriter.WriteAttributeString("Lz", cBeamUniformLoadZ.ToString());
+                pWriter.WriteAttributeString("Lx", cBeamUniformLoadX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Ly", cBeamUniformLoadY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Lz", cBeamUniformLoadZ.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Beam> pBeams)
@@ -460,9 +461,9 @@ namespace PriteNex
                 {
                     cCoordinateSpace = COORDINATE_SPACE.BEAM_LOCAL;
                 }
-                cBeamUniformLoadX = Convert.ToDouble(pReader.GetAttribute("Lx"));
-                cBeamUniformLoadY = Convert.ToDouble(pReader.GetAttribute("Ly"));
-                cBeamUniformLoadZ = Convert.ToDouble(pReader.GetAttribute("Lz"));
+                cBeamUniformLoadX = Convert.ToDouble(pReader.GetAttribute("Lx"), CultureInfo.InvariantCulture);
+                cBeamUniformLoadY = Convert.ToDouble(pReader.GetAttribute("Ly"), CultureInfo.InvariantCulture);
+                cBeamUniformLoadZ = Convert.ToDouble(pReader.GetAttribute("Lz"), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -616,10 +617,10 @@ namespace PriteNex
                 // Written as the enum name, "BEAM_LOCAL" or "GLOBAL", which the reader matches
                 // again.
                 pWriter.WriteAttributeString("Coords", cCoordinateSpace.ToString());
-                pWriter.WriteAttributeString("Lx", cBeamPointLoadX.ToString());
-                pWriter.WriteAttributeString("Ly", cBeamPointLoadY.ToString());
-                pWriter.WriteAttributeString("Lz", cBeamPointLoadZ.ToString());
-                pWriter.WriteAttributeString("Location", cLocation.ToString());
+                pWriter.WriteAttributeString("Lx", cBeamPointLoadX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Ly", cBeamPointLoadY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Lz", cBeamPointLoadZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Location", cLocation.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Beam> pBeams)
@@ -640,11 +641,11 @@ namespace PriteNex
                 {
                     cCoordinateSpace = COORDINATE_SPACE.BEAM_LOCAL;
                 }
-                cBeamPointLoadX = Convert.ToDouble(pReader.GetAttribute("Lx"));
-                cBeamPointLoadY = Convert.ToDouble(pReader.GetAttribute("Ly"));
-                cBeamPointLoadZ = Convert.ToDouble(pReader.GetAttribute("Lz"));
+                cBeamPointLoadX = Convert.ToDouble(pReader.GetAttribute("Lx"), CultureInfo.InvariantCulture);
+                cBeamPointLoadY = Convert.ToDouble(pReader.GetAttribute("Ly"), CultureInfo.InvariantCulture);
+                cBeamPointLoadZ = Convert.ToDouble(pReader.GetAttribute("Lz"), CultureInfo.InvariantCulture);
                 // Missing Location reads as 0.0, the start of the beam.
-                cLocation = Convert.ToDouble(pReader.GetAttribute("Location"));
+                cLocation = Convert.ToDouble(pReader.GetAttribute("Location"), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -738,12 +739,12 @@ namespace PriteNex
                 }
                 // cNode must be set before writing. The node is written by its 1-based id.
                 pWriter.WriteAttributeString("Node", cNode.cNodeId.ToString());
-                pWriter.WriteAttributeString("Sx", cNodeSettlingX.ToString());
-                pWriter.WriteAttributeString("Sy", cNodeSettlingY.ToString());
-                pWriter.WriteAttributeString("Sz", cNodeSettlingZ.ToString());
-                pWriter.WriteAttributeString("Rx", cNodeRackingX.ToString());
-                pWriter.WriteAttributeString("Ry", cNodeRackingY.ToString());
-                pWriter.WriteAttributeString("Rz", cNodeRackingZ.ToString());
+                pWriter.WriteAttributeString("Sx", cNodeSettlingX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Sy", cNodeSettlingY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Sz", cNodeSettlingZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Rx", cNodeRackingX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Ry", cNodeRackingY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Rz", cNodeRackingZ.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Node> pNodes)
@@ -754,12 +755,12 @@ namespace PriteNex
                 // Node ids are 1-based and pNodes must be ordered by id. A missing Node attribute
                 // gives index -1 and throws.
                 cNode = pNodes[myNodeId - 1];
-                cNodeSettlingX = Convert.ToDouble(pReader.GetAttribute("Sx"));
-                cNodeSettlingY = Convert.ToDouble(pReader.GetAttribute("Sy"));
-                cNodeSettlingZ = Convert.ToDouble(pReader.GetAttribute("Sz"));
-                cNodeRackingX = Convert.ToDouble(pReader.GetAttribute("Rx"));
-                cNodeRackingY = Convert.ToDouble(pReader.GetAttribute("Ry"));
-                cNodeRackingZ = Convert.ToDouble(pReader.GetAttribute("Rz"));
+                cNodeSettlingX = Convert.ToDouble(pReader.GetAttribute("Sx"), CultureInfo.InvariantCulture);
+                cNodeSettlingY = Convert.ToDouble(pReader.GetAttribute("Sy"), CultureInfo.InvariantCulture);
+                cNodeSettlingZ = Convert.ToDouble(pReader.GetAttribute("Sz"), CultureInfo.InvariantCulture);
+                cNodeRackingX = Convert.ToDouble(pReader.GetAttribute("Rx"), CultureInfo.InvariantCulture);
+                cNodeRackingY = Convert.ToDouble(pReader.GetAttribute("Ry"), CultureInfo.InvariantCulture);
+                cNodeRackingZ = Convert.ToDouble(pReader.GetAttribute("Rz"), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -799,13 +800,13 @@ namespace PriteNex
                 // cBeam must be set before writing.
                 pWriter.WriteAttributeString("Beam", cBeam.cBeamId.ToString());
 
-                pWriter.WriteAttributeString("ThermalCoefficient", cThermalCoefficient.ToString());
-                pWriter.WriteAttributeString("Dy", cDepthY.ToString());
-                pWriter.WriteAttributeString("Dz", cDepthZ.ToString());
-                pWriter.WriteAttributeString("TPy", cTPy.ToString());
-                pWriter.WriteAttributeString("TNy", cTNy.ToString());
-                pWriter.WriteAttributeString("TPz", cTPz.ToString());
-                pWriter.WriteAttributeString("TNz", cTNz.ToString());
+                pWriter.WriteAttributeString("ThermalCoefficient", cThermalCoefficient.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Dy", cDepthY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("Dz", cDepthZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("TPy", cTPy.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("TNy", cTNy.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("TPz", cTPz.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("TNz", cTNz.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Beam> pBeams)
@@ -817,13 +818,13 @@ namespace PriteNex
                 // index -1 and throws, and missing numbers read as 0.0.
                 cBeam = pBeams[myBeamId - 1];
 
-                cThermalCoefficient = Convert.ToDouble(pReader.GetAttribute("ThermalCoefficient"));
-                cDepthY = Convert.ToDouble(pReader.GetAttribute("Dy"));
-                cDepthZ = Convert.ToDouble(pReader.GetAttribute("Dz"));
-                cTPy = Convert.ToDouble(pReader.GetAttribute("TPy"));
-                cTNy = Convert.ToDouble(pReader.GetAttribute("TNy"));
-                cTPz = Convert.ToDouble(pReader.GetAttribute("TPz"));
-                cTNz = Convert.ToDouble(pReader.GetAttribute("TNz"));
+                cThermalCoefficient = Convert.ToDouble(pReader.GetAttribute("ThermalCoefficient"), CultureInfo.InvariantCulture);
+                cDepthY = Convert.ToDouble(pReader.GetAttribute("Dy"), CultureInfo.InvariantCulture);
+                cDepthZ = Convert.ToDouble(pReader.GetAttribute("Dz"), CultureInfo.InvariantCulture);
+                cTPy = Convert.ToDouble(pReader.GetAttribute("TPy"), CultureInfo.InvariantCulture);
+                cTNy = Convert.ToDouble(pReader.GetAttribute("TNy"), CultureInfo.InvariantCulture);
+                cTPz = Convert.ToDouble(pReader.GetAttribute("TPz"), CultureInfo.InvariantCulture);
+                cTNz = Convert.ToDouble(pReader.GetAttribute("TNz"), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -870,18 +871,18 @@ namespace PriteNex
                 pWriter.WriteAttributeString("Beam", cBeam.cBeamId.ToString());
                 // Written as the enum name, so that the reader's "GLOB" test can recover it.
                 pWriter.WriteAttributeString("Coords", cCoordinateSpace.ToString());
-                pWriter.WriteAttributeString("BegX", cStartX.ToString());
-                pWriter.WriteAttributeString("EndX", cStopX.ToString());
-                pWriter.WriteAttributeString("BegLoadX", cLstartX.ToString());
-                pWriter.WriteAttributeString("EndLoadX", cLstopX.ToString());
-                pWriter.WriteAttributeString("BegY", cStartY.ToString());
-                pWriter.WriteAttributeString("EndY", cStopY.ToString());
-                pWriter.WriteAttributeString("BegLoadY", cLstartY.ToString());
-                pWriter.WriteAttributeString("EndLoadY", cLstopY.ToString());
-                pWriter.WriteAttributeString("BegZ", cStartZ.ToString());
-                pWriter.WriteAttributeString("EndZ", cStopZ.ToString());
-                pWriter.WriteAttributeString("BegLoadZ", cLstartZ.ToString());
-                pWriter.WriteAttributeString("EndLoadZ", cLstopZ.ToString());
+                pWriter.WriteAttributeString("BegX", cStartX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndX", cStopX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadX", cLstartX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadX", cLstopX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegY", cStartY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndY", cStopY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadY", cLstartY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadY", cLstopY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegZ", cStartZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndZ", cStopZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadZ", cLstartZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadZ", cLstopZ.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Beam> pBeams)
@@ -901,18 +902,18 @@ namespace PriteNex
                     cCoordinateSpace = COORDINATE_SPACE.BEAM_LOCAL;
                 }
                 // Missing position or load attributes read as 0.0.
-                cStartX = Convert.ToDouble(pReader.GetAttribute("BegX"));
-                cStopX = Convert.ToDouble(pReader.GetAttribute("EndX"));
-                cLstartX = Convert.ToDouble(pReader.GetAttribute("BegLoadX"));
-                cLstopX = Convert.ToDouble(pReader.GetAttribute("EndLoadX"));
-                cStartY = Convert.ToDouble(pReader.GetAttribute("BegY"));
-                cStopY = Convert.ToDouble(pReader.GetAttribute("EndY"));
-                cLstartY = Convert.ToDouble(pReader.GetAttribute("BegLoadY"));
-                cLstopY = Convert.ToDouble(pReader.GetAttribute("EndLoadY"));
-                cStartZ = Convert.ToDouble(pReader.GetAttribute("BegZ"));
-                cStopZ = Convert.ToDouble(pReader.GetAttribute("EndZ"));
-                cLstartZ = Convert.ToDouble(pReader.GetAttribute("BegLoadZ"));
-                cLstopZ = Convert.ToDouble(pReader.GetAttribute("EndLoadZ"));
+                cStartX = Convert.ToDouble(pReader.GetAttribute("BegX"), CultureInfo.InvariantCulture);
+                cStopX = Convert.ToDouble(pReader.GetAttribute("EndX"), CultureInfo.InvariantCulture);
+                cLstartX = Convert.ToDouble(pReader.GetAttribute("BegLoadX"), CultureInfo.InvariantCulture);
+                cLstopX = Convert.ToDouble(pReader.GetAttribute("EndLoadX"), CultureInfo.InvariantCulture);
+                cStartY = Convert.ToDouble(pReader.GetAttribute("BegY"), CultureInfo.InvariantCulture);
+                cStopY = Convert.ToDouble(pReader.GetAttribute("EndY"), CultureInfo.InvariantCulture);
+                cLstartY = Convert.ToDouble(pReader.GetAttribute("BegLoadY"), CultureInfo.InvariantCulture);
+                cLstopY = Convert.ToDouble(pReader.GetAttribute("EndLoadY"), CultureInfo.InvariantCulture);
+                cStartZ = Convert.ToDouble(pReader.GetAttribute("BegZ"), CultureInfo.InvariantCulture);
+                cStopZ = Convert.ToDouble(pReader.GetAttribute("EndZ"), CultureInfo.InvariantCulture);
+                cLstartZ = Convert.ToDouble(pReader.GetAttribute("BegLoadZ"), CultureInfo.InvariantCulture);
+                cLstopZ = Convert.ToDouble(pReader.GetAttribute("EndLoadZ"), CultureInfo.InvariantCulture);
             }
 
 
@@ -968,24 +969,24 @@ namespace PriteNex
                 // cBeam must be set before writing.
                 pWriter.WriteAttributeString("Beam", cBeam.cBeamId.ToString());
                 pWriter.WriteAttributeString("Coords", cCoordinateSpace.ToString());
-                pWriter.WriteAttributeString("BegX", cStartX.ToString());
-                pWriter.WriteAttributeString("MidX", cMiddleX.ToString());
-                pWriter.WriteAttributeString("EndX", cStopX.ToString());
-                pWriter.WriteAttributeString("BegLoadX", cLstartX.ToString());
-                pWriter.WriteAttributeString("MidLoadX", cLmiddleX.ToString());
-                pWriter.WriteAttributeString("EndLoadX", cLstopX.ToString());
-                pWriter.WriteAttributeString("BegY", cStartY.ToString());
-                pWriter.WriteAttributeString("MidY", cMiddleY.ToString());
-                pWriter.WriteAttributeString("EndY", cStopY.ToString());
-                pWriter.WriteAttributeString("BegLoadY", cLstartY.ToString());
-                pWriter.WriteAttributeString("MidLoadY", cLmiddleY.ToString());
-                pWriter.WriteAttributeString("EndLoadY", cLstopY.ToString());
-                pWriter.WriteAttributeString("BegZ", cStartZ.ToString());
-                pWriter.WriteAttributeString("MidZ", cMiddleZ.ToString());
-                pWriter.WriteAttributeString("EndZ", cStopZ.ToString());
-                pWriter.WriteAttributeString("BegLoadZ", cLstartZ.ToString());
-                pWriter.WriteAttributeString("MidLoadZ", cLmiddleZ.ToString());
-                pWriter.WriteAttributeString("EndLoadZ", cLstopZ.ToString());
+                pWriter.WriteAttributeString("BegX", cStartX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidX", cMiddleX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndX", cStopX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadX", cLstartX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidLoadX", cLmiddleX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadX", cLstopX.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegY", cStartY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidY", cMiddleY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndY", cStopY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadY", cLstartY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidLoadY", cLmiddleY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadY", cLstopY.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegZ", cStartZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidZ", cMiddleZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndZ", cStopZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("BegLoadZ", cLstartZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("MidLoadZ", cLmiddleZ.ToString(CultureInfo.InvariantCulture));
+                pWriter.WriteAttributeString("EndLoadZ", cLstopZ.ToString(CultureInfo.InvariantCulture));
                 pWriter.WriteEndElement();
             }
             public void Serialize(XmlReader pReader, List<Beam> pBeams)
@@ -1006,24 +1007,24 @@ namespace PriteNex
                 {
                     cCoordinateSpace = COORDINATE_SPACE.BEAM_LOCAL;
                 }
-                cStartX = Convert.ToDouble(pReader.GetAttribute("BegX"));
-                cMiddleX = Convert.ToDouble(pReader.GetAttribute("MidX"));
-                cStopX = Convert.ToDouble(pReader.GetAttribute("EndX"));
-                cLstartX = Convert.ToDouble(pReader.GetAttribute("BegLoadX"));
-                cLmiddleX = Convert.ToDouble(pReader.GetAttribute("MidLoadX"));
-                cLstopX = Convert.ToDouble(pReader.GetAttribute("EndLoadX"));
-                cStartY = Convert.ToDouble(pReader.GetAttribute("BegY"));
-                cMiddleY = Convert.ToDouble(pReader.GetAttribute("MidY"));
-                cStopY = Convert.ToDouble(pReader.GetAttribute("EndY"));
-                cLstartY = Convert.ToDouble(pReader.GetAttribute("BegLoadY"));
-                cLmiddleY = Convert.ToDouble(pReader.GetAttribute("MidLoadY"));
-                cLstopY = Convert.ToDouble(pReader.GetAttribute("EndLoadY"));
-                cStartZ = Convert.ToDouble(pReader.GetAttribute("BegZ"));
-                cMiddleZ = Convert.ToDouble(pReader.GetAttribute("MidZ"));
-                cStopZ = Convert.ToDouble(pReader.GetAttribute("EndZ"));
-                cLstartZ = Convert.ToDouble(pReader.GetAttribute("BegLoadZ"));
-                cLmiddleZ = Convert.ToDouble(pReader.GetAttribute("MidLoadZ"));
-                cLstopZ = Convert.ToDouble(pReader.GetAttribute("EndLoadZ"));
+                cStartX = Convert.ToDouble(pReader.GetAttribute("BegX"), CultureInfo.InvariantCulture);
+                cMiddleX = Convert.ToDouble(pReader.GetAttribute("MidX"), CultureInfo.InvariantCulture);
+                cStopX = Convert.ToDouble(pReader.GetAttribute("EndX"), CultureInfo.InvariantCulture);
+                cLstartX = Convert.ToDouble(pReader.GetAttribute("BegLoadX"), CultureInfo.InvariantCulture);
+                cLmiddleX = Convert.ToDouble(pReader.GetAttribute("MidLoadX"), CultureInfo.InvariantCulture);
+                cLstopX = Convert.ToDouble(pReader.GetAttribute("EndLoadX"), CultureInfo.InvariantCulture);
+                cStartY = Convert.ToDouble(pReader.GetAttribute("BegY"), CultureInfo.InvariantCulture);
+                cMiddleY = Convert.ToDouble(pReader.GetAttribute("MidY"), CultureInfo.InvariantCulture);
+                cStopY = Convert.ToDouble(pReader.GetAttribute("EndY"), CultureInfo.InvariantCulture);
+                cLstartY = Convert.ToDouble(pReader.GetAttribute("BegLoadY"), CultureInfo.InvariantCulture);
+                cLmiddleY = Convert.ToDouble(pReader.GetAttribute("MidLoadY"), CultureInfo.InvariantCulture);
+                cLstopY = Convert.ToDouble(pReader.GetAttribute("EndLoadY"), CultureInfo.InvariantCulture);
+                cStartZ = Convert.ToDouble(pReader.GetAttribute("BegZ"), CultureInfo.InvariantCulture);
+                cMiddleZ = Convert.ToDouble(pReader.GetAttribute("MidZ"), CultureInfo.InvariantCulture);
+                cStopZ = Convert.ToDouble(pReader.GetAttribute("EndZ"), CultureInfo.InvariantCulture);
+                cLstartZ = Convert.ToDouble(pReader.GetAttribute("BegLoadZ"), CultureInfo.InvariantCulture);
+                cLmiddleZ = Convert.ToDouble(pReader.GetAttribute("MidLoadZ"), CultureInfo.InvariantCulture);
+                cLstopZ = Convert.ToDouble(pReader.GetAttribute("EndLoadZ"), CultureInfo.InvariantCulture);
             }
 
         }

@@ -217,6 +217,7 @@ namespace Tests.PriteNex
         // A .FEXML model saved where the decimal mark is a comma reads back the same where it is a point.
         [Theory]
         [InlineData(312.5, 480, 300, 0)]      // a material value
+        [InlineData(500, 480, 300.5, 0)]      // a load
         public void ModelSavedUnderACommaCultureReadsBackTheSameElsewhere(double pI, double pTopZ, double pForce, double pRoll)
         {
             PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
