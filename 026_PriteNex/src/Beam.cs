@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 using OBRAVOFiniteElementSolver;
@@ -207,7 +208,7 @@ namespace PriteNex
             }
             pWriter.WriteAttributeString("Node1", this.cNode1.cNodeId.ToString());
             pWriter.WriteAttributeString("Node2", this.cNode2.cNodeId.ToString());
-            pWriter.WriteAttributeString("Roll", this.cRollInRadians.ToString());
+            pWriter.WriteAttributeString("Roll", this.cRollInRadians.ToString(CultureInfo.InvariantCulture));
             pWriter.WriteAttributeString("Material", this.cMaterial.cMaterialId.ToString());
             pWriter.WriteAttributeString("Type", this.cBeamType.ToString());
             if (this.cTensionCompressionMode != TENSION_COMPRESSION_MODE.STANDARD)
@@ -253,7 +254,7 @@ namespace PriteNex
             cNode1 = pNodes[Convert.ToInt32(pReader.GetAttribute("Node1")) - 1];
             cNode2 = pNodes[Convert.ToInt32(pReader.GetAttribute("Node2")) - 1];
             cMaterial = pMaterials[Convert.ToInt32(pReader.GetAttribute("Material")) - 1];
-            cRollInRadians = Convert.ToDouble(pReader.GetAttribute("Roll"));
+            cRollInRadians = Convert.ToDouble(pReader.GetAttribute("Roll"), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Returns 0 when either node is missing.

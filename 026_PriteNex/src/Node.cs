@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 
@@ -133,11 +134,11 @@ namespace PriteNex
             {
                 pWriter.WriteAttributeString("Name", this.cNodeName);
             }
-            pWriter.WriteAttributeString("X", this.cCoordinateX.ToString());
-            pWriter.WriteAttributeString("Y", this.cCoordinateY.ToString());
-            pWriter.WriteAttributeString("Z", this.cCoordinateZ.ToString());
+            pWriter.WriteAttributeString("X", this.cCoordinateX.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Y", this.cCoordinateY.ToString(CultureInfo.InvariantCulture));
+            pWriter.WriteAttributeString("Z", this.cCoordinateZ.ToString(CultureInfo.InvariantCulture));
 
-            pWriter.WriteAttributeString("R", this.cNodeRadius.ToString());
+            pWriter.WriteAttributeString("R", this.cNodeRadius.ToString(CultureInfo.InvariantCulture));
 
             WriteOption(pWriter, "Xconstained", this.cXconst);
             WriteOption(pWriter, "Yconstained", this.cYconst);
@@ -168,10 +169,10 @@ namespace PriteNex
         {
             cNodeId = Convert.ToInt32(pReader.GetAttribute("Id"));
             cNodeName = pReader.GetAttribute("Name");
-            cCoordinateX = Convert.ToDouble(pReader.GetAttribute("X"));
-            cCoordinateY = Convert.ToDouble(pReader.GetAttribute("Y"));
-            cCoordinateZ = Convert.ToDouble(pReader.GetAttribute("Z"));
-            cNodeRadius = Convert.ToDouble(pReader.GetAttribute("R"));
+            cCoordinateX = Convert.ToDouble(pReader.GetAttribute("X"), CultureInfo.InvariantCulture);
+            cCoordinateY = Convert.ToDouble(pReader.GetAttribute("Y"), CultureInfo.InvariantCulture);
+            cCoordinateZ = Convert.ToDouble(pReader.GetAttribute("Z"), CultureInfo.InvariantCulture);
+            cNodeRadius = Convert.ToDouble(pReader.GetAttribute("R"), CultureInfo.InvariantCulture);
 
             this.cXconst = ReadOption(pReader, "Xconstained");
             this.cYconst = ReadOption(pReader, "Yconstained");

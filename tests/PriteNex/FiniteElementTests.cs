@@ -218,6 +218,8 @@ namespace Tests.PriteNex
         [Theory]
         [InlineData(312.5, 480, 300, 0)]      // a material value
         [InlineData(500, 480, 300.5, 0)]      // a load
+        [InlineData(500, 400.5, 300, 0)]      // a node coordinate
+        [InlineData(500, 480, 300, 0.5)]      // a beam's roll
         public void ModelSavedUnderACommaCultureReadsBackTheSameElsewhere(double pI, double pTopZ, double pForce, double pRoll)
         {
             PPLFEM_GEN2 fem = Cantilever(0, out Node lBase, out Node lTop, out Beam lBeam);
