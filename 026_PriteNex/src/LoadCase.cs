@@ -30,7 +30,7 @@ namespace PriteNex
 
         public void Serialize(XmlWriter pWriter)
         {
-            // Writes only the case name, the gravity values, the node loads and the uniform loads.
+            // Writes the case name, the gravity values and every load and settlement.
             // Each child element is written by its own Serialize, nested inside this LOAD_CASE
             // element.
             pWriter.WriteStartElement(XmlKey);
@@ -48,6 +48,26 @@ namespace PriteNex
             foreach (BeamUniformLoad myBeamUniformLoad in cBeamUniformLoads)
             {
                 myBeamUniformLoad.Serialize(pWriter);
+            }
+            foreach (BeamPointLoad myBeamPointLoad in cBeamPointLoads)
+            {
+                myBeamPointLoad.Serialize(pWriter);
+            }
+            foreach (BeamThermalLoad myBeamThermalLoad in cBeamThermalLoads)
+            {
+                myBeamThermalLoad.Serialize(pWriter);
+            }
+            foreach (BeamTrapezoidalLoad myBeamTrapezoidalLoad in cBeamTrapezoidalLoads)
+            {
+                myBeamTrapezoidalLoad.Serialize(pWriter);
+            }
+            foreach (BeamTriangularLoad myBeamTriangularLoad in cBeamTriangularLoads)
+            {
+                myBeamTriangularLoad.Serialize(pWriter);
+            }
+            foreach (NodeSettling myNodeSettling in cNodeSettlings)
+            {
+                myNodeSettling.Serialize(pWriter);
             }
             pWriter.WriteEndElement();
         }

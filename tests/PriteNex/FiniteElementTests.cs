@@ -248,5 +248,31 @@ namespace Tests.PriteNex
             Assert.Equal(lTop.cDisplacement.cDeltaX, back.cNodes[1].cDisplacement.cDeltaX, 9);
             Assert.Equal(lTop.cDisplacement.cDeltaY, back.cNodes[1].cDisplacement.cDeltaY, 9);
         }
+
+        [Fact]
+        public void SettlementAndBeamPointLoadAreSavedWithTheModel()
+        {
+            PPLFEM_GEN2 fem = new PPLFEM_GEN2("UNKEYED");
+            Node n1 = At(fem, 0, 0, true);
+            Node n2 = At(fem, L, 0, true);
+            Beam b = fem.AddBeam(n1, n2, Section(fem, 80, 0, E));
+            LoadCase.NodeSettling s = fem.cLoadCase.AddNodeSettling();
+            s.cNode = n2;
+            s.cNodeSettlingZ = -1;
+            LoadCase.BeamPointLoad p = fem.cLoadCase.AddBeamPointLoad();
+            p.cBeam = b;
+            p.cBeamPointLoadZ = -100;
+            p.cLocation = 240;
+
+            StringWriter xml = new StringWriter();
+            using (XmlWriter xw = XmlWriter.Create(xml)) fem.Serialize(xw);
+            PPLFEM_GEN2 back = new PPLFEM_GEN2("UNKEYED");
+            using (XmlReader r = XmlReader.Create(new StringReader(xml.ToString()))) back.Serialize(r);
+            back.SolveCycle(FiniteElementBase.Algorithm.CholeskyDecomposition);
+
+            Assert.Equal(-1, back.cNodes[1].cDisplacement.cDeltaZ, 9);
+            Assert.Equal(86.80556, back.cNodes[0].cReaction.cFz, 3);   // 12EI/L^3 per inch, as above
+            Assert.Equal(-100, back.cLoadCase.cBeamPointLoads[0].cBeamPointLoadZ);
+        }
     }
 }
