@@ -81,8 +81,8 @@ namespace PriteNex
             for (int i = 0; i < melon; i++) //Bottom cap
             {
                 // Ring 0 is the lowest ring, so the bottom cap fans onto it.
-                result.TriangleIndices.Add(i);
                 result.TriangleIndices.Add((i + 1) % melon);
+                result.TriangleIndices.Add(i);
                 result.TriangleIndices.Add((int)(melon * (2 * pNumSegments + 1) + 1));
             }
 

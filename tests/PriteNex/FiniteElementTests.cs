@@ -274,5 +274,24 @@ namespace Tests.PriteNex
             Assert.Equal(86.80556, back.cNodes[0].cReaction.cFz, 3);   // 12EI/L^3 per inch, as above
             Assert.Equal(-100, back.cLoadCase.cBeamPointLoads[0].cBeamPointLoadZ);
         }
+
+        // Seen from outside, WPF shows only triangles wound counter-clockwise, so each must face away from the centre.
+        [Theory]
+        [InlineData(0)]
+        [InlineData(5)]   // as the 3D view draws its nodes
+        public void SphereTrianglesAllFaceOutward(int pSegments)
+        {
+            // The WPF types are reached through the method, as the view reaches them.
+            System.Type lPoint = typeof(MeshHelper).GetMethod("Sphere").GetParameters()[0].ParameterType;
+            dynamic lMesh = ((dynamic)new MeshHelper()).Sphere((dynamic)System.Activator.CreateInstance(lPoint, 1.0, 2.0, 3.0), 0.5, pSegments);
+
+            for (int k = 0; k < lMesh.TriangleIndices.Count; k += 3)
+            {
+                dynamic a = lMesh.Positions[lMesh.TriangleIndices[k]], b = lMesh.Positions[lMesh.TriangleIndices[k + 1]], c = lMesh.Positions[lMesh.TriangleIndices[k + 2]];
+                double ux = b.X - a.X, uy = b.Y - a.Y, uz = b.Z - a.Z, vx = c.X - a.X, vy = c.Y - a.Y, vz = c.Z - a.Z;
+                double outward = (uy * vz - uz * vy) * (a.X + b.X + c.X - 3) + (uz * vx - ux * vz) * (a.Y + b.Y + c.Y - 6) + (ux * vy - uy * vx) * (a.Z + b.Z + c.Z - 9);
+                Assert.True(outward > 0, "triangle " + k / 3 + " faces inward");
+            }
+        }
     }
 }
