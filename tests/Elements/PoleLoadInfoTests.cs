@@ -308,6 +308,18 @@ namespace Tests.Elements
             Assert.Equal(43.0, lRow.OtherEndHeight, 6);
         }
 
+        // Exposure factors rise band by band for each exposure: a height of 35 ft, exposure C, takes
+        // the 40 ft band, (40/33)^(1/7) = 1.028, as the C bands follow (h/33)^(1/7) at their tops.
+        [Fact]
+        public void TerrainFactorRisesWithTheHeightBand()
+        {
+            ASCE.TerrainFactorTable lTable = new ASCE.TerrainFactorTable();
+            Assert.Equal(1.03, lTable.GetTerrainFactor(35, "C"), 6);
+            foreach (string lExposure in new[] { "B", "C", "D" })
+                foreach (double lHeight in new double[] { 33, 40, 50, 60, 70, 80, 90, 100, 120, 140, 160, 180 })
+                    Assert.True(lTable.GetTerrainFactor(lHeight, lExposure) > lTable.GetTerrainFactor(lHeight - 1, lExposure), lExposure + " at " + lHeight);
+        }
+
         // Sag to tension with creep (1e-6 per lb): at the maximum temperature the cable's
         // unstressed length is the zero-tension length L0 stretched by heat, L0·α·ΔT, plus creep
         // L0·C·Tav, with Tav the average tension of the minimum-temperature state,

@@ -32,7 +32,7 @@ namespace LanlaNex
                 // Each row is a height limit followed by the factors for exposure B, C and D. A
                 // height is matched by the first limit that is strictly greater than it.
                 AddRow(33, 0.72, 1.00, 1.18);
-                AddRow(40, 0.75, 1.06, 1.21);
+                AddRow(40, 0.75, 1.03, 1.21);
                 AddRow(50, 0.79, 1.06, 1.23);
                 AddRow(60, 0.82, 1.09, 1.26);
                 AddRow(70, 0.85, 1.11, 1.28);
@@ -58,7 +58,7 @@ namespace LanlaNex
             public double GetTerrainFactor(double pHeight, string pExposure)
             {
                 // Returns from the first row whose limit exceeds pHeight. For example, a height of
-                // 33 is not below 33, so it takes the 40 row and exposure C gives 1.06. A height
+                // 33 is not below 33, so it takes the 40 row and exposure C gives 1.03. A height
                 // of 10 gives 0.72 for B.
                 foreach(TerFact fact in cTerRows)
                 {
