@@ -320,6 +320,39 @@ namespace Tests.Elements
                     Assert.True(lTable.GetTerrainFactor(lHeight, lExposure) > lTable.GetTerrainFactor(lHeight - 1, lExposure), lExposure + " at " + lHeight);
         }
 
+        // A segmented pole (one 480 in segment of 960 lbs, 2 lbs/in) in a load case with no wind:
+        // the element model, built as the node-beam command builds it, still hangs each beam's
+        // weight on its upper node, since the solver's gravity is zero.
+        [Fact]
+        public void SegmentedPoleModelCarriesItsWeightWithoutWind()
+        {
+            PPLSchema lSchema = NewSchema();
+            PPLSegmentedPole lPole = new PPLSegmentedPole(lSchema);
+            PPLSegment lSegment = new PPLSegment(lSchema);
+            lSegment.SetValue("CoordinateZ", 0.0);
+            lSegment.SetValue("LengthInInches", 480.0);
+            lSegment.SetValue("RadiusAtBaseInInches", 6.0);
+            lSegment.SetValue("RadiusAtTipInInches", 4.0);
+            lSegment.SetValue("Weight", 960.0);
+            Add(lPole, lSegment);
+            PPLEnvironment lEnv = new PPLEnvironment(lSchema);
+            lEnv.SetValue("Horiz Wind Pres", 0.0);
+            Add(lPole, lEnv);
+            LoadAnalysisConstants lLAC = new LoadAnalysisConstants(lEnv);
+            global::PriteNex.PPLFEM_GEN2 lFEM = new global::PriteNex.PPLFEM_GEN2("UNKEYED");
+            Assert.True(lPole.BuildFiniteElementModel(lFEM, ref lEnv, ref lLAC, new System.Collections.Specialized.StringCollection(), true));
+
+            double lLow = double.MaxValue, lHigh = double.MinValue, lVertical = 0;
+            foreach (global::PriteNex.Node lNode in lFEM.cNodes)
+            {
+                lLow = Math.Min(lLow, lNode.cCoordinateZ);
+                lHigh = Math.Max(lHigh, lNode.cCoordinateZ);
+            }
+            foreach (global::PriteNex.LoadCase.NodeLoad lLoad in lFEM.cLoadCase.cNodeLoads)
+                lVertical += lLoad.cForceZ;
+            Assert.Equal(-2.0 * (lHigh - lLow), lVertical, 6);
+        }
+
         // Sag to tension with creep (1e-6 per lb): at the maximum temperature the cable's
         // unstressed length is the zero-tension length L0 stretched by heat, L0·α·ΔT, plus creep
         // L0·C·Tav, with Tav the average tension of the minimum-temperature state,

@@ -540,42 +540,37 @@ namespace LanlaNex
                     // Wind pressure divided by 144 turns a per-square-foot pressure into a
                     // per-square-inch one, to match areas in square inches.
                     double lWindLoadTransverse = pLAC.cWindPressure * pLAC.cTransverseWindOLF / 144.0;
-                    // With no wind the block is skipped, and the segment's dead weight is skipped
-                    // with it.
+                    double lTransverseProjectedDiameter = RadiusAtHeight(pPreviousNode.cCoordinateZ) * 2;
+                    double lWindLoadAppliedLength = Math.Sqrt(Math.Pow(pPreviousNode.cCoordinateX - lFEMNode.cCoordinateX, 2) +
+                        Math.Pow(pPreviousNode.cCoordinateY - lFEMNode.cCoordinateY, 2) +
+                        Math.Pow(pPreviousNode.cCoordinateZ - lFEMNode.cCoordinateZ, 2));
+                    double lWindLoadArea = lTransverseProjectedDiameter * lWindLoadAppliedLength;
+                    // The beam's whole dead weight and wind load go on its upper node only.
+                    double lSegmentDeadWeight = lWindLoadAppliedLength * WeightLbsPerInAtHeight(pPreviousNode.cCoordinateZ);
+                    LoadCase.NodeLoad lPL = pFEM.cLoadCase.FindOrAddNodeLoad(lFEMNode);
+
                     if (Math.Abs(lWindLoadTransverse) > 1e-05)
                     {
-                        double lTransverseProjectedDiameter = RadiusAtHeight(pPreviousNode.cCoordinateZ) * 2;
-                        double lWindLoadAppliedLength = Math.Sqrt(Math.Pow(pPreviousNode.cCoordinateX - lFEMNode.cCoordinateX, 2) +
-                            Math.Pow(pPreviousNode.cCoordinateY - lFEMNode.cCoordinateY, 2) +
-                            Math.Pow(pPreviousNode.cCoordinateZ - lFEMNode.cCoordinateZ, 2));
-                        double lWindLoadArea = lTransverseProjectedDiameter * lWindLoadAppliedLength;
-                        // The beam's whole dead weight and wind load go on its upper node only.
-                        double lSegmentDeadWeight = lWindLoadAppliedLength * WeightLbsPerInAtHeight(pPreviousNode.cCoordinateZ);
-                        LoadCase.NodeLoad lPL = pFEM.cLoadCase.FindOrAddNodeLoad(lFEMNode);
+                        // A wind angle of zero pushes along negative Y; the X part follows the
+                        // sine of the angle.
+                        double lProjectedWindLoadY = Math.Cos(pLAC.cWindAngle) * -(lWindLoadArea * lWindLoadTransverse * lOverloadingFactorUsed);
+                        double lProjectedWindLoadX = Math.Sin(pLAC.cWindAngle) * (lWindLoadArea * lWindLoadTransverse * lOverloadingFactorUsed);
 
-                        if (Math.Abs(lWindLoadTransverse) > 1e-05)
+                        double lProjectedWindLoadZ = 0;
+                        // Apply effects of any lean
+                        if (lLeanRotation != null)
                         {
-                            // A wind angle of zero pushes along negative Y; the X part follows the
-                            // sine of the angle.
-                            double lProjectedWindLoadY = Math.Cos(pLAC.cWindAngle) * -(lWindLoadArea * lWindLoadTransverse * lOverloadingFactorUsed);
-                            double lProjectedWindLoadX = Math.Sin(pLAC.cWindAngle) * (lWindLoadArea * lWindLoadTransverse * lOverloadingFactorUsed);
-
-                            double lProjectedWindLoadZ = 0;
-                            // Apply effects of any lean
-                            if (lLeanRotation != null)
-                            {
-                                Point3D p = lLeanRotation.Transform(new Point3D(lProjectedWindLoadX, lProjectedWindLoadY, lProjectedWindLoadZ));
-                                lProjectedWindLoadX = p.X;
-                                lProjectedWindLoadY = p.Y;
-                                lProjectedWindLoadZ = p.Z;
-                            }
-                            lPL.cForceY += lProjectedWindLoadY;
-                            lPL.cForceX += lProjectedWindLoadX;
-                            lPL.cForceZ += lProjectedWindLoadZ;
+                            Point3D p = lLeanRotation.Transform(new Point3D(lProjectedWindLoadX, lProjectedWindLoadY, lProjectedWindLoadZ));
+                            lProjectedWindLoadX = p.X;
+                            lProjectedWindLoadY = p.Y;
+                            lProjectedWindLoadZ = p.Z;
                         }
-                        // Subtracted from Z because gravity in the solver is zero.
-                        lPL.cForceZ -= lSegmentDeadWeight;
+                        lPL.cForceY += lProjectedWindLoadY;
+                        lPL.cForceX += lProjectedWindLoadX;
+                        lPL.cForceZ += lProjectedWindLoadZ;
                     }
+                    // Subtracted from Z because gravity in the solver is zero.
+                    lPL.cForceZ -= lSegmentDeadWeight;
                 }
                 pPreviousNode = lFEMNode;
             }
