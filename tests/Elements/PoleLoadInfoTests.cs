@@ -353,6 +353,20 @@ namespace Tests.Elements
             Assert.Equal(-2.0 * (lHigh - lLow), lVertical, 6);
         }
 
+        // With a column buckling constant above 4 the wood pole's vertical capacity is its crushing
+        // strength (3500 psi) times the section area, pi 5^2, times the strength factor 1.
+        [Fact]
+        public void WoodPoleVerticalCapacityAboveBucklingConstant4IsCrushing()
+        {
+            PPLEnvironment lEnv;
+            PPLSpan lSpan;
+            PPLWoodPole lPole = BuildPole(NewSchema(), 0.0, out lEnv, out lSpan);
+            lPole.SetValue("Characteristic Compression Strength", 3500.0);
+            lEnv.SetValue("BucklingConstUnguyed", 5.0);
+
+            Assert.Equal(3500 * Math.PI * Radius * Radius, lPole.VerticalCapacityAtHeight(new LoadAnalysisConstants(lEnv), 0.0), 6);
+        }
+
         // Sag to tension with creep (1e-6 per lb): at the maximum temperature the cable's
         // unstressed length is the zero-tension length L0 stretched by heat, L0·α·ΔT, plus creep
         // L0·C·Tav, with Tav the average tension of the minimum-temperature state,

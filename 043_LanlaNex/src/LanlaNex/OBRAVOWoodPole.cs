@@ -438,7 +438,7 @@ namespace LanlaNex {
                 double lRadius = RadiusAtHeight(pHeightAGL);
                 double lAreaAtHeight = s.Math.PI * s.Math.Pow(lRadius, 2); // Square inches.
 
-                double lCapacityAtHeight = GetValueDouble("Modulus of Rupture");
+                double lCapacityAtHeight = GetValueDouble("Characteristic Compression Strength");
                 // Strength reduction applies only to poles 720 or longer, and only when the
                 // environment enables Apply FSR.
                 if (LengthInInches >= 720.0 && pLAC.cEnvironment.GetValueBoolean("Apply FSR")) {
