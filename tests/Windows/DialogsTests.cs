@@ -47,13 +47,14 @@ namespace Tests.Windows
             if (lError != null) throw new Exception("Driving the dialog", lError);
         }
 
-        // Mono's file dialog is a form titled as the dialog: the name goes in its name box.
-        public static void SaveAs(string pTitle, string pPath)
+        // Mono's file dialog is a form titled as the dialog: the name goes in its name box
+        // (pButton "Open" for an open dialog).
+        public static void SaveAs(string pTitle, string pPath, string pButton = "Save")
         {
             Drive<Form>(f =>
             {
                 foreach (Control c in f.Controls) if (c is ComboBox && c.Visible && c.Enabled && c.Width > 200) c.Text = pPath;
-                foreach (Control c in f.Controls) if (c is Button && c.Text.Replace("&", "") == "Save") ((Button)c).PerformClick();
+                foreach (Control c in f.Controls) if (c is Button && c.Text.Replace("&", "") == pButton) ((Button)c).PerformClick();
             }, f => f.Text == pTitle);
         }
 
@@ -590,6 +591,54 @@ namespace Tests.Windows
             // The catalog holds copies read back from its file: the one of 600 in is picked.
             PPLElement lPicked = Assert.Single(lCatalog.GetSelectedElements());
             Assert.Equal(600.0, lPicked.GetValueDouble("LengthInInches"));
+            lMain.ParentForm.Dispose();
+        });
+
+        // A span's tension table (its tension type Table) in its grid cell, as the grid panel makes it.
+        static CellTable TensionTableCell(PPLMain pMain, string pTable)
+        {
+            PPLSpan lSpan = (PPLSpan)pMain.GetPole().Children.Find(c => c is PPLCrossArm).Children[0].Children[0];
+            lSpan.SetValue("Tension Type", "Table");
+            lSpan.SetValue("TensionTable", pTable);
+            CellTable lCell = new CellTable(false, Attribute.ATTR_TYPE.TENSION_TABLE);
+            lCell.cElement = lSpan;
+            lCell.cOBRAVOMain = pMain;
+            lCell.cAttributeDefintion = lSpan.Object.cAttributes.Find(a => a.cAttrName == "TensionTable");
+            return lCell;
+        }
+
+        static void Menu(Form f, string pItem) => BehindTheCheck.Field<ToolStripMenuItem>(f, pItem).PerformClick();
+
+        // The table editor under a culture that writes "100,5": the pairs stored with "." show as
+        // they are (1206 in = 100.5 ft), Export writes them with "." and Import reads them back,
+        // and Save stores them as they came.
+        [Fact]
+        public void TableEditorKeepsFractionsUnderACommaCulture() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            CellTable lCell = TensionTableCell(lMain, "Table;1206,1000.5;2400,2000;");
+            string lFile = Path.Combine(Path.GetTempPath(), "h5_table.csv");
+            File.Delete(lFile);
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            List<double> lImported = new List<double>();
+            Modal.Drive<TableDataPairEdit>(f =>
+            {
+                Assert.Equal(100.5, f.cDataPairSet.cDataValues[0].Position);
+                Assert.Equal(1000.5, f.cDataPairSet.cDataValues[0].ValueAtPosition);
+                Modal.SaveAs("Export To", lFile);
+                Menu(f, "exportToolStripMenuItem");
+                Modal.SaveAs("Select Data Sourse", lFile, "Open");
+                Menu(f, "importToolStripMenuItem");
+                foreach (TableDataPairEdit.DataPairSet.TableValuePair p in f.cDataPairSet.cDataValues) lImported.AddRange(new[] { p.cPosition, p.cValueAtPosition });
+                Menu(f, "saveToolStripMenuItem");
+            });
+            bool lSaved = lCell.Edit(null, System.Drawing.Rectangle.Empty, null);
+            Modal.Check();
+            Assert.True(lSaved);
+            Assert.Equal(new[] { "100.5,1000.5", "200,2000" }, File.ReadAllLines(lFile));
+            Assert.Equal(new List<double> { 1206, 1000.5, 2400, 2000 }, lImported);
+            Assert.Equal("Table;1206,1000.5;2400,2000;", lCell.CellValue);
             lMain.ParentForm.Dispose();
         });
     }

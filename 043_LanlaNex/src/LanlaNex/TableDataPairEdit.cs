@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -25,7 +26,7 @@ namespace LanlaNex
             /// <summary>
             /// Reads text of the form label;position,value;position,value; as BuildTokens writes
             /// it. Numbers go straight into the stored fields, bypassing unit conversion, and are
-            /// parsed with the current culture. Pairs are appended to what the list already holds.
+            /// parsed with the invariant culture. Pairs are appended to what the list already holds.
             /// A malformed pair is logged and skipped without stopping the rest, and the list is
             /// sorted at the end.
             /// </summary>
@@ -53,9 +54,9 @@ namespace LanlaNex
                             OBRAVOMain.DebugAssert(tPair.Length == 2, "Assert Fails", "ParseTokens", 215);
                             TableValuePair tTableValuePair = new TableValuePair();
 
-                            tTableValuePair.cPosition = Convert.ToDouble(tPair[0]);
+                            tTableValuePair.cPosition = Convert.ToDouble(tPair[0], CultureInfo.InvariantCulture);
 
-                            tTableValuePair.cValueAtPosition = Convert.ToDouble(tPair[1]);
+                            tTableValuePair.cValueAtPosition = Convert.ToDouble(tPair[1], CultureInfo.InvariantCulture);
 
                             cDataValues.Add(tTableValuePair);
                         }
@@ -82,9 +83,9 @@ namespace LanlaNex
                 tStringBuilder.Append(';');
                 foreach (TableValuePair tTableValuePair in cDataValues)
                 {
-                    tStringBuilder.Append(tTableValuePair.cPosition.ToString());
+                    tStringBuilder.Append(tTableValuePair.cPosition.ToString(CultureInfo.InvariantCulture));
                     tStringBuilder.Append(',');
-                    tStringBuilder.Append(tTableValuePair.cValueAtPosition.ToString());
+                    tStringBuilder.Append(tTableValuePair.cValueAtPosition.ToString(CultureInfo.InvariantCulture));
                     tStringBuilder.Append(';');
                 }
                 return tStringBuilder.ToString();
@@ -725,8 +726,8 @@ namespace LanlaNex
                             string[] tTextValues = tRead.Split(',');
                             double tXValue, tYValue;
                             if (tTextValues.Length == 2 &&
-                                double.TryParse(tTextValues[0], out tXValue) &&
-                                double.TryParse(tTextValues[1], out tYValue))
+                                double.TryParse(tTextValues[0], NumberStyles.Float, CultureInfo.InvariantCulture, out tXValue) &&
+                                double.TryParse(tTextValues[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tYValue))
                             {
                                 TableValuePair tTableValuePair = new TableValuePair();
                                 tTableValuePair.Position = tXValue;
@@ -776,7 +777,7 @@ namespace LanlaNex
                     {
                         foreach (TableValuePair tTableValuePair in cDataPairSet.cDataValues)
                         {
-                            tStreamWriter.WriteLine(tTableValuePair.Position.ToString() + "," + tTableValuePair.ValueAtPosition.ToString());
+                            tStreamWriter.WriteLine(tTableValuePair.Position.ToString(CultureInfo.InvariantCulture) + "," + tTableValuePair.ValueAtPosition.ToString(CultureInfo.InvariantCulture));
                         }
                         tStreamWriter.Flush();
                     }
