@@ -641,5 +641,33 @@ namespace Tests.Windows
             Assert.Equal("Table;1206,1000.5;2400,2000;", lCell.CellValue);
             lMain.ParentForm.Dispose();
         });
+
+        // An import that cannot read its file (held open by another program) keeps the table and
+        // tells the user.
+        [Fact]
+        public void TableImportThatCannotReadKeepsTheTable() => BehindTheCheck.OnSta(() =>
+        {
+            PPLMain lMain = DockedWindowsTests.LoadedMain();
+            Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
+            CellTable lCell = TensionTableCell(lMain, "Table;1200,1000;2400,2000;");
+            string lFile = Path.Combine(Path.GetTempPath(), "h5_locked.csv");
+            File.WriteAllText(lFile, "300,3000" + Environment.NewLine);
+            PPLMessageBox.Reset();
+            using (new FileStream(lFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Modal.Drive<TableDataPairEdit>(f =>
+                {
+                    Modal.SaveAs("Select Data Sourse", lFile, "Open");
+                    Menu(f, "importToolStripMenuItem");
+                    Menu(f, "saveToolStripMenuItem");
+                });
+                bool lSaved = lCell.Edit(null, System.Drawing.Rectangle.Empty, null);
+                Modal.Check();
+                Assert.True(lSaved);
+            }
+            Assert.Equal("Table;1200,1000;2400,2000;", lCell.CellValue);
+            Assert.StartsWith("Error importing table", (string)Assert.Single(PPLMessageBox.cMessages));
+            lMain.ParentForm.Dispose();
+        });
     }
 }

@@ -713,10 +713,11 @@ namespace LanlaNex
 
             if (tOpenFileDialog.ShowDialog() == DialogResult.OK)
             {
+                List<TableValuePair> tOldValues = new List<TableValuePair>(cDataPairSet.cDataValues);
                 try
                 {
-                    // The table is cleared before reading, so a read that throws leaves only the
-                    // rows read before the failure. The exception is swallowed.
+                    // The table is cleared before reading; a read that throws puts back the rows
+                    // held before and tells the user.
                     cDataPairSet.cDataValues.Clear();
                     using (StreamReader tStreamReader = new StreamReader(tOpenFileDialog.FileName))
                     {
@@ -738,8 +739,11 @@ namespace LanlaNex
                         }
                     }
                 }
-                catch
+                catch (Exception exc)
                 {
+                    cDataPairSet.cDataValues.Clear();
+                    cDataPairSet.cDataValues.AddRange(tOldValues);
+                    OBRAVOMessageBox.Show("Error importing table \"" + cLabel + "\" from \"" + tOpenFileDialog.FileName + "\".  " + exc.Message);
                 }
                 tRegistryKey = null;
                 GC.Collect();
