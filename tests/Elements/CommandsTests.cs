@@ -249,6 +249,26 @@ namespace Tests.Elements
             }
         });
 
+        // A blocking recalculation, as a plug-in asks for one, leaves the idle timer running and
+        // the threading mode as it found them, also when it stops on two load cases of one name
+        // (a check that stands down while messages are suppressed).
+        [Fact]
+        public void BlockingRecalculationKeepsTheIdleTimerRunning() => OnShownMain(lMain =>
+        {
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            lMain.KickIdleTimer();
+            Assert.True(lMain.RecalculateImmediateBlocking());
+            Assert.True(Field<Timer>(lMain, "idleTimer").Enabled);
+
+            lMain.GetPole().AddChild(new PPLEnvironment(lMain.cSchema));
+            lMain.GetPole().AddChild(new PPLEnvironment(lMain.cSchema));
+            PPLMessageBox.cSuppressMessageBoxes = false;
+            try { Assert.False(lMain.RecalculateImmediateBlocking()); }
+            finally { PPLMessageBox.cSuppressMessageBoxes = true; }
+            Assert.True(Field<Timer>(lMain, "idleTimer").Enabled);
+            Assert.False(lMain.SingleThreadedMode);
+        });
+
         // Options > Idle Timer Interval keeps the value between 1000 and 5000 ms.
         [Theory]
         [InlineData("9000", 5000)]

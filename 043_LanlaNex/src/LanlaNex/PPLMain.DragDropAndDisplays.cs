@@ -954,15 +954,15 @@ namespace LanlaNex
             cSingleThreadedMode = true;
             tRequestPoleInfoUpdate = false;
 
-            idleTimer.Stop();
             bool savedTimerState = idleTimer.Enabled;
+            idleTimer.Stop();
             bool savedTimerLock = cIdleTimerLocked;
 
-            // Returning on duplicate load cases leaves single-threaded mode on and the idle timer
-            // stopped, as the restore lines below are skipped.
             if (this.DuplicateLoadCases(false))
             {
                 //no reason to update everything just to pop-up warning message
+                idleTimer.Enabled = savedTimerState;
+                cSingleThreadedMode = savedSingle;
                 return false;
             }
 
