@@ -269,6 +269,29 @@ namespace Tests.Elements
             Assert.False(lMain.SingleThreadedMode);
         });
 
+        // The side view labels a sidewalk guy's strut with its height above ground, as it draws it
+        // (the strut height is kept from the butt): 96 in above ground is 8'.
+        [Fact]
+        public void SideViewLabelsTheStrutAboveGround() => OnShownMain(lMain =>
+        {
+            lMain.CreateNewPole(PPLMain.POLE_TYPE.WOOD);
+            PPLPole lPole = lMain.GetPole();
+            PPLAnchor lAnchor = new PPLAnchor(lMain.cSchema);
+            lAnchor.SetValue("CoordinateX", 300.0);
+            lPole.AddChild(lAnchor);
+            PPLGuyBrace lGuy = new PPLGuyBrace(lMain.cSchema);
+            lGuy.SetValue("Type", "Sidewalk");
+            lGuy.SetValue("CoordinateZ", 400.0);
+            lGuy.SetValue("StrutHeightInInches", lPole.SettingDepth + 96.0);
+            lAnchor.AddChild(lGuy);
+            lMain.c2DView.Show(lMain.DockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Document);
+            PoleSideView lView = lMain.c2DView.poleSideView1;
+            lView.RebuildScene();
+            lView.Refresh();
+            PoleSideView.GroupGuyDisplay lGroup = lView.cGroupDisplays.OfType<PoleSideView.GroupGuyDisplay>().Single();
+            Assert.StartsWith(PPLMain.FeetAndInches(96.0), lGroup.cStrutLabel.cLabelText);
+        });
+
         // Options > Idle Timer Interval keeps the value between 1000 and 5000 ms.
         [Theory]
         [InlineData("9000", 5000)]

@@ -1472,7 +1472,7 @@ namespace LanlaNex
                                                                         PointF strutMiddle = Geo.GetMidPoint(strutBottom, strutTop);
                                                                         PointF guyBottom = Geo.GetMidPoint(guyOrigin, strutTop);
 
-                                                                        string strutHeightString = InchesToDisplayUnits(guyGroup.cStrutHeightInInches);
+                                                                        string strutHeightString = InchesToDisplayUnits(guyGroup.cStrutHeightInInches - cPoleDepthInches);
                                                                         GroupLabel strutLabel = new GroupLabel(guyGroup, strutHeightString, "Strut", strutMiddle, Color.DarkGray, pDetails);
                                                                         guyGroup.cStrutLabel = strutLabel;
                                                                         if (group.cSelected)
