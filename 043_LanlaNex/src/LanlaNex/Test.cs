@@ -109,11 +109,11 @@ namespace LanlaNex
                 // The parsed value is discarded, but a WindType that is not an integer still
                 // throws and sends the call to the catch.
                 int.Parse(t_LA.cEnvironment.GetValueString("WindType"));
+                // The pressure is saved under every rule, 250C too, for the final restore at the
+                // end of the method.
+                sSavedWindPressure = t_LA.cWindPressure;
                 if (sRule != "250C")
                 {
-                    // The pressure is saved only when the rule is not 250C. Otherwise the final
-                    // restore at the end of the method applies zero pressure.
-                    sSavedWindPressure = t_LA.cWindPressure;
                     double stempAngle = t_LA.cBasicWind;
                 }
 
