@@ -618,7 +618,7 @@ namespace Tests.Windows
             PPLMain lMain = DockedWindowsTests.LoadedMain();
             Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
             CellTable lCell = TensionTableCell(lMain, "Table;1206,1000.5;2400,2000;");
-            string lFile = Path.Combine(Path.GetTempPath(), "h5_table.csv");
+            string lFile = Path.Combine(Path.GetTempPath(), "pair_table.csv");
             File.Delete(lFile);
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             List<double> lImported = new List<double>();
@@ -650,7 +650,7 @@ namespace Tests.Windows
             PPLMain lMain = DockedWindowsTests.LoadedMain();
             Attribute.UnitsConvention = Attribute.UNITS_CONVENTION.ENGLISH;
             CellTable lCell = TensionTableCell(lMain, "Table;1200,1000;2400,2000;");
-            string lFile = Path.Combine(Path.GetTempPath(), "h5_locked.csv");
+            string lFile = Path.Combine(Path.GetTempPath(), "pair_locked.csv");
             File.WriteAllText(lFile, "300,3000" + Environment.NewLine);
             PPLMessageBox.Reset();
             using (new FileStream(lFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
